@@ -1,0 +1,26 @@
+using Microsoft.Win32;
+using System.Diagnostics.CodeAnalysis;
+using System.Security;
+using System.Security.Cryptography;
+using Sytaria.Functions;
+using Sytaria.Misc;
+using Sytaria.Models;
+using Sytaria.Rescut.Scenarios;
+using Sytaria.Study;
+using Sytaria.Study.Coding;
+using Sytaria.Tasks;
+using Sytaria.Tasks.Persistance;
+using Sytaria.Utils;
+/* USES END */
+
+namespace Sytaria.Functions
+{
+    /// <summary>
+    /// Ordering option, by position or by value.
+    /// </summary>
+    public enum EDayYearOrder : short
+    {
+        POSITION = 0,
+        VALUE
+    }
+}

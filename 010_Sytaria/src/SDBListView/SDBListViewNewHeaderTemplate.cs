@@ -1,0 +1,14 @@
+using System.Resources;
+using System.Windows.Forms;
+
+using SDBGraphics;
+
+namespace SDBListView {
+	public class SDBListViewNewHeaderTemplate : SDBListViewItemTemplate {
+		public SDBListViewNewHeaderTemplate() : base()
+		{
+			// The only editor is the new-row cell.
+			m_editors.Add(new SDBListViewNewHeader());
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Microsoft.Win32;
+using System.Diagnostics.CodeAnalysis;
+using System.Security;
+using System.Security.Cryptography;
+using Sytaria.Functions;
+using Sytaria.Misc;
+using Sytaria.Models;
+using Sytaria.Study;
+using Sytaria.Study.Coding;
+using Sytaria.Tasks;
+using Sytaria.Tasks.Persistance;
+using Sytaria.Utils;
+/* USES END */
+
+namespace Sytaria.Study
+{
+    /// <summary>
+    /// Data file formats; ASCII is the only member.
+    /// </summary>
+    public enum EDataFileType : short
+    {
+        ASCII = 0
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace GalvaVik.Common
+{
+	[Serializable]
+	public class BaseMessage
+	{
+		public EMessageType MessageType;
+	}
+}

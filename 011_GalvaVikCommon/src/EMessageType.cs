@@ -1,0 +1,11 @@
+namespace GalvaVik.Common
+{
+	public enum EMessageType
+	{
+		UNKNOWN,
+		LICENSEREQUESTED,
+		LICENSEGIVEN,
+		LICENSEREFUSED,
+		LICENSERELEASED
+	}
+}
