@@ -56,12 +56,12 @@ namespace QuavoTix
 			BaseMessage result = MessageWrapper.FromBytes(buf);
 			switch (result.MessageType)
 			{
-				case EMessageType.LicenseGiven:
+				case EMessageType.LICENSEGIVEN:
 					LicenseGivenMessage givenMessage = result as LicenseGivenMessage;
 					if (givenMessage == null)
 						return null;
 					return new LicenseData(givenMessage.ValidityDate, true, givenMessage.AllowLevels);
-				case EMessageType.LicenseNotAvailable:
+				case EMessageType.LICENSEREFUSED:
 					return null;
 			}
 

@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# Starts Cotab, Conversotab or CotabReader under Mono (under xvfb-run when there is no DISPLAY).
+# ./start.sh Cotab|Conversotab|CotabReader [--language fr]
+set -eu
+cd "$(dirname "$0")"
+case "${1:-}" in
+  Cotab) dir=005_Cotab ;; Conversotab) dir=001_Conversotab ;; CotabReader) dir=004_CotabReader ;;
+  *) echo "usage: $0 Cotab|Conversotab|CotabReader [args]"; exit 2 ;;
+esac
+prog=$1; shift
+exe=$dir/bin/Debug/net48/$prog.exe
+[ -f "$exe" ] || dotnet build $dir/$prog.csproj -nologo -v q -clp:ErrorsOnly
+export MONO_IOMAP=all
+if [ -z "${DISPLAY:-}" ]; then exec xvfb-run -a mono "$exe" "$@"; fi
+exec mono "$exe" "$@"

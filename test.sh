@@ -1,0 +1,29 @@
+#!/usr/bin/env bash
+# Installs what is missing, builds Sytaria.sln and runs the tests under Mono.
+# Ends with one line "N passed, N failed"; exits non-zero on any failure.
+set -u
+cd "$(dirname "$0")"
+need=""
+command -v mono >/dev/null || need="$need mono-complete"
+[ -e /usr/lib/libgdiplus.so ] || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || need="$need libgdiplus"
+command -v xvfb-run >/dev/null || need="$need xvfb"
+command -v xauth >/dev/null || need="$need xauth"
+if [ -n "$need" ]; then
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null || { echo "install failed:$need"; echo "0 passed, 1 failed"; exit 1; }
+fi
+if ! dotnet build Sytaria.sln -nologo -v q -clp:ErrorsOnly; then
+  echo "build failed"; echo "0 passed, 1 failed"; exit 1
+fi
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+export MONO_IOMAP=all
+xvfb-run -a mono "$runner" tests/Sytaria.Tests/bin/Debug/net48/Sytaria.Tests.dll -noshadow -nologo > /tmp/sytaria-tests.log 2>&1
+rc=$?
+cat /tmp/sytaria-tests.log
+total=$(grep -oE 'Total: [0-9]+' /tmp/sytaria-tests.log | tail -1 | grep -oE '[0-9]+')
+failed=$(grep -oE 'Failed: [0-9]+' /tmp/sytaria-tests.log | tail -1 | grep -oE '[0-9]+')
+errors=$(grep -oE 'Errors: [0-9]+' /tmp/sytaria-tests.log | tail -1 | grep -oE '[0-9]+')
+skipped=$(grep -oE 'Skipped: [0-9]+' /tmp/sytaria-tests.log | tail -1 | grep -oE '[0-9]+')
+total=${total:-0}; failed=$(( ${failed:-0} + ${errors:-0} )); skipped=${skipped:-0}
+[ "$rc" -ne 0 ] && [ "$failed" -eq 0 ] && failed=1
+echo "$(( total - failed - skipped )) passed, $failed failed"
+[ "$rc" -eq 0 ] && [ "$failed" -eq 0 ]
