@@ -792,12 +792,12 @@ namespace CPLLib
 			return (CPLValue)m_returnValue[occurence];
 		}
 		/// <summary>
-		/// Only the equality operators accept an argument list on the right, matching the "any of"
-		/// loops in the Equal routines. The ordering operators use a fixed operand count instead.
+		/// The equality operators accept an argument list on the right, matching the "any of"
+		/// loops in the Equal routines; between and outside take their two bounds as a list.
 		/// </summary>
 		public override bool AllowArgsList()
 		{
-			return (m_key.Equals("=") || m_key.Equals("==") || m_key.Equals("<>"));
+			return (m_key.Equals("=") || m_key.Equals("==") || m_key.Equals("<>") || m_key.Equals("between") || m_key.Equals("outside"));
 		}
 	}
 }

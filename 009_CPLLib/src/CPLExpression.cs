@@ -158,12 +158,12 @@ namespace CPLLib
             {
                 switch(token.type)
                 {
-                    case ECPLTokenType.BLOCK:
+                    case ECPLTokenType.LBLOCK:
                         return new CPLBlock(script);
-                    case ECPLTokenType.END_BLOCK:
+                    case ECPLTokenType.RBLOCK:
                     // The end of a block or an instruction closes the current expression, and
                     // returning null tells the caller to stop.
-                    case ECPLTokenType.END_INSTRUCTION:
+                    case ECPLTokenType.COMMA:
                         return null;
                     default:
                         // A keyword builds its expression through the factory, and the token is

@@ -34,12 +34,12 @@ namespace CPLLib
 
 				m_condition = new CPLValueExpression(script);
 				m_condition = (CPLValueExpression)m_condition.Parse(tokenizer);
-				((CPLExpression)m_condition).Build();
 				if(m_condition == null)
 				{
 					m_script.LogError(ECPLParserError.UNEXPECTED);
 					return null;
 				}
+				((CPLExpression)m_condition).Build();
 
 				// Assignment mode is restored before the body so that "=" inside a branch assigns.
 				m_script.EqualIsForAssignment = true;

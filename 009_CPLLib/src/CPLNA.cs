@@ -9,7 +9,7 @@ namespace CPLLib
         /// Returned value
         /// </summary>
         protected CPLValue m_returnValue;
-        public CPLNA(CPLScript script) : base(script, ECPLExpressionType.SIMPLE)
+        public CPLNA(CPLScript script) : base(script, ECPLExpressionType.NUMERICCONSTANT)
         {
         }
 

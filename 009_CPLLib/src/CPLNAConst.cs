@@ -81,6 +81,8 @@ namespace CPLLib
 			return true;
 		}
 
+		protected override string ConvertValueToString () { return CPLKeywords.ToString (ECPLKeyword.NA); }
+
 		#endregion
 	}
 }

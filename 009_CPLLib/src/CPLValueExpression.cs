@@ -74,7 +74,7 @@ namespace CPLLib
 				// them.
 				case ECPLTokenType.SIMPLECONSTANT:
 				{
-					CPLValue uiValue=CPLValue.NewValue(m_script, ECPLValueType.INTEGER, token.value);
+					CPLValue uiValue=CPLValue.NewValue(m_script, ECPLValueType.SIMPLE, token.value);
 					uiValue.IsReadOnly = true;
 					return uiValue;
 				}
@@ -88,7 +88,7 @@ namespace CPLLib
 				//string constant
 				case ECPLTokenType.STRINGCONSTANT:
 				{
-					CPLValue strValue = CPLValue.NewValue(m_script, ECPLValueType.STRING, token.value);
+					CPLValue strValue = CPLValue.NewValue(m_script, ECPLValueType.TEXT, token.value);
 					strValue.IsReadOnly = true;
 					return strValue;
 				}

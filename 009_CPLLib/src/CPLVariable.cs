@@ -30,7 +30,7 @@ namespace CPLLib
 			get { return m_value; }
 		}
 
-		public CPLVariable(CPLScript script, string name, ECPLValueType type): base(script, ECPLExpressionType.VARIABLE)
+		public CPLVariable(CPLScript script, string name, ECPLValueType type): base(script, ECPLExpressionType.VALUE)
 		{
 			m_name = name;
 			m_value = CPLValue.NewValue(m_script, type);
@@ -48,7 +48,7 @@ namespace CPLLib
 		/// <summary>
 		/// Builds an unnamed constant whose current value holds exactly the one given object.
 		/// </summary>
-		public CPLVariable(CPLScript script, ECPLValueType type, object value): base(script, ECPLExpressionType.VARIABLE)
+		public CPLVariable(CPLScript script, ECPLValueType type, object value): base(script, ECPLExpressionType.VALUE)
 		{
 			m_name = "";
 			m_value = CPLValue.NewValue(m_script, type);

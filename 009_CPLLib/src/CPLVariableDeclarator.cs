@@ -17,7 +17,7 @@ namespace CPLLib
 		/// Constructor
 		/// </summary>
 		/// <param name="script"></param>
-		public CPLVariableDeclarator(CPLScript script):base(script, ECPLExpressionType.TYPE_NONE)
+		public CPLVariableDeclarator(CPLScript script):base(script, ECPLExpressionType.NONE)
 		{
 		}
 		/// <summary>

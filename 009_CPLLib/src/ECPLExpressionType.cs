@@ -3,5 +3,5 @@ namespace CPLLib {
 	/// Kinds of nodes in a parsed script expression.
 	/// </summary>
 	public enum ECPLExpressionType : short { NONE, BEGIN, END, BLOCK, COMMENT, NUMERICCONSTANT,
-		STRINGCONSTANT, OPERATOR, VALUE }
+		STRINGCONSTANT, OPERATOR, VALUE, CONVERTER }
 }
