@@ -1,4 +1,3 @@
-using SDBCommon;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using SDBCommon;
 using System;
 using System.Collections;
 using System.Windows.Forms;

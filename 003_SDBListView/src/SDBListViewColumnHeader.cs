@@ -20,6 +20,12 @@ namespace SDBListView
         {
             get
             {
+                if (Handle == IntPtr.Zero)
+                {
+                    // No header window to ask (user32 missing, as under Mono): the list view
+                    // paints the header and knows its height.
+                    return m_list.Columns.Count > 0 ? m_list.headerHeight : 0;
+                }
                 if (m_list.Columns.Count > 0)
                 {
                     Win32.RECT r = new Win32.RECT();
@@ -42,7 +48,8 @@ namespace SDBListView
             // LVM_GETHEADER returns the handle of the header child window; assigning it sends that
             // window's messages to WndProc.
             IntPtr headerHwnd = Win32.SendMessage(list.Handle, Win32.LVM_GETHEADER, IntPtr.Zero, IntPtr.Zero);
-            this.AssignHandle(headerHwnd);
+            if (headerHwnd != IntPtr.Zero)
+                this.AssignHandle(headerHwnd);
         }
 
         private void InitializeComponent()

@@ -74,9 +74,9 @@ namespace SyneTia.Formatters {
                 case 0:
                     return NoBorderStyle;
                 case 1:
-                    return "border-{0}-style:solid;border-{0}-width=1pt;border-{0}-color:" + EncodeColor(color);
+                    return "border-{0}-style:solid;border-{0}-width:1pt;border-{0}-color:" + EncodeColor(color);
                 case 2:
-                    return "border-{0}-style:solid;border-{0}-width=2pt;border-{0}-color:" + EncodeColor(color);
+                    return "border-{0}-style:solid;border-{0}-width:2pt;border-{0}-color:" + EncodeColor(color);
                 default:
                     return NoBorderStyle;
             }
@@ -84,12 +84,12 @@ namespace SyneTia.Formatters {
 
         public string EncodeLineStyle(ESDBTableCellBorder borderStyle, SDBColorData color) {
             switch (borderStyle) {
-                case ESDBTableCellBorder.None:
+                case ESDBTableCellBorder.NONE:
                     return NoBorderStyle;
-                case ESDBTableCellBorder.Internal:
-                    return "border-{0}-style:solid;border-{0}-width=1pt;border-{0}-color:" + EncodeColor(color);
-                case ESDBTableCellBorder.External:
-                    return "border-{0}-style:solid;border-{0}-width=2pt;border-{0}-color:" + EncodeColor(color);
+                case ESDBTableCellBorder.INTERNAL:
+                    return "border-{0}-style:solid;border-{0}-width:1pt;border-{0}-color:" + EncodeColor(color);
+                case ESDBTableCellBorder.EXTERNAL:
+                    return "border-{0}-style:solid;border-{0}-width:2pt;border-{0}-color:" + EncodeColor(color);
                 default:
                     return NoBorderStyle;
             }
@@ -111,13 +111,13 @@ namespace SyneTia.Formatters {
         /// </summary>
         public override void RegisterBorderStyles(SDBLineData vExternal, SDBLineData vInternal, SDBLineData hExternal, SDBLineData hInternal) {
             _vBorderStyles.Clear();
-            _vBorderStyles.Add(ESDBTableCellBorder.External, EncodeLineStyle(vExternal));
-            _vBorderStyles.Add(ESDBTableCellBorder.Internal, EncodeLineStyle(vInternal));
-            _vBorderStyles.Add(ESDBTableCellBorder.None, NoBorderStyle);
+            _vBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, EncodeLineStyle(vExternal));
+            _vBorderStyles.Add(ESDBTableCellBorder.INTERNAL, EncodeLineStyle(vInternal));
+            _vBorderStyles.Add(ESDBTableCellBorder.NONE, NoBorderStyle);
             _hBorderStyles.Clear();
-            _hBorderStyles.Add(ESDBTableCellBorder.External, EncodeLineStyle(hExternal));
-            _hBorderStyles.Add(ESDBTableCellBorder.Internal, EncodeLineStyle(hInternal));
-            _hBorderStyles.Add(ESDBTableCellBorder.None, NoBorderStyle);
+            _hBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, EncodeLineStyle(hExternal));
+            _hBorderStyles.Add(ESDBTableCellBorder.INTERNAL, EncodeLineStyle(hInternal));
+            _hBorderStyles.Add(ESDBTableCellBorder.NONE, NoBorderStyle);
         }
 
         public override void WriteIndex(SDBDocumentIndex index) {

@@ -122,30 +122,30 @@ namespace SyneTia.Formatters
         {
             if (vertical)
             {
-                if (cellBorder == ESDBTableCellBorder.None)
+                if (cellBorder == ESDBTableCellBorder.NONE)
                 {
                     return null;
                 }
-                else if (cellBorder == ESDBTableCellBorder.Internal)
+                else if (cellBorder == ESDBTableCellBorder.INTERNAL)
                 {
                     return _vInternal;
                 }
-                else if (cellBorder == ESDBTableCellBorder.External)
+                else if (cellBorder == ESDBTableCellBorder.EXTERNAL)
                 {
                     return _vExternal;
                 }
             }
             else
             {
-                if (cellBorder == ESDBTableCellBorder.None)
+                if (cellBorder == ESDBTableCellBorder.NONE)
                 {
                     return null;
                 }
-                else if (cellBorder == ESDBTableCellBorder.Internal)
+                else if (cellBorder == ESDBTableCellBorder.INTERNAL)
                 {
                     return _hInternal;
                 }
-                else if (cellBorder == ESDBTableCellBorder.External)
+                else if (cellBorder == ESDBTableCellBorder.EXTERNAL)
                 {
                     return _hExternal;
                 }

@@ -81,13 +81,13 @@ namespace SyneTia.Formatters
             // The None key maps to null so ApplyLineStyle leaves that border untouched rather than
             // the lookup failing.
             _vBorderStyles.Clear();
-            _vBorderStyles.Add(ESDBTableCellBorder.External, vExternal);
-            _vBorderStyles.Add(ESDBTableCellBorder.Internal, vInternal);
-            _vBorderStyles.Add(ESDBTableCellBorder.None, null);
+            _vBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, vExternal);
+            _vBorderStyles.Add(ESDBTableCellBorder.INTERNAL, vInternal);
+            _vBorderStyles.Add(ESDBTableCellBorder.NONE, null);
             _hBorderStyles.Clear();
-            _hBorderStyles.Add(ESDBTableCellBorder.External, hExternal);
-            _hBorderStyles.Add(ESDBTableCellBorder.Internal, hInternal);
-            _hBorderStyles.Add(ESDBTableCellBorder.None, null);
+            _hBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, hExternal);
+            _hBorderStyles.Add(ESDBTableCellBorder.INTERNAL, hInternal);
+            _hBorderStyles.Add(ESDBTableCellBorder.NONE, null);
         }
 
         public override void NewDocument()

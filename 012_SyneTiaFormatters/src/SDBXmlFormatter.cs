@@ -63,14 +63,14 @@ namespace SyneTia.Formatters
 			// Clearing first lets this be called again, since Hashtable.Add throws on a duplicate
 			// key.
 			_vBorderStyles.Clear();
-			_vBorderStyles.Add(ESDBTableCellBorder.External, EncodeLineStyle(vExternal));
-			_vBorderStyles.Add(ESDBTableCellBorder.Internal, EncodeLineStyle(vInternal));
-			_vBorderStyles.Add(ESDBTableCellBorder.None, NoBorderStyle);
+			_vBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, EncodeLineStyle(vExternal));
+			_vBorderStyles.Add(ESDBTableCellBorder.INTERNAL, EncodeLineStyle(vInternal));
+			_vBorderStyles.Add(ESDBTableCellBorder.NONE, NoBorderStyle);
 
 			_hBorderStyles.Clear();
-			_hBorderStyles.Add(ESDBTableCellBorder.External, EncodeLineStyle(hExternal));
-			_hBorderStyles.Add(ESDBTableCellBorder.Internal, EncodeLineStyle(hInternal));
-			_hBorderStyles.Add(ESDBTableCellBorder.None, NoBorderStyle);
+			_hBorderStyles.Add(ESDBTableCellBorder.EXTERNAL, EncodeLineStyle(hExternal));
+			_hBorderStyles.Add(ESDBTableCellBorder.INTERNAL, EncodeLineStyle(hInternal));
+			_hBorderStyles.Add(ESDBTableCellBorder.NONE, NoBorderStyle);
 		}
 
 		public override void WriteIndex( SDBDocumentIndex index )
@@ -136,11 +136,11 @@ namespace SyneTia.Formatters
 		{
 			switch (borderStyle)
 			{
-				case ESDBTableCellBorder.None :
+				case ESDBTableCellBorder.NONE :
 					return NoBorderStyle;
-				case ESDBTableCellBorder.Internal :
+				case ESDBTableCellBorder.INTERNAL :
 					return "border-{0}-width=\"1\" border-{0}-color=\"" + EncodeColor(color) + "\"";
-				case ESDBTableCellBorder.External :
+				case ESDBTableCellBorder.EXTERNAL :
 					return "border-{0}-width=\"2\" border-{0}-color=\"" + EncodeColor(color) + "\"";
 			}
 			return NoBorderStyle;
@@ -523,13 +523,14 @@ namespace SyneTia.Formatters
 
         public override void NewCell(double value, string format, SDBTableCellStyle style, SDBFontData font)
         {
-            // The number is formatted using the current culture.
-            this.NewCell(value.ToString(format), style, font);
+            // The number is formatted using the current culture; a trailing '%' ("N1%") is kept as
+            // a literal suffix, since ToString would read the whole string as a custom format.
+            this.NewCell(value.ToString(format.TrimEnd('%')) + (format.EndsWith("%") ? "%" : ""), style, font);
         }
 
         public override void NewCell(double value, string format, int colspan, SDBTableCellStyle style, SDBFontData font)
         {
-            this.NewCell(value.ToString(format), colspan, style, font);
+            this.NewCell(value.ToString(format.TrimEnd('%')) + (format.EndsWith("%") ? "%" : ""), colspan, style, font);
         }
 
 		#endregion
