@@ -385,8 +385,8 @@ namespace SyneTia.Formatters
         {
             if (_currentSection == SectionEnum.Main)
             {
-                // StartDataRow
-                _map[_map.Count - 1].StartDataRow = CurrentRow + 3;
+                // StartDataRow: one-based number of the first data row, the one after the header.
+                _map[_map.Count - 1].StartDataRow = CurrentRow + 2;
             }
             base.EndTableHeader();
         }

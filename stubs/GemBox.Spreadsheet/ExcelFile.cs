@@ -98,6 +98,9 @@ namespace GemBox.Spreadsheet
     {
         /// <summary>The NPOI workbook loaded or last saved; null for a new file.</summary>
         private IWorkbook _workbook;
+        /// <summary>Palette entries the styles of the current save use, and the next one to set.</summary>
+        private HashSet<short> _usedColors;
+        private short _freeColor;
 
         public ExcelFile()
         {
@@ -181,6 +184,8 @@ namespace GemBox.Spreadsheet
                 }
             }
             var styles = new Dictionary<string, ICellStyle>();
+            _usedColors = new HashSet<short>();
+            _freeColor  = 0x3F;
             for (int i = 0; i < Worksheets.Count; i++)
             {
                 ExcelWorksheet worksheet = Worksheets[i];
@@ -192,7 +197,7 @@ namespace GemBox.Spreadsheet
                     for (int c = 0; c < cells.Count; c++)
                     {
                         ExcelCell cell = cells[c];
-                        if (!all && !cell.Changed && cell.StyleOrNull == null)
+                        if (cell.StyleOrNull == null && (all ? cell.Value == null : !cell.Changed))
                         {
                             continue;
                         }
@@ -268,7 +273,7 @@ namespace GemBox.Spreadsheet
             }
         }
 
-        private static ICellStyle CreateStyle(IWorkbook workbook, CellStyle style)
+        private ICellStyle CreateStyle(IWorkbook workbook, CellStyle style)
         {
             ICellStyle npoiStyle = workbook.CreateCellStyle();
             IFont      font      = workbook.CreateFont();
@@ -330,24 +335,30 @@ namespace GemBox.Spreadsheet
         }
 
         /// <summary>
-        /// The palette index of the colour: an exact entry, else a new palette entry, else the
-        /// nearest entry once the xls palette is full.
+        /// The palette index of the colour: an exact entry, else an entry (from the last one down)
+        /// that no style of this save uses, set to the colour, else the nearest entry.
         /// </summary>
-        private static short ToHssf(HSSFWorkbook workbook, Color color)
+        private short ToHssf(HSSFWorkbook workbook, Color color)
         {
             HSSFPalette palette = workbook.GetCustomPalette();
             NPOI.HSSF.Util.HSSFColor found = palette.FindColor(color.R, color.G, color.B);
             if (found == null)
             {
-                try
+                while (_freeColor > 8 && _usedColors.Contains(_freeColor))
                 {
-                    found = palette.AddColor(color.R, color.G, color.B);
+                    _freeColor--;
                 }
-                catch (Exception)
+                if (_freeColor > 8)
+                {
+                    palette.SetColorAtIndex(_freeColor, color.R, color.G, color.B);
+                    found = palette.GetColor(_freeColor);
+                }
+                else
                 {
                     found = palette.FindSimilarColor(color.R, color.G, color.B);
                 }
             }
+            _usedColors.Add(found.Indexed);
             return found.Indexed;
         }
     }
