@@ -18,7 +18,7 @@ namespace SDBListView
         protected Hashtable m_filters = new Hashtable();
         protected SDBListViewColumnHeader m_header;
         protected int m_selectedColumn = 0;
-        protected SDBListViewEditor m_openEditor;
+        protected SDBListViewEditor m_currentEditor;
 
         // Rows the filters took out, each with the index it had, so Reload can put them back.
         private ArrayList m_masked = new ArrayList();
@@ -41,6 +41,72 @@ namespace SDBListView
         {
             get { return m_selectedColumn; }
             set { m_selectedColumn = value; }
+        }
+
+        private bool m_allowReplace = false;
+        private FFindAndReplace m_find = null;
+        private EventHandler m_deleteTagEvent = null;
+        private EventHandler m_newTagEvent = null;
+        private MeasureItemEventHandler m_measureItem = null;
+
+        /// <summary>
+        /// Whether the find dialog (Ctrl+F) also offers Replace.
+        /// </summary>
+        public bool AllowReplace
+        {
+            get { return m_allowReplace; }
+            set { m_allowReplace = value; }
+        }
+
+        /// <summary>
+        /// The find dialog open on this list, null when none.
+        /// </summary>
+        public FFindAndReplace Find
+        {
+            get { return m_find; }
+            set { m_find = value; }
+        }
+
+        /// <summary>
+        /// Called after rows were deleted.
+        /// </summary>
+        public EventHandler DeleteTagEvent
+        {
+            get { return m_deleteTagEvent; }
+            set { m_deleteTagEvent = value; }
+        }
+
+        /// <summary>
+        /// Called after a new row was inserted.
+        /// </summary>
+        public EventHandler NewTagEvent
+        {
+            get { return m_newTagEvent; }
+            set { m_newTagEvent = value; }
+        }
+
+        /// <summary>
+        /// Asked for the row height when the list is created.
+        /// </summary>
+        public MeasureItemEventHandler MeasureItem
+        {
+            get { return m_measureItem; }
+            set { m_measureItem = value; }
+        }
+
+        /// <summary>
+        /// Horizontal scroll offset: the cells are drawn in content coordinates, this far left of
+        /// the client ones.
+        /// </summary>
+        public int XOrg
+        {
+            get { return Items.Count > 0 ? -GetItemRect(0).X : 0; }
+        }
+
+        public void SetBackColor(Color color)
+        {
+            BackColor = color;
+            Invalidate();
         }
 
         public void SetSelectedColumn(int column)
@@ -68,11 +134,6 @@ namespace SDBListView
             get { return m_headerHeight > 0 ? m_headerHeight : Font.Height + 5; }
         }
 
-        public SDBListViewEditor openEditor
-        {
-            get { return m_openEditor; }
-        }
-
         public SDBListView()
         {
             View = View.Details;
@@ -86,7 +147,23 @@ namespace SDBListView
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            if (m_header != null)
+                m_header.ReleaseHandle();
             m_header = new SDBListViewColumnHeader(this);
+            if (m_measureItem != null)
+            {
+                Graphics g = CreateGraphics();
+                MeasureItemEventArgs args = new MeasureItemEventArgs(g, 0, Font.Height + 2);
+                m_measureItem(this, args);
+                g.Dispose();
+                // A list view takes its row height from its small image list.
+                if (args.ItemHeight > Font.Height + 2 && SmallImageList == null)
+                {
+                    ImageList rows = new ImageList();
+                    rows.ImageSize = new Size(1, Math.Min(args.ItemHeight, 256));
+                    SmallImageList = rows;
+                }
+            }
         }
 
         protected override void Dispose(bool disposing)
@@ -146,6 +223,118 @@ namespace SDBListView
                     return i;
             }
             return -1;
+        }
+
+        /// <summary>
+        /// The selected row, its wrapper and the selected column; false when no row is selected.
+        /// </summary>
+        public bool GetCurrentTag(ref int line, ref int column, ref SDBListViewItemWrapper wrapper)
+        {
+            if (SelectedIndices.Count == 0)
+                return false;
+            line = SelectedIndices[0];
+            column = m_selectedColumn;
+            wrapper = GetWrapper(line);
+            return wrapper != null;
+        }
+
+        /// <summary>
+        /// Index of the row holding o, -1 when none does.
+        /// </summary>
+        public int FindObject(object o)
+        {
+            for (int line = 0; line < Items.Count; line++)
+            {
+                SDBListViewItemWrapper w = GetWrapper(line);
+                if (w != null && w.data == o)
+                    return line;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Opens or closes a row with children: its children's rows are put in or taken out just
+        /// below it.
+        /// </summary>
+        public void Toggle(int line)
+        {
+            SDBListViewItemWrapper w = GetWrapper(line);
+            if (w == null || !w.HasChildren())
+                return;
+            int n = w.ChildrenCount();
+            BeginUpdate();
+            if (w.IsExpanded())
+            {
+                for (int k = 0; k < n && line + 1 < Items.Count; k++)
+                    Items.RemoveAt(line + 1);
+            }
+            else
+            {
+                for (int k = 0; k < n; k++)
+                {
+                    SDBListViewItemWrapper child = w.WrappedChildAt(k);
+                    child.first = (k == 0);
+                    child.last = (k == n - 1);
+                    ListViewItem item = new ListViewItem("");
+                    item.Tag = child;
+                    Items.Insert(line + 1 + k, item);
+                }
+            }
+            w.Toggle();
+            EndUpdate();
+            Invalidate();
+        }
+
+        private SDBListViewEditor SelectedEditor(int column)
+        {
+            int line = SelectedIndices.Count > 0 ? SelectedIndices[0] : -1;
+            return GetEditor(line, column);
+        }
+
+        public bool AllowCopy(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.AllowCopy();
+        }
+
+        public bool AllowPaste(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.AllowPaste();
+        }
+
+        public bool AllowReset(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.AllowReset();
+        }
+
+        /// <summary>
+        /// Insertion is refused only by the editor of the selected row (any row may be added to an
+        /// empty list or one with no selection).
+        /// </summary>
+        public bool AllowInsert(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor == null || editor.AllowInsert();
+        }
+
+        public bool AllowDelete(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.AllowDelete();
+        }
+
+        public bool AllowDuplicate(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.AllowDuplicate();
+        }
+
+        public bool isCheckBox(int column)
+        {
+            SDBListViewEditor editor = SelectedEditor(column);
+            return editor != null && editor.isCheckBox();
         }
 
         public virtual object GetValue(int line, int column)
@@ -221,7 +410,10 @@ namespace SDBListView
             Brush back = new SolidBrush(selected ? SystemColors.Highlight : BackColor);
             Brush fore = new SolidBrush(selected ? SystemColors.HighlightText : ForeColor);
             e.Graphics.FillRectangle(back, e.Bounds);
-            int x = e.Bounds.X;
+            // The editors draw in content coordinates (see XOrg).
+            System.Drawing.Drawing2D.GraphicsState state = e.Graphics.Save();
+            e.Graphics.TranslateTransform(e.Bounds.X, 0);
+            int x = 0;
             for (int column = 0; column < Columns.Count; column++)
             {
                 int w = Columns[column].Width;
@@ -240,6 +432,7 @@ namespace SDBListView
                 }
                 x += w;
             }
+            e.Graphics.Restore(state);
             back.Dispose();
             fore.Dispose();
         }
@@ -293,10 +486,13 @@ namespace SDBListView
             }
         }
 
-        protected override void OnColumnClick(ColumnClickEventArgs e)
+        /// <summary>
+        /// A click on a filtered column's header opens its filter (or closes it when open), with
+        /// the choices LoadFilters gathered.
+        /// </summary>
+        public void ColumnClicked(int column)
         {
-            base.OnColumnClick(e);
-            SDBListViewColumnFilter filter = (SDBListViewColumnFilter)m_filters[e.Column];
+            SDBListViewColumnFilter filter = (SDBListViewColumnFilter)m_filters[column];
             if (filter != null)
             {
                 if (filter.Visible)
@@ -305,7 +501,6 @@ namespace SDBListView
                 }
                 else
                 {
-                    filter.Load();
                     filter.Display();
                 }
             }
@@ -318,7 +513,7 @@ namespace SDBListView
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            if (e.Handled || SelectedIndices.Count == 0)
+            if (e.Handled || SelectedIndices.Count == 0 || Char.IsControl(e.KeyChar))
                 return;
             int line = SelectedIndices[0];
             SDBListViewEditor editor = GetEditor(line, m_selectedColumn);
@@ -337,13 +532,15 @@ namespace SDBListView
 
         protected override bool ProcessDialogKey(Keys keyData)
         {
+            if (!Focused)
+                return base.ProcessDialogKey(keyData);
             switch (keyData)
             {
                 case Keys.Left:
-                    MoveLeft();
+                    GoLeft();
                     return true;
                 case Keys.Right:
-                    MoveRight();
+                    GoRight();
                     return true;
                 case Keys.F2:
                     OpenEditor();
@@ -357,11 +554,18 @@ namespace SDBListView
                 case Keys.Control | Keys.V:
                     Paste();
                     return true;
+                case Keys.Control | Keys.F:
+                case Keys.F3:
+                    FindMatches(true, "", 0, "", 0);
+                    return true;
             }
             return base.ProcessDialogKey(keyData);
         }
 
-        protected virtual void MoveLeft()
+        /// <summary>
+        /// Makes the column on the left the selected one.
+        /// </summary>
+        protected void GoLeft()
         {
             if (m_selectedColumn > 0)
             {
@@ -370,13 +574,43 @@ namespace SDBListView
             }
         }
 
-        protected virtual void MoveRight()
+        /// <summary>
+        /// Makes the column on the right the selected one.
+        /// </summary>
+        protected void GoRight()
         {
             if (m_selectedColumn < Columns.Count - 1)
             {
                 m_selectedColumn++;
                 Invalidate();
             }
+        }
+
+        /// <summary>
+        /// Moves the selection left (lists of levels move the row itself up a level).
+        /// </summary>
+        protected virtual void MoveLeft()
+        {
+            GoLeft();
+        }
+
+        /// <summary>
+        /// Moves the selection right (lists of levels move the row itself down a level).
+        /// </summary>
+        protected virtual void MoveRight()
+        {
+            GoRight();
+        }
+
+        /// <summary>
+        /// Closes the open editor, if any, without taking its value.
+        /// </summary>
+        protected void CloseEditor()
+        {
+            if (m_currentEditor != null)
+                m_currentEditor.Close();
+            m_currentEditor = null;
+            Invalidate();
         }
 
         /// <summary>
@@ -399,7 +633,7 @@ namespace SDBListView
 
         public void EditorOpened(SDBListViewEditor editor)
         {
-            m_openEditor = editor;
+            m_currentEditor = editor;
         }
 
         /// <summary>
@@ -408,7 +642,7 @@ namespace SDBListView
         /// </summary>
         public void EditorClosed(Keys key)
         {
-            m_openEditor = null;
+            m_currentEditor = null;
             int line = SelectedIndices.Count > 0 ? SelectedIndices[0] : -1;
             switch (key)
             {
@@ -423,7 +657,7 @@ namespace SDBListView
                     SelectLine(line - 1);
                     break;
                 case Keys.Tab:
-                    MoveRight();
+                    GoRight();
                     break;
             }
             if (key != Keys.None && !Focused)
@@ -497,41 +731,82 @@ namespace SDBListView
                 w.SetValue(column, null);
         }
 
+        private int InsertIndex(ESDBListViewItemPosition position)
+        {
+            if (SelectedIndices.Count == 0)
+                return Items.Count;
+            int[] lines = new int[SelectedIndices.Count];
+            SelectedIndices.CopyTo(lines, 0);
+            Array.Sort(lines);
+            return position == ESDBListViewItemPosition.BEFORE ? lines[0] : lines[lines.Length - 1] + 1;
+        }
+
         /// <summary>
-        /// Inserts a new row before the selected one (at the end when nothing is selected) and
-        /// selects it; gives the new row's wrapper.
+        /// Inserts a new row before the selected one (at the end when nothing is selected);
+        /// gives its wrapper, null when none was made.
         /// </summary>
         public virtual object Insert()
         {
-            int index = SelectedIndices.Count > 0 ? SelectedIndices[0] : Items.Count;
-            return InsertAt(index);
+            return InsertItem(ESDBListViewItemPosition.BEFORE);
         }
 
+        /// <summary>
+        /// Adds a new row at the end.
+        /// </summary>
         public virtual object AddItem()
         {
             return InsertAt(Items.Count);
         }
 
+        /// <summary>
+        /// Inserts a new row before the first or after the last selected row.
+        /// </summary>
         public virtual object InsertItem(ESDBListViewItemPosition position)
         {
-            int index = SelectedIndices.Count > 0 ? SelectedIndices[0] : Items.Count;
-            if (position == ESDBListViewItemPosition.AFTER && SelectedIndices.Count > 0)
+            return InsertAt(InsertIndex(position));
+        }
+
+        /// <summary>
+        /// Inserts a row made by the caller before the first or after the last selected row, and
+        /// gives its index.
+        /// </summary>
+        public virtual int InsertItem(SDBListViewItemWrapper wrapper, ESDBListViewItemPosition position)
+        {
+            int index = InsertIndex(position);
+            return InsertItem(index, wrapper, ESDBListViewItemPosition.BEFORE);
+        }
+
+        /// <summary>
+        /// Inserts a row made by the caller before or after row index (at the end when past it),
+        /// selects it and gives its index.
+        /// </summary>
+        public virtual int InsertItem(int index, object wrapper, ESDBListViewItemPosition position)
+        {
+            if (position == ESDBListViewItemPosition.AFTER)
                 index++;
-            return InsertAt(index);
+            index = Math.Min(index, Items.Count);
+            ListViewItem item = new ListViewItem("");
+            item.Tag = wrapper;
+            Items.Insert(index, item);
+            SelectLine(index);
+            if (m_newTagEvent != null)
+                m_newTagEvent(this, EventArgs.Empty);
+            return index;
         }
 
         protected object InsertAt(int index)
         {
-            SDBListViewEditor first = GetEditor(Math.Min(index, Items.Count - 1), 0);
-            if (first != null && !first.AllowInsert())
+            if (!AllowInsert(m_selectedColumn))
                 return null;
-            SDBListViewItemWrapper w = NewTag(index, GetWrapper(index));
+            SDBListViewItemWrapper w = NewTag(index, GetWrapper(Math.Min(index, Items.Count - 1)));
             if (w == null)
                 return null;
             ListViewItem item = new ListViewItem("");
             item.Tag = w;
             Items.Insert(index, item);
             SelectLine(index);
+            if (m_newTagEvent != null)
+                m_newTagEvent(this, EventArgs.Empty);
             return w;
         }
 
@@ -601,7 +876,11 @@ namespace SDBListView
                 }
             }
             if (last >= 0)
+            {
                 SelectLine(Math.Min(last, Items.Count - 1));
+                if (m_deleteTagEvent != null)
+                    m_deleteTagEvent(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
@@ -843,16 +1122,6 @@ namespace SDBListView
         #region find and replace
 
         /// <summary>
-        /// Opens the find (and replace) dialog on this list.
-        /// </summary>
-        public void Find(bool allowReplace)
-        {
-            FFindAndReplace dlg = new FFindAndReplace(this, allowReplace);
-            dlg.Owner = FindForm();
-            dlg.Show();
-        }
-
-        /// <summary>
         /// Whether a cell's text matches what is searched for in the given mode.
         /// </summary>
         public static bool Matches(String text, String what, int mode)
@@ -904,12 +1173,24 @@ namespace SDBListView
         }
 
         /// <summary>
-        /// Looks for what in the column's cells; with replaceAll, every match is replaced with
-        /// with, else the first match is selected (FindNext goes on). Gives the number of matches;
-        /// none gives a beep.
+        /// With dialog, opens the find dialog on this list (with Replace when AllowReplace) and
+        /// the other arguments are not used. Else looks for what in the column's cells and
+        /// selects the first match (FindNext and FindPrev go on); gives the number of matches, a
+        /// beep when there is none.
         /// </summary>
-        public int FindMatches(bool replaceAll, String what, int column, String with, int mode)
+        public int FindMatches(bool dialog, String what, int column, String with, int mode)
         {
+            if (dialog)
+            {
+                if (m_find == null || m_find.IsDisposed)
+                {
+                    m_find = new FFindAndReplace(this, m_allowReplace);
+                    m_find.Owner = FindForm();
+                }
+                m_find.Show();
+                m_find.Activate();
+                return 0;
+            }
             m_matches.Clear();
             m_matchIndex = -1;
             m_findWhat = what;
@@ -925,15 +1206,6 @@ namespace SDBListView
                 return 0;
             }
             m_selectedColumn = column;
-            if (replaceAll)
-            {
-                foreach (int line in m_matches)
-                    ReplaceCell(line, column, with);
-                int n = m_matches.Count;
-                m_matches.Clear();
-                Invalidate();
-                return n;
-            }
             FindNext();
             return m_matches.Count;
         }
@@ -946,6 +1218,18 @@ namespace SDBListView
             if (m_matches.Count == 0)
                 return;
             m_matchIndex = (m_matchIndex + 1) % m_matches.Count;
+            SelectLine((int)m_matches[m_matchIndex]);
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Selects the previous match of the last search, going to the last after the first.
+        /// </summary>
+        public void FindPrev()
+        {
+            if (m_matches.Count == 0)
+                return;
+            m_matchIndex = (m_matchIndex + m_matches.Count - 1) % m_matches.Count;
             SelectLine((int)m_matches[m_matchIndex]);
             Invalidate();
         }

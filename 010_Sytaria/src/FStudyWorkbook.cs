@@ -58,7 +58,7 @@ namespace Sytaria
         private System.Windows.Forms.MenuItem menuItemTools;
         private System.Windows.Forms.MenuItem menuItemStudyImport;
         private System.Windows.Forms.MenuItem menuItemDuplicate;
-        private Sytaria.Study.PStudyWorkbookConsole panelConsole;
+        private System.Windows.Forms.Panel panelConsole;
         private Sytaria.Misc.SDBListViewErrors listViewConsole;
         private System.Windows.Forms.ColumnHeader ConsoleCH1;
         private System.Windows.Forms.ColumnHeader ConsoleCH2;
@@ -225,7 +225,7 @@ namespace Sytaria
             this.menuItemReports = new System.Windows.Forms.MenuItem();
             this.menuItemExportStudyImage = new System.Windows.Forms.MenuItem();
             this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
-            this.panelConsole = new Sytaria.Study.PStudyWorkbookConsole();
+            this.panelConsole = new System.Windows.Forms.Panel();
             this.listViewConsole = new Sytaria.Misc.SDBListViewErrors();
             this.ConsoleCH1 = new System.Windows.Forms.ColumnHeader();
             this.ConsoleCH2 = new System.Windows.Forms.ColumnHeader();

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Sytaria.Functions;
 using Sytaria.Misc;
 using Sytaria.Study;
-using Sytaria.UI;
 using Sytaria.Utils;
 
 namespace Sytaria.DataEntry
@@ -412,7 +411,7 @@ namespace Sytaria.DataEntry
                     // save data
                     using (StreamWriter sw = new System.IO.StreamWriter(File.Open(m_lastTargetFile, FileMode.Append)))
                     {
-                        SDBDataOutputBuffer buffer = new SDBDataOutputBuffer(m_study, lIs_CSV);
+                        SDBDataOutputBuffer buffer = new SDBDataOutputBuffer(m_study, lIs_CSV ? 1 : 0);
 
                         // for each case
                         foreach (SDBLevelsTreeNode lNode in m_data)
@@ -457,7 +456,7 @@ namespace Sytaria.DataEntry
                     // On failure the pending cases are kept so they can be saved again, though
                     // some may already have been appended.
                     Logger.Error(lEx);
-                    SDBMessages.DisplayError("DataEntryWizard.FailToSave", lEx.Message);
+                    SDBMessages.DisplayError(m_study.title, "DataEntryWizard.FailToSave", lEx.Message);
                 }
             }
         }

@@ -16,7 +16,10 @@ namespace Sytaria.Editor
         private static int GetCorrection(RichTextBox rt, int index)
         {
             Point p1 = Point.Empty;
-            GetCaretPos(ref p1);
+            // Without user32 (Mono) the system caret cannot be asked for: no correction.
+            try { GetCaretPos(ref p1); }
+            catch (System.DllNotFoundException) { return 0; }
+            catch (System.EntryPointNotFoundException) { return 0; }
             Point p2 = rt.GetPositionFromCharIndex(index);
             if (p1 != p2) return 1;
             return 0;

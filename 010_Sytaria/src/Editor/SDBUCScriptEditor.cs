@@ -129,13 +129,13 @@ namespace Sytaria.Editor
                 s += tokenizer.Escaped.Replace("\n", "\\par");
                 switch (t.type)
                 {
-                    case ECPLTokenType.SBL:
+                    case ECPLTokenType.LBLOCK:
                         s += "{\\f1\\cb1\\cf1 \\{";
                         break;
-                    case ECPLTokenType.SBR:
+                    case ECPLTokenType.RBLOCK:
                         s += "{\\f1\\cb1\\cf1 \\}";
                         break;
-                    case ECPLTokenType.IDENTIFIER:
+                    case ECPLTokenType.KEYWORD:
                         if (CPLKeywords.IsKeyword(t.value))
                         {
                             s += "{\\f2\\cb2\\cf2 " + Escape(t.value) + "}";
@@ -145,10 +145,10 @@ namespace Sytaria.Editor
                             s += "{\\f1\\cb1\\cf1 " + Escape(t.value) + "}";
                         }
                         break;
-                    case ECPLTokenType.INT:
+                    case ECPLTokenType.SIMPLECONSTANT:
                         s += "{\\f3\\cb3\\cf3 " + Escape(t.value) + "}";
                         break;
-                    case ECPLTokenType.REAL:
+                    case ECPLTokenType.QUANTITYCONSTANT:
                         s += "{\\f3\\cb3\\cf3 " + Escape(t.value) + "}";
                         break;
                     default:

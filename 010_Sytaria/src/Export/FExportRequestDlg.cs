@@ -15,7 +15,7 @@ namespace Sytaria.Export
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.Container components;
-		private Sytaria.SDBListView.SDBListViewExportRequests listViewExportRequests;
+		private Sytaria.Export.SDBListViewExportRequests listViewExportRequests;
 		private System.Windows.Forms.Button buttonOK;
 		private System.Windows.Forms.Button buttonCancel;
 		private System.Windows.Forms.ContextMenu contextMenu;
@@ -68,7 +68,7 @@ namespace Sytaria.Export
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FExportRequestDlg));
 			this.groupBoxExportRequests = new System.Windows.Forms.GroupBox();
-			this.listViewExportRequests = new Sytaria.SDBListView.SDBListViewExportRequests();
+			this.listViewExportRequests = new Sytaria.Export.SDBListViewExportRequests();
 			this.ExportRequestsCH1 = new System.Windows.Forms.ColumnHeader();
 			this.ExportRequestsCH2 = new System.Windows.Forms.ColumnHeader();
 			this.contextMenu = new System.Windows.Forms.ContextMenu();

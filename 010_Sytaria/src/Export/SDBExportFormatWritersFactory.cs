@@ -3,7 +3,6 @@ using System;
 using Sytaria.Misc;
 using Sytaria.Utils;
 using Sytaria.Study;
-using Sytaria.List;
 
 namespace Sytaria.Export
 {

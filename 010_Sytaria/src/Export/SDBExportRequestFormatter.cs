@@ -128,7 +128,7 @@ namespace Sytaria.Export
 						SDBDataReader reader = null;
 						try
 						{
-							reader = SDBDataReader.GetStream(study, dataFile, selectOnlyOneLevel: true);
+							reader = SDBDataReader.GetStream(study, dataFile, true);
 							reader.buildKeys = true;
 							if (reader != null)
 							{

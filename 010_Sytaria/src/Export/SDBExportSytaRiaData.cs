@@ -8,6 +8,13 @@ namespace Sytaria.Export
 	public class SDBExportSytaRiaData : SDBExportTargetData
 	{
 		/// <summary>
+		/// File formats, in the order of the dialog's format list: fixed-width columns, or
+		/// separated values.
+		/// </summary>
+		public const int FIXED = 0;
+		public const int CSV = 1;
+
+		/// <summary>
 		/// Sytaria repository
 		/// </summary>
 		private string			m_repository;

@@ -1,6 +1,5 @@
 using System;
 using Sytaria.Study;
-using Sytaria.Tab;
 
 namespace Sytaria.Export
 {

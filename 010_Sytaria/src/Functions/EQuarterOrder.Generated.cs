@@ -5,11 +5,7 @@ using System.Security.Cryptography;
 using Sytaria.Functions;
 using Sytaria.Misc;
 using Sytaria.Models;
-using Sytaria.Rescut.Scenarios;
 using Sytaria.Study;
-using Sytaria.Study.Coding;
-using Sytaria.Tasks;
-using Sytaria.Tasks.Persistance;
 using Sytaria.Utils;
 /* USES END */
 

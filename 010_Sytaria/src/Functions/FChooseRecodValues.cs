@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Sytaria.Private;
 using Sytaria.Study;
 using Sytaria.Misc;
 using SDBListView;
@@ -410,7 +409,7 @@ namespace Sytaria.Functions
 		private void menuRecodValuesAdd_Click(object sender, System.EventArgs e)
 		{
 			// Insert before
-			listViewValues.InsertItem(ESDBListViewItemPosition.Position_Before);
+			listViewValues.InsertItem(ESDBListViewItemPosition.BEFORE);
 		}
 
 		private void menuRecodValuesReset_Click(object sender, System.EventArgs e)

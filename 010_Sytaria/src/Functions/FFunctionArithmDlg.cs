@@ -8,7 +8,6 @@ using Sytaria.Functions;
 using SDBGraphics;
 using Sytaria.Misc;
 using Sytaria.Study;
-using Sytaria.Viewers;
 namespace Sytaria.Functions
 {
     /// <summary>
@@ -387,7 +386,7 @@ namespace Sytaria.Functions
 
         private void menuArithmValuesAdd_Click(object sender, System.EventArgs e)
         {
-            this.listViewValues.InsertItem(ESDBListViewItemPosition.SELECTED);
+            this.listViewValues.InsertItem(ESDBListViewItemPosition.BEFORE);
             m_modified = true;
         }
 

@@ -9,9 +9,6 @@ namespace Sytaria.Functions
 	using Sytaria.Misc;
 	using SDBListView;
 	using SDBGraphics;
-	using Sytaria.Command;
-	using Sytaria.Resources;
-	using Sytaria.Report;
 	using Sytaria.Study;
 	using Sytaria.Utils;
 

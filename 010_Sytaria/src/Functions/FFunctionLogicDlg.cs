@@ -288,7 +288,7 @@ namespace Sytaria.Functions
 
         private void menuLogicValuesAdd_Click(object sender, EventArgs e)
         {
-            this.listViewValues.InsertItem(ESDBListViewItemPosition.DESCEND);
+            this.listViewValues.InsertItem(ESDBListViewItemPosition.BEFORE);
             m_modified = true;
         }
 

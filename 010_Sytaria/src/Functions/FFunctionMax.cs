@@ -255,17 +255,17 @@ namespace Sytaria.Functions
 			// The current choice is preselected only if its name still resolves in the study.
 			if (author != "" && m_study.variablesHT.ContainsKey(author))
 			{
-				// Without levels only scalar variables are offered. With levels, scalars by period
-				// are offered too. Both restrict the choice to individual or period level.
+				// Without levels only variables with several occurrences are offered. With levels,
+				// the other dimensions are offered too, and the level rule is ALL.
 				if (m_variable.study.hasLevels == false)
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, author, types, (byte) EVariableSubType.SCALAR, ((byte) EVariableLevel.INDIVIDUAL) | ((byte) EVariableLevel.PERIOD));
+					f = new FChooseVariable(m_variable, author, types, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
 				}
 				else
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, author, types, (byte) (EVariableSubType.SCALAR | EVariableSubType.SCALAR_BY_PERIOD), ((byte) EVariableLevel.INDIVIDUAL) | ((byte) EVariableLevel.PERIOD));
+					f = new FChooseVariable(m_variable, author, types, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
 				}
 			}
 			else
@@ -273,12 +273,12 @@ namespace Sytaria.Functions
 				if (m_variable.study.hasLevels == false)
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, types, (byte) EVariableSubType.SCALAR, ((byte) EVariableLevel.INDIVIDUAL) | ((byte) EVariableLevel.PERIOD));
+					f = new FChooseVariable(m_variable, types, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
 				}
 				else
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, types, (byte) (EVariableSubType.SCALAR | EVariableSubType.SCALAR_BY_PERIOD), ((byte) EVariableLevel.INDIVIDUAL) | ((byte) EVariableLevel.PERIOD));
+					f = new FChooseVariable(m_variable, types, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
 				}
 			}
 

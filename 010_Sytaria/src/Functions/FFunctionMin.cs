@@ -216,18 +216,18 @@ namespace Sytaria.Functions
 
 			if ("" != name && m_study.variablesHT.ContainsKey(name))
 			{
-				// With study levels, only the current and upper levels are offered.
+				// With study levels, the other dimensions are offered too; the level rule is ALL.
 				if (! m_variable.study.hasLevels)
-					dialog = new FChooseVariable(m_variable, name, choices, EStudyLevel.DefaultFilter, FChooseVariable.DEFAULT_LEVEL);
+					dialog = new FChooseVariable(m_variable, name, choices, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
 				else
-					dialog = new FChooseVariable(m_variable, name, choices, EStudyLevel.CurrentAndUpper, FChooseVariable.DEFAULT_LEVEL);
+					dialog = new FChooseVariable(m_variable, name, choices, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
 			}
 			else
 			{
 				if (!m_variable.study.hasLevels)
-					dialog = new FChooseVariable(m_variable, choices, EStudyLevel.DefaultFilter, FChooseVariable.DEFAULT_LEVEL);
+					dialog = new FChooseVariable(m_variable, choices, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
 				else
-					dialog = new FChooseVariable(m_variable, choices, EStudyLevel.CurrentAndUpper, FChooseVariable.DEFAULT_LEVEL);
+					dialog = new FChooseVariable(m_variable, choices, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
 			}
 
 			if (DialogResult.OK == dialog.ShowDialog())

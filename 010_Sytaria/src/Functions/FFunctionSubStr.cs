@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using SDBListView;
 using System.Collections;
-using Sytaria.Common;
 using Sytaria.Misc;
 using Sytaria.Study;
 
@@ -563,11 +562,11 @@ namespace Sytaria.Functions
 			// Otherwise the chooser opens without a selection.
 			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)ESet.is_time_axis, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)ESet.is_time_axis, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 
 			if (dialogChooseVariable.ShowDialog() == DialogResult.OK)
@@ -609,11 +608,11 @@ namespace Sytaria.Functions
 			FChooseVariable dialogChooseVariable;
 			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)ESet.is_numeric, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)ESet.is_numeric, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 
 			if (dialogChooseVariable.ShowDialog() == DialogResult.OK)
@@ -647,11 +646,11 @@ namespace Sytaria.Functions
 			FChooseVariable dialogChooseVariable;
 			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)ESet.is_numeric, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)ESet.is_numeric, (int)ERanks.not_rank);
+				dialogChooseVariable=new FChooseVariable(m_variable,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 
 			if (dialogChooseVariable.ShowDialog() == DialogResult.OK)

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Sytaria.Study;
 using Sytaria.Misc;
-using Sytaria.ListView;
 
 namespace Sytaria.Functions
 {

@@ -333,14 +333,14 @@ namespace Sytaria.Functions
 			if ("" != selectedVar && m_study.variablesHT.ContainsKey(selectedVar))
 			{
 				dlg = new FChooseVariable(m_variable, selectedVar, allowedTypes,
-					(int)FChooseVariableScope.TABTABLE,
-					(int)FChooseVariableFlags.NONE);
+					(int)EDimensionConstraint.MULTIPLE,
+					(int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
 				dlg = new FChooseVariable(m_variable, allowedTypes,
-					(int)FChooseVariableScope.TABTABLE,
-					(int)FChooseVariableFlags.NONE);
+					(int)EDimensionConstraint.MULTIPLE,
+					(int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 
 			if (dlg.ShowDialog() == DialogResult.OK)
@@ -378,14 +378,14 @@ namespace Sytaria.Functions
 			if ("" != selectedVar && m_study.variablesHT.ContainsKey(selectedVar))
 			{
 				dlg = new FChooseVariable(m_variable, selectedVar, allowedTypes,
-					(int)FChooseVariableScope.TABINDEX,
-					(int)FChooseVariableFlags.NONE);
+					(int)EDimensionConstraint.COMPATIBLE,
+					(int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
 				dlg = new FChooseVariable(m_variable, allowedTypes,
-					(int)FChooseVariableScope.TABINDEX,
-					(int)FChooseVariableFlags.NONE);
+					(int)EDimensionConstraint.COMPATIBLE,
+					(int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 
 			if (dlg.ShowDialog() == DialogResult.OK)

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using Sytaria.Misc;
-using Sytaria.ListView;
 using Sytaria.Requests;
 using Sytaria.Study;
-using Sytaria.UISDBFunctions;
 
 namespace Sytaria.Functions {
     /// <summary>
@@ -307,8 +305,7 @@ namespace Sytaria.Functions {
             foreach (object o in m_filters.Keys) {
                 ((SDBListView.SDBListViewColumnFilter)m_filters[o]).current = null;
             }
-            // The stored level constraint is passed instead of the levelConstraint argument.
-            Reload(v, typesOK, dimensionConstraint, m_levelConstraint);
+            Reload(v, typesOK, dimensionConstraint, levelConstraint);
         }
     }
 }

@@ -3,14 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Sytaria.Functions;
-using Sytaria.Generics.Collections;
-using Sytaria.Generics.Collections.Specialized;
 using Sytaria.Misc;
 using Sytaria.Models;
-using Sytaria.Rescut.Scenarios;
 using Sytaria.Study;
-using Sytaria.Tasks;
-using Sytaria.Tasks.Persistance;
 using Sytaria.Utils;
 /* USES END */
 

@@ -9,7 +9,7 @@ namespace Sytaria.Functions
 		
 
 	
-		public SDBConstDisplayWrapper(SDBListView.SDBListView listView, System.Collections.IList data, SDBListViewItemTemplate template):base(listView, data, template)
+		public SDBConstDisplayWrapper(global::SDBListView.SDBListView listView, System.Collections.IList data, SDBListViewItemTemplate template):base(listView, data, template)
 		{
 
 		

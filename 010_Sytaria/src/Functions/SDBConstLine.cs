@@ -2,7 +2,6 @@ namespace Sytaria.Functions
 {
 	using System;
 	using System.Xml;
-    using Sytaria.Exceptions;
 	using Sytaria.Misc;
     using Sytaria.Study;
 	using Sytaria.Utils;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Data.OleDb;
 using System.Text.RegularExpressions;
-using Sytaria.Processing;
 using Sytaria.Study;
 
 namespace Sytaria.Functions
@@ -475,8 +474,8 @@ namespace Sytaria.Functions
 
 		#region Array functions
 		/// <summary>
-		/// Sorts the list, drops nulls and repeats, and compacts it in place. For example, {3,
-		/// null, 1, 3} becomes {1, 3}.
+		/// Sorts the list, drops nulls, zeros, int.MinValue and repeats, and compacts it in place.
+		/// For example, {3, null, 0, 1, 3} becomes {1, 3}.
 		/// </summary>
 		protected void ArrayToSet(ArrayList a)
 		{
@@ -488,9 +487,8 @@ namespace Sytaria.Functions
 			{
 				if (a[index]!=null)
 				{
-					// This test is true for every int, because no value equals both 0 and
-					// int.MinValue. As a result, zeros and int.MinValue are kept.
-					if (((int)a[index]!=0) || 	 
+					// Zeros and int.MinValue are dropped as well.
+					if (((int)a[index]!=0) && 	 
 						((int)a[index]!=int.MinValue))
 					{
 						if (target>0) 

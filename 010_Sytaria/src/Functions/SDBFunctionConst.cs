@@ -5,7 +5,6 @@ namespace Sytaria.Functions
 	using System.Xml;
 	using System.Collections;
 	using System.Windows.Forms;
-    using Sytaria.Exceptions; 
     using Sytaria.Misc;
     using Sytaria.Study;
 	using Sytaria.Utils;

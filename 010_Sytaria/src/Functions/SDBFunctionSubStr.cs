@@ -5,7 +5,6 @@ using System.Xml;
 using Sytaria.Study;
 using Sytaria.Misc;
 using Sytaria.Utils;
-using Sytaria.ListView;
 
 namespace Sytaria.Functions
 {

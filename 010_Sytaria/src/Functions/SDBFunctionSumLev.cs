@@ -5,7 +5,6 @@ using System.Collections;
 using Sytaria.Study;
 using Sytaria.Misc;
 using Sytaria.Utils;
-using Sytaria.ListView;
 
 namespace Sytaria.Functions
 {

@@ -4,7 +4,6 @@ using System.Resources;
 using System.Xml;
 using System.Reflection;
 using Sytaria.Utils;
-using Sytaria.Utils.TEF;
 using Sytaria.Study;
 
 namespace Sytaria.Functions

@@ -9,7 +9,7 @@ namespace Sytaria.Functions
     /// List view for the constants dialog. Variable must be set before rows are added, because
     /// NewTag reads its type.
     /// </summary>
-    public class SDBListViewConstValues : SDBListView.SDBListView
+    public class SDBListViewConstValues : global::SDBListView.SDBListView
 	{
         private SDBVariable m_variable;
          

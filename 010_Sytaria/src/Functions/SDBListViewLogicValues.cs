@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using Sytaria.Study;
 using Sytaria.Utils;
-using Sytaria.Utils.TEF;
 
 namespace Sytaria.Functions
 {

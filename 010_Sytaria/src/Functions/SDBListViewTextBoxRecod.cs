@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
-using Sytaria.List;
 using Sytaria.Misc;
 using Sytaria.Utils;
 using SDBListView;

@@ -1,4 +1,3 @@
-using Sytaria.List;
 using Sytaria.Misc;
 using Sytaria.Study;
 using System;

@@ -361,22 +361,22 @@ namespace Sytaria.Functions
             switch (type)
             {
                 case EVariableType.BASE:
-                    return ECPLValueType.CPL_VALUE_NA;
+                    return ECPLValueType.NONE;
 
                 case EVariableType.SIMPLE:
-                    return ECPLValueType.CPL_VALUE_INT;
+                    return ECPLValueType.SIMPLE;
 
                 case EVariableType.TEXT:
-                    return ECPLValueType.CPL_VALUE_STRING;
+                    return ECPLValueType.TEXT;
 
                 case EVariableType.NUMERIC:
-                    return ECPLValueType.CPL_VALUE_REAL;
+                    return ECPLValueType.QUANTITY;
 
                 case EVariableType.MULTIPLE:
-                    return ECPLValueType.CPL_VALUE_BITSET;
+                    return ECPLValueType.MULTIPLE;
 
                 default:
-                    return ECPLValueType.CPL_VALUE_UNKNOWN;
+                    return ECPLValueType.NONE;
             }
         }
 

@@ -3,8 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Security;
 using System.Security.Cryptography;
 using Sytaria.Misc;
-using Sytaria.Text;
-using Sytaria.UI;
 /* USES END */
 
 namespace Sytaria.Misc

@@ -28,7 +28,7 @@ namespace Sytaria.Misc
 			return MessageBox.Show(string.Format(message,values),title,MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question);
 		}
 
-		public static void DisplayError(string title,string key,string[] values)
+		public static void DisplayError(string title,string key,params string[] values)
 		{
 			string message=GetMessage(key);
 			string t=null;
@@ -54,7 +54,7 @@ namespace Sytaria.Misc
 			return MessageBox.Show(string.Format(message,values),title,MessageBoxButtons.YesNo,MessageBoxIcon.Warning);
 		}
 
-		public static void DisplayWarningOk(string title,string key,string[] values)
+		public static void DisplayWarningOk(string title,string key,params string[] values)
 		{
 			string message=GetMessage(key);
 			string t=null;
@@ -77,7 +77,7 @@ namespace Sytaria.Misc
 		/// With values, the resource text is used as a format string, so its placeholders must
 		/// match the array length.
 		/// </summary>
-		public static string GetMessage(string key,string[] values)
+		public static string GetMessage(string key,params string[] values)
 		{
 			string message="";
 			message=m_messages.GetString(key);

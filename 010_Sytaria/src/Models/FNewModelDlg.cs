@@ -3,14 +3,14 @@ using System.Windows.Forms;
 
 using Sytaria.Models;
 using Sytaria.Misc;
-using RALLARENListView;
+using SDBListView;
 
 namespace Sytaria.Models
 {
 	/// <summary>
 	/// Summary description for FNewModelDlg.
 	/// </summary>
-	public class FNewModelDlg : RALLARENExcelLikeDlg
+	public class FNewModelDlg : SDBExcelLikeDlg
 	{
 		private System.Windows.Forms.Label labelModelTitle;
 		private System.Windows.Forms.TextBox textBoxModelName;
@@ -22,13 +22,13 @@ namespace Sytaria.Models
 		private System.ComponentModel.Container components = null;
         private System.Windows.Forms.TextBox textBoxModelNumber;
 
-		private Sytaria.Study.RALLARENStudy m_study;
-		private RALLARENModel m_model = null;
+		private Sytaria.Study.SDBStudy m_study;
+		private SDBModel m_model = null;
 
 		/// <summary>
 		/// Null until OnOK succeeds, so callers should read it only after a successful close.
 		/// </summary>
-		public RALLARENModel model
+		public SDBModel model
 		{
 			get { return m_model; }
 		}
@@ -37,7 +37,7 @@ namespace Sytaria.Models
 		/// Constructor
 		/// </summary>
 		/// <param name="study"></param>
-		public FNewModelDlg(Sytaria.Study.RALLARENStudy study)
+		public FNewModelDlg(Sytaria.Study.SDBStudy study)
 		{
 			InitializeComponent();
 
@@ -236,7 +236,7 @@ namespace Sytaria.Models
 			// leading zeros, so "007" is treated as 7.
 			if (!int.TryParse(textBoxModelNumber.Text, out modelNumber) || m_study.ModelExists(modelNumber))
 			{
-				RALLARENMessages.DisplayError(textBoxModelNumber.Text, "Study.Errors.InvalidModelNumber", null);
+				SDBMessages.DisplayError(textBoxModelNumber.Text, "Study.Errors.InvalidModelNumber", null);
 				// None keeps the dialog open so the user can correct the number.
 				DialogResult = DialogResult.None;
 				textBoxModelNumber.Focus();

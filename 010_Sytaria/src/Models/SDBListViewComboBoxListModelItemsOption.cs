@@ -12,8 +12,7 @@ namespace Sytaria.Models
 		}
 
 		/// <summary>
-		/// Load uses the option's integer value as the index, so this order must follow the enum's
-		/// numeric values.
+		/// Load selects the item equal to the row's option, so this order is free of the enum's.
 		/// </summary>
 		public SDBListViewComboBoxListModelItemsOption() : base()
 		{
@@ -34,7 +33,7 @@ namespace Sytaria.Models
 
 		public override void Load(int line, int column, SDBListViewItemWrapper data)
 		{		
-			this.SelectedIndex = (int) ((SDBModelItem) data.data).option;
+			this.SelectedIndex = Items.IndexOf(((SDBModelItem) data.data).option);
 		}
 	}
 }

@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using SDBListView;
 
-using Sytaria.Storage;
 using Sytaria.Utils;
 
-using Sytaria.DBDefinition;
 using Sytaria.Misc;
 
 namespace Sytaria.Models

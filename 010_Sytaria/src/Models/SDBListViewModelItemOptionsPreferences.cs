@@ -2,7 +2,6 @@ using System.Collections;
 using System.Windows.Forms;
 using SDBListView;
 using Sytaria.Misc;
-using Sytaria.Storage;
 using Sytaria.Utils;
 
 namespace Sytaria.Models

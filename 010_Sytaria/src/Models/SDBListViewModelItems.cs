@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using SDBListView;
-using Sytaria.Storage;
 using Sytaria.Utils;
 
-using Sytaria.DBDefinition;
 
 namespace Sytaria.Models
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using SDBListView;
-using Sytaria.Storage;
 using Sytaria.Utils;
 using Sytaria.Study;
 

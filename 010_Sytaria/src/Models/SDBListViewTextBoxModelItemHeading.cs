@@ -2,10 +2,8 @@ using System.Windows.Forms;
 using System.Drawing;
 using SDBListView;
 
-using Sytaria.Storage;
 using Sytaria.Utils;
 
-using Sytaria.DBDefinition;
 
 namespace Sytaria.Models
 {

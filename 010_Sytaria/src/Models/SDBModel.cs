@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Xml;
-using Sytaria.Storage;
 using Sytaria.Utils;
 using Sytaria.Study;
 
@@ -202,9 +201,9 @@ namespace Sytaria.Models
 					break;
 			}
 
-			// When the new option cannot serve as a base (anything but B, C, NT, A or NB), bases
+			// When the new option cannot serve as a base (anything but T, C, NT, A or NB), bases
 			// pointing at this row are cleared.
-			if(modelItem.option != EModelItemOption.B && modelItem.option != EModelItemOption.C && modelItem.option != EModelItemOption.NT && modelItem.option != EModelItemOption.A && modelItem.option != EModelItemOption.NB)
+			if(modelItem.option != EModelItemOption.T && modelItem.option != EModelItemOption.C && modelItem.option != EModelItemOption.NT && modelItem.option != EModelItemOption.A && modelItem.option != EModelItemOption.NB)
 			{
 				foreach(SDBModelItem mi in m_items)
 				{
@@ -283,7 +282,7 @@ namespace Sytaria.Models
 
 		/// <summary>
 		/// Rebuilds the set of options in use and reports every row whose base is out of range, is
-		/// set on an M or NB row, or points at a row whose option is not A, C, NT, B or NB.
+		/// set on an M or NB row, or points at a row whose option is not A, C, NT, T or NB.
 		/// </summary>
 		public void Check()
 		{
@@ -303,7 +302,7 @@ namespace Sytaria.Models
 						(((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.A || 
 						((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.C || 
 						((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.NT || 
-						((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.B || 
+						((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.T || 
 						((SDBModelItem)m_items[mi.lbase-1]).option == EModelItemOption.NB)))
 					{
 						m_study.AddError(0, 0, mi, "Study.Errors.InvalidBase");

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Sytaria.Storage;
 using Sytaria.Utils;
 using Sytaria.Misc;
 

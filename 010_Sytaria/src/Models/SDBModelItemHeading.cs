@@ -1,4 +1,3 @@
-using Sytaria.Storage;
 using Sytaria.Utils;
 using Sytaria.SDBGraphics;
 using System.Xml;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Windows.Forms;
 using SDBListView;
-using Sytaria.Storage;
 using Sytaria.Utils;
 
 namespace Sytaria.Models

@@ -8,7 +8,6 @@ using Sytaria.Presentation.Data;
 using Sytaria.Requests;
 using Sytaria.SDBGraphics;
 using Sytaria.Utils;
-using Sytaria.ListView;
 
 
 namespace Sytaria.Presentation
@@ -296,6 +295,15 @@ namespace Sytaria.Presentation
 		private RadioButton radioButtonMeanTestCI;
 
 		private int m_mode;
+
+		/// <summary>
+		/// Values of mode: the general table panel or the page layout panel.
+		/// </summary>
+		public static class startupPage
+		{
+			public const int table = 0;
+			public const int page = 1;
+		}
 
 		/// <summary>
 		/// mode 0 shows the general table panel, mode 1 shows the page layout panel; any other

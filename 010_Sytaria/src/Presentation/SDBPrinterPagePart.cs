@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using Sytaria.Common;
 
 using Sytaria.Presentation.TableCells;
 

@@ -1,4 +1,3 @@
-using Sytaria.Common;
 
 using Sytaria.Presentation.TableCells;
 

@@ -10,13 +10,10 @@ using Microsoft.Win32;
 using SDBGraphics;
 
 
-using Sytaria.Common;
 using Sytaria.Requests;
 using Sytaria.Models;
 
 using Sytaria.Presentation.TableCells;
-using Sytaria.Presentation.TableCells.VHeaders;
-using Sytaria.Presentation.TableCells.HHeaders;
 
 namespace Sytaria.Presentation
 {

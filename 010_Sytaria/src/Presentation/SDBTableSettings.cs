@@ -8,7 +8,6 @@ using Sytaria.Requests;
 using Sytaria.SDBGraphics;
 using Sytaria.Utils;
 using Sytaria.Models;
-using Sytaria.SDBGraphics.Fonts;
 using SyneTia.Core;
 
 namespace Sytaria.Presentation
@@ -175,7 +174,7 @@ namespace Sytaria.Presentation
             int uWidth, int page, ref int from)
         {
             // Not used below.
-            int pageBreak = vCell.data.pageBreak;
+            bool pageBreak = vCell.data.pageBreak;
             int width = 0;
 
             int visibleChildWidth = 0;
@@ -291,7 +290,7 @@ namespace Sytaria.Presentation
             int page, ref int from)
         {
             // Not used below.
-            int pageBreak   = hCell.data.pageBreak;
+            bool pageBreak   = hCell.data.pageBreak;
             int height      = 0;
             if ((from <= 0) && (boundsH > 0) && hCell.visible)
             {

@@ -825,10 +825,10 @@ namespace Sytaria.Rectification
 
 							if (m_target == 1)
 							{
-								double ratio = (100 - reference.VO[reference.VO.Length - 1]) / 100;
+								double naRatio = (100 - reference.VO[reference.VO.Length - 1]) / 100;
 
 								for (int t2 = 0; t2 < reference.VR.Length - 1; t2++)
-									reference.VO[t2] *= ratio;
+									reference.VO[t2] *= naRatio;
 							}
 						}
 

@@ -53,7 +53,7 @@ namespace Sytaria.Reports
         {
             m_loading = true;
             textBoxTitle.Text = m_reportModel.Title;
-            foreach (var requestFolder in m_study.folders)
+            foreach (SDBRequestFolder requestFolder in m_study.folders)
             {
                 var listViewItem = new ListViewItem(requestFolder.title);
                 listViewItem.Checked = m_reportModel.IsFolderSelected(requestFolder);
@@ -82,7 +82,7 @@ namespace Sytaria.Reports
                 return;
 
             labelSelectedFolderTitle.Text = requestFolder.title;
-            foreach (var request in requestFolder.requests)
+            foreach (SDBRequest request in requestFolder.requests)
             {
                 var listViewItem = new ListViewItem(request.title);
                 listViewItem.Tag = request;

@@ -33,7 +33,7 @@ namespace Sytaria.Reports
         private void FPopulationDlg_Load(object sender, EventArgs e)
         {
             comboBoxSplitBy.Items.Clear();
-            foreach (var v in m_study.variables)
+            foreach (SDBVariable v in m_study.variables)
             {
                 // Only variables with one dimension and a format are offered for splitting.
                 if (v.dimension == 1 && v.HasFormat())

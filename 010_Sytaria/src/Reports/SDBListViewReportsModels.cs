@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using Sytaria.Misc;
 using Sytaria.Study;
-using Sytaria.ListView;
+using SDBListView;
 
 namespace Sytaria.Reports
 {

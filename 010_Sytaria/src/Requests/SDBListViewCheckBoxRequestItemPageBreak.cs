@@ -4,9 +4,7 @@ using Sytaria.Study;
 using Sytaria.Topics;
 using Sytaria.SDBGraphics;
 using Sytaria.Misc;
-using Sytaria.Gui;
 using Sytaria.Models;
-using Sytaria.Output;
 
 namespace Sytaria.Requests
 {

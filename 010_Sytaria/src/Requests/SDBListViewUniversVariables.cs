@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using SDBListView;
 using Sytaria.Misc;
 using Sytaria.Study;
-using Sytaria.Output;
 
 namespace Sytaria.Requests
 {

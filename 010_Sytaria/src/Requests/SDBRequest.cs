@@ -877,7 +877,7 @@ namespace Sytaria.Requests
 					|| m_vDefaultWeighting.dimension > 1 && occurence < 1
 					|| occurence > m_vDefaultWeighting.dimension)
 				{
-					this.study.AddError(0, 0, this, EErrorType.ERROR, "Study.Errors.InvalidWeighting");
+					this.study.AddError(0, 0, this, EErrorType.REQUESTWEIGHT, "Study.Errors.InvalidWeighting");
 					m_vDefaultWeighting = null;
 				}
 				else
@@ -1032,7 +1032,7 @@ namespace Sytaria.Requests
 					{
 						if (variable.type != EVariableType.BASE)
 						{
-							this.study.AddError(op.start, op.end, this, EErrorType.ERROR, "Study.Errors.InvalidUniverseVariableType", new string[] { op.start.ToString() });
+							this.study.AddError(op.start, op.end, this, EErrorType.REQUESTUNIVERSE, "Study.Errors.InvalidUniverseVariableType", new string[] { op.start.ToString() });
 						}
 						else if (subOccurence < 1 && variable.dimension > 1)
 						{
@@ -1048,7 +1048,7 @@ namespace Sytaria.Requests
 								SDBVariable vdimension = this.study.GetVariable(this.dimension.variable);
 								if (vdimension != null && vdimension.dimension != variable.dimension)
 								{
-									this.study.AddError(op.start, op.end, this, EErrorType.ERROR, "Study.Errors.InvalidDimension");
+									this.study.AddError(op.start, op.end, this, EErrorType.REQUESTUNIVERSE, "Study.Errors.InvalidDimension");
 								}
 							}
 						}
@@ -1067,7 +1067,7 @@ namespace Sytaria.Requests
 					}
 					else
 					{
-						this.study.AddError(op.start, op.end, this, EErrorType.ERROR, "Study.Errors.InvalidUniverseVariable", new string[] { op.start.ToString() });
+						this.study.AddError(op.start, op.end, this, EErrorType.REQUESTUNIVERSE, "Study.Errors.InvalidUniverseVariable", new string[] { op.start.ToString() });
 					}
 				}
 				else
@@ -1227,7 +1227,7 @@ namespace Sytaria.Requests
 			if (strings.Count == 0)
 			{
 				vBlock = NewBlock(strings, null, null, null, null);
-				vBlock.AddString(1, null);
+				vBlock.AddString(1, null, null, null);
 			}
 
 			switch (type)

@@ -1,5 +1,5 @@
 using Sytaria.Study;
-using SDBListView = Sytaria.ListView.SDBListView;
+using SDBListView;
 
 namespace Sytaria.Requests
 {

@@ -1,6 +1,5 @@
 using System.Collections;
-using SDBListView = Sytaria.ListView.SDBListView;
-using SDBTypes = Sytaria.Misc.SDBTypes;
+using SDBListView;
 using Sytaria.Study;
 
 

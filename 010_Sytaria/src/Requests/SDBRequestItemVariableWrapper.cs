@@ -3,7 +3,7 @@ using System;
 using Sytaria.Misc;
 using Sytaria.Study;
 using Sytaria.Utils;
-using SDBListView = Sytaria.ListView.SDBListView;
+using SDBListView;
 
 namespace Sytaria.Requests
 {

@@ -1,5 +1,5 @@
 using System.Collections;
-using SDBListView = Sytaria.ListView.SDBListView;
+using SDBListView;
 
 namespace Sytaria.Requests
 {

@@ -1,4 +1,4 @@
-using SDBListView = Sytaria.ListView.SDBListView;
+using SDBListView;
 
 namespace Sytaria.Requests
 {

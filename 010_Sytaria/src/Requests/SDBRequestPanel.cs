@@ -7,7 +7,7 @@ using Sytaria.Presentation;
 using Sytaria.Study;
 
 using SDBGraphics;
-using SDBListView = Sytaria.ListView.SDBListView;
+using SDBListView;
 
 namespace Sytaria.Requests
 {

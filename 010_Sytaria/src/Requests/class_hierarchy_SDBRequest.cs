@@ -557,7 +557,7 @@ namespace Sytaria.Requests
                 start,
                 end,
                 m_request,
-                Misc.EErrorType.BAD_UNIVERSE_EXPRESSION,
+                Misc.EErrorType.REQUESTUNIVERSE,
                 key,
                 values);
         }

@@ -25,7 +25,7 @@ namespace SDBListView {
 		public override DialogResult Click(int colX, int colWidth, int mx, int my, int line, int column, SDBListViewItemWrapper data)
 		{
 			if(null != data)
-				data.listView.InsertItem(ESDBListViewItemPosition.EDGE);
+				data.listView.InsertItem(ESDBListViewItemPosition.AFTER);
 			return DialogResult.OK;
 		}
 	}

@@ -1,7 +1,7 @@
 using System.Resources;
 using System.Windows.Forms;
 
-using SDBGraphics;
+using Sytaria.SDBGraphics;
 
 namespace SDBListView {
 	public class SDBListViewNewHeaderTemplate : SDBListViewItemTemplate {

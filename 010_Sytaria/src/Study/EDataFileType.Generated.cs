@@ -6,9 +6,6 @@ using Sytaria.Functions;
 using Sytaria.Misc;
 using Sytaria.Models;
 using Sytaria.Study;
-using Sytaria.Study.Coding;
-using Sytaria.Tasks;
-using Sytaria.Tasks.Persistance;
 using Sytaria.Utils;
 /* USES END */
 

@@ -4,7 +4,6 @@ using System.Security;
 using System.Security.Cryptography;
 using Sytaria.Misc;
 using Sytaria.Study;
-using Sytaria.Study.Coding;
 /* USES END */
 
 namespace Sytaria.Study

@@ -175,12 +175,12 @@ namespace Sytaria.Study
                                     // If the label set cannot be fetched, recoding is left out; a
                                     // label whose values do not parse as an integer does not
                                     // exclude it, since that exception is swallowed.
-                                    SDBLabel[] lar = m_variable.study.GetLabels(m_variable.labels);
-                                    foreach (SDBLabel l in lar)
+                                    SDBLabels lar = m_variable.study.GetLabels(m_variable.labels);
+                                    foreach (SDBLabel label in lar)
                                     {
                                         try
                                         {
-                                            int.Parse(l.values);
+                                            int.Parse(label.values);
                                         }
                                         catch (Exception)
                                         {

@@ -464,7 +464,7 @@ namespace Sytaria.Study
 
 		private void menuItemLabelsInsert_Click(object sender, System.EventArgs e)
 		{
-			listViewFormatItems.InsertItem(ESDBListViewItemPosition.END);			
+			listViewFormatItems.AddItem();			
 		}
 
 		private void menuItemLabelsDuplicate_Click(object sender, System.EventArgs e)
@@ -654,7 +654,7 @@ namespace Sytaria.Study
 		private void menuItemLabelsAdd_Click(object sender, System.EventArgs e)
 		{
 			
-			listViewFormatItems.InsertItem(ESDBListViewItemPosition.END);					
+			listViewFormatItems.AddItem();					
 		}
 		#endregion
 	

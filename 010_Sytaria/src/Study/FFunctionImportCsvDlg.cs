@@ -634,7 +634,7 @@ namespace Sytaria.Study
         {
             // m_variable must be set here before ShowDialog, because the Load handler reads its
             // study and run.
-            this.m_variable = (SDBVariable)((SDBListView.SDBListViewItemWrapper)v).data;
+            this.m_variable = (SDBVariable)((SDBListViewItemWrapper)v).data;
             return base.ShowDialog();
         }
 

@@ -9,7 +9,7 @@ namespace Sytaria.Study
 	/// <summary>
 	/// Summary description for FLabelsImportOverrideDlg.
 	/// </summary>
-	public class FLabelsImportOverrideDlg : System.Windows.Forms.Form
+	public class FLabelsImportOverrideDlg : FImportOverrideDlg
 	{
 		private System.Windows.Forms.Label labelErrorMsg;
 		private System.Windows.Forms.Button buttonOK;
@@ -33,9 +33,9 @@ namespace Sytaria.Study
 		public const int IGNORE = 1;
 		public const int OVERRIDE = 2;
 		public const int RENAME = 3;
-		public int action
+		public EAction action
 		{
-			get{return m_action;}
+			get{return (EAction)m_action;}
 		}
 
 		public string name

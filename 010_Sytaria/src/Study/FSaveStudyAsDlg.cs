@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Sytaria.Misc;
-using Sytaria.Resources;
 
 //! Sytaria.Study namespace.
 namespace Sytaria.Study

@@ -9,7 +9,7 @@ namespace Sytaria.Study
 	/// <summary>
 	/// Summary description for VariableImportOrLinkOverrideDlg.
 	/// </summary>
-	public class FVariableImportOrLinkOverrideDlg : System.Windows.Forms.Form
+	public class FVariableImportOrLinkOverrideDlg : FImportOverrideDlg
 	{
 		private System.Windows.Forms.Label labelWarningMsg;
 		private System.Windows.Forms.Label labelVariableName;
@@ -35,11 +35,11 @@ namespace Sytaria.Study
 		private System.Windows.Forms.Label labelErrorMsg;
 		private System.ComponentModel.Container components;
 
-		public int action
+		public EAction action
 		{
 			get
 			{
-				return m_action;
+				return (EAction)m_action;
 			}
 		}
 

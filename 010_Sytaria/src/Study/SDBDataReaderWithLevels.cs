@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using Sytaria.Stats;
 using Sytaria.Utils;
 using Sytaria.Misc;
 

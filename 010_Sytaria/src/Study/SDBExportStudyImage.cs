@@ -9,7 +9,6 @@ using System.IO;
 using Sytaria.Misc;
 using Sytaria.Utils;
 using Sytaria.Requests;
-using Sytaria.Operations;
 
 namespace Sytaria.Study
 {
@@ -122,12 +121,12 @@ namespace Sytaria.Study
 		/// </summary>
 		public Boolean Export()
 		{
-			FExportStudyImageExecutionDlg dlg;
+			FRequestExecutionDlg dlg;
 			this._canceled = false;
 			this._started = false;
 			this._running = false;
 			this._processed = 0;
-			dlg = new FExportStudyImageExecutionDlg(this);
+			dlg = new FRequestExecutionDlg(this, Title);
 			return (dlg.ShowDialog() == DialogResult.OK);
 		}
 		/// <summary>
@@ -422,10 +421,10 @@ namespace Sytaria.Study
 		}
 		public void Load(XmlNode xmlExportRequest)
 		{
-			Date = xmlExportRequest.GetShortDate("date");
-			Title = xmlExportRequest.GetString("title");
-            UniverseName = xmlExportRequest.GetString("universeName");
-			ImageDirectory = xmlExportRequest.GetString("imageDirectory");
+			Date = SDBXmlReader.GetShortDate(xmlExportRequest, "date");
+			Title = SDBXmlReader.GetString(xmlExportRequest, "title");
+            UniverseName = SDBXmlReader.GetString(xmlExportRequest, "universeName");
+			ImageDirectory = SDBXmlReader.GetString(xmlExportRequest, "imageDirectory");
 			foreach (XmlNode child in xmlExportRequest.ChildNodes)
 			{
 				switch (child.Name)
@@ -446,7 +445,7 @@ namespace Sytaria.Study
 		{
 			foreach (XmlNode variableNode in xmlVariables)
 			{
-				String variableName = variableNode.GetString("name");
+				String variableName = SDBXmlReader.GetString(variableNode, "name");
 				SDBVariable variable = Study.GetVariableByKey(variableName);
 				if (variable != null)
 				{
@@ -458,7 +457,7 @@ namespace Sytaria.Study
 		{
 			foreach (XmlNode folderNode in xmlFolders)
 			{
-				String folderName = folderNode.GetString("name");
+				String folderName = SDBXmlReader.GetString(folderNode, "name");
 				SDBRequestFolder folder = Study.GetFolder(folderName);
 				if (folder != null)
 				{

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Text;
 using System.Xml;
 using System.Text.RegularExpressions;
-using Sytaria.Operations;
 using Sytaria.Utils;
 
 namespace Sytaria.Study
@@ -215,12 +214,12 @@ namespace Sytaria.Study
 		}
 		public void Load(XmlNode xmlFileStructureItem)
 		{
-			m_name = xmlFileStructureItem.GetString("name");
-			m_parent = xmlFileStructureItem.GetInt("parent");
-			m_recordTypes = xmlFileStructureItem.GetString("recordTypes");
-			m_from = xmlFileStructureItem.GetInt("from");
-			m_to = xmlFileStructureItem.GetInt("to");
-			m_writeIf = xmlFileStructureItem.GetString("writeIf");
+			m_name = SDBXmlReader.GetString(xmlFileStructureItem, "name");
+			m_parent = SDBXmlReader.GetInt(xmlFileStructureItem, "parent");
+			m_recordTypes = SDBXmlReader.GetString(xmlFileStructureItem, "recordTypes");
+			m_from = SDBXmlReader.GetInt(xmlFileStructureItem, "from");
+			m_to = SDBXmlReader.GetInt(xmlFileStructureItem, "to");
+			m_writeIf = SDBXmlReader.GetString(xmlFileStructureItem, "writeIf");
 		}
 		/// <summary>
 		/// Columns are 1-based and inclusive. Example: from=3, to=5 gives Substring(2, 3). The id

@@ -1,5 +1,4 @@
 using Sytaria.Utils;
-using Sytaria.Graphics;
 using Sytaria.Misc;
 using SDBListView;
 using Sytaria.SDBGraphics;

@@ -47,7 +47,7 @@ namespace Sytaria.Study
                 int newIndex = InsertItem(
                     new SDBListViewItemWrapper(
                     this, label, m_formatTemplate),
-                    ESDBListViewItemPosition.after);
+                    ESDBListViewItemPosition.AFTER);
 
                 // The row is inserted first because its index gives the position in the label
                 // collection.

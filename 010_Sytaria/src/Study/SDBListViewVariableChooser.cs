@@ -855,7 +855,7 @@ namespace Sytaria.Study
 			ArrayList variables = new System.Collections.ArrayList(); 
 			foreach (System.Windows.Forms.ListViewItem item in SelectedItems)
 			{
-				Sytaria.Study.SDBListView.SDBListViewItemWrapper wrapper = item.Tag as Sytaria.Study.SDBListView.SDBListViewItemWrapper; 
+				SDBListView.SDBListViewItemWrapper wrapper = item.Tag as SDBListView.SDBListViewItemWrapper; 
 
 				 variables.Add(new Sytaria.FrequencyTable.SDBVariableFrequencyTable(wrapper.data as Sytaria.Study.SDBVariable)); 
 			}
@@ -939,7 +939,7 @@ namespace Sytaria.Study
 
 			foreach (System.Windows.Forms.ListViewItem item in SelectedItems)
 			{
-				Sytaria.Study.SDBListView.SDBListViewItemWrapper wrapper = item.Tag as Sytaria.Study.SDBListView.SDBListViewItemWrapper; 
+				SDBListView.SDBListViewItemWrapper wrapper = item.Tag as SDBListView.SDBListViewItemWrapper; 
 				SDBVariable variable = (SDBVariable)wrapper.data; 
 
 				variable.Topic = topic;

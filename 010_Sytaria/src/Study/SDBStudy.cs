@@ -26,6 +26,16 @@ namespace Sytaria.Study
     /// </summary>
 	public class SDBStudy
 	{
+        // How a study is made (the mode FMain gives FNewStudyDlg): a new run or an import.
+        public const int NEW_RUN = 0;
+        public const int IMPORT_COSI = 1;
+        public const int IMPORT_CONVERSOFT = 2;
+        public const int IMPORT_SPSS = 3;
+        public const int IMPORT_QUANCEPT = 4;
+        public const int IMPORT_TRIPLES_XML_V11 = 5;
+        public const int IMPORT_TRIPLES_TXT = 6;
+        public const int IMPORT_EXCEL = 7;
+
         private bool m_isImage = false;
         /// <summary>
         /// Gets or sets a value indicating whether this instance is image.
@@ -2566,7 +2576,7 @@ namespace Sytaria.Study
         /// </summary>
         /// <param name="key">The key.</param>
         /// <param name="values">The values.</param>
-        public void AddError(string key, string[] values)
+        public void AddError(string key, params string[] values)
         {
             m_errors.Add(new SDBError(m_errors.Count + 1, key, values));
         }

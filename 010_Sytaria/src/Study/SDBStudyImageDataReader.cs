@@ -16,7 +16,7 @@ namespace Sytaria.Study
         public SDBStudyImageDataReader(SDBStudy study, BinaryReader imageReader, bool filterByFormats, Hashtable usedVariables) : base(study, imageReader, filterByFormats, usedVariables, BuildVariablesToSkip(study))
         {
             _variables = new List<SDBVariable>();
-            foreach (var variable in study.variables)
+            foreach (SDBVariable variable in study.variables)
             {
                 if (variable.IsReadOnly)
                 {
@@ -45,7 +45,7 @@ namespace Sytaria.Study
         private static Hashtable BuildVariablesToSkip(SDBStudy study)
         {
             var result = new Hashtable();
-            foreach (var variable in study.variables)
+            foreach (SDBVariable variable in study.variables)
             {
                 if (!variable.IsReadOnly)
                 {

@@ -91,7 +91,7 @@ namespace Sytaria.Study
             // its own.
             if (variable.dimension > 1)
             {
-                foreach (var variable1 in variable.occurences)
+                foreach (SDBVariable variable1 in variable.occurences)
                 {
                     WriteVariableToImage(variable1);
                 }

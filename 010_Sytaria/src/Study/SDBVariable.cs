@@ -1850,8 +1850,9 @@ namespace Sytaria.Study
 			{
 				if(variable != this && variable.run != null)
 				{
-					// The same htEnum is shared by every iteration, so names found in earlier
-					// variables stay in it for later ones.
+					// Each variable's names are collected afresh, so only its own uses count.
+					htEnum.Clear();
+					htOccu.Clear();
 					variable.run.Parameters(htEnum,htOccu);
 					if(htEnum.Contains(m_name) && !ht.Contains(variable.name))
 					{

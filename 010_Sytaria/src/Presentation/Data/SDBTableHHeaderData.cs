@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Sytaria.Models;
 using Sytaria.Study;
-using Sytaria.Database;
 using Sytaria.Requests;
 using System.Data.SqlClient;
 using System.Collections;

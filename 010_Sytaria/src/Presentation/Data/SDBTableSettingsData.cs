@@ -11,8 +11,6 @@ using Sytaria.Study;
 using Sytaria.Models;
 using Sytaria.Requests;
 using Sytaria.Presentation.TableCells;
-using SytaRia.Engine;
-using SytaRia.Engine.Modelisation;
 
 using SyneTia.Core;
 

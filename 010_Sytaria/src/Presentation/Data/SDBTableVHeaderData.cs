@@ -524,7 +524,7 @@ namespace Sytaria.Presentation.Data
 								}
 							}
 						}
-						if (cell.LMI.option == EModelItemOption.POURCENT)
+						if (cell.LMI.option == EModelItemOption.T)
 						{
 							if (cell.LMI.weight == false && PcentCell == null)
 							{
@@ -670,7 +670,7 @@ namespace Sytaria.Presentation.Data
 						}
 						// Only the first unweighted and the first weighted percent cell, and
 						// likewise for mean cells, within a table receive a summary label.
-						if (cell.LMI.option == EModelItemOption.POURCENT)
+						if (cell.LMI.option == EModelItemOption.T)
 						{
 							if (cell.LMI.weight == false && PcentCell == null)
 							{

@@ -11,10 +11,8 @@ using Sytaria.Utils;
 using SyneTia.Core;
 using SyneTia.Formatters;
 using Sytaria.Presentation.TableCells;
-using SyneTia.Formatters.new_convention;
 using Sytaria.Presentation.Expressions;
 using Sytaria.SDBGraphics;
-using SyneTia.Core.new_convention;
 
 namespace Sytaria.Presentation.Exports
 {
@@ -390,27 +388,27 @@ namespace Sytaria.Presentation.Exports
                             // a top border.
                             if (firstLabel)
                             {
-                                this._currentStyle.BorderTop = ESDBTableCellBorder.THICK_LINE;
+                                this._currentStyle.BorderTop = ESDBTableCellBorder.EXTERNAL;
                                 firstLabel = false;
                             }
                             else
                             {
-                                this._currentStyle.BorderTop = ESDBTableCellBorder.THIN_LINE;
+                                this._currentStyle.BorderTop = ESDBTableCellBorder.INTERNAL;
                             }
                         }
                         else
                         {
-                            this._currentStyle.BorderTop = ESDBTableCellBorder.NO_LINE;
+                            this._currentStyle.BorderTop = ESDBTableCellBorder.NONE;
                         }
 
                         // bottom
                         if (i + 1 == hCell.rowspan && index == printerHHeader.allCells.Count)
                         {
-                            this._currentStyle.BorderBottom = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderBottom = ESDBTableCellBorder.EXTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderBottom = ESDBTableCellBorder.NO_LINE;
+                            this._currentStyle.BorderBottom = ESDBTableCellBorder.NONE;
                         }
                         // The last argument is true when this is the last cell or the next cell
                         // has another parent. In that case the label's bottom border under a row
@@ -430,10 +428,10 @@ namespace Sytaria.Presentation.Exports
                     int lign_width = this._currentPage.hPart.tableHeaderData.heights[hCell.data.stage];
                     _writer.NewRow(lign_width.ToString());
 
-                    this._currentStyle.BorderTop = ESDBTableCellBorder.THICK_LINE;
-                    this._currentStyle.BorderBottom = ESDBTableCellBorder.NO_LINE;
-                    this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
-                    this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                    this._currentStyle.BorderTop = ESDBTableCellBorder.EXTERNAL;
+                    this._currentStyle.BorderBottom = ESDBTableCellBorder.NONE;
+                    this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
+                    this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
 
                     this._currentStyle.Background = hCell.GetBackground(printerHHeader);
 
@@ -441,10 +439,10 @@ namespace Sytaria.Presentation.Exports
                     {
                         _writer.SpanCols(indent, this._indentWidth, lign_width.ToString(), this._currentStyle);
 
-                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
                     }
 
-                    this._currentStyle.BorderRight = ESDBTableCellBorder.THICK_LINE;
+                    this._currentStyle.BorderRight = ESDBTableCellBorder.EXTERNAL;
 
                     _writer.NewCell(hCell.GetDisplayText(), width + hRest - indent, lign_width.ToString(), this._currentStyle, this.GetFontStyle(hCell, printerHHeader));
 
@@ -560,7 +558,7 @@ namespace Sytaria.Presentation.Exports
                     // label 1er niveau
                     _writer.SpanCols(1, (this._currentPage.hPart.uWidth - 5 * (this._currentPage.hPart.depth - 1)).ToString(), height, this._currentStyle);
 
-                    this._currentStyle.BorderBottom = ESDBTableCellBorder.NO_LINE;
+                    this._currentStyle.BorderBottom = ESDBTableCellBorder.NONE;
 
                     int i = 0;
                     foreach (SDBTableCell tCell in line)
@@ -574,39 +572,39 @@ namespace Sytaria.Presentation.Exports
 
                         if (tCell is SDBTableCellPaceHolder)
                         {
-                            this._currentStyle.BorderTop = ESDBTableCellBorder.NO_LINE;
+                            this._currentStyle.BorderTop = ESDBTableCellBorder.NONE;
                         }
                         else if (tCell is SDBTableTestLabelCell)
                         {
-                            this._currentStyle.BorderTop = ESDBTableCellBorder.THIN_LINE;
+                            this._currentStyle.BorderTop = ESDBTableCellBorder.INTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderTop = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderTop = ESDBTableCellBorder.EXTERNAL;
                         }
 
                         // A cell gets a thick left border when it starts a group or has non-test
                         // children. Cells over test labels get a thin one.
                         if (tCell.first)
                         {
-                            this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
                         }
                         else if (tCell.children.Count > 0 && !(tCell.children[0] is SDBTableTestLabelCell))
                         {
-                            this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderLeft = ESDBTableCellBorder.THIN_LINE;
+                            this._currentStyle.BorderLeft = ESDBTableCellBorder.INTERNAL;
                         }
 
                         if (i == line.Count)
                         {
-                            this._currentStyle.BorderRight = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderRight = ESDBTableCellBorder.EXTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                            this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
                         }
 
 
@@ -696,10 +694,10 @@ namespace Sytaria.Presentation.Exports
                     // border is then cleared so the count cell does not draw a second left edge.
                     if (firstField > 0)
                     {
-                        this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
                         this._writer.SpanCols(firstField, _currentStyle);
 
-                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
                     }
 
                     // The count spans from the first field column to the grid's last column. For
@@ -740,7 +738,7 @@ namespace Sytaria.Presentation.Exports
 
                     if (i != 0)
                     {
-                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
                     }
 
                     // Only the column at position colspan - 1 gets the caller's right border back.
@@ -750,7 +748,7 @@ namespace Sytaria.Presentation.Exports
                     }
                     else
                     {
-                        this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
                     }
 
                     switch (columnType)
@@ -837,7 +835,7 @@ namespace Sytaria.Presentation.Exports
                 {
                     if (i != 0)
                     {
-                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
                     }
 
                     if (i + 1 == colspan)
@@ -846,7 +844,7 @@ namespace Sytaria.Presentation.Exports
                     }
                     else
                     {
-                        this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                        this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
                     }
 
                     int columnType = cfgData.grid[i, index];
@@ -868,7 +866,7 @@ namespace Sytaria.Presentation.Exports
             // columns pads 2.
             if (colspan > cfgData.actualColumnsNumber)
             {
-                this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
                 this._currentStyle.BorderRight = save;
                 _writer.SpanCols(colspan - cfgData.actualColumnsNumber, this._currentStyle);
             }
@@ -895,18 +893,18 @@ namespace Sytaria.Presentation.Exports
             // début ligne
             _writer.NewRow(lign_width.ToString());
 
-            this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+            this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
             this._currentStyle.Background = hCell.GetBackground(printerHHeader);
 
             if (xat > 0)
             {
-                this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
+                this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
                 _writer.SpanCols(xat, this._indentWidth, lign_width.ToString(), this._currentStyle);
-                this._currentStyle.BorderLeft = ESDBTableCellBorder.NO_LINE;
+                this._currentStyle.BorderLeft = ESDBTableCellBorder.NONE;
             }
             else
             {
-                this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
+                this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
             }
 
 
@@ -921,11 +919,11 @@ namespace Sytaria.Presentation.Exports
                     ESDBTableCellBorder save = this._currentStyle.BorderBottom;
                     if (lastLine)
                     {
-                        this._currentStyle.BorderBottom = ESDBTableCellBorder.THICK_LINE;
+                        this._currentStyle.BorderBottom = ESDBTableCellBorder.EXTERNAL;
                     }
                     else
                     {
-                        this._currentStyle.BorderBottom = ESDBTableCellBorder.THIN_LINE;
+                        this._currentStyle.BorderBottom = ESDBTableCellBorder.INTERNAL;
                     }
                     _writer.NewCell(hCell.GetDisplayText(), (hRest - xat), hCell.rowspan, lign_width.ToString(), this._currentStyle, this.GetFontStyle(hCell, printerHHeader));
                     this._currentStyle.BorderBottom = save;
@@ -967,20 +965,20 @@ namespace Sytaria.Presentation.Exports
                         i++;
                         if (vCell.first)
                         {
-                            this._currentStyle.BorderLeft = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderLeft = ESDBTableCellBorder.EXTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderLeft = ESDBTableCellBorder.THIN_LINE;
+                            this._currentStyle.BorderLeft = ESDBTableCellBorder.INTERNAL;
                         }
 
                         if (i == this._vCells.Count)
                         {
-                            this._currentStyle.BorderRight = ESDBTableCellBorder.THICK_LINE;
+                            this._currentStyle.BorderRight = ESDBTableCellBorder.EXTERNAL;
                         }
                         else
                         {
-                            this._currentStyle.BorderRight = ESDBTableCellBorder.NO_LINE;
+                            this._currentStyle.BorderRight = ESDBTableCellBorder.NONE;
                         }
 
 
@@ -1086,13 +1084,13 @@ namespace Sytaria.Presentation.Exports
             switch (line.width)
             {
                 case 0:
-                    return ESDBTableCellBorder.NO_LINE;
+                    return ESDBTableCellBorder.NONE;
                 case 1:
-                    return ESDBTableCellBorder.THIN_LINE;
+                    return ESDBTableCellBorder.INTERNAL;
                 case 2:
-                    return ESDBTableCellBorder.THICK_LINE;
+                    return ESDBTableCellBorder.EXTERNAL;
                 default:
-                    return ESDBTableCellBorder.NO_LINE;
+                    return ESDBTableCellBorder.NONE;
             }
         }
 
@@ -1131,8 +1129,8 @@ namespace Sytaria.Presentation.Exports
             }
 
             SDBTableCellStyle style = new SDBTableCellStyle();
-            style.BorderTop = ESDBTableCellBorder.THIN_LINE;
-            style.BorderLeft = ESDBTableCellBorder.THIN_LINE;
+            style.BorderTop = ESDBTableCellBorder.INTERNAL;
+            style.BorderLeft = ESDBTableCellBorder.INTERNAL;
             style.Background = data.backColorData[0];
 
             SDBTable sdbtable = new SDBTable(data.actualLinesNumber, data.actualColumnsNumber);
@@ -1142,10 +1140,10 @@ namespace Sytaria.Presentation.Exports
             string width = string.Format("{0}%", (int)Math.Ceiling((double)100 / data.actualColumnsNumber));
             for (int i = 0; i < data.actualLinesNumber; i++)
             {
-                style.BorderBottom = (i + 1 == data.actualLinesNumber) ? ESDBTableCellBorder.THIN_LINE : ESDBTableCellBorder.NO_LINE;
+                style.BorderBottom = (i + 1 == data.actualLinesNumber) ? ESDBTableCellBorder.INTERNAL : ESDBTableCellBorder.NONE;
                 for (int j = 0; j < data.actualColumnsNumber; j++)
                 {
-                    style.BorderRight = (j + 1 == data.actualColumnsNumber) ? ESDBTableCellBorder.THIN_LINE : ESDBTableCellBorder.NO_LINE;
+                    style.BorderRight = (j + 1 == data.actualColumnsNumber) ? ESDBTableCellBorder.INTERNAL : ESDBTableCellBorder.NONE;
 
                     // found is true while no field sits at the position, which then gets an empty
                     // cell. When several fields share a position, the first visible one wins.

@@ -10,7 +10,7 @@ namespace Sytaria.Presentation.TableCells
     /// Label cell data with an extra indent tree, parentByIndent and childrenByIndent, kept apart
     /// from the structural parent and children.
     /// </summary>
-    public class SDBTableLabelCellData : SDBTableCellData
+    public class SDBTableLabelCellData : SDBTableModelItemCellData
     {
         /// <summary>
         /// A filtered label is never visible, whatever is set, because the setter only changes the
