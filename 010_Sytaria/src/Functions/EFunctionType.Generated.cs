@@ -55,6 +55,12 @@ namespace Sytaria.Functions
         POSSTR,
         IMPORTCSV,
         PROCEDURE,
-        TMUTS
+        TMUTS,
+        // Switched off by CotabReader; no function of these types is built here.
+        Cot,
+        Summary,
+        Slice,
+        ChartCrosstab,
+        ChartVariable
     }
 }

@@ -28,7 +28,7 @@ namespace Sytaria.Requests
 		{
 			m_requestItemWrapper = (SDBRequestItemWrapper) v;
 			
-			m_list = (SDBListViewRequestItems) m_requestItemWrapper.listView;
+			SetList((SDBListViewRequestItems) m_requestItemWrapper.listView);
 
 			listViewVariables.study = ((SDBRequestItem) m_requestItemWrapper.data).request.study;
 			listViewVariables.Items.Clear();
