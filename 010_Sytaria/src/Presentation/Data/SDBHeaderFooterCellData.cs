@@ -198,7 +198,7 @@ namespace Sytaria.Presentation.Data
 						{
 							// An opening marker without a closing bracket turns the rest of the
 							// expression into literal text.
-							SDBField field = new SDBFieldText(table, m_expression.Substring(indexIn));
+							SDBField field = new SDBFieldText(table, m_expression.Substring(pos));
 							m_fields.Add(field);
 							m_format += "{" + formatIndex++ + "}";
 							indexIn = m_expression.Length;
