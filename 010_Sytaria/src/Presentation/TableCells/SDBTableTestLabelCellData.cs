@@ -30,14 +30,22 @@ namespace Sytaria.Presentation.TableCells
 
         /// <summary>
         /// Sits one stage below its column cell and shares its empty flags, so it shows on the
-        /// same pages. It is not final: the column cell stays the data column.
+        /// same pages. Being the leaf under the column, it is the cell the data of that column is
+        /// drawn through, so it carries the column's index, model items and dynamic state; it is
+        /// not final, so the header still counts the column cell as the data column.
         /// </summary>
         public SDBTableTestLabelCellData(SDBTableCellData parent, int tableIndex, int column)
-            : base(parent, parent.stage + 1, false, null, parent.cellIndex, null)
+            : base(parent, parent.stage + 1, false, parent.expression, parent.cellIndex, null)
         {
             m_tableIndex = tableIndex;
             m_column = column;
             m_empty = parent.empty;
+            m_dynamic = parent.dynamic;
+            m_mi = parent.MI;
+            m_lmi = parent.LMI;
+            m_mi1 = parent.MI1;
+            m_mi2 = parent.MI2;
+            m_weighted = parent.Weighted;
         }
 
         public override SDBTableCell _TableCell(SDBTableCell parent)
