@@ -1112,7 +1112,7 @@ namespace Sytaria
         /// </summary>
         private void FStudyWorkbook_Deactivate(object sender, System.EventArgs e)
         {
-            ((FMain)this.TopLevelControl).HideWorkbookToolbar();
+            ((FMain)this.MdiParent).HideWorkbookToolbar();
             if (m_requestItemVariableEditor != null)
             {
                 m_requestItemVariableEditor.Close();

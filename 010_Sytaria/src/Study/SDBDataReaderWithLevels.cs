@@ -185,6 +185,7 @@ namespace Sytaria.Study
                         {
                           m_flush=true;
                           m_reader.PushBack(m_line); 
+                          m_lineno--;
                           RestoreVariables();
                           break;
                         }
@@ -230,6 +231,7 @@ namespace Sytaria.Study
                         {
                           m_flush=true;
                           m_reader.PushBack(m_line); 
+                          m_lineno--;
                           RestoreVariables();
                           break;
                         }

@@ -65,6 +65,7 @@ namespace Sytaria.Tests.Licensing
             while (reader.Read()) read++;
             reader.Close();
             File.Delete(file);
+            // One record a line: 120 lines in the file, 50 read.
             Assert.Equal(SDBSytariaLicense.maxLines(), read);
         }
     }
