@@ -43,5 +43,15 @@ namespace Sytaria.Tests.Core
             Assert.Equal("n=10", table.SelectSingleNode("Values/Value").InnerText);
             Assert.Equal("True", ((XmlElement)root.SelectNodes("IndexEntry")[1]).GetAttribute("final"));
         }
+
+        [Fact]
+        public void TheIndexStartsFromOneDefaultStylePerLevel()
+        {
+            SDBIndexStylesData styles = new SDBIndexStylesData();
+            styles.InitFromDefault();
+            Assert.Equal(4, styles.Count);
+            Assert.True(((Sytaria.SDBGraphics.SDBTextWithStyle)styles[0]).fontData.bold);
+            Assert.Equal(2, ((Sytaria.SDBGraphics.SDBTextWithStyle)styles[2]).indent);
+        }
     }
 }
