@@ -1108,11 +1108,14 @@ namespace Sytaria
 
         /// <summary>
         /// The toolbar belongs to the active workbook, so it is hidden when this window loses
-        /// focus. The floating request-item editor is closed at the same time.
+        /// focus. The floating request-item editor is closed at the same time. Mono raises this after
+        /// a newly shown workbook's Activated, so the toolbar that one set is kept.
         /// </summary>
         private void FStudyWorkbook_Deactivate(object sender, System.EventArgs e)
         {
-            ((FMain)this.MdiParent).HideWorkbookToolbar();
+            Form active = this.MdiParent.ActiveMdiChild;
+            if (active == null || active == this)
+                ((FMain)this.MdiParent).HideWorkbookToolbar();
             if (m_requestItemVariableEditor != null)
             {
                 m_requestItemVariableEditor.Close();

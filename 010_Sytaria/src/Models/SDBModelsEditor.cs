@@ -191,7 +191,13 @@ namespace Sytaria.Models
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Under Mono a context menu or the main toolbar takes the keyboard focus before its
+			// Click runs, so the list that had the focus last also counts as focused.
+			listViewModels.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewModels; };
+			listViewModelItems.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewModelItems; };
 		}
+
+		private SDBListView.SDBListView m_focusedList;
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -1031,9 +1037,9 @@ namespace Sytaria.Models
 		/// <returns>The active list, if any.</returns>
 		public SDBListView.SDBListView GetActiveList()
 		{
-			if (listViewModelItems.Focused) {
+			if (listViewModelItems.Focused || m_focusedList == listViewModelItems) {
 				return listViewModelItems;
-			} else if (listViewModels.Focused) {
+			} else if (listViewModels.Focused || m_focusedList == listViewModels) {
 				return listViewModels;
 			} else {
 				return null;

@@ -109,6 +109,9 @@ namespace Sytaria.Requests
 		public FRequestWeightingDlg(SDBRequest request)
 		{
 			InitializeComponent();
+			// Mono rescales a form that has an AutoScaleBaseSize when it loads, which would undo
+			// the width the request editor gives this drop-down.
+			this.AutoScale = false;
 
 			this.m_variable = request.weighting;
 

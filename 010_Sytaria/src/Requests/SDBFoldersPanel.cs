@@ -55,7 +55,13 @@ namespace Sytaria.Requests
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
+			// Under Mono a context menu or the main toolbar takes the keyboard focus before its
+			// Click runs, so the list that had the focus last also counts as focused.
+			listViewRequestFolders.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewRequestFolders; };
+			listViewFolderRequests.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewFolderRequests; };
 		}
+
+		private SDBListView.SDBListView m_focusedList;
 
 		/// <summary>
 		/// Null until the user first selects a folder.
@@ -587,9 +593,9 @@ namespace Sytaria.Requests
         /// </summary>
         public SDBListView.SDBListView GetActiveList()
         {
-            if (listViewRequestFolders.Focused)
+            if (listViewRequestFolders.Focused || m_focusedList == listViewRequestFolders)
                 return listViewRequestFolders;
-            if (listViewFolderRequests.Focused)
+            if (listViewFolderRequests.Focused || m_focusedList == listViewFolderRequests)
                 return listViewFolderRequests;
             return null;
         }
@@ -601,7 +607,7 @@ namespace Sytaria.Requests
         /// </summary>
         public void SelectedRequests(ArrayList selection)
         {
-            if (listViewRequestFolders.Focused )
+            if (listViewRequestFolders.Focused || m_focusedList == listViewRequestFolders)
             {
                 foreach (ListViewItem item in listViewRequestFolders.SelectedItems)
                 {
@@ -612,7 +618,7 @@ namespace Sytaria.Requests
                     }
                 }
             }
-            else if (listViewFolderRequests.Focused)
+            else if (listViewFolderRequests.Focused || m_focusedList == listViewFolderRequests)
             {
                 foreach (ListViewItem item in listViewFolderRequests.SelectedItems)
                 {

@@ -59,7 +59,13 @@ namespace Sytaria.Requests {
 
         public SDBRequestEditor() {
             InitializeComponent();
+            // Under Mono a context menu or the main toolbar takes the keyboard focus before its
+            // Click runs, so GetActiveList also accepts the list that had the focus last.
+            foreach (System.Windows.Forms.Control c in new System.Windows.Forms.Control[] { listViewRequestLines, listViewRequestColumns, listViewRequestPages, textBoxRequestName, textBoxRequestUniverse, textBoxRequestWeighting })
+                c.GotFocus += delegate(object s, System.EventArgs e) { m_focusedList = s as SDBListView; };
         }
+
+        private SDBListView m_focusedList;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -581,13 +587,13 @@ namespace Sytaria.Requests {
         /// </summary>
         public SDBListView GetActiveList() {
             if(panelRequestDetail.Visible) {
-                if(this.listViewRequestLines.Focused) {
+                if(this.listViewRequestLines.Focused || m_focusedList == this.listViewRequestLines) {
                     return this.listViewRequestLines;
                 }
-                else if(this.listViewRequestColumns.Focused) {
+                else if(this.listViewRequestColumns.Focused || m_focusedList == this.listViewRequestColumns) {
                     return this.listViewRequestColumns;
                 }
-                else if(this.listViewRequestPages.Focused) {
+                else if(this.listViewRequestPages.Focused || m_focusedList == this.listViewRequestPages) {
                     return this.listViewRequestPages;
                 }
             }

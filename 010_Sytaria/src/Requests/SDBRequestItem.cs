@@ -684,8 +684,9 @@ using Sytaria.Study;
                 Logger.Error("Variable is null", "C:\\Projects\\Dev\\Cotab\\Sytaria.Engine\\Requests\\SDBRequestItem.cs", "CheckStatic", 475);
             }
 
-            // Line items may leave the variable empty. A nested line item is valid only if the
-            // first page item names a variable, so the page list must not be empty.
+            // Line items and page items may leave the variable empty (a new request has two empty
+            // page items). A nested line item is valid only if the first page item names a
+            // variable, so the page list must not be empty.
             if(type == ESDBRequestItemType.LINE)
             {
                 if(v == null && m_variable != null && m_variable.Length > 0)
@@ -701,7 +702,7 @@ using Sytaria.Study;
                     }
                 }
             }
-            else if(v == null || m_vVariable == null)
+            else if((v == null || m_vVariable == null) && !(type == ESDBRequestItemType.PAGE && String.IsNullOrEmpty(m_variable)))
             {
                 study.errors.Add(new SDBError(study.errors.Count + 1, 0, 0, this, "Study.Errors.InvalidRequestItemVariable"));
             }
