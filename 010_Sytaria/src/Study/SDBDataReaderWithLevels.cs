@@ -25,6 +25,7 @@ namespace Sytaria.Study
     private   int               m_index;
 
     private   bool              m_filterByFormats;
+    private   bool              m_ended;        // Read has served the last record
 
     private   ArrayList         m_matchedFS=new ArrayList();
     private   string            m_filename;
@@ -92,6 +93,9 @@ namespace Sytaria.Study
           SDBCacheManager.CloseInMemoryCache(m_cacheWriter,m_study,m_filename);
         else
           m_cacheWriter.Close();
+        // A read left before the end (a canceled request) cached part of the data only.
+        if (!m_ended)
+          SDBCacheManager.ResetCache(m_study);
       }
     }
     
@@ -276,6 +280,7 @@ namespace Sytaria.Study
             else
             {
               ResetVariables();
+              m_ended=true;
               return false;
             }
           }

@@ -32,6 +32,10 @@ namespace Sytaria.Presentation.Exports
 				{
 					SDBTableSettings ds = (SDBTableSettings)item;
 					ds.BuildLogicalPages();
+					// The cell layouts are bounded here too, as for the other exports: a table
+					// never painted has no columns in them yet.
+					ds.data.MD.UpdateBounds();
+					ds.data.ND.UpdateBounds();
 					foreach (SDBPrinterPage dp in ds.logicalPages)
 					{
 						// The table is set to this page before the elementary tables and spans are

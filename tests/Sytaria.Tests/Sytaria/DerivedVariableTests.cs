@@ -1,0 +1,80 @@
+using System.Collections;
+using System.IO;
+using Sytaria.Functions;
+using Sytaria.Study;
+using Xunit;
+
+namespace Sytaria.Tests.SytariaApp
+{
+    // Variables computed from the data: a recode, an arithmetic function, logic functions (sets
+    // of codes through Postfix and HashedSet) and a CPL script (SDBScript run through
+    // SDBCPLScriptWrapper), set up as the function dialogs set them.
+    public class DerivedVariableTests
+    {
+        static SDBVariable Derived(SDBStudy study, string name, EVariableType type, EFunctionType function)
+        {
+            SDBVariable v = SmallStudy.Input(study, name, type, null);
+            v.SetFunction(function);
+            return v;
+        }
+
+        static ArrayList Range(double from, double to)
+        {
+            return new ArrayList { new ArrayList { from, to, "NUMERIC" } };
+        }
+
+        [Fact]
+        public void RecodeArithmeticLogicAndScriptVariablesComputeFromTheDataAndSurviveASave()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+
+            SDBVariable group = Derived(study, "AGEGRP", EVariableType.SIMPLE, EFunctionType.RECOD);
+            ((SDBFunctionRecod)group.run).RecodLines.Add(new SDBRecodLine("1", "Under 40", "AGE", "0-39", Range(0, 39)));
+            ((SDBFunctionRecod)group.run).RecodLines.Add(new SDBRecodLine("2", "40 and over", "AGE", "40-99", Range(40, 99)));
+
+            SDBVariable months = Derived(study, "MONTHS", EVariableType.NUMERIC, EFunctionType.ARITHM);
+            ((SDBFunctionArithm)months.run).ArithmLines.Add(new SDBArithmLine("AGE", "*"));
+            ((SDBFunctionArithm)months.run).ArithmLines.Add(new SDBArithmLine("12", "+"));
+
+            SDBVariable either = Derived(study, "EITHER", EVariableType.MULTIPLE, EFunctionType.LOGIC);
+            ((SDBFunctionLogic)either.run).LogicLines.Add(new SDBLogicLine("SEX", "OR"));
+            ((SDBFunctionLogic)either.run).LogicLines.Add(new SDBLogicLine("REGION", ""));
+            SDBVariable both = Derived(study, "BOTH", EVariableType.MULTIPLE, EFunctionType.LOGIC);
+            ((SDBFunctionLogic)both.run).LogicLines.Add(new SDBLogicLine("SEX", "AND"));
+            ((SDBFunctionLogic)both.run).LogicLines.Add(new SDBLogicLine("REGION", ""));
+
+            SDBVariable score = Derived(study, "SCORE", EVariableType.NUMERIC, EFunctionType.PROCEDURE);
+            ((SDBScript)score.run).Text = "{ SCORE = SEX * 100 + REGION }";
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            study.ResetScripts();
+            string expected = "1,300,101,1,1;1,408,202,2,2;2,540,101,1,1;1,228,202,2,2;2,804,102,1+2,NA;2,696,201,1+2,NA;";
+            Assert.Equal(expected, SmallStudy.ReadAll(study, "AGEGRP", "MONTHS", "SCORE", "EITHER", "BOTH"));
+            Assert.True(((SDBScript)score.run).ScriptEngine.Used.ContainsKey("REGION"));
+
+            Assert.True(study.SaveAs(dir, 2, "Derived"));
+            SDBStudy loaded = new SDBStudy(SDBStudy.FileName(dir, 2));
+            Assert.True(loaded.Check(), string.Join(" ", SmallStudy.Errors(loaded)));
+            loaded.ResetScripts();
+            Assert.Equal(expected, SmallStudy.ReadAll(loaded, "AGEGRP", "MONTHS", "SCORE", "EITHER", "BOTH"));
+        }
+
+        [Fact]
+        public void FunctionsThatCannotBuildAreReportedByCheck()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBVariable score = Derived(study, "SCORE", EVariableType.NUMERIC, EFunctionType.PROCEDURE);
+            ((SDBScript)score.run).Text = "{ SCORE = SEX * }";
+            SDBVariable months = Derived(study, "MONTHS", EVariableType.NUMERIC, EFunctionType.ARITHM);
+            ((SDBFunctionArithm)months.run).ArithmLines.Add(new SDBArithmLine("NOSUCH", "*"));
+            ((SDBFunctionArithm)months.run).ArithmLines.Add(new SDBArithmLine("12", "+"));
+
+            Assert.False(study.Check());
+            string[] errors = SmallStudy.Errors(study);
+            Assert.Equal(2, errors.Length);
+            Assert.StartsWith("SCORE => ", errors[0]);
+            Assert.StartsWith("MONTHS => ", errors[1]);
+        }
+    }
+}

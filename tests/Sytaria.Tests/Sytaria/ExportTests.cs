@@ -1,0 +1,65 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Sytaria.Presentation;
+using Sytaria.Requests;
+using Sytaria.Study;
+using Xunit;
+
+namespace Sytaria.Tests.SytariaApp
+{
+    // A request's table exported as the request viewer's Export does it (SDBTableSettings per
+    // request, SDBTableExporter asking for the file name in its save dialog).
+    public class ExportTests
+    {
+        [Fact]
+        public void TableOfARequestIsExportedToCsv()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SDBRequest request = RequestTests.Cross(study, "SEX", "REGION", "");
+            RequestTests.Execute(request);
+            string file = Path.Combine(dir, "table.csv");
+
+            Exception failure = null;
+            Thread ui = new Thread(() =>
+            {
+                try
+                {
+                    // Answers the save dialog (Mono's own form): file name box, then Save.
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                    timer.Interval = 200;
+                    timer.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Controls.OfType<Button>().Any(b => b.Text == "Save"));
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).Last().Text = file;
+                        dialog.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    };
+                    timer.Start();
+                    SDBTableSettings table = new SDBTableSettings();
+                    table.request = request;
+                    table.Init();
+                    new SDBTableExporter().Export(new ArrayList { table }, "CSV", (int)EReport.CSV, null);
+                    timer.Dispose();
+                }
+                catch (Exception e) { failure = e; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000));
+            Assert.Null(failure);
+            // Page title, column labels, then per row and cell line: stage, label, sub-line, and per
+            // column the cell's two fields (count, then the percentage, empty without a base).
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(";;;North;;South;;", lines[2]);
+            Assert.Equal("1;\"Male\";0;2;;1;;", lines[4]);
+            Assert.Equal("1;\"Female\";0;1;;2;;", lines[6]);
+        }
+    }
+}

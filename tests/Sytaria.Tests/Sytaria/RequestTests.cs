@@ -1,0 +1,83 @@
+using System;
+using System.Text;
+using System.Threading;
+using Sytaria.Requests;
+using Sytaria.Study;
+using Xunit;
+
+namespace Sytaria.Tests.SytariaApp
+{
+    // A request crossing two variables, run as the table editor's Execute item runs it
+    // (SDBStudy.ExecuteRequest -> FRequestExecutionDlg on the request's worker thread).
+    public class RequestTests
+    {
+        public static SDBRequest Cross(SDBStudy study, string line, string column, string universe)
+        {
+            SDBRequest request = study.AddRequest(study.AddFolder());
+            request.title = line + " by " + column;
+            request.universe = universe;
+            SDBRequestItem l = request.AddRequestItem(ESDBRequestItemType.LINE);
+            l.variable = line;
+            l.template = 1;
+            SDBRequestItem c = request.AddRequestItem(ESDBRequestItemType.COLUMN);
+            c.variable = column;
+            c.template = 1;
+            return request;
+        }
+
+        // Runs on a UI thread of its own, as the program does; the dialog closes itself.
+        public static void Execute(SDBRequest request)
+        {
+            Exception failure = null;
+            Thread ui = new Thread(() =>
+            {
+                try { request.study.ExecuteRequest(request); }
+                catch (Exception e) { failure = e; }
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(60000));
+            Assert.Null(failure);
+            Assert.Empty(SmallStudy.Errors(request.study));
+        }
+
+        // Page by page, one ";"-ended row per line string, counts of the column strings.
+        public static string Counts(SDBRequest request)
+        {
+            StringBuilder sb = new StringBuilder();
+            double[,,,] cube = request.cube;
+            for (int p = 0; p < cube.GetLength(0); p++)
+                for (int l = 0; l < cube.GetLength(2); l++)
+                {
+                    for (int c = 0; c < cube.GetLength(1); c++)
+                        sb.Append(c == 0 ? "" : ",").Append(cube[p, c, l, 0]);
+                    sb.Append(';');
+                }
+            return sb.ToString();
+        }
+
+        [Fact]
+        public void CrossOfTwoVariablesCountsTheRespondentsAndTheUniverseDropsSome()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBRequest all = Cross(study, "SEX", "REGION", "");
+            Execute(all);
+            // rows SEX 1, 2; columns REGION 1, 2
+            Assert.Equal("2,1;1,2;", Counts(all));
+
+            SDBRequest active = Cross(study, "SEX", "REGION", "ACTIVE");
+            Execute(active);
+            Assert.Equal("2,0;1,1;", Counts(active));
+        }
+
+        [Fact]
+        public void ARequestNamingAnUnknownVariableIsReportedAndNotRun()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBRequest request = Cross(study, "SEX", "NOSUCH", "");
+            study.ExecuteRequest(request);
+            Assert.Equal(new[] { "SEX by NOSUCH[1] => Invalid variable." }, SmallStudy.Errors(study));
+            Assert.Null(request.cube);
+        }
+    }
+}
