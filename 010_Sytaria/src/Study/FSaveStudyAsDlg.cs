@@ -238,7 +238,7 @@ namespace Sytaria.Study
 			this.AcceptButton = this.buttonOK;
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(496, 112);
+			this.ClientSize = new System.Drawing.Size(496, 136);
 			this.ControlBox = false;
 			this.Controls.Add(this.buttonStudyNumberGuess);
 			this.Controls.Add(this.labelStudyNumberWarning);
