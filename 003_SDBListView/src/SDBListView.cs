@@ -455,6 +455,10 @@ namespace SDBListView
             int column = GetColumnAt(e.X);
             if (item == null || column < 0)
                 return;
+            // Without FullRowSelect (and always under Mono) a click beside the row's label leaves
+            // it unselected: a plain click selects the row under the mouse.
+            if (!item.Selected && ModifierKeys == Keys.None)
+                SelectLine(item.Index);
             m_selectedColumn = column;
             SDBListViewItemWrapper data = item.Tag as SDBListViewItemWrapper;
             SDBListViewEditor editor = GetEditor(item.Index, column);
@@ -664,14 +668,15 @@ namespace SDBListView
                 Focus();
         }
 
-        private void SelectLine(int line)
+        private void SelectLine(int line, bool scroll = true)
         {
             if (line < 0 || line >= Items.Count)
                 return;
             SelectedItems.Clear();
             Items[line].Selected = true;
             Items[line].Focused = true;
-            EnsureVisible(line);
+            if (scroll)
+                EnsureVisible(line);
         }
 
         #endregion
@@ -804,7 +809,9 @@ namespace SDBListView
             ListViewItem item = new ListViewItem("");
             item.Tag = w;
             Items.Insert(index, item);
-            SelectLine(index);
+            // Only a row the user adds (the list has the focus) is scrolled to: rows a dialog
+            // loads leave the list at its top.
+            SelectLine(index, ContainsFocus);
             if (m_newTagEvent != null)
                 m_newTagEvent(this, EventArgs.Empty);
             return w;

@@ -35,9 +35,18 @@ namespace SDBListView
             Location = new Point(itemRect.X + 1, itemRect.Y + 1);
             Size = new Size(itemRect.Width - 1, itemRect.Height - 1);
             Text = text;
+            // A list view under Mono keeps its own item area above a child it shows again or
+            // reorders (BringToFront included), so a box that is hidden or not the last child is
+            // put back in, visible, which brings it on top.
+            Control parent = Parent;
+            if (parent != null && (!Visible || parent.Controls.GetChildIndex(this) != parent.Controls.Count - 1))
+            {
+                parent.Controls.Remove(this);
+                Visible = true;
+                parent.Controls.Add(this);
+            }
             Show();
             Focus();
-            this.BringToFront();
         }
         /// <summary>
         /// When the box loses focus, the edit is accepted, just as with Enter. Clearing Tag stops
@@ -61,7 +70,6 @@ namespace SDBListView
         {
             this.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.Size = new System.Drawing.Size(100, 300);
-            this.Visible = false;
 
             this.MouseDown += new MouseEventHandler(this.SDBTextBox_MouseDown);
             this.VisibleChanged += new EventHandler(this.SDBTextBox_VisibleChanged);

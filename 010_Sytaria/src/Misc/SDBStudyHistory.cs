@@ -70,9 +70,9 @@ namespace Sytaria.Misc
 
 		private static string GetFileName()
 		{
-			// CodeBase is a URI, and removing the scheme turns it into a local path.
-			return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase),
-				Environment.UserName+".history").Replace("file:\\","");
+			// CodeBase is a URI; its LocalPath is the plain local path.
+			return Path.Combine(Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath),
+				Environment.UserName+".history");
 		}
 
 		public static void Load()

@@ -41,6 +41,14 @@ namespace Sytaria.Tests.ListViewControl
             {
                 OnKeyPress(new KeyPressEventArgs(c));
             }
+
+            public void Click(int line, int column)
+            {
+                int x = 0, w = 0;
+                GetColumnSize(column, ref x, ref w);
+                Rectangle r = GetItemRect(line);
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x + w / 2, r.Y + r.Height / 2, 0));
+            }
         }
 
         readonly Form m_form = new Form();
@@ -112,6 +120,14 @@ namespace Sytaria.Tests.ListViewControl
             Assert.Equal("mouse", Cell(1, 1));
             Assert.Equal(2, m_list.SelectedIndices[0]);
 
+            // The next edit's box comes last among the list's children, the place that shows on top.
+            m_list.Type('x');
+            foreach (Control c in m_list.Controls)
+                if (c is SDBTextBox && c.Visible) box = (SDBTextBox)c;
+            Assert.Equal("x", box.Text);
+            Assert.Equal(m_list.Controls.Count - 1, m_list.Controls.GetChildIndex(box));
+            m_list.GetEditor(2, 1).ProcessKey(Keys.Escape);
+
             // A letter on a combo cell picks the first choice starting with it; space toggles a check box.
             m_list.SetSelectedColumn(2);
             m_list.Type('b');
@@ -173,6 +189,18 @@ namespace Sytaria.Tests.ListViewControl
             // Nothing found: Replace refuses and changes nothing.
             Assert.False(m_list.Replace(1, "lion"));
             Assert.Equal("black lion,grey dog,white cat,brown catfish", Column(1));
+        }
+
+        [Fact]
+        public void AClickSelectsTheRowUnderTheMouseWithoutFullRowSelect()
+        {
+            // The function dialogs' lists: a click beside the label leaves no row selected.
+            m_list.FullRowSelect = false;
+            m_list.SelectedItems.Clear();
+            m_list.Click(2, 2);
+            Assert.Equal(1, m_list.SelectedIndices.Count);
+            Assert.Equal(2, m_list.SelectedIndices[0]);
+            Assert.Equal(2, m_list.selectedColumn);
         }
 
         [Fact]
