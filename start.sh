@@ -10,6 +10,8 @@ esac
 prog=$1; shift
 exe=$dir/bin/Debug/net48/$prog.exe
 [ -f "$exe" ] || dotnet build $dir/$prog.csproj -nologo -v q -clp:ErrorsOnly
+# The program's folder is its working directory: export templates and preferences are there.
+cd "$(dirname "$exe")"; exe=$prog.exe
 export MONO_IOMAP=all
 if [ -z "${DISPLAY:-}" ]; then exec xvfb-run -a mono "$exe" "$@"; fi
 exec mono "$exe" "$@"

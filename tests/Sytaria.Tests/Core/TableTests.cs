@@ -49,7 +49,7 @@ namespace Sytaria.Tests.Core
         {
             SDBIndexStylesData styles = new SDBIndexStylesData();
             styles.InitFromDefault();
-            Assert.Equal(4, styles.Count);
+            Assert.Equal(6, styles.Count);
             Assert.True(((Sytaria.SDBGraphics.SDBTextWithStyle)styles[0]).fontData.bold);
             Assert.Equal(2, ((Sytaria.SDBGraphics.SDBTextWithStyle)styles[2]).indent);
         }
