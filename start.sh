@@ -8,6 +8,7 @@ case "${1:-}" in
   *) echo "usage: $0 Cotab|Conversotab|CotabReader [args]"; exit 2 ;;
 esac
 prog=$1; shift
+. ./setup.sh
 exe=$dir/bin/Debug/net48/$prog.exe
 [ -f "$exe" ] || dotnet build $dir/$prog.csproj -nologo -v q -clp:ErrorsOnly
 # The program's folder is its working directory: export templates and preferences are there.

@@ -3,14 +3,7 @@
 # Ends with one line "N passed, N failed"; exits non-zero on any failure.
 set -u
 cd "$(dirname "$0")"
-need=""
-command -v mono >/dev/null || need="$need mono-complete"
-[ -e /usr/lib/libgdiplus.so ] || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || need="$need libgdiplus"
-command -v xvfb-run >/dev/null || need="$need xvfb"
-command -v xauth >/dev/null || need="$need xauth"
-if [ -n "$need" ]; then
-  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null || { echo "install failed:$need"; echo "0 passed, 1 failed"; exit 1; }
-fi
+. ./setup.sh || { echo "0 passed, 1 failed"; exit 1; }
 if ! dotnet build Sytaria.sln -nologo -v q -clp:ErrorsOnly; then
   echo "build failed"; echo "0 passed, 1 failed"; exit 1
 fi
