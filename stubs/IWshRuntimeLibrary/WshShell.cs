@@ -1,42 +1,48 @@
+// Stand-in for the Windows Script Host shell object (the COM library IWshRuntimeLibrary), which
+// exists only on Windows. CreateShortcut reads the .lnk file itself (Shell Link binary format: the
+// LinkInfo's local or network path) and, like the COM object, hands back an object that casts to the
+// caller's IWshShortcut; of it, only TargetPath is answered, the one member its callers read.
 using System;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Text;
 
 namespace IWshRuntimeLibrary
 {
-	/// <summary>
-	/// The shell object the directory lists use to follow .lnk shortcuts. CreateShortcut reads the
-	/// shortcut file itself (Shell Link binary format: the LinkInfo's local or network path), so
-	/// shortcuts resolve without the Windows Script Host COM server, also under Mono.
-	/// </summary>
 	public class WshShell
 	{
 		public object CreateShortcut(string PathLink)
 		{
-			return new WshShortcut(PathLink);
+			return new WshShortcut(PathLink).GetTransparentProxy();
 		}
 	}
 
-	internal class WshShortcut : IWshShortcut
+	// IWshShortcut is declared by its caller (010_Sytaria/src/IWshRuntimeLibrary), so the shortcut is
+	// a proxy that casts to it, as a COM object does.
+	internal class WshShortcut : RealProxy, IRemotingTypeInfo
 	{
-		private readonly string m_fullName;
-		private string m_targetPath;
+		private readonly string m_targetPath;
 
-		public WshShortcut(string fullName)
+		public WshShortcut(string fullName) : base(typeof(MarshalByRefObject))
 		{
-			m_fullName = fullName;
 			m_targetPath = File.Exists(fullName) ? ReadTargetPath(File.ReadAllBytes(fullName)) : "";
 		}
 
-		public string FullName
+		public string TypeName { get; set; }
+
+		public bool CanCastTo(Type fromType, object o)
 		{
-			get { return m_fullName; }
+			return fromType.FullName == "IWshRuntimeLibrary.IWshShortcut";
 		}
 
-		public string TargetPath
+		public override IMessage Invoke(IMessage msg)
 		{
-			get { return m_targetPath; }
-			set { m_targetPath = value; }
+			IMethodCallMessage call = (IMethodCallMessage)msg;
+			if (call.MethodName == "get_TargetPath")
+				return new ReturnMessage(m_targetPath, null, 0, call.LogicalCallContext, call);
+			return new ReturnMessage(new NotSupportedException(call.MethodName), call);
 		}
 
 		/// <summary>
