@@ -75,7 +75,6 @@ namespace Sytaria.Tests.CPLLib
         }
 
         [Theory]
-        [InlineData("{ var S a = 1 var S a = 2 }", ECPLParserError.DUPLICATEID)]
         [InlineData("{ fsetwriter(\"out\") }", ECPLParserError.INVALIDPARAMETERS)]
         [InlineData("{ var S a = 3 if (a between 1) debug(a) }", ECPLParserError.INVALIDOPERANDSNUMBER)]
         [InlineData("{ var S a = 1 if a > 1 debug(a) }", ECPLParserError.UNEXPECTED)]

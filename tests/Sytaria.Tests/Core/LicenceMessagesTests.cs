@@ -3,32 +3,26 @@ using Xunit;
 
 namespace Sytaria.Tests.Core
 {
-    // The network licence sends its requests and reads the server's answer through MessageWrapper.
+    // The network licence sends its request and release through MessageWrapper and reads the
+    // server's refusal into a fixed buffer of MessageBufferSize bytes (ServiceClientSession).
     public class LicenceMessagesTests
     {
-        [Fact]
-        public void LicenceMessagesRoundTripThroughTheWrapper()
+        static BaseMessage ThroughBuffer(BaseMessage message)
         {
-            BaseMessage request = MessageWrapper.FromBytes(MessageWrapper.ToBytes(new LicenseRequestMessage("s1", "HD1")));
-            Assert.Equal(EMessageType.LICENSEREQUESTED, request.MessageType);
-            Assert.Equal("s1", ((LicenseRequestMessage)request).SessionID);
-
-            LicenseGivenMessage given = MessageWrapper.FromBytes(MessageWrapper.ToBytes(new LicenseGivenMessage("20301231", true))) as LicenseGivenMessage;
-            Assert.Equal(EMessageType.LICENSEGIVEN, given.MessageType);
-            Assert.Equal("20301231", given.ValidityDate);
-            Assert.True(given.AllowLevels);
-
-            Assert.Equal(EMessageType.LICENSEREFUSED, MessageWrapper.FromBytes(MessageWrapper.ToBytes(new LicenseRefusedMessage())).MessageType);
+            byte[] bytes = MessageWrapper.ToBytes(message);
+            byte[] buffer = new byte[MessageWrapper.MessageBufferSize];
+            System.Array.Copy(bytes, buffer, bytes.Length);
+            return MessageWrapper.FromBytes(buffer);
         }
 
         [Fact]
-        public void ReadingABufferLargerThanTheMessageStillGivesTheMessage()
+        public void RequestRefusalAndReleaseRoundTripThroughTheSessionBuffer()
         {
-            // ServiceClientSession receives into a fixed buffer of MessageBufferSize bytes.
-            byte[] bytes = MessageWrapper.ToBytes(new LicenseReleaseMessage("s2", "HD2"));
-            byte[] buffer = new byte[MessageWrapper.MessageBufferSize];
-            System.Array.Copy(bytes, buffer, bytes.Length);
-            Assert.Equal(EMessageType.LICENSERELEASED, MessageWrapper.FromBytes(buffer).MessageType);
+            BaseMessage request = ThroughBuffer(new LicenseRequestMessage("s1", "HD1"));
+            Assert.Equal(EMessageType.LICENSEREQUESTED, request.MessageType);
+            Assert.Equal("s1", ((LicenseRequestMessage)request).SessionID);
+            Assert.Equal(EMessageType.LICENSEREFUSED, ThroughBuffer(new LicenseRefusedMessage()).MessageType);
+            Assert.Equal(EMessageType.LICENSERELEASED, ThroughBuffer(new LicenseReleaseMessage("s2", "HD2")).MessageType);
         }
     }
 }

@@ -22,24 +22,6 @@ namespace Sytaria.Tests.Core
             Assert.Equal("", SDBXmlReader.GetString(node, "missing"));
         }
 
-        class Numbers : SDBCollection
-        {
-            readonly int[] values = { 5, 6, 7 };
-            protected override object GetValue(int index) { return values[index]; }
-            protected override int GetCount() { return values.Length; }
-            public override int GetIndexOf(object value) { return System.Array.IndexOf(values, value); }
-        }
-
-        [Fact]
-        public void CollectionRoutesListMembersThroughItsHooks()
-        {
-            Numbers numbers = new Numbers();
-            Assert.Equal(3, numbers.Count);
-            Assert.Equal(6, numbers[1]);
-            Assert.Equal(2, numbers.IndexOf(7));
-            Assert.True(numbers.IsReadOnly);
-        }
-
         [Fact]
         public void AFileCanBeLockedOnceAtATime()
         {

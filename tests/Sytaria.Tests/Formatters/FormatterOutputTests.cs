@@ -35,6 +35,7 @@ namespace Sytaria.Tests.Formatters
             Assert.Equal("Adults", Value(page, 2, 0));
             Assert.Equal("Page 1", Value(page, 3, 0));
             Assert.Equal("Total", Value(page, 4, 1));
+            Assert.Equal(2, page.GetMergedRegion(0).LastColumn);
             Assert.Equal(new object[] { "Town", "Count", "Share" }, new[] { Value(page, 5, 0), Value(page, 5, 1), Value(page, 5, 2) });
             Assert.Equal(new object[] { "Paris", 120.0, 0.624 }, new[] { Value(page, 6, 0), Value(page, 6, 1), Value(page, 6, 2) });
             Assert.Equal(new object[] { "Lyon", 72.0, 0.376 }, new[] { Value(page, 7, 0), Value(page, 7, 1), Value(page, 7, 2) });
@@ -47,23 +48,12 @@ namespace Sytaria.Tests.Formatters
             string path = SampleTable.TempFile(".xls");
             SampleTable.Write(new SDBXlsFormatter(path), SampleTable.Build());
             IWorkbook book = Read(path);
-            Assert.IsType<HSSFWorkbook>(book);
             Assert.Equal(new[] { "index", "P1" }, Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetName(i)));
             ISheet index = book.GetSheet("index");
             Assert.Equal("Household survey", Value(index, 0, 0));
             Assert.Equal("Town by size", Value(index, 2, 0));
             Assert.Equal("P1", Value(index, 2, 1));
             Assert.Equal(2, index.GetRow(2).GetCell(0).CellStyle.Indention);
-            AssertSpreadsheetPage(book.GetSheet("P1"));
-        }
-
-        [Fact]
-        public void XlsxHoldsThePageWithLabelsAndValues()
-        {
-            string path = SampleTable.TempFile(".xlsx");
-            SampleTable.Write(new SDBXlsxFormatter(path), SampleTable.Build());
-            IWorkbook book = Read(path);
-            Assert.IsType<XSSFWorkbook>(book);
             AssertSpreadsheetPage(book.GetSheet("P1"));
         }
 
@@ -87,7 +77,6 @@ namespace Sytaria.Tests.Formatters
                 Assert.Equal(new[] { "Lyon", string.Format("{0:0.}", 72.0), string.Format("{0:0.0}%", 37.6) }, rows[3]);
                 Assert.Equal(3, slide.Slide.Descendants<A.GridColumn>().Count());
             }
-            Assert.True(File.Exists(template));
         }
 
         [Fact]

@@ -13,12 +13,9 @@ namespace Sytaria.Tests.Licensing
     public class LicenceProviderTests
     {
         const int HttpPort = 47020, SocketPort = 47021;
-        static readonly object started = Start();
-
-        static object Start()
+        static LicenceProviderTests()
         {
             LicenseServer.Program.Start(HttpPort, SocketPort);
-            return new object();
         }
 
         [Fact]
@@ -46,7 +43,7 @@ namespace Sytaria.Tests.Licensing
             Assert.False(SDBSytariaLicense.isLicensed());
             Assert.Equal(50, SDBSytariaLicense.maxLines());
             Assert.Equal("123456", SDBSytariaLicense.CustomerID);
-            Assert.False(new SDBSytariaStandaloneLicenseProvider().AcquireLicense("123456", "code", "hd", "http://127.0.0.1:" + HttpPort));
+            Assert.False(new SDBSytariaStandaloneLicenseProvider().ReleaseLicense("123456", "code", "hd", "http://127.0.0.1:" + HttpPort));
         }
 
         [Fact]
