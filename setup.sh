@@ -14,7 +14,7 @@ if [ -n "$need" ]; then
   { apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null; } || { echo "install failed:$need"; return 1; }
 fi
 # The printer stand-in: a CUPS-PDF queue, added when no printer is listed.
-lpstat -r >/dev/null 2>&1 || { cupsd; sleep 1; }
+lpstat -r 2>/dev/null | grep -q 'is running' || { cupsd; sleep 2; }
 if ! lpstat -p 2>/dev/null | grep -q printer; then
   lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd && lpadmin -d PDF
 fi
