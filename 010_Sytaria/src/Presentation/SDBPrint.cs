@@ -438,6 +438,13 @@ namespace Sytaria.Presentation
 		/// </summary>
 		private void SDBPrintDocument_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
 		{
+			// Mono's printer graphics place and measure text in points whatever the page unit, lines in
+			// the page unit: points scaled to hundredths of an inch make both agree, as in the preview.
+			if (Type.GetType("Mono.Runtime") != null && !PrintController.IsPreview)
+			{
+				e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Point;
+				e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+			}
 			if (m_tableSettings != null)
 			{
 				if (m_firstPage)
