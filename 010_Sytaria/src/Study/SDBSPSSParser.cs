@@ -372,10 +372,10 @@ namespace Sytaria.Study
             public override void Copy(ref string buffer)
             {
                 SPSSIO.spssGetValueNumeric(m_handle, m_varHandle, ref m_varValue);
-                if (isMissing())
+                if (isMissing() || m_varValue == SPSSIO.spssSysmisVal())
                 {
-                    // A missing value becomes blanks of the full width, so later columns keep
-                    // their positions.
+                    // A missing value, user-defined or system-missing, becomes blanks of the full
+                    // width, so later columns keep their positions.
                     buffer += "".PadRight(m_length, ' ');
                     return;
                 }
