@@ -6,8 +6,7 @@ namespace SDBListView
 {
     /// <summary>
     /// Base of the small edit dialogs: an OK and a Cancel button docked at the bottom, Enter and
-    /// Escape working as in a sheet. OK closes the dialog only when OnOK accepts (a subclass may
-    /// also set DialogResult to None to keep it open).
+    /// Escape working as in a sheet. OK closes the dialog only when OnOK accepts.
     /// </summary>
     public class SDBExcelLikeDlg : System.Windows.Forms.Form
     {
@@ -91,14 +90,11 @@ namespace SDBListView
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            DialogResult = DialogResult.OK;
-            if (OnOK() && DialogResult == DialogResult.OK)
+            // Set only once OnOK accepted: under Mono a modal form closes as soon as it is set.
+            if (OnOK())
             {
+                DialogResult = DialogResult.OK;
                 Close();
-            }
-            else
-            {
-                DialogResult = DialogResult.None;
             }
         }
     }

@@ -43,6 +43,7 @@ namespace SDBListView
 
             m_lb = new ListBox();
             m_lb.Visible = false;
+            m_lb.MouseDown += new MouseEventHandler(this.DisplayFilter_MouseDown);
             m_lb.DoubleClick += new EventHandler(this.DisplayFilter_DoubleClick);
             m_lb.Leave += new EventHandler(this.DisplayFilter_Leave);
         }
@@ -83,12 +84,15 @@ namespace SDBListView
                 int sx = 0;
                 int w = 0;
                 m_list.GetColumnSize(m_index, ref sx, ref w);
-                m_lb.Parent = m_list;
                 m_lb.Location = new Point(sx, m_list.externalHeader.Height);
                 // The drop-down is eight items tall and as wide as the column, placed just below
                 // the header.
                 m_lb.Size = new Size(w, 8 * m_lb.GetItemHeight(0));
+                // Put in again, visible: a list view under Mono keeps its item area above a child
+                // it shows again.
+                m_lb.Parent = null;
                 m_lb.Show();
+                m_lb.Parent = m_list;
             }
         }
 
@@ -100,6 +104,15 @@ namespace SDBListView
         private void DisplayFilter_Leave(object sender, EventArgs e)
         {
             ((ListBox)sender).Hide();
+        }
+
+        /// <summary>
+        /// As under .NET, a click below the last choice selects the last one (Mono selects none).
+        /// </summary>
+        private void DisplayFilter_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (m_lb.IndexFromPoint(e.Location) == ListBox.NoMatches)
+                m_lb.SelectedIndex = m_lb.Items.Count - 1;
         }
 
         /// <summary>

@@ -110,13 +110,16 @@ namespace SDBListView
         }
 
         /// <summary>
-        /// Tab, Space, Left and Right accept the choice and Escape cancels; false is always
-        /// returned so the key is handled as usual afterwards.
+        /// Tab, Space, Left and Right accept the choice and Escape cancels; false is returned so
+        /// the key is handled as usual afterwards. Enter accepts and ends there.
         /// </summary>
         public override bool ProcessKey(Keys key)
         {
             switch (key)
             {
+                case Keys.Enter:
+                    Accept();
+                    return true;
                 case Keys.Tab:
                 case Keys.Space:
                 case Keys.Left:

@@ -19,6 +19,8 @@ namespace SDBListView
         private void InitializeComponent()
         {
             this.HorizontalScrollbar = true;
+            // A click on a choice takes it, as in a combo box.
+            this.Click += new EventHandler(this.SDBListViewComboBoxList_DoubleClick);
             this.DoubleClick += new EventHandler(this.SDBListViewComboBoxList_DoubleClick);
             this.Leave += new EventHandler(this.SDBListViewComboBoxList_Leave);
         }
