@@ -853,11 +853,11 @@ namespace SDBListView
         }
 
         /// <summary>
-        /// Imports rows from another study; only lists that hold study objects can.
+        /// Imports rows from another study; only lists that hold study objects can, the others do
+        /// nothing.
         /// </summary>
         public virtual void Import()
         {
-            throw new NotSupportedException(GetType().Name + " cannot import rows.");
         }
 
         /// <summary>

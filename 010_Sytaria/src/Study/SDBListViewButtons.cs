@@ -789,6 +789,14 @@ namespace Sytaria.Study
 			}
 		}
 
+		/// <summary>
+		/// The title dialog sets the title itself; find and replace sets it here.
+		/// </summary>
+		public override void SetValue( int line, int column, SDBListView.SDBListViewItemWrapper data, object value )
+		{
+			data.SetValue( column, value );
+		}
+
 		public override bool AllowCopy()
 		{
 			return true;
