@@ -354,6 +354,9 @@ namespace Sytaria.Study
             // be an SDBListViewItemWrapper whose data is an SDBVariable, or the casts throw
             // InvalidCastException.
             m_variable = (SDBVariable)((SDBListViewItemWrapper)v).data;
+			// The dialog is reused: each set starts on the first column, whose menu can add the
+			// first label of an empty set.
+			listViewFormatItems.selectedColumn = 0;
 			return ShowDialog();
 		}
 		#endregion

@@ -298,10 +298,11 @@ namespace Sytaria.Study
 					if( result2 == DialogResult.Cancel )
 					{
 						// If the edit of a newly made label set is cancelled, operations 1 and 2
-						// remove that set, so no unused set is left behind.
+						// remove that set, and the variable no longer names it.
 						if( operation == 1 || operation == 2 )
 						{
 							variable.study.RemoveLabels( name1 );
+							variable.labels = "";
 						}
 					}
 					return result2;
