@@ -298,10 +298,11 @@ namespace Sytaria.Study
 					if( result2 == DialogResult.Cancel )
 					{
 						// If the edit of a newly made label set is cancelled, operations 1 and 2
-						// remove that set, so no unused set is left behind.
+						// remove that set, and the variable no longer names it.
 						if( operation == 1 || operation == 2 )
 						{
 							variable.study.RemoveLabels( name1 );
+							variable.labels = "";
 						}
 					}
 					return result2;
@@ -787,6 +788,14 @@ namespace Sytaria.Study
 				SDBOccurence occurence = (SDBOccurence)data.data;
 				return occurence.title;
 			}
+		}
+
+		/// <summary>
+		/// The title dialog sets the title itself; find and replace sets it here.
+		/// </summary>
+		public override void SetValue( int line, int column, SDBListView.SDBListViewItemWrapper data, object value )
+		{
+			data.SetValue( column, value );
 		}
 
 		public override bool AllowCopy()
