@@ -192,9 +192,10 @@ namespace Sytaria.Models
 			//
 			InitializeComponent();
 			// Under Mono a context menu or the main toolbar takes the keyboard focus before its
-			// Click runs, so the list that had the focus last also counts as focused.
-			listViewModels.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewModels; };
-			listViewModelItems.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewModelItems; };
+			// Click runs, and a click into a list may raise Enter without GotFocus, so the list
+			// entered last also counts as focused.
+			listViewModels.Enter += delegate(object s, EventArgs e) { m_focusedList = listViewModels; };
+			listViewModelItems.Enter += delegate(object s, EventArgs e) { m_focusedList = listViewModelItems; };
 		}
 
 		private SDBListView.SDBListView m_focusedList;

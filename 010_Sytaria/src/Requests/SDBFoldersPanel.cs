@@ -56,9 +56,10 @@ namespace Sytaria.Requests
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 			// Under Mono a context menu or the main toolbar takes the keyboard focus before its
-			// Click runs, so the list that had the focus last also counts as focused.
-			listViewRequestFolders.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewRequestFolders; };
-			listViewFolderRequests.GotFocus += delegate(object s, EventArgs e) { m_focusedList = listViewFolderRequests; };
+			// Click runs, and a click into a list may raise Enter without GotFocus, so the list
+			// entered last also counts as focused.
+			listViewRequestFolders.Enter += delegate(object s, EventArgs e) { m_focusedList = listViewRequestFolders; };
+			listViewFolderRequests.Enter += delegate(object s, EventArgs e) { m_focusedList = listViewFolderRequests; };
 		}
 
 		private SDBListView.SDBListView m_focusedList;

@@ -60,9 +60,11 @@ namespace Sytaria.Requests {
         public SDBRequestEditor() {
             InitializeComponent();
             // Under Mono a context menu or the main toolbar takes the keyboard focus before its
-            // Click runs, so GetActiveList also accepts the list that had the focus last.
+            // Click runs, and a click into a list raises Enter without GotFocus when another
+            // window (the request item editor) had the focus, so GetActiveList also accepts the
+            // list entered last.
             foreach (System.Windows.Forms.Control c in new System.Windows.Forms.Control[] { listViewRequestLines, listViewRequestColumns, listViewRequestPages, textBoxRequestName, textBoxRequestUniverse, textBoxRequestWeighting })
-                c.GotFocus += delegate(object s, System.EventArgs e) { m_focusedList = s as SDBListView; };
+                c.Enter += delegate(object s, System.EventArgs e) { m_focusedList = s as SDBListView; };
         }
 
         private SDBListView m_focusedList;
