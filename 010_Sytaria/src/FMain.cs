@@ -818,14 +818,16 @@ namespace Sytaria
 		}
 
 		/// <summary>
-		/// A workbook whose CloseWorkbook returns true stops the whole quit, and the remaining
-		/// workbooks stay open.
+		/// Each workbook is closed in turn, its Closing handler asking once whether to save; a
+		/// workbook whose close is cancelled stops the whole quit, and the remaining workbooks
+		/// stay open.
 		/// </summary>
 		private void menuItemQuit_Click(object sender, System.EventArgs e)
 		{
 			foreach (System.Windows.Forms.Form f in this.MdiChildren)
 			{
-				if (((FStudyWorkbook)f).CloseWorkbook())
+				f.Close();
+				if (!f.IsDisposed)
 				{
 					return;
 				}
