@@ -78,7 +78,8 @@ namespace QuavoTix
 		{
 			if (_mainSocket != null)
 			{
-				_mainSocket.Shutdown(SocketShutdown.Both);
+				if (_mainSocket.Connected)
+					_mainSocket.Shutdown(SocketShutdown.Both);
 				_mainSocket.Close();
 				_mainSocket = null;
 			}
