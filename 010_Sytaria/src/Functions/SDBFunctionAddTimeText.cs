@@ -83,37 +83,38 @@ namespace Sytaria.Functions
 			
 
 			string result = "";
+			const string layout = "dd/MM/yyyy HH:mm:ss";
 			switch(AddUnit)
 			{
 				case "Year":
-					result = time.AddYears(add).ToString();
+					result = time.AddYears(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Quarter":
 					// A quarter is three calendar months, so add=2 shifts the date by six months.
-					result = time.AddMonths(add*3).ToString();
+					result = time.AddMonths(add*3).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Month":
-					result = time.AddMonths(add).ToString();
+					result = time.AddMonths(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Week":
-					result = time.AddDays(add*7).ToString();
+					result = time.AddDays(add*7).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Day":
-					result = time.AddDays(add).ToString();
+					result = time.AddDays(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Hour":
-					result = time.AddHours(add).ToString();
+					result = time.AddHours(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Minute":
-					result = time.AddMinutes(add).ToString();
+					result = time.AddMinutes(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 				case "Second":
-					result = time.AddSeconds(add).ToString();
+					result = time.AddSeconds(add).ToString(layout, CultureInfo.InvariantCulture);
 					break;
 			}
 
-			// The slicing below relies on the current culture's ToString layout being dd/MM/yyyy
-			// HH:mm:ss.
+			// The slicing below relies on the layout dd/MM/yyyy HH:mm:ss that every case prints,
+			// in the invariant culture whatever the current one.
 			if (null!=varTime)
 			{
 				if(10==value.Length)
