@@ -1,5 +1,4 @@
 using System.IO;
-using System.Net.Sockets;
 using Dravara;
 using GalvaVik.Common;
 using Sytaria;
@@ -29,10 +28,10 @@ namespace Sytaria.Tests.Licensing
         }
 
         [Fact]
-        public void TheNetworkProviderWithoutServerFailsWithTheConnectionError()
+        public void TheNetworkProviderReportsNoLicenceWhenNothingListens()
         {
             SDBSytariaNetworkLicenseProvider provider = new SDBSytariaNetworkLicenseProvider();
-            Assert.ThrowsAny<SocketException>(() => provider.AcquireLicense("", "", "hd", "127.0.0.1:1"));
+            Assert.False(provider.AcquireLicense("", "", "hd", "127.0.0.1:1"));
             Assert.False(provider.IsLicensed());
         }
 
