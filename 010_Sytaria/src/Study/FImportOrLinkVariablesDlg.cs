@@ -74,7 +74,7 @@ namespace Sytaria.Study
 			// 
 			// FImportOrLinkVariablesDlg
 			// 
-			this.ClientSize = new System.Drawing.Size(542, 254);
+			this.ClientSize = new System.Drawing.Size(760, 500);
 			this.Name = "FImportOrLinkVariablesDlg";
 			this.Text = "Import Variables";
 			this.ResumeLayout(false);

@@ -419,6 +419,7 @@ namespace Sytaria.Study
 			// Starts with the incoming name, which clashes by definition, so OK on rename fails
 			// until the user edits it.
 			textBoxVariableName.Text = m_variable.name;
+			labelVariableName.Text = m_variable.name;
 		}
 
 		private void radioButtonRenameImported_Click(object sender, System.EventArgs e)
