@@ -101,7 +101,7 @@ namespace Sytaria.Functions
 
 		public string GetBuildError()
 		{
-			return m_buildError;
+			return m_buildError ?? Sytaria.Misc.SDBMessages.GetMessage("SDBStudy.Errors.FunctionParameters");
 		}
 
 		/// <summary>
