@@ -497,7 +497,7 @@ namespace Sytaria.Functions {
             m_titre = Text;
 			// Settings are restored only when a source variable is stored. Otherwise the designer
 			// defaults stay: radioButton1 and radioButton3 checked, length 1, decimals 0.
-			if ( (((SDBFunctionConv) m_variable.run).Var) != null ) {
+			if ( !string.IsNullOrEmpty(((SDBFunctionConv) m_variable.run).Var) ) {
 				// Setting the text raises TextChanged, which lays out the controls for the source
 				// type before the radio buttons below are restored.
 				textBoxVar.Text = SDBFunction.VarNameAndTitle(((SDBFunctionConv) m_variable.run).Var, m_study);

@@ -356,7 +356,7 @@ namespace Sytaria.Functions
 			
 			SDBFunctionDicho2 function = (SDBFunctionDicho2)m_variable.run;
             // With no source variable yet, both spinners keep their designer default of 1.
-            if (null != function.Var)
+            if (!string.IsNullOrEmpty(function.Var))
             {
 		        this.textBoxVar.Text = SDBFunction.VarNameAndTitle(function.Var, m_study);
 				// From is set before To. If From exceeds the current To, the From handler first
