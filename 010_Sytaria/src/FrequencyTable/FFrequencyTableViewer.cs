@@ -134,10 +134,10 @@ namespace Sytaria.FrequencyTable
 				ArrayList values = freqTable.GetValues();
 
 				// The first column holds the row label: NA, a statistic name or an answer value.
-				listViewFrequencyTable.Columns.Add("", 60, HorizontalAlignment.Center);
+				listViewFrequencyTable.Columns.Add(Sytaria.Misc.SDBMessages.GetMessage("Study.Value"), 60, HorizontalAlignment.Center);
 
 				// A multi-dimension table gets one header per dimension, so Dimension 3 gives
-				// "<1>", "<2>" and "<3>". A single dimension gets one blank header, so there is
+				// "<1>", "<2>" and "<3>". A single dimension gets one count header, so there is
 				// always a value column.
 				if (freqTable.Dimension > 1)
 				{
@@ -148,7 +148,7 @@ namespace Sytaria.FrequencyTable
 				}
                 else
                 {
-                    listViewFrequencyTable.Columns.Add("", 60, HorizontalAlignment.Center);
+                    listViewFrequencyTable.Columns.Add(Sytaria.Misc.SDBMessages.GetMessage("Study.Count"), 60, HorizontalAlignment.Center);
                 }
 
 				// Row order is the NA count, then Sum, Mean, Deviation, Q1, Q2 and Q3 for numeric

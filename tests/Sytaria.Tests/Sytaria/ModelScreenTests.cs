@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
+using Sytaria.FrequencyTable;
+using Sytaria.Rescut;
+using Sytaria.Study;
+using Xunit;
+
+namespace Sytaria.Tests.SytariaApp
+{
+    // Screens of the models, frequency and Rescut parts as the program opens them.
+    public class ModelScreenTests
+    {
+        static T Field<T>(object o, string name)
+        {
+            for (System.Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return (T)f.GetValue(o);
+            }
+            return default(T);
+        }
+
+        [Fact]
+        public void FrequencyTableViewerHeadsItsValueAndCountColumns()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            SDBVariableFrequencyTable sex = new SDBVariableFrequencyTable(study.GetVariable("SEX"));
+            new SDBFrequencyTableBuilder(study, new ArrayList { sex }).Execute();
+            using (FFrequencyTableViewer viewer = new FFrequencyTableViewer(new ArrayList { sex }))
+            {
+                viewer.Show(); // Load selects the first table and builds its columns
+                ListView list = Field<ListView>(viewer, "listViewFrequencyTable");
+                Assert.Equal(2, list.Columns.Count);
+                Assert.Equal("Value", list.Columns[0].Text);
+                Assert.Equal("Count", list.Columns[1].Text);
+                viewer.Close();
+            }
+        }
+
+        [Fact]
+        public void RescutSimulationRequestKeepsItsButtonsInsideTheDialog()
+        {
+            // The constructor moves Run, OK and Cancel down by the form's height less 150.
+            using (FNewUpdateRescutModelSimulationRequestDlgImpl dlg = new FNewUpdateRescutModelSimulationRequestDlgImpl())
+            {
+                Control list = Field<Control>(dlg, "sdbListViewTargets");
+                foreach (string name in new[] { "buttonRun", "buttonOK", "buttonCancel" })
+                {
+                    Button b = Field<Button>(dlg, name);
+                    Assert.True(b.Bottom <= dlg.ClientSize.Height, name + " ends at " + b.Bottom + " in " + dlg.ClientSize);
+                    Assert.True(b.Top >= list.Bottom, name + " at " + b.Top + " over the targets list ending at " + list.Bottom);
+                }
+            }
+        }
+    }
+}
