@@ -469,7 +469,9 @@ namespace SDBListView
                 GetColumnSize(column, ref x, ref w);
                 editor.Click(x, w, e.X, e.Y, item.Index, column, data);
             }
-            Invalidate(GetItemRect(item.Index));
+            // An editor's dialog may have reloaded the list, taking the clicked row out of it.
+            if (item.ListView == this)
+                Invalidate(GetItemRect(item.Index));
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)

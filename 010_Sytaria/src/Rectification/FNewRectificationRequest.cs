@@ -1783,6 +1783,8 @@ namespace Sytaria.Rectification
 			{
 				m_request.Commit();
 				m_canClose			= true;
+				// Under Mono the button's own close came before this handler and was refused: ask again.
+				DialogResult		= DialogResult.OK;
 			}
 		}
 

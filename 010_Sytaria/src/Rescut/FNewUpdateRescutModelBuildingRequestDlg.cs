@@ -221,6 +221,8 @@ namespace Sytaria.Rescut
             m_request.Commit();
 			// FormClosing reads this flag to decide whether the OK close may go ahead.
 			m_canClose = true;
+			// Under Mono the button's own close came before this handler and was refused: ask again.
+			DialogResult = DialogResult.OK;
 		}
 
 		private void FNewRescutModelRequestDlg_FormClosing(object sender, FormClosingEventArgs e)

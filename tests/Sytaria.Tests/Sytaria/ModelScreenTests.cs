@@ -54,5 +54,21 @@ namespace Sytaria.Tests.SytariaApp
                 }
             }
         }
+
+        [Fact]
+        public void RescutBuildingRequestClosesOnTheFirstOk()
+        {
+            // Under Mono the OK button's close comes before its Click handler has validated.
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBRescutModelBuildingRequest request = new SDBRescutModelBuildingRequest(study);
+            using (FNewUpdateRescutModelBuildingRequestDlgImpl dlg = new FNewUpdateRescutModelBuildingRequestDlgImpl(request))
+            {
+                Timer giveUp = new Timer { Interval = 5000 };
+                giveUp.Tick += (s, e) => { giveUp.Stop(); dlg.DialogResult = DialogResult.Cancel; };
+                dlg.Shown += (s, e) => { giveUp.Start(); Field<Button>(dlg, "buttonOK").PerformClick(); };
+                Assert.Equal(DialogResult.OK, dlg.ShowDialog());
+                giveUp.Dispose();
+            }
+        }
     }
 }
