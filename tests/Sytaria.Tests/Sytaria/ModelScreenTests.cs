@@ -70,5 +70,22 @@ namespace Sytaria.Tests.SytariaApp
                 giveUp.Dispose();
             }
         }
+
+        [Fact]
+        public void TablePageModelsAndRectificationListsDrawTheirItems()
+        {
+            // Under Mono a list whose item height is below the one it gives that font draws its items blank.
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            foreach (Form form in new Form[] { new Sytaria.Misc.FTablePageModelsManager(), new Sytaria.Rectification.FNewRectificationRequest(new Sytaria.Rectification.SDBRectificationRequest(study)) })
+                using (form)
+                    foreach (FieldInfo f in form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+                    {
+                        ListControl list = f.GetValue(form) as ListControl;
+                        if (list == null) continue;
+                        int itemHeight = list is ComboBox ? ((ComboBox)list).ItemHeight : ((ListBox)list).ItemHeight;
+                        int fontItemHeight = list is ComboBox ? new ComboBox { Font = list.Font }.ItemHeight : new ListBox { Font = list.Font }.ItemHeight;
+                        Assert.True(itemHeight >= fontItemHeight, f.Name + ": items " + itemHeight + " px, " + fontItemHeight + " px for its font");
+                    }
+        }
     }
 }
