@@ -46,6 +46,9 @@ namespace Sytaria.Study
 		public FExternalTablesDlg(ref SDBStudy study)
 		{
 			InitializeComponent();
+			// The Click handlers close the dialog themselves; a DialogResult on the buttons makes
+			// Mono run Closing before them (Cancel would copy the links before asking).
+			buttonOk.DialogResult = buttonCancel.DialogResult = DialogResult.None;
 			m_study = study;
 		}
 
