@@ -446,6 +446,14 @@ namespace SDBListView
 
         #region mouse and keys
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // As under Windows, a right button press focuses the list before its context menu.
+            if (e.Button == MouseButtons.Right && !Focused)
+                Focus();
+            base.OnMouseDown(e);
+        }
+
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
