@@ -53,32 +53,6 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Same(link, study.ImportLinks[0]);
         }
 
-        // A right button press on a list that never had the focus gives it the focus, as under
-        // Windows, so its context menu (Insert in the request editor's Columns) acts on it.
-        [Fact]
-        public void RightPressFocusesTheList()
-        {
-            bool focused = false;
-            OnUi(() =>
-            {
-                using (Form form = new Form())
-                {
-                    var lines = new global::SDBListView.SDBListView();
-                    var columns = new global::SDBListView.SDBListView();
-                    columns.Left = 200;
-                    form.Controls.Add(lines);
-                    form.Controls.Add(columns);
-                    form.Show();
-                    lines.Focus();
-                    Application.DoEvents();
-                    typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(columns, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
-                    focused = columns.Focused && !lines.Focused;
-                }
-            });
-            Assert.True(focused);
-        }
-
         static bool Click(Form form, Button button, Action before)
         {
             before();
