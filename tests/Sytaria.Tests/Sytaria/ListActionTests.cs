@@ -169,6 +169,38 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(new[] { "SEX", "REGION" }, request.variables.Cast<SDBExportRequestVariable>().Select(v => v.name).ToArray());
         }
 
+        // External tables: New adds a link; Cancel asks "Quit without saving the changes?". No keeps
+        // the dialog open, Yes closes it; neither puts the new link into the study.
+        [Fact]
+        public void ExternalTablesCancelAsksFirstAndLeavesTheStudysLinks()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
+            string file = System.IO.Path.Combine(dir, "ext.asc");
+            System.IO.File.WriteAllText(file, "125X\n");
+            SDBImportLink link = new SDBImportLink(study, 0);
+            link.File = file;
+            link.ExternalKeys.Add(new SDBExternalStdKey(1, 3, "ID"));
+            study.ImportLinks.Add(link);
+            study.LastLinkNumber = 1;
+
+            bool stayedOpen = false;
+            OnUi(() =>
+            {
+                FExternalTablesDlg dlg = new FExternalTablesDlg(ref study);
+                Button cancel = (Button)dlg.CancelButton;
+                Answer(dlg.ShowDialog,
+                    () => dlg.Visible && Click(dlg, cancel, () => Find<Button>(dlg, "buttonNew").PerformClick()),
+                    () => AnswerMessageBox("No"),
+                    () => Click(dlg, cancel, () => stayedOpen = dlg.Visible),
+                    () => AnswerMessageBox("Yes"));
+            });
+            Assert.True(stayedOpen);
+            Assert.Single(study.ImportLinks);
+            Assert.Same(link, study.ImportLinks[0]);
+        }
+
         // Runs the body on a UI thread of its own and gives back what it threw.
         static void OnUi(Action body)
         {
@@ -178,9 +210,10 @@ namespace Sytaria.Tests.SytariaApp
                 try { body(); }
                 catch (Exception e) { failure = e; }
             });
+            ui.IsBackground = true;
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
-            Assert.True(ui.Join(60000));
+            Assert.True(ui.Join(60000), "the dialog did not close");
             Assert.True(failure == null, Convert.ToString(failure));
         }
 
@@ -217,11 +250,16 @@ namespace Sytaria.Tests.SytariaApp
 
         static bool CloseMessageBox()
         {
+            return AnswerMessageBox(null);
+        }
+
+        // Answers the open message box with the button of that text (null: its first button).
+        static bool AnswerMessageBox(string text)
+        {
             Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
-            if (box == null)
-                return false;
-            box.Controls.OfType<Button>().First().PerformClick();
-            return true;
+            Button button = box?.Controls.OfType<Button>().FirstOrDefault(b => text == null || b.Text == text);
+            button?.PerformClick();
+            return button != null;
         }
 
         static void WithModelItems(SDBStudy study, Action<SDBListViewModelItems> act)
