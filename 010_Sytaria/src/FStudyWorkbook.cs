@@ -445,11 +445,13 @@ namespace Sytaria
             // 
             this.menuItemCopy.Index = 4;
             resources.ApplyResources(this.menuItemCopy, "menuItemCopy");
+            this.menuItemCopy.Click += new System.EventHandler(this.menuItemCopy_Click);
             // 
             // menuItemPaste
             // 
             this.menuItemPaste.Index = 5;
             resources.ApplyResources(this.menuItemPaste, "menuItemPaste");
+            this.menuItemPaste.Click += new System.EventHandler(this.menuItemPaste_Click);
             // 
             // menuItem5
             // 
@@ -1152,6 +1154,11 @@ namespace Sytaria
             }
         }
 
+        private void menuItemCopy_Click(object sender, System.EventArgs e)
+        {
+            Copy();
+        }
+
         private void Paste()
         {
             SDBListView.SDBListView list = this.GetActiveList();
@@ -1159,6 +1166,11 @@ namespace Sytaria
             {
                 list.Paste();
             }
+        }
+
+        private void menuItemPaste_Click(object sender, System.EventArgs e)
+        {
+            Paste();
         }
 
         /// <summary>

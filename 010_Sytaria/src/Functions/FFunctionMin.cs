@@ -485,6 +485,11 @@ namespace Sytaria.Functions
 						// NA.
 						varOrOcc = int.MinValue;
 					}
+					else if ("Double" == varOrOcc.GetType().Name)
+					{
+						// A NUMERIC value is a double, truncated as in the same-level case.
+						varOrOcc = (int)((double)varOrOcc);
+					}
 
 					if (currentVal.CompareTo((int)varOrOcc) > 0)
 					{

@@ -79,6 +79,11 @@ namespace Sytaria.Functions
 				{
 					o = int.MinValue;
 				}
+				else if (o.GetType().Name == "Double")
+				{
+					// A NUMERIC value is a double, truncated as in the same-level case.
+					o = (int)((double)o);
+				}
 				int tmp = (int) o;
 				if (v.CompareTo(tmp) < 0)
 				{

@@ -44,6 +44,9 @@ namespace Sytaria.Study
 			// Windows Form Designer support
 			//
 			InitializeComponent();
+			// OK closes the dialog itself once its checks pass: a DialogResult on the button makes
+			// Mono run Closing before them, and a refused value would close the dialog anyway.
+			buttonOK.DialogResult = DialogResult.None;
 			
 			m_study = study;
 		}
@@ -463,11 +466,6 @@ namespace Sytaria.Study
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
-			// OK has DialogResult.OK, so the form tries to close right after this handler;
-			// clearing the flag first makes the Closing handler cancel that close on every early
-			// return below.
-			m_canClose = false;
-
 			SDBFileStructureItem root = null;
 
 			foreach (ListViewItem item in listViewStructure.Items)
@@ -520,6 +518,7 @@ namespace Sytaria.Study
 			// Set only after both commits, so the dialog closes only when every entry passed the
 			// checks.
 			m_canClose = true;
+			DialogResult = DialogResult.OK;
 		}
 
 		private void buttonCancel_Click(object sender, System.EventArgs e)

@@ -2029,7 +2029,8 @@ namespace Sytaria.Study
 
             m_useCacheWhenPossible = previousUseCache;
 
-            return (streamReader != null && (index == position));
+            // A read of record position leaves index at position + 2; an end of file stops it lower.
+            return (streamReader != null && (index == position + 2));
         }
 
         /// <summary>
