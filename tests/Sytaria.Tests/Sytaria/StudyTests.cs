@@ -30,6 +30,24 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("1,25,1,Y;2,34,2,NA;1,45,1,Y;2,19,2,Y;1,67,2,NA;2,58,1,Y;", SmallStudy.ReadAll(loaded, "SEX", "AGE", "REGION", "ACTIVE"));
         }
 
+        // The variables editor's preview: Start shows the first record, each Next the one after,
+        // and Next answers false (disabling the menu item) only past the last record.
+        [Fact]
+        public void PreviewStepsThroughEveryRecordAndStopsPastTheLast()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            study.DefaultDataFile = (string)study.dataFiles[0]; // as the workbook's StartPreview sets it
+            Assert.True(study.StartPreview(null));
+            string ages = study.GetVariable("AGE").currentValue[0].ToString();
+            for (int i = 1; i < 6; i++)
+            {
+                Assert.True(study.PreviewNext(null));
+                ages += "," + study.GetVariable("AGE").currentValue[0];
+            }
+            Assert.Equal("25,34,45,19,67,58", ages);
+            Assert.False(study.PreviewNext(null));
+        }
+
         static string[] Names(SDBStudy study)
         {
             string[] names = new string[study.variables.Count];
