@@ -60,6 +60,63 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(expected, SmallStudy.ReadAll(loaded, "AGEGRP", "MONTHS", "SCORE", "EITHER", "BOTH"));
         }
 
+        // A levels study built as FNewStudyDlg (levels checked) and FFileStructureDlg make one:
+        // record type 1 "H" keyed by household (2-3) as root item, record type 2 "P" keyed by person (4)
+        // under it. Household-level Min and Max over the person-level NUMERIC AGE, set up as the
+        // FFunctionMin/FFunctionMax OK handlers do, run through SDBDataReaderWithLevels.
+        [Fact]
+        public void HouseholdMinAndMaxOverThePersonsNumericAgeGiveEachHouseholdsYoungestAndOldest()
+        {
+            string dir = SmallStudy.NewFolder();
+            string data = Path.Combine(dir, "E_001.asc");
+            File.WriteAllText(data, "H01\nP01125\nP01234\nH02\nP02119\nP02241\nP02360\nH03\nP03170\n");
+            SDBStudy study = new SDBStudy();
+            study.repository = dir;
+            study.number = 1;
+            study.dataFileType = EDataFileType.ASCII;
+            study.dataFiles.Add(data);
+            study.hasLevels = true;
+            study.InitToDefaultFileStructure();
+            SDBRecordType person = new SDBRecordType(study);
+            study.RecordTypes.Add(person);
+            person.recordNumber = 2;
+            string[] codes = { "H", "P" };
+            for (int i = 0; i < 2; i++)
+            {
+                SDBRecordTypeRule rule = new SDBRecordTypeRule(); // as a new row of FRecordTypeDlg
+                ((SDBRecordType)study.RecordTypes[i]).rules.Add(rule);
+                rule.from = rule.to = 1;
+                rule.code = codes[i];
+            }
+            SDBFileStructureItem household = (SDBFileStructureItem)study.FileStructureItems[0];
+            household.recordTypes = "1";
+            household.from = 2;
+            household.to = 3;
+            SDBFileStructureItem personItem = new SDBFileStructureItem(study);
+            study.FileStructureItems.Add(personItem);
+            personItem.parent = 1;
+            personItem.recordTypes = "2";
+            personItem.from = personItem.to = 4;
+
+            SDBVariable age = SmallStudy.Input(study, "AGE", EVariableType.NUMERIC, "F = (5-6)");
+            ((SDBFunctionInput)age.run).RecordTypes = "2";
+            age.level = 2;
+            foreach (EFunctionType type in new[] { EFunctionType.MIN, EFunctionType.MAX })
+            {
+                SDBVariable v = Derived(study, type + "AGE", EVariableType.SIMPLE, type);
+                if (type == EFunctionType.MIN) ((SDBFunctionMin)v.run).Var = "AGE";
+                else ((SDBFunctionMax)v.run).Var = "AGE";
+                v.VarsUsedHT.Clear();
+                v.AddToVarsUsed("AGE");
+            }
+
+            study.CheckVariables(true); // Check less its models and requests (this study has none)
+            Assert.Empty(SmallStudy.Errors(study));
+            // One Read per household then per person; household values are final from the first.
+            Assert.Equal("NA,25,34;25,25,34;34,25,34;NA,19,60;19,19,60;41,19,60;60,19,60;NA,70,70;70,70,70;",
+                SmallStudy.ReadAll(study, "AGE", "MINAGE", "MAXAGE"));
+        }
+
         [Fact]
         public void FunctionsThatCannotBuildAreReportedByCheck()
         {
