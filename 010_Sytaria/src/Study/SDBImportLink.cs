@@ -263,7 +263,7 @@ namespace Sytaria.Study
 		/// <summary>
 		/// Fixed-width read: records are RecordLength bytes long, and from and to are 1-based
 		/// inclusive columns. With a record length of 80, pos 2, from 5 and to 7, three bytes are
-		/// read starting at offset 164.
+		/// read starting at offset 164, after the file's byte-order mark if it has one.
 		/// </summary>
 		public string Fetch(long pos, int from, int to)
 		{
@@ -273,7 +273,7 @@ namespace Sytaria.Study
 				try
 				{
 					// # Seek it.
-					m_table.Seek(pos * m_recordLength + from - 1, System.IO.SeekOrigin.Begin);
+					m_table.Seek(m_markLength + pos * m_recordLength + from - 1, System.IO.SeekOrigin.Begin);
 
 					//read the bytes
 					byte[] bytes = new byte[to - from + 1];
@@ -294,7 +294,7 @@ namespace Sytaria.Study
 
 		/// <summary>
 		/// Here pos is a byte offset rather than a record number, and RecordLength bytes are read
-		/// from it; the text is cut at the first carriage return before the field is taken.
+		/// from it; the text is cut at the first line break ("\r" or "\n") before the field is taken.
 		/// </summary>
 		public string FetchCsv(long pos, int field)
 		{
@@ -315,7 +315,7 @@ namespace Sytaria.Study
 					string line = new string(chars);
 
 					// keep one line
-					int posr = line.IndexOf("\r");
+					int posr = line.IndexOfAny(new char[] { '\r', '\n' });
 					if (posr > -1) line = line.Substring(0, posr);
 
 					//split
@@ -375,6 +375,12 @@ namespace Sytaria.Study
 			get { return m_recordLength; }
 		}
 
+		public int MarkLength
+		{
+			set { m_markLength = value; }
+			get { return m_markLength; }
+		}
+
 		private string m_name;
 		private string m_file;
 		private ArrayList m_externalKeys = new ArrayList();
@@ -382,6 +388,7 @@ namespace Sytaria.Study
 		private int m_used;
 		private Hashtable m_indexHT = new Hashtable();
 		private int m_recordLength;
+		private int m_markLength;
 		private SDBStudy m_study;
 		private int m_dimension;
 		private System.IO.FileStream m_table;

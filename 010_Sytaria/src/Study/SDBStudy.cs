@@ -2786,6 +2786,19 @@ namespace Sytaria.Study
                         {
                             // retain encoding of data file
                             link.CurrentEncoding = streamReader.CurrentEncoding;
+                            // The file's own byte-order mark (if its first bytes are the
+                            // encoding's preamble) and line break ("\r\n" or "\n") fix the offsets.
+                            int lineBreak;
+                            using (FileStream bytes = File.OpenRead(link.File))
+                            {
+                                byte[] preamble = link.CurrentEncoding.GetPreamble(), head = new byte[preamble.Length];
+                                bytes.Read(head, 0, head.Length);
+                                link.MarkLength = System.Linq.Enumerable.SequenceEqual(head, preamble) ? head.Length : 0;
+                                bytes.Position = position = link.MarkLength;
+                                int b, last = 0;
+                                while ((b = bytes.ReadByte()) != -1 && b != '\n') last = b;
+                                lineBreak = last == '\r' ? 2 : 1;
+                            }
 
                             string line = null;
                             while ((line = streamReader.ReadLine()) != null)
@@ -2809,14 +2822,14 @@ namespace Sytaria.Study
                                     if (!link.IndexHT.ContainsKey(key))
                                     {
                                         link.IndexHT.Add(key, i);
-                                        // The record length includes a two-character line break.
+                                        // The record length includes the line break.
                                         // Each later record must have the same length, because
                                         // this index stores record numbers rather than offsets.
                                         if (i == 0)
                                         {
-                                            link.RecordLength = line.Length + 2;
+                                            link.RecordLength = line.Length + lineBreak;
                                         }
-                                        else if (link.RecordLength != (line.Length + 2))
+                                        else if (link.RecordLength != (line.Length + lineBreak))
                                         {
                                             SDBMessages.DisplayError(link.File, "Study.Errors.ImportInvalidRecordLength", new string[] { (i + 1).ToString() });
                                         }
@@ -2838,15 +2851,15 @@ namespace Sytaria.Study
                                     {
                                         link.IndexHT.Add(key, position);
                                     }
-                                    // The offset assumes a two-character line break after every
-                                    // line. Lines of 10 and 8 characters start at 0 and 12, and
-                                    // the next line starts at 22.
-                                    position += line.Length + 2;
-                                    // For CSV, RecordLength keeps the longest line plus 2, which
-                                    // gives the largest read that one record can need.
-                                    if (link.RecordLength < (line.Length + 2))
+                                    // The offset adds the file's line break after every line.
+                                    // With "\r\n" and no mark, lines of 10 and 8 characters start
+                                    // at 0 and 12, and the next line starts at 22.
+                                    position += line.Length + lineBreak;
+                                    // For CSV, RecordLength keeps the longest line plus its
+                                    // break, which gives the largest read that one record can need.
+                                    if (link.RecordLength < (line.Length + lineBreak))
                                     {
-                                        link.RecordLength = line.Length + 2;
+                                        link.RecordLength = line.Length + lineBreak;
                                     }
                                 }
                             }

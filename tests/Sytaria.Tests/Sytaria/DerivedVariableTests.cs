@@ -60,6 +60,40 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(expected, SmallStudy.ReadAll(loaded, "AGEGRP", "MONTHS", "SCORE", "EITHER", "BOTH"));
         }
 
+        // External tables written with one-byte line ends, without and with a leading UTF-8
+        // mark, read through a standard link (Import) and a CSV link (ImportCsv) keyed on SEX.
+        [Fact]
+        public void ImportAndImportCsvReadExternalTablesWithLfLineEndsAndAByteOrderMark()
+        {
+            foreach (string mark in new[] { "", "\uFEFF" })
+            {
+                string dir = SmallStudy.NewFolder();
+                SDBStudy study = SmallStudy.Build(dir);
+                SmallStudy.Input(study, "KEY", EVariableType.TEXT, "F = (1)");
+                File.WriteAllText(Path.Combine(dir, "std.asc"), mark + "1North\n2South\n");
+                File.WriteAllText(Path.Combine(dir, "ext.csv"), mark + "1;North;500\n2;South;700\n");
+                SDBImportLink std = new SDBImportLink(study, 0) { File = Path.Combine(dir, "std.asc") };
+                std.ExternalKeys.Add(new SDBExternalStdKey(1, 1, "KEY"));
+                SDBImportLink csv = new SDBImportLink(study, 1) { File = Path.Combine(dir, "ext.csv") };
+                csv.ExternalKeys.Add(new SDBExternalCsvKey(1, "KEY"));
+                study.ImportLinks.Add(std);
+                study.ImportLinks.Add(csv);
+
+                SDBFunctionImport area = (SDBFunctionImport)Derived(study, "AREA", EVariableType.TEXT, EFunctionType.IMPORT).run;
+                area.From = 2;
+                area.To = 6;
+                area.ImportLinkIndex = 0;
+                SDBFunctionImportCsv amount = (SDBFunctionImportCsv)Derived(study, "AMOUNT", EVariableType.NUMERIC, EFunctionType.IMPORTCSV).run;
+                amount.Field = 3;
+                amount.ImportCsvLinkIndex = 0;
+
+                Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+                study.OpenUsedLinks();
+                Assert.Equal("North,500;South,700;North,500;South,700;North,500;South,700;", SmallStudy.ReadAll(study, "AREA", "AMOUNT"));
+                study.CloseUsedLinks();
+            }
+        }
+
         [Fact]
         public void FunctionsThatCannotBuildAreReportedByCheck()
         {
