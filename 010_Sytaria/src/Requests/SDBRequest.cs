@@ -1497,7 +1497,7 @@ namespace Sytaria.Requests
 			m_dataFile = dataFile;
 			m_canceled = false;
 			m_started = false;
-			m_running = false;
+			m_running = true;
 			m_processed = 0;
 
 			m_weights = null;
@@ -1823,9 +1823,10 @@ namespace Sytaria.Requests
 
 		public bool LoadCubeFromFile()
 		{
-			if (!m_saveCubeEnabled)
+			if (!m_saveCubeEnabled || m_running)
 			{
-				// When saving is disabled, only the cube already in memory can be used.
+				// When saving is disabled, or while the request runs (the viewer is rebuilt when the
+				// run's dialog disables its window), only the cube already in memory can be used.
 				return m_cube != null;
 			}
 			FileStream fs = null;

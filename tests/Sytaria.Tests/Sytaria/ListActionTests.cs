@@ -202,7 +202,7 @@ namespace Sytaria.Tests.SytariaApp
         }
 
         // Runs the body on a UI thread of its own and gives back what it threw.
-        static void OnUi(Action body)
+        internal static void OnUi(Action body)
         {
             Exception failure = null;
             Thread ui = new Thread(() =>
@@ -234,7 +234,7 @@ namespace Sytaria.Tests.SytariaApp
             finally { timer.Dispose(); }
         }
 
-        static void Answer(Action action, params Func<bool>[] steps)
+        internal static void Answer(Action action, params Func<bool>[] steps)
         {
             Answer(() => { action(); return 0; }, steps);
         }
@@ -248,7 +248,7 @@ namespace Sytaria.Tests.SytariaApp
             return true;
         }
 
-        static bool CloseMessageBox()
+        internal static bool CloseMessageBox()
         {
             return AnswerMessageBox(null);
         }

@@ -1,6 +1,10 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
+using Sytaria.Models;
+using Sytaria.Presentation;
 using Sytaria.Requests;
 using Sytaria.Study;
 using Xunit;
@@ -68,6 +72,31 @@ namespace Sytaria.Tests.SytariaApp
             SDBRequest active = Cross(study, "SEX", "REGION", "ACTIVE");
             Execute(active);
             Assert.Equal("2,0;1,1;", Counts(active));
+        }
+
+        // Run in the table viewer after a T item joined the model: the progress dialog disables
+        // the viewer's window, which refreshes (rebuilds) the viewer under Mono.
+        [Fact]
+        public void RunInTheViewerAfterTheModelGotATItemGivesTheNewTable()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBRequest request = Cross(study, "SEX", "REGION", "");
+            Execute(request);
+            SDBModel model = study.GetModel(1);
+            model.Items.Insert(0, new SDBModelItem(model)); // a T item, as Insert in Study models gives
+            ListActionTests.OnUi(() =>
+            {
+                using (Form form = new Form())
+                {
+                    SDBRequestPanel panel = new SDBRequestPanel { currentRequest = request, currentFolder = request.folder };
+                    form.Controls.Add(panel);
+                    form.Show();
+                    panel.Controls.OfType<SDBRequestViewer>().Single().DoRefreshDisplay(true);
+                    ListActionTests.Answer(() => study.ExecuteRequest(request), ListActionTests.CloseMessageBox);
+                }
+            });
+            // rows T, SEX 1, 2; columns T, REGION 1, 2
+            Assert.Equal("6,3,3;3,2,1;3,1,2;", Counts(request));
         }
 
         [Fact]
