@@ -1506,6 +1506,8 @@ namespace Sytaria.Requests
 
 			FRequestExecutionDlg dlg = new FRequestExecutionDlg(this, title);
 			dlg.ShowDialog();
+			// The dialog closes once the run has stopped, also when it failed before its end.
+			m_running = false;
 		}
 
 		protected void GetReferencedVariables(ArrayList from, Hashtable variablesHT)
