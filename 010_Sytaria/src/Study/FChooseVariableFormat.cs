@@ -7,15 +7,16 @@ namespace Sytaria.Study
 {
 	/// <summary>
 	/// Gives a label set to a variable that has none: an existing set of a compatible type, a
-	/// new empty set, or a copy of an existing set. After OK, operation tells which one was done
-	/// (0 existing, 1 new, 2 copy), so that the caller can remove a set made here when its edit is
-	/// cancelled.
+	/// new empty set, a copy of an existing set, or a set of another study. After OK, operation
+	/// tells which one was done (0 existing, 1 new, 2 copy, 3 imported), so that the caller can
+	/// remove a set made here when its edit is cancelled.
 	/// </summary>
 	public class FChooseVariableFormat : SDBListView.SDBListViewButtonEditorDlg
 	{
 		private RadioButton radioButtonExisting;
 		private RadioButton radioButtonNew;
 		private RadioButton radioButtonCopy;
+		private RadioButton radioButtonImport;
 		private ComboBox comboBoxLabels;
 		private Label labelName;
 		private TextBox textBoxName;
@@ -40,6 +41,7 @@ namespace Sytaria.Study
 			this.radioButtonExisting = new RadioButton();
 			this.radioButtonNew = new RadioButton();
 			this.radioButtonCopy = new RadioButton();
+			this.radioButtonImport = new RadioButton();
 			this.comboBoxLabels = new ComboBox();
 			this.labelName = new Label();
 			this.textBoxName = new TextBox();
@@ -68,29 +70,36 @@ namespace Sytaria.Study
 			this.radioButtonCopy.Size = new Size(300, 20);
 			this.radioButtonCopy.Text = "Copy of an existing label set";
 			// 
+			// radioButtonImport
+			// 
+			this.radioButtonImport.Location = new Point(12, 84);
+			this.radioButtonImport.Name = "radioButtonImport";
+			this.radioButtonImport.Size = new Size(300, 20);
+			this.radioButtonImport.Text = "Label set of another study";
+			// 
 			// comboBoxLabels
 			// 
 			this.comboBoxLabels.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.comboBoxLabels.Location = new Point(12, 88);
+			this.comboBoxLabels.Location = new Point(12, 112);
 			this.comboBoxLabels.Name = "comboBoxLabels";
 			this.comboBoxLabels.Size = new Size(300, 21);
 			// 
 			// labelName
 			// 
-			this.labelName.Location = new Point(12, 120);
+			this.labelName.Location = new Point(12, 144);
 			this.labelName.Name = "labelName";
 			this.labelName.Size = new Size(60, 20);
 			this.labelName.Text = "Name";
 			// 
 			// textBoxName
 			// 
-			this.textBoxName.Location = new Point(76, 118);
+			this.textBoxName.Location = new Point(76, 142);
 			this.textBoxName.Name = "textBoxName";
 			this.textBoxName.Size = new Size(236, 20);
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.Location = new Point(156, 152);
+			this.buttonOK.Location = new Point(156, 176);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Size = new Size(75, 24);
 			this.buttonOK.Text = "OK";
@@ -99,7 +108,7 @@ namespace Sytaria.Study
 			// buttonCancel
 			// 
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
-			this.buttonCancel.Location = new Point(237, 152);
+			this.buttonCancel.Location = new Point(237, 176);
 			this.buttonCancel.Name = "buttonCancel";
 			this.buttonCancel.Size = new Size(75, 24);
 			this.buttonCancel.Text = "Cancel";
@@ -108,10 +117,11 @@ namespace Sytaria.Study
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new Size(324, 186);
+			this.ClientSize = new Size(324, 210);
 			this.Controls.Add(this.radioButtonNew);
 			this.Controls.Add(this.radioButtonExisting);
 			this.Controls.Add(this.radioButtonCopy);
+			this.Controls.Add(this.radioButtonImport);
 			this.Controls.Add(this.comboBoxLabels);
 			this.Controls.Add(this.labelName);
 			this.Controls.Add(this.textBoxName);
@@ -158,7 +168,18 @@ namespace Sytaria.Study
 			SDBStudy study = m_variable.study;
 			string name = textBoxName.Text.Trim();
 			string source = comboBoxLabels.SelectedItem as string;
-			if (radioButtonExisting.Checked)
+			if (radioButtonImport.Checked)
+			{
+				// The set is added to this study by the import dialog; none ticked keeps the chooser.
+				FImportLabelsDlg importDlg = new FImportLabelsDlg(m_variable);
+				if (importDlg.Display() != DialogResult.OK || importDlg.labels.Length == 0)
+				{
+					return;
+				}
+				m_variable.labels = importDlg.labels;
+				m_operation = 3;
+			}
+			else if (radioButtonExisting.Checked)
 			{
 				if (source == null)
 				{

@@ -931,26 +931,31 @@ namespace Sytaria.Study
 			if (tabControl.SelectedIndex == 0)
 			{
 				sdbExternalStdKeysEditor.ExternalKeysList.Reset();
-				if (((SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex]).ExternalKeys.Count > 0)
-				{
-					foreach (ListViewItem item in sdbExternalStdKeysEditor.ExternalKeysList.SelectedItems)
-					{
-						((SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex]).ExternalKeys.RemoveAt(item.Index);
-					}
-				}
+				RemoveExternalKeys(sdbExternalStdKeysEditor.ExternalKeysList.SelectedItems);
 			}
 			else
 			{
 				sdbExternalCsvKeysEditor.ExternalKeysList.Reset();
-				if (((SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex]).ExternalKeys.Count > 0)
-				{
-					foreach (ListViewItem item in sdbExternalCsvKeysEditor.ExternalKeysList.SelectedItems)
-					{
-						((SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex]).ExternalKeys.RemoveAt(item.Index);
-					}
-				}
+				RemoveExternalKeys(sdbExternalCsvKeysEditor.ExternalKeysList.SelectedItems);
 			}
 			m_modified = true;
+		}
+
+		/// <summary>
+		/// Drops the link keys that stand at the given rows; a row past the last key holds none.
+		/// The keys are gathered first, as each removal shifts the positions after it.
+		/// </summary>
+		private void RemoveExternalKeys(ListView.SelectedListViewItemCollection rows)
+		{
+			ArrayList keys = ((SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex]).ExternalKeys;
+			ArrayList removed = new ArrayList();
+			foreach (ListViewItem item in rows)
+			{
+				if (item.Index < keys.Count)
+					removed.Add(keys[item.Index]);
+			}
+			foreach (object key in removed)
+				keys.Remove(key);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Windows.Forms;
 using SDBListView;
 
@@ -73,6 +74,18 @@ namespace Sytaria.Study
         {
             SDBLabel la = m_labels.InsertLabel(index);
             return new SDBListViewItemWrapper(this, la, SDBFormatDisplayTemplate.Get());
+        }
+
+        /// <summary>
+        /// A label's number is its position, so a paste leaves it as it was, as ResetItem does.
+        /// </summary>
+        public override bool PasteObject(IList copy, IList org)
+        {
+            SDBLabel la = (SDBLabel)copy;
+            int number = la.number;
+            bool pasted = base.PasteObject(copy, org);
+            la.number = number;
+            return pasted;
         }
 
         protected override void ResetItem(int line, int column, object tag)

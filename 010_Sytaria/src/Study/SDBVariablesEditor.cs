@@ -507,7 +507,9 @@ namespace Sytaria.Study
 
 		private void menuItemVariableBackToFirst_Click(object sender, System.EventArgs e)
 		{
-			m_study.StartPreview(null);
+			// As Next: the list is redrawn on the first record, and Next works again.
+			menuItemVariableNext.Enabled = m_study.StartPreview(null);
+			listViewStudyVariables.Refresh();
 		}
 
 		private void listViewStudyVariables_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)

@@ -137,6 +137,51 @@ namespace Sytaria.Tests.SytariaApp
         }
 
         [Fact]
+        public void LabelSetOfAnotherStudyIsImportedForAVariableWithoutOne()
+        {
+            string otherDir = SmallStudy.NewFolder();
+            SDBStudy other = SmallStudy.Build(otherDir);
+            SmallStudy.Input(other, "AREA", EVariableType.SIMPLE, "F = (4)");
+            SmallStudy.Labels(other, "AREA", "1", "North", "2", "South", "3", "East");
+            Assert.True(other.Save());
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "CITY", EVariableType.SIMPLE, "F = (5)");
+            OnUi(() => WithVariables(study, list => ClickFormat(list, "CITY",
+                () => Chooser(c => c.Controls.OfType<RadioButton>().Single(r => r.Text == "Label set of another study").Checked = true),
+                () => ImportLabels(otherDir, "AREA"),
+                () => FormatsDialog(f => true))));
+            // Cancel in the labels dialog keeps the imported set, as for an existing one.
+            Assert.Equal("AREA", study.GetVariable("CITY").labels);
+            Assert.Equal(new[] { "North", "South", "East" }, study.GetLabels("AREA").Cast<SDBLabel>().Select(l => l.label));
+        }
+
+        [Fact]
+        public void PastedLabelKeepsItsNumberAndDeletingItRemovesItsOwnLabel()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            int pastedNumber = 0;
+            string[] left = null;
+            OnUi(() => WithVariables(study, list => ClickFormat(list, "SEX", () => FormatsDialog(f =>
+            {
+                SDBListViewFormats labels = Find<SDBListViewFormats>(f, null);
+                labels.AddItem();
+                labels.SelectedIndices.Clear();
+                labels.Items[0].Selected = true;
+                labels.Copy();
+                labels.Items[0].Selected = false;
+                labels.Items[2].Selected = true;
+                labels.Paste();
+                SDBLabel pasted = (SDBLabel)labels.GetWrapper(2).data;
+                pastedNumber = pasted.number;
+                labels.DeleteItems();
+                left = study.GetLabels("SEX").Cast<SDBLabel>().Select(l => l.number + " " + l.label).ToArray();
+                return true;
+            }))));
+            Assert.Equal(3, pastedNumber);
+            Assert.Equal(new[] { "1 Male", "2 Female" }, left);
+        }
+
+        [Fact]
         public void VariablesChosenThroughTheExportRequestVariableButtonAreAdded()
         {
             SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
@@ -317,6 +362,26 @@ namespace Sytaria.Tests.SytariaApp
             Find<TextBox>(chooser, null).Text = name;
             chooser.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
             return true;
+        }
+
+        // The chooser of a variable without format: the given choice, then OK.
+        static bool Chooser(Action<FChooseVariableFormat> choose)
+        {
+            FChooseVariableFormat chooser = Application.OpenForms.OfType<FChooseVariableFormat>().FirstOrDefault(f => f.Visible);
+            return chooser != null && Click(chooser, (Button)chooser.AcceptButton, () => choose(chooser));
+        }
+
+        // The label set import: the study of the folder, the set of that name ticked, then OK.
+        static bool ImportLabels(string folder, string name)
+        {
+            FImportLabelsDlg dlg = Application.OpenForms.OfType<FImportLabelsDlg>().FirstOrDefault(f => f.Visible);
+            if (dlg == null)
+                return false;
+            SDBDirectoryStudiesList studies = Find<SDBDirectoryStudiesList>(dlg, null);
+            studies.Load(folder);
+            studies.Items[0].Selected = true;
+            ListView sets = Find<ListView>(dlg, "listViewItems");
+            return Click(dlg, (Button)dlg.AcceptButton, () => sets.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == name).Checked = true);
         }
 
         // The formats dialog: the given act, then Cancel.
