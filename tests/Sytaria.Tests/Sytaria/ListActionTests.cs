@@ -356,12 +356,7 @@ namespace Sytaria.Tests.SytariaApp
         // The chooser of a variable without format: a new label set of that name.
         static bool NewFormat(string name)
         {
-            FChooseVariableFormat chooser = Application.OpenForms.OfType<FChooseVariableFormat>().FirstOrDefault(f => f.Visible);
-            if (chooser == null)
-                return false;
-            Find<TextBox>(chooser, null).Text = name;
-            chooser.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-            return true;
+            return Chooser(c => Find<TextBox>(c, null).Text = name);
         }
 
         // The chooser of a variable without format: the given choice, then OK.
