@@ -30,6 +30,7 @@ namespace Conversotab
                         if (i + 1 < args.Length)
                         {
                             Thread.CurrentThread.CurrentCulture = new CultureInfo(args[i + 1]);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(args[i + 1]);
                         }
                         i += 2;
                     }

@@ -27,7 +27,10 @@ namespace CotabReader
                     if (arg == "--language")
                     {
                         if (i+1 < args.Length)
+                        {
                             Thread.CurrentThread.CurrentCulture = new CultureInfo(args[i + 1]);
+                            Thread.CurrentThread.CurrentUICulture = new CultureInfo(args[i + 1]);
+                        }
                         // Skipping two places also steps past a trailing "--language" with no
                         // value, which ends the loop.
                         i += 2;
