@@ -50,9 +50,9 @@ namespace SDBListView
         /// <returns>bool</returns>
 		public bool GetDataPresent(Type format)
 		{
-			// Compares the short Name of the format type with the runtime type's full name or with
-			// the text format name.
-			return format.Name.Equals(this.GetType().FullName) || format.Name.Equals(DataFormats.Text);
+			// Compares the full name of the format type with the runtime type's full name, or its
+			// short Name with the text format name.
+			return format.FullName.Equals(this.GetType().FullName) || format.Name.Equals(DataFormats.Text);
 		}
 
         bool IDataObject.GetDataPresent(string format)
