@@ -123,6 +123,8 @@ namespace SDBListView
             ListBox lb = (ListBox)sender;
             lb.Hide();
             int n = Convert.ToInt32(lb.Tag);
+            if (lb.SelectedItem == null)
+                return;
             m_current = lb.SelectedItem.ToString();
             m_list.ApplyFilters();
         }
