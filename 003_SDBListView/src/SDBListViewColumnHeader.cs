@@ -65,7 +65,7 @@ namespace SDBListView
             StringFormat format = new StringFormat();
             format.FormatFlags = StringFormatFlags.NoWrap;
             format.Trimming = StringTrimming.EllipsisCharacter;
-            format.Alignment = (StringAlignment)ch.TextAlign;
+            format.Alignment = ch.TextAlign == HorizontalAlignment.Right ? StringAlignment.Far : ch.TextAlign == HorizontalAlignment.Center ? StringAlignment.Center : StringAlignment.Near;
 
             // A filterable column gives up a square at its right end for the filter marker, drawn
             // in the caption colour while a filter is active.
