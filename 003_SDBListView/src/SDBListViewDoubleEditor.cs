@@ -60,9 +60,9 @@ namespace SDBListView
                 Rectangle itemRect = data.listView.GetItemRect(line);
                 m_textBox.Location = new Point(colX, itemRect.Y);
                 m_textBox.Size = new Size(colWidth, itemRect.Height);
-                // This reads the data list directly and casts, so a null or non-Double cell throws
-                // here.
-                Double v = (Double)data.data[column];
+                // This reads the data list directly and casts, so a non-Double cell throws
+                // here; a null cell counts as empty.
+                Double v = data.data[column] == null ? Double.NaN : (Double)data.data[column];
                 if (Double.IsNaN(v))
                 {
                     m_textBox.Text = "";
