@@ -38,7 +38,7 @@ namespace SDBListView
         }
 
         /// <summary>
-        /// Each edit gets a new text box. Line, column and data are stored even when editing is
+        /// Each edit reuses the same text box. Line, column and data are stored even when editing is
         /// refused, so Accept and Close use the most recent cell.
         /// </summary>
         public override int DoubleClick(int colX, int colWidth, int mx, int my, int line, int column, SDBListViewItemWrapper data)
@@ -48,7 +48,8 @@ namespace SDBListView
             m_data = data;
             if (data != null && isEnabled(line, column, data))
             {
-                m_textBox = new SDBTextBox(this);
+                if (m_textBox == null || m_textBox.IsDisposed)
+                    m_textBox = new SDBTextBox(this);
                 m_textBox.Parent = data.listView;
                 m_textBox.line = line;
                 m_textBox.column = column;

@@ -38,7 +38,7 @@ namespace Sytaria.Functions
       DoubleClick(colX, colWidth, mx, my, line, column, data);
     }
     /// <summary>
-    /// Places a new text box over the cell's column within the row's rectangle. It opens only for
+    /// Places the text box over the cell's column within the row's rectangle. It opens only for
     /// enabled cells, and the return value is always 0.
     /// </summary>
     public override int DoubleClick(int colX, int colWidth, int mx, int my, int line, int column, SDBListView.SDBListViewItemWrapper data)
@@ -48,7 +48,8 @@ namespace Sytaria.Functions
       m_data = data;
       if (data != null && isEnabled(line, column, data))
       {
-        m_textBox = new SDBListView.SDBTextBox(this);
+        if (m_textBox == null || m_textBox.IsDisposed)
+          m_textBox = new SDBListView.SDBTextBox(this);
         m_textBox.Parent = data.listView;
         Rectangle itemRect = data.listView.GetItemRect(line);
         itemRect.X = colX;

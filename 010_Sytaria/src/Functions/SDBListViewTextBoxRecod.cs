@@ -389,7 +389,8 @@ namespace Sytaria.Functions
 					{
 						if (isEnabled(line, column, data))
 						{
-							m_textBox = new SDBTextBox(this);
+							if (m_textBox == null || m_textBox.IsDisposed)
+								m_textBox = new SDBTextBox(this);
 							m_textBox.Parent = data.listView;
 							// The text box takes the row's height and the clicked column's left
 							// edge and width.

@@ -100,9 +100,10 @@ namespace Sytaria.Study
             // ProcessKey still refer to the last cell focused.
             if (data != null && isEnabled(line, column, data))
             {
-                // A fresh text box is made on each focus, and Tag marks which item is being
+                // The same text box is reused on each focus, and Tag marks which item is being
                 // edited. Draw and GetDisplayText compare against that Tag.
-                m_textBox = new SDBTextBox(this);
+                if (m_textBox == null || m_textBox.IsDisposed)
+                    m_textBox = new SDBTextBox(this);
                 m_textBox.Parent = data.listView;
                 m_textBox.line = line;
                 m_textBox.column = column;
