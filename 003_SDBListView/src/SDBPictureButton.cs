@@ -8,6 +8,7 @@ namespace SDBListView
     {
         public SDBPictureButton()
         {
+            InitializeComponent();
         }
 
         private void InitializeComponent()
