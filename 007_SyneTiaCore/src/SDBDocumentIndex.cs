@@ -124,6 +124,8 @@ namespace SyneTia.Core
 		public int BuildPrinterPages (Graphics g, int boundsX, int boundsY, int boundsW, int boundsH)
 		{
 			m_pageCount = 0;
+			m_pageIndex = 0;
+			m_pages.Clear();
 
 			//Prépare les fonts
 			ArrayList fonts = new ArrayList();
