@@ -152,7 +152,7 @@ namespace CPLLib
 			bool             rslt=true;
 			bool val1=!((CPLValue)values[0]).NA;
 			for(int i=1;i<values.Count;++i)
-				if(((CPLValue)values[i]).NA && !val1){rslt=false;break;}
+				if(!((CPLValue)values[i]).NA && !val1){rslt=false;break;}
 
 			returnValue.NA=!rslt;
 			returnValue.CurrentValue[0]=rslt;
@@ -199,9 +199,9 @@ namespace CPLLib
 		public static bool MultipleLT(System.Collections.ArrayList values,CPLValue returnValue)
 		{	
 			bool             rslt=true;
-			int val1=((CPLValue)values[0]).ValueInt();
+			int val1=((CPLValue)values[0]).ValueMax();
 			for(int i=1;i<values.Count;++i)
-				if(((CPLValue)values[i]).ValueInt()<=val1){rslt=false;break;}
+				if(((CPLValue)values[i]).ValueMax()<=val1){rslt=false;break;}
 
 			returnValue.NA=!rslt;
 			returnValue.CurrentValue[0]=rslt;
@@ -278,7 +278,7 @@ namespace CPLLib
 			bool             rslt=true;
 			bool val1=!((CPLValue)values[0]).NA;
 			for(int i=1;i<values.Count;++i)
-				if(((CPLValue)values[i]).NA && !val1){rslt=false;break;}
+				if(((CPLValue)values[i]).NA && val1){rslt=false;break;}
 
 			returnValue.NA=!rslt;
 			returnValue.CurrentValue[0]=rslt;
