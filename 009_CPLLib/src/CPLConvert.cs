@@ -231,11 +231,11 @@ namespace CPLLib
             new TypeToType(NoneToQuantity);
 
         /// <summary>
-        /// Bound to NoneToQuantity, so a NONE value asked for as Logical yields the shared Quantity
-        /// NA object, not a Logical one.
+        /// Bound to NoneToLogical, so a NONE value asked for as Logical yields the shared Logical
+        /// NA object.
         /// </summary>
         public static TypeToType NoneToLogicalWrapper =
-            new TypeToType(NoneToQuantity);
+            new TypeToType(NoneToLogical);
 
         #endregion
 
@@ -857,11 +857,11 @@ namespace CPLLib
         {
             CPLValueText v = new CPLValueText(from.script);
             v.CurrentValue.Clear();
-            // The source's truth value is never read: any non-NA Logical becomes a Text holding
-            // the boolean true, not a string.
+            // A non-NA Logical is true (false is kept as NA), so it becomes a Text holding the
+            // TRUE keyword.
             if (!from.NA)
             {
-                v.CurrentValue.Add(true);
+                v.CurrentValue.Add(CPLKeywords.ToString(ECPLKeyword.TRUE));
                 v.NA = false;
             }
             else
@@ -1535,6 +1535,11 @@ namespace CPLLib
             return NAQuantity;
         }
 
+        private static CPLValue NoneToLogical(CPLValue from)
+        {
+            return NALogical;
+        }
+
         /// <summary>
         /// Convertir un X en X.
         /// </summary>
@@ -1646,9 +1651,9 @@ namespace CPLLib
                         case ECPLValueType.TEXT:
                             return CPLConvert.NoneToTextWrapper;
                         case ECPLValueType.QUANTITY:
-                            // NONE to QUANTITY returns the Logical wrapper, which itself calls
-                            // NoneToQuantity, so the caller still receives NAQuantity.
-                            return CPLConvert.NoneToLogicalWrapper;
+                            // NONE to QUANTITY returns the Quantity wrapper, so the caller
+                            // receives NAQuantity.
+                            return CPLConvert.NoneToQuantityWrapper;
                         case ECPLValueType.LOGICAL:
                             return CPLConvert.NoneToLogicalWrapper;
                     }
