@@ -67,6 +67,7 @@
                 CPLValue ret = r;
                 if (!v1.NA)
                 {
+                    ret.NA = false;
                     Double val = (double)v1.CurrentValue[0];
                     if (post)
                     {
@@ -83,8 +84,7 @@
                 else
                 {
                     // A missing operand is left unchanged and the result becomes missing. NA is
-                    // never cleared on the present path, so a result marked missing once stays
-                    // missing.
+                    // cleared again on the present path.
                     ret.NA = true;
                 }
                 return r;
@@ -100,6 +100,7 @@
                 CPLValue ret = r;
                 if (!v1.NA)
                 {
+                    ret.NA = false;
                     int val = (int)v1.CurrentValue[0];
                     if (post)
                     {
