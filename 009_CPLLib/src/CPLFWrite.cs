@@ -81,8 +81,9 @@ namespace CPLLib
                         CPLValue value = ((CPLExpression)m_args[j]).Execute(occurence);
                         values.Add(value.ValueAsString);
                     }
-                    // This path writes no line break and does not close the writer.
+                    // This path writes no line break.
                     writer.Write(format.ValueAsString, values);
+                    writer.Close();
                 }
             }
             return null;
