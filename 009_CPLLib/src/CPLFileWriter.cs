@@ -84,10 +84,15 @@ namespace CPLLib
 		/// </summary>
 		public void Reset()
 		{
-			// Moves the underlying stream position to the start without truncating it, and text
-			// still buffered in the writer is not discarded.
+			// Truncates the file to empty. The writer is left open or closed as it was before.
 			if (m_writer != null)
-				 this.m_writer.BaseStream.Seek(0, SeekOrigin.Begin);
+			{
+				bool isOpen = m_writer.BaseStream != null;
+				m_writer.Close();
+				m_writer = new StreamWriter(m_fileName, false, Encoding.Default);
+				if (!isOpen)
+					m_writer.Close();
+			}
 		}
 	}
 }
