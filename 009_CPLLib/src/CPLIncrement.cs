@@ -68,6 +68,7 @@
                 if (!v1.NA)
                 {
                     Double val = (double)v1.CurrentValue[0];
+                    ret.NA = false;
                     if (post)
                     {
                         ret.CurrentValue[0] = val;
@@ -83,8 +84,7 @@
                 else
                 {
                     // A missing operand is left unchanged and the result becomes missing. NA is
-                    // never cleared on the present path, so a result marked missing once stays
-                    // missing.
+                    // cleared again on the present path.
                     ret.NA = true;
                 }
                 return r;
@@ -101,6 +101,7 @@
                 if (!v1.NA)
                 {
                     int val = (int)v1.CurrentValue[0];
+                    ret.NA = false;
                     if (post)
                     {
                         ret.CurrentValue[0] = val;
