@@ -50,6 +50,7 @@ namespace CPLLib
 			// A freshly reset value is always not available; the sentinel added below only keeps
 			// CurrentValue[0] readable.
 			m_NA = true;
+			m_currentValue.Clear ();
 			switch (m_valueType) {
 			  case ECPLValueType.NONE:
 			  // A set starts as an empty list.
