@@ -198,7 +198,7 @@ namespace CPLLib
         {
             m_returnValue = CPLValue.NewValue(m_script, ECPLValueType.SIMPLE);
             int i = 0;
-            foreach (CPLExpression arg in m_args)
+            foreach (CPLExpression arg in m_args.ToArray())
             {
                 arg.Build();
                 if (arg.ValueType != ECPLValueType.MULTIPLE)
@@ -219,7 +219,7 @@ namespace CPLLib
         {
             m_returnValue = CPLValue.NewValue(m_script, ECPLValueType.SIMPLE);
             int i = 0;
-            foreach (CPLExpression arg in m_args)
+            foreach (CPLExpression arg in m_args.ToArray())
             {
                 arg.Build();
                 if (arg.ValueType != ECPLValueType.TEXT)
