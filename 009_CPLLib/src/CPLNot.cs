@@ -30,9 +30,9 @@
                     for (int i1 = 0; i1 < m_returnValue.Dimension; i1++)
                     {
                         CPLValue v1 = Op1.Execute(i1);
-                        // The occurrence's value is indexed again by i1 within the returned
+                        // The occurrence's value is used directly from the returned
                         // operand value.
-                        m_returnValue[i1].NA = !v1[i1].NA;
+                        m_returnValue[i1].NA = !v1.NA;
                     }
                 }
                 else
