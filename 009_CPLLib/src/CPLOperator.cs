@@ -90,13 +90,16 @@ namespace CPLLib
 
 		/// <summary>
 		/// Removes the last operand only when the operator is full. For example, with 2 positions
-		/// and 2 operands it removes index 1. A partly filled operator returns null and keeps its
-		/// operands.
+		/// and 2 operands it removes index 1. An operator without a fixed count (a comparison)
+		/// counts as full once it holds a right operand. A partly filled operator returns null and
+		/// keeps its operands.
 		/// </summary>
 		virtual public CPLExpression Pop()
 		{
 			CPLExpression val = null;
 			int nb = CPLOperators.Positions(m_script, m_key);
+			if(nb == int.MaxValue && m_operands.Count > 1)
+				nb = m_operands.Count;
 			if(m_operands.Count == nb)
 			{
 				val = (CPLExpression)m_operands[nb-1];

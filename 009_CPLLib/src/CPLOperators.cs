@@ -228,7 +228,7 @@ namespace CPLLib
 
 		/// <summary>
 		/// Gives binding strength, from 0 for assignment up to 5 for unary operators and power;
-		/// unknown keys get -1. For example, in a + b * c the * (3) binds before the + (2).
+		/// unknown keys get -1. For example, in a + b * c the * (4) binds before the + (3).
 		/// </summary>
 		public static int Priority(string key)
 		{
@@ -238,13 +238,13 @@ namespace CPLLib
 					return 0;
 
 				case "+": 
-					return 2;
+					return 3;
 
 				case "-":
-					return 2;
+					return 3;
 
 				case "*":
-					return 3;
+					return 4;
 				
 				case "|":
 				case "&":
