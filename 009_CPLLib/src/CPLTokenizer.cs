@@ -360,6 +360,7 @@ namespace CPLLib
 							break;
 						}
 					str += c.ToString();
+					dq = false;
 				}
 				else if(c == '\\')
 				{
@@ -372,7 +373,10 @@ namespace CPLLib
 						dq = true;
 				}
 				else
+				{
 					str += c.ToString();
+					dq = false;
+				}
 			}
 			return str;
 		}
