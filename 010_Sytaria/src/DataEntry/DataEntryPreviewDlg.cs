@@ -85,10 +85,10 @@ namespace Sytaria.DataEntry
                     }
                     else
                     {
-                        int k = 0;
+                        int k = 1;
                         foreach (SDBVariableData vd1 in vd.currentValue)
                         {
-                            // Occurrence keys are renumbered from 0 in list order.
+                            // Occurrence keys are renumbered from 1 in list order.
                             vd1.Key = k++;
                             table.Rows[r++][String.Format("recordI{0}", p)] = vd1;
                         }
