@@ -224,6 +224,8 @@ namespace Sytaria.Export
 				// on ajoute la description.
 				if( variable.title != null)
 					studyWriter.WriteLine( "\"{0}\"", variable.title.Replace("\"", "\\\"").Replace("\n", " "));
+				else
+					studyWriter.WriteLine();
 
 				// déclaration de la formule de Cotab.
 				string	format = "";
