@@ -588,12 +588,12 @@ namespace Sytaria.Export
 					
 					writer.Close();
 				}
-				// If an exception escapes, m_running stays true.
 				m_running = false;
 			}
 			catch( Exception ex)
 			{
 				SDBMessages.DisplayError( m_title, "ExportRequest.Failed", ex.ToString());
+				m_running = false;
 			}
 		}
 	}

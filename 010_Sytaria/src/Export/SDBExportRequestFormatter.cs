@@ -167,6 +167,7 @@ namespace Sytaria.Export
 			catch (Exception e)
 			{
 				Logger.Error(e);
+				m_running = false;
 			}
 		}
 	}
