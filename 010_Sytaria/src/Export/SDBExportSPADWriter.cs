@@ -177,11 +177,16 @@ namespace Sytaria.Export
 			string modalityFile = Path.GetTempFileName();
 			using(TextWriter writer = new StreamWriter(modalityFile))
 			{
+				Hashtable seen = new Hashtable();
+				int index = 0;
 				for (int i=0; i<simpleLabels.Count; i++)
 				{
-					// Labels are numbered from 0 in list order; the data writers turn values into
-					// these same indices.
-					writer.WriteLine("{0}\t{1}", i, ((SDBLabel)simpleLabels[i]).label);
+					// Labels are numbered from 0 in list order, a repeated value keeping its first
+					// entry; the data writers turn values into these same indices.
+					SDBLabel label = (SDBLabel)simpleLabels[i];
+					if (seen.ContainsKey(label.values)) continue;
+					seen.Add(label.values, null);
+					writer.WriteLine("{0}\t{1}", index++, label.label);
 				}
 			}
 			return modalityFile;
@@ -471,7 +476,7 @@ namespace Sytaria.Export
 					}
 					else
 					{
-						m_dataWriter.Write(value);
+						m_dataWriter.Write(value?.Replace("\t", " ").Replace("\r", " ").Replace("\n", " "));
 					}
 				}
 				m_dataWriter.Write("\t");
