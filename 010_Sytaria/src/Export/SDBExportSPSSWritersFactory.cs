@@ -126,8 +126,8 @@ namespace Sytaria.Export
 				}
 				else
 				{
-					// Not applicable values are written as an empty value rather than a number.
-					SPSSIO.spssSetValueChar( m_handle, m_varHandle, "" );
+					// Not applicable values are written as the system-missing value (-DBL_MAX).
+					SPSSIO.spssSetValueNumeric( m_handle, m_varHandle, double.MinValue );
 				}
 			}
 		}
@@ -155,7 +155,7 @@ namespace Sytaria.Export
 				}
 				else
 				{
-					SPSSIO.spssSetValueChar( m_handle, m_varHandle, "" );
+					SPSSIO.spssSetValueNumeric( m_handle, m_varHandle, double.MinValue );
 				}
 			}
 		}
@@ -182,14 +182,14 @@ namespace Sytaria.Export
 				if ( m_exportVariable.ByValues) 
 				{
 					// By values: the item reads the position in the answer list; out-of-range or
-					// missing positions are written empty.
+					// missing positions are written as system-missing.
 					if ( !m_variable.NA && m_valueIndex < m_variable.currentValue.Count && m_valueIndex < m_exportVariable.nbValues )
 					{
 						SPSSIO.spssSetValueNumeric( m_handle, m_varHandle, (int) m_variable.currentValue[ m_valueIndex ] );
 					}
 					else
 					{
-						SPSSIO.spssSetValueChar( m_handle, m_varHandle, "" );
+						SPSSIO.spssSetValueNumeric( m_handle, m_varHandle, double.MinValue );
 					}
 				}
 				else
