@@ -392,7 +392,7 @@ namespace Sytaria.Export
                         if (!m_exportStudy.hasLevels || variable.level == 0)
                             fci.RecordTypes = "";
                         else
-                            fci.RecordTypes = variable.level.ToString();
+                            fci.RecordTypes = m_levels[variable.level].ToString();
                     }
                     else
                     {
@@ -405,7 +405,7 @@ namespace Sytaria.Export
                         if (!m_exportStudy.hasLevels || variable.level == 0)
                             fci.RecordTypes = "";
                         else
-                            fci.RecordTypes = variable.level.ToString();
+                            fci.RecordTypes = m_levels[variable.level].ToString();
                     }
            
             }
