@@ -902,7 +902,8 @@ namespace Sytaria
 
         /// <summary>
         /// Returns true when closing must be cancelled. Yes saves and No discards, and both unload
-        /// the study. Cancel keeps the study loaded and the window open.
+        /// the study, except that a failed save keeps it loaded and the window open. Cancel keeps
+        /// the study loaded and the window open.
         /// </summary>
         public bool CloseWorkbook()
         {
@@ -912,10 +913,9 @@ namespace Sytaria
             switch (ret)
             {
                 case DialogResult.Yes:
-                    // The return value of Save is ignored, so a failed save still lets the window
-                    // close and unload the study.
-                    m_study.Save();
-                    cancel = false;
+                    // A failed save cancels the close, so the window stays open and the study
+                    // stays loaded.
+                    cancel = !m_study.Save();
                     break;
                 case DialogResult.No:
                     cancel = false;
