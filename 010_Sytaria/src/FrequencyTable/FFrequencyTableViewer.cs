@@ -223,7 +223,7 @@ namespace Sytaria.FrequencyTable
 		/// <summary>
 		/// Copies every table, not only the one on screen. Each block starts with a line holding
 		/// the variable name. A multi-dimension table then gets a line of per-dimension names, each
-		/// followed by ';'. Every row after that is "label;v1;v2…", so a table with two dimensions
+		/// preceded by ';'. Every row after that is "label;v1;v2…", so a table with two dimensions
 		/// gives an NA row like "NA;3;5".
 		/// </summary>
 		private void buttonCopy_Click(object sender, System.EventArgs e)
@@ -239,7 +239,7 @@ namespace Sytaria.FrequencyTable
 					{
 						for (int dim = 0; dim < freqTable.Dimension; ++dim)
 						{
-							writer.Write("{0};", freqTable.GetVariableName(dim));
+							writer.Write(";{0}", freqTable.GetVariableName(dim));
 						}
 						writer.WriteLine();
 					}
