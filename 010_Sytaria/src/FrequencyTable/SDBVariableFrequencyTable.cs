@@ -183,11 +183,10 @@ namespace Sytaria.FrequencyTable
                         // Example: values 1 and 3 with cumulative proportions 0.2 and 0.6 give 1 +
                         // 2 * (0.25 - 0.2) / 0.4 = 1.25 for Q1.
                         double q = previousV + (v - previousV) * (threshold - previousCP) / (cp - previousCP);
-                        // The next search starts past j with previousV and previousCP at this
-                        // value, and cumulatedN already includes it.
-                        from = j + 1;
-                        previousV = v;
-                        previousCP = cp;
+                        // The next search starts again at j with previousV and previousCP before
+                        // this value, and cumulatedN excludes it, since it may reach the next threshold too.
+                        from = j;
+                        cumulatedN -= (int)map[v];
                         return q;
                     }
                 }
