@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Collections;
+using System.Globalization;
 
 namespace Sytaria.Functions {
   /// <summary>
@@ -192,7 +193,7 @@ namespace Sytaria.Functions {
 
       // Joins a minus that follows an operator back onto its number: "( - 2" becomes "( -2".
       for (int i = goodChr.IndexOf('+'); i < goodChr.Length; i++)	// Parse Numbers negatives to 0 - 
-        infix = infix.Replace(goodChr[i] + "  - ", goodChr[i] + " -");
+        infix = goodChr[i] == ')' ? infix : infix.Replace(goodChr[i] + "  - ", goodChr[i] + " -");
 
       // Padding produces runs of spaces; collapsing them keeps Split(' ') from giving empty
       // tokens.
@@ -253,10 +254,10 @@ namespace Sytaria.Functions {
             continue;
           }
 
-          // Double.Parse uses the current culture, so a comma decimal only parses where comma is
-          // the separator.
-          Double n2 = Double.Parse(stack.Pop().ToString()),
-                 n1 = Double.Parse(stack.Pop().ToString());
+          // A comma decimal is turned into a dot and parsed with the invariant culture, so it reads
+          // the same under any current culture.
+          Double n2 = Double.Parse(stack.Pop().ToString().Replace(',', '.'), CultureInfo.InvariantCulture),
+                 n1 = Double.Parse(stack.Pop().ToString().Replace(',', '.'), CultureInfo.InvariantCulture);
           // Unknown operators fall through and push the previous solution again.
           switch (array[i]) {
             case "+": solution = n1 + n2; break;
