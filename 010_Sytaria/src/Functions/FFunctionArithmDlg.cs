@@ -307,9 +307,9 @@ namespace Sytaria.Functions
             // this dialog have one to close.
             m_variable.StartTransaction();
             ArrayList arithmLines = ((SDBFunctionArithm) m_variable.run).ArithmLines;
-            // Always twenty rows. Stored lines fill them in order and the remaining rows are
-            // reset, so lines past the twentieth are not loaded.
-            for (int index=0; index < 20; index++)
+            // At least twenty rows, more when more lines are stored. Stored lines fill them in
+            // order and the remaining rows are reset.
+            for (int index=0; index < Math.Max(20, arithmLines.Count); index++)
                 listViewValues.AddItem();
             if (arithmLines.Count > 0)
             {
@@ -343,7 +343,9 @@ namespace Sytaria.Functions
 
         private void buttonVariable_Click(object sender, System.EventArgs e)
         {
-            // Assumes a row is selected. MultiSelect is off, so there is at most one.
+            // Does nothing when no row is selected. MultiSelect is off, so there is at most one.
+            if (this.listViewValues.SelectedItems.Count == 0)
+                return;
             ListViewItem lvi = this.listViewValues.SelectedItems[0];
             ArrayList values = (ArrayList) ((SDBArithmLine)((SDBListViewItemWrapper)lvi.Tag).data).GetValues();
             FChooseVariable fcv;
@@ -436,6 +438,7 @@ namespace Sytaria.Functions
             {
                 SDBArithmLine lastLine = (SDBArithmLine)arithmLines[arithmLines.Count - 1];
                 bool lastOperatorMissing = false;
+                bool otherLineIncomplete = false;
                 for (int index = 0; index < arithmLines.Count; index++)
                 {
                     SDBArithmLine checkedLine = (SDBArithmLine)arithmLines[index];
@@ -449,8 +452,10 @@ namespace Sytaria.Functions
                         arithmLines[arithmLines.Count - 1] = new SDBArithmLine(lastLine.VarOrConst, " ");
                         lastOperatorMissing = true;
                     }
+                    else if (!complete && !empty)
+                        otherLineIncomplete = true;
                 }
-                if (!lastOperatorMissing)
+                if (!lastOperatorMissing || otherLineIncomplete)
                 {
                     string msg = FMain.message("Operator.Warning.IncompleteDefintion");
                     string caption = FMain.message("Warning.SaveAsIs");
@@ -472,9 +477,12 @@ namespace Sytaria.Functions
                 else
                     ((SDBFunctionArithm) m_variable.run).Valid = true;
             }
-            // When every row is empty the dialog closes without calling Commit.
+            // When every row is empty the dialog commits the cleared function and closes.
             if (arithmLines.Count == 0)
+            {
+                m_variable.Commit();
                 this.Close();
+            }
             else
             {
                 ((SDBFunctionArithm) m_variable.run).ArithmLines = arithmLines;
