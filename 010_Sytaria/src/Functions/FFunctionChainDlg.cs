@@ -231,6 +231,7 @@ public class FFunctionChainDlg : SDBListView.SDBListViewButtonEditorDlg
 				for (int i = 0; i < m_study.variables.IndexOf(m_variable); i++)
 				{
 					SDBVariable var = (SDBVariable)m_study.variables[i];
+					if (!m_varsChain.Contains(var.name))
 					if (var.level <= m_variable.level)
 						if (var.type == EVariableType.TEXT)
 						{
