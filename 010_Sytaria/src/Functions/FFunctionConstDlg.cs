@@ -24,6 +24,7 @@ namespace Sytaria.Functions
 		private SDBStudy m_study;
 		private SDBVariable m_variable;
 		private bool m_modified;
+		private bool m_transactionOpen;
 		private System.Windows.Forms.Label labelConstants;
 		private System.Windows.Forms.ColumnHeader columnHeaderCst;
 		private System.Windows.Forms.ColumnHeader columnHeaderLineNumber;
@@ -251,6 +252,7 @@ namespace Sytaria.Functions
 			// The transaction opens before any row is filled, and each closing path must end it:
 			// OK commits it and Cancel rolls it back.
 			m_variable.StartTransaction();
+			m_transactionOpen = true;
 			listViewValues.Variable = m_variable;
 			ArrayList list = ((SDBFunctionConst)m_variable.run).ConstLines;
 			// One row per occurrence, so the row count follows the variable's dimension, not the
@@ -318,6 +320,7 @@ namespace Sytaria.Functions
 			((SDBFunctionConst)m_variable.run).ConstLines = constLines;
 
 			m_variable.Commit();
+			m_transactionOpen = false;
 			Close(); 
 		}
 
@@ -339,6 +342,7 @@ namespace Sytaria.Functions
 				}
 			}
 			m_variable.Rollback();
+			m_transactionOpen = false;
 
 			Close();  
 		}
@@ -353,6 +357,17 @@ namespace Sytaria.Functions
 				// Redraws the list so the NA text appears at once.
 				Refresh();
 			}
+		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			// Any other closing route ends the open transaction by rolling it back.
+			if (m_transactionOpen && DialogResult != DialogResult.OK)
+			{
+				m_variable.Rollback();
+				m_transactionOpen = false;
+			}
+			base.OnClosed(e);
 		}
 
 
