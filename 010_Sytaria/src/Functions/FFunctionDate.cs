@@ -27,6 +27,7 @@ namespace Sytaria.Functions
 		private System.ComponentModel.IContainer components;
 
 		bool m_modified;
+		bool m_transactionOpen;
 
 		SDBVariable m_variable;
 		SDBStudy m_study;
@@ -225,6 +226,7 @@ namespace Sytaria.Functions
 			// The transaction opened here is closed by Commit on OK or Rollback on Cancel. Every
 			// path that closes the dialog must call one of them.
 			m_variable.StartTransaction();
+			m_transactionOpen = true;
 
 			string sXML = null;
 			var resources = new ResourceManager("Sytaria.Resources.strings", Assembly.GetExecutingAssembly());
@@ -418,6 +420,7 @@ namespace Sytaria.Functions
 			m_variable.VarsUsedHT.Clear();
 			m_variable.AddToVarsUsed(textBoxVar.Text);
 			m_variable.Commit();
+			m_transactionOpen = false;
 
 			Close();
 		}
@@ -437,7 +440,18 @@ namespace Sytaria.Functions
 				return;
 			}
 			m_variable.Rollback();
+			m_transactionOpen = false;
 			Close();
+		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			if (m_transactionOpen && DialogResult != DialogResult.OK)
+			{
+				m_transactionOpen = false;
+				m_variable.Rollback();
+			}
+			base.OnClosed(e);
 		}
 	}
 }
