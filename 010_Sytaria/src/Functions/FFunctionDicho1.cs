@@ -19,6 +19,7 @@ namespace Sytaria.Functions
         private System.Windows.Forms.Button buttonCancel;
         private System.Windows.Forms.Button buttonOk;
         private bool m_modified;
+        private bool m_ended;
         private SDBVariable m_variable;
         private SDBStudy m_study;
         private System.ComponentModel.IContainer components;
@@ -49,6 +50,16 @@ namespace Sytaria.Functions
                 components.Dispose();
             }
             base.Dispose(disposing);
+        }
+
+        protected override void OnClosed(EventArgs e)
+        {
+            if (!m_ended && DialogResult != DialogResult.OK)
+            {
+                m_ended = true;
+                m_variable.Rollback();
+            }
+            base.OnClosed(e);
         }
                 
         #region Code généré par le Concepteur Windows Form
@@ -284,6 +295,7 @@ namespace Sytaria.Functions
             m_variable.VarsUsedHT.Clear();
             m_variable.AddToVarsUsed(textBoxVar.Text);
             m_variable.Commit();
+            m_ended = true;
             Close();
         }
 
@@ -302,6 +314,7 @@ namespace Sytaria.Functions
             }
 
             m_variable.Rollback();
+            m_ended = true;
             Close();
         }
     }
