@@ -338,6 +338,7 @@ namespace Sytaria.Functions
                 // The error flag means at least one line was added, so this index is valid.
                 SDBLogicLine lastLine = (SDBLogicLine)logicLines[logicLines.Count - 1];
                 bool change = false;
+                bool incomplete = false;
                 for (int i = 0; i < logicLines.Count; i++)
                 {
                     SDBLogicLine logicLine1 = (SDBLogicLine)logicLines[i];
@@ -354,8 +355,10 @@ namespace Sytaria.Functions
                         logicLines[logicLines.Count - 1] = new SDBLogicLine(lastLine.VarOrConst, " ");
                         change = true;
                     }
+                    else
+                        incomplete = true;
                 }
-                if (!change)
+                if (!change || incomplete)
                 {
                     string msg = FMain.message("Operator.Warning.IncompleteDefintion");
                     string figure = FMain.message("Warning.SaveAsIs");
@@ -380,10 +383,11 @@ namespace Sytaria.Functions
                     ((SDBFunctionLogic)m_variable.run).Valid = true;
 
             }
-            // When every row is empty, the dialog closes without setting LogicLines or calling
-            // Commit.
+            // When every row is empty, the cleared function is committed and the dialog closes
+            // without setting LogicLines.
             if (logicLines.Count == 0)
             {
+                m_variable.Commit();
                 this.Close();
                 return;
             }
