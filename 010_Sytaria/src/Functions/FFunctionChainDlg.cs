@@ -336,6 +336,15 @@ public class FFunctionChainDlg : SDBListView.SDBListViewButtonEditorDlg
 		}
 		m_modified = true;
 	}
+	protected override void OnClosed(EventArgs e)
+	{
+		// Closing by the title-bar box rolls back the transaction opened in Load; after OK
+		// commits in its Click, which Mono runs after Closed; after Cancel none is left.
+		if (DialogResult != DialogResult.OK)
+			m_variable.Rollback();
+		base.OnClosed(e);
+	}
+
 	/// <summary>
 	/// This method asks for confirmation if the chain has been modified, then 
 	/// restores the version of the run code before modification.

@@ -403,6 +403,15 @@ namespace Sytaria.Functions
             this.Close();
         }
 
+        protected override void OnClosed(EventArgs e)
+        {
+            // Closing by the title-bar box rolls back the transaction opened in Load; after OK
+            // commits in its Click, which Mono runs after Closed; after Cancel none is left.
+            if (DialogResult != DialogResult.OK)
+                m_variable.Rollback();
+            base.OnClosed(e);
+        }
+
         private void buttonCancel_Click(object sender, EventArgs e)
         {
             string msg = FMain.message("Warning.Quit.AskConfirmation");

@@ -23,6 +23,11 @@ namespace Sytaria.Functions
 		/// </summary>
 		private bool m_modified = false;
 
+		/// <summary>
+		/// is the transaction started at load still open ?
+		/// </summary>
+		private bool m_transactionOpen = false;
+
 		private Sytaria.Study.SDBVariable m_variable;
 		private Sytaria.Study.SDBStudy m_study;
 
@@ -226,6 +231,7 @@ namespace Sytaria.Functions
 			// Every path out of the dialog must end this transaction. OK calls Commit and Cancel
 			// calls Rollback, so changes stay pending until one of them runs.
 			m_variable.StartTransaction();
+			m_transactionOpen = true;
 			
 			// set the values of the controls
 			// from values of the variable design
@@ -377,6 +383,7 @@ namespace Sytaria.Functions
 			m_variable.VarsUsedHT.Clear();
 			m_variable.AddToVarsUsed(textBoxVar.Text);
 			m_variable.Commit();
+			m_transactionOpen = false;
 			this.Close();
 		}
 
@@ -400,7 +407,21 @@ namespace Sytaria.Functions
 
 			// This undoes the transaction started when the dialog loaded.
 			m_variable.Rollback();
+			m_transactionOpen = false;
 			this.Close();
+		}
+
+		/// <summary>
+		/// Undoes the transaction when the dialog is closed without OK or Cancel
+		/// </summary>
+		protected override void OnClosed(EventArgs e)
+		{
+			if (m_transactionOpen && DialogResult != DialogResult.OK)
+			{
+				m_transactionOpen = false;
+				m_variable.Rollback();
+			}
+			base.OnClosed(e);
 		}
 	}
 }

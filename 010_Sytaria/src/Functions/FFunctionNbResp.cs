@@ -313,6 +313,15 @@ public class FFunctionNbResp : SDBListView.SDBListViewButtonEditorDlg {
       this.Close();
   }
 
+  protected override void OnClosed(EventArgs e)
+  {
+      // Closing by the title-bar box rolls back the transaction opened in Load; after OK
+      // commits in its Click, which Mono runs after Closed; after Cancel none is left.
+      if (DialogResult != DialogResult.OK)
+          m_variable.Rollback();
+      base.OnClosed(e);
+  }
+
   private void buttonCancel_Click(object sender, System.EventArgs e)
   {
       string message = FMain.message("Warning.Quit.AskConfirmation");
