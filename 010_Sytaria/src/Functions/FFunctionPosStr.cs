@@ -36,6 +36,7 @@ namespace Sytaria.Functions
 		private System.Windows.Forms.CheckBox checkBoxCaseUnsensitive;
 		private System.Windows.Forms.CheckBox checkBoxWordOnly;
 		private SDBStudy m_study;
+		private bool m_transactionOpen;
 		#endregion PRIVATE MEMBERS
 
 
@@ -566,6 +567,7 @@ namespace Sytaria.Functions
 			// Opens the edit transaction that buttonOk_Click commits and buttonCancel_Click rolls
 			// back, so every exit path must end in one of the two.
 			m_variable.StartTransaction();
+			m_transactionOpen = true;
 
 			// Assumes m_variable.run already holds a SDBFunctionPosStr; any other function type
 			// makes these casts throw.
@@ -707,7 +709,7 @@ namespace Sytaria.Functions
 			if ("" != this.textBoxVarSearchIn.Text) {
 				((SDBFunctionPosStr) m_variable.run).VarSearchIn = SDBFunction.VarNameWithoutTitleOccurOK(this.textBoxVarSearchIn.Text);
 			} else if ("" != this.textBoxCstSearchIn.Text) {
-				((SDBFunctionPosStr) m_variable.run).CstSearchIn = SDBFunction.VarNameWithoutTitleOccurOK(this.textBoxCstSearchIn.Text);
+				((SDBFunctionPosStr) m_variable.run).CstSearchIn = this.textBoxCstSearchIn.Text;
 			} else {
 				string strWarning = FMain.message("Warning.NoSearchInVariableOrConstChoosen");
 				string caption = FMain.message("Warning.SaveAsIs");
@@ -738,7 +740,7 @@ namespace Sytaria.Functions
 					}
 				}
 			} else if ("" != this.textBoxCstSearchFor.Text) {
-				((SDBFunctionPosStr) m_variable.run).CstSearchFor = SDBFunction.VarNameWithoutTitleOccurOK(this.textBoxCstSearchFor.Text);
+				((SDBFunctionPosStr) m_variable.run).CstSearchFor = this.textBoxCstSearchFor.Text;
 			} else {
 				string strWarning = FMain.message("Warning.NoSearchForVariableOrConstChoosen");
 				string caption = FMain.message("Warning.SaveAsIs");
@@ -761,6 +763,7 @@ namespace Sytaria.Functions
 			this.m_variable.AddToVarsUsed(this.textBoxVarSearchFor.Text); 
 
 			this.m_variable.Commit();
+			m_transactionOpen = false;
 			this.Close();
 		}
 
@@ -778,7 +781,18 @@ namespace Sytaria.Functions
 			}
 
 			this.m_variable.Rollback();
+			m_transactionOpen = false;
 			this.Close();
+		}
+
+		protected override void OnClosing(CancelEventArgs e)
+		{
+			base.OnClosing(e);
+			if (!e.Cancel && m_transactionOpen && DialogResult != DialogResult.OK)
+			{
+				this.m_variable.Rollback();
+				m_transactionOpen = false;
+			}
 		}
 
 		private void textBoxCstSearchIn_TextChanged(object sender, System.EventArgs e)
