@@ -20,6 +20,7 @@ namespace Sytaria.Functions
 		private System.Windows.Forms.ToolTip toolTipVar;
 		private System.ComponentModel.IContainer components;
 		private bool m_modified;
+		private bool m_transactionOpen;
 		private Sytaria.Study.SDBVariable m_variable;
 		private System.Windows.Forms.Button buttonVarSubStr;
 		private System.Windows.Forms.GroupBox groupBoxExtractStartPosition;
@@ -38,6 +39,7 @@ namespace Sytaria.Functions
 		public FFunctionSubStr(object	v)
 		{
 			this.InitializeComponent();
+			this.Closing += new CancelEventHandler(this.FFunctionSubStr_Closing);
 			// The argument must be an SDBVariableDisplayWrapper whose data is an SDBVariable, or
 			// the casts throw InvalidCastException.
 			SDBVariableDisplayWrapper w=(SDBVariableDisplayWrapper)v;
@@ -514,9 +516,10 @@ namespace Sytaria.Functions
 		private void FFunctionSubStr_Load(object sender, System.EventArgs e)
 		{
 			// Opens a transaction on the variable. It is closed either by Commit in buttonOk_Click
-			// or by Rollback in buttonCancel_Click, so every path out of the dialog must reach one
-			// of them.
+			// or by Rollback in buttonCancel_Click or FFunctionSubStr_Closing, so every path out of
+			// the dialog reaches one of them.
 			m_variable.StartTransaction();
+			m_transactionOpen=true;
 			String varName=((SDBFunctionSubStr)m_variable.run).VarSubStr;
 			if (varName!=null && varName!="")
 			{
@@ -752,6 +755,7 @@ namespace Sytaria.Functions
 			m_variable.AddToVarsUsed(this.textBoxVarLength.Text);
 			
 			m_variable.Commit();
+			m_transactionOpen=false;
 			this.Close();
 		}
 
@@ -768,6 +772,7 @@ namespace Sytaria.Functions
 				return;
 			}
 			this.m_variable.Rollback();
+			m_transactionOpen=false;
 			this.Close();
 		}
 
@@ -812,6 +817,15 @@ namespace Sytaria.Functions
 				numericUpDownLength.Value=1;
 			}
 			m_modified=true;
+		}
+
+		private void FFunctionSubStr_Closing(object sender, CancelEventArgs e)
+		{
+			if (m_transactionOpen && DialogResult != DialogResult.OK)
+			{
+				m_variable.Rollback();
+				m_transactionOpen=false;
+			}
 		}
 
 	}
