@@ -22,6 +22,7 @@ namespace Sytaria.Functions
 		bool m_modified = false;
 		SDBVariable m_variable;
 		SDBStudy m_study;
+		bool m_transactionEnded = false;
 
 		public FFunctionSumLev(object v) : base()
 		{	
@@ -303,6 +304,7 @@ namespace Sytaria.Functions
 			m_variable.VarsUsedHT.Clear();
 			m_variable.AddToVarsUsed(textBoxVar.Text);
 			m_variable.Commit();
+			m_transactionEnded = true;
 			this.Close();
 		}
 
@@ -321,7 +323,18 @@ namespace Sytaria.Functions
 				return;
 			}
 			m_variable.Rollback();
+			m_transactionEnded = true;
 			this.Close();
+		}
+
+		protected override void OnClosed(System.EventArgs e)
+		{
+			if (!m_transactionEnded && DialogResult != DialogResult.OK)
+			{
+				m_variable.Rollback();
+				m_transactionEnded = true;
+			}
+			base.OnClosed(e);
 		}
 
         #endregion
