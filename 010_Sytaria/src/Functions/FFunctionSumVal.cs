@@ -23,6 +23,7 @@ namespace Sytaria.Functions
 		private TextBox textBoxVar;
 
 		private bool m_modified;
+		private bool m_inTransaction;
 		private SDBVariable m_variable;
 		private SDBStudy m_study;
 
@@ -36,6 +37,7 @@ namespace Sytaria.Functions
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			this.Closed += new System.EventHandler(this.FFunctionSumVal_Closed);
 			SDBVariableDisplayWrapper w = (SDBVariableDisplayWrapper)v;
 			m_variable = (SDBVariable)w.data;
 			m_study = ((SDBVariable)w.data).study;
@@ -217,6 +219,7 @@ namespace Sytaria.Functions
 			// Opens the transaction. OK closes it with Commit and Cancel with Rollback, so every
 			// exit path must reach one of them.
 			m_variable.StartTransaction();//beginning of transaction
+			m_inTransaction = true;
 			if(((SDBFunctionSumVal)m_variable.run).Var != null)
 				textBoxVar.Text = SDBFunction.VarNameAndTitle(((SDBFunctionSumVal)m_variable.run).Var, m_study);
 		}
@@ -286,6 +289,7 @@ namespace Sytaria.Functions
 			m_variable.VarsUsedHT.Clear();
 			m_variable.AddToVarsUsed(textBoxVar.Text);
 			m_variable.Commit();//end of transaction=means valid
+			m_inTransaction = false;
 			Close();
 		}
 
@@ -302,7 +306,17 @@ namespace Sytaria.Functions
 				return;
 			}
 			m_variable.Rollback();
+			m_inTransaction = false;
 			Close();
+		}
+
+		private void FFunctionSumVal_Closed(object sender, System.EventArgs e)
+		{
+			if (m_inTransaction && DialogResult != DialogResult.OK)
+			{
+				m_inTransaction = false;
+				m_variable.Rollback();
+			}
 		}
 	}
 }
