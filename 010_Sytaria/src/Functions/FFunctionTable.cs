@@ -26,6 +26,7 @@ namespace Sytaria.Functions
 		private SDBVariable m_variable;
 		private SDBStudy m_study;
 		private bool m_modified;
+		private bool m_inTransaction;
 
 		/// <summary>
 		/// Constructor.
@@ -279,12 +280,13 @@ namespace Sytaria.Functions
 		{
 			// Start transaction.
 			m_variable.StartTransaction();
+			m_inTransaction = true;
 			
 			// Restore previous settings.
 			if (((SDBFunctionTable)m_variable.run).VarTable != null)
 			{
 				// m_variable.run is assumed to be an SDBFunctionTable. The transaction started
-				// just above is ended by Commit in OK or by Rollback in Cancel.
+				// just above is ended by Commit in OK or by Rollback in Cancel or on close.
 				textBoxVarTable.Text = SDBFunction.VarNameAndTitle(((SDBFunctionTable)m_variable.run).VarTable, m_study);
 			}
 			if (((SDBFunctionTable)m_variable.run).VarIndex != null)
@@ -463,6 +465,7 @@ namespace Sytaria.Functions
 			
 			// Commit closes the transaction opened in Load.
 			m_variable.Commit();
+			m_inTransaction = false;
 
 			// End of dialog box.
 			Close();
@@ -488,9 +491,23 @@ namespace Sytaria.Functions
 	
 			// Undo changes.
 			m_variable.Rollback();
+			m_inTransaction = false;
 			
 			// End of dialog box.
 			Close();
+		}
+
+		/// <summary>
+		/// Undo changes when the dialog closes without OK or Cancel.
+		/// </summary>
+		protected override void OnClosed(EventArgs e)
+		{
+			if (m_inTransaction && DialogResult != DialogResult.OK)
+			{
+				m_variable.Rollback();
+				m_inTransaction = false;
+			}
+			base.OnClosed(e);
 		}
 		#endregion
 	}
