@@ -115,7 +115,7 @@ namespace Sytaria.Functions {
         protected override bool PrivateBuild() {
             // The build fails when the source variable does not exist in the study. m_valid is
             // never reset to true, so once a build fails, later builds keep returning false.
-            if (m_variable.study.GetVariable(m_var) == null) m_valid = false;
+            if (m_variable.study.GetVariable(VarNameWithoutTitle(m_var)) == null) m_valid = false;
             return m_valid;
         }
     }
@@ -133,7 +133,7 @@ namespace Sytaria.Functions {
             object o = OccOrVar(Var, v);
             // The type name is compared as a string, so only an exact ArrayList counts as a list.
             // A list on a variable that is not MULTIPLE means no usable answer.
-            if (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE) {
+            if (o == null || (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE)) {
                 m_variable.currentValue[0] = false;
                 m_variable.NA = true;
             } else if (o.GetType().Name == "ArrayList" && v.type == EVariableType.MULTIPLE) {
@@ -170,7 +170,7 @@ namespace Sytaria.Functions {
             // is paired with this one.
             if (v.dimension == 1 || VarNameWithoutTitleOccurOK(Var).IndexOf("<") > -1) {
                 object o = OccOrVar(Var, v);
-                if (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE) {
+                if (o == null || (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE)) {
                     destination.currentValue[0] = false;
                     destination.NA = true;
                 } else if (o.GetType().Name == "ArrayList" && v.type == EVariableType.MULTIPLE) {
@@ -213,7 +213,7 @@ namespace Sytaria.Functions {
             SDBVariable v = m_variable.study.GetVariable(strVar);
             object o = OccOrVar(Var, v);
             int sum = 0;
-            if (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE) {
+            if (o == null || (o.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE)) {
                 // A list answer on a variable that is not MULTIPLE is treated as missing.
                 // int.MinValue is the missing marker, and NA is derived from it below.
                 sum = int.MinValue;
@@ -321,6 +321,7 @@ namespace Sytaria.Functions {
                         sum = (int)((double)objorig);
                     break;
                 case Sytaria.Study.EVariableType.MULTIPLE:
+                    if (((ArrayList)objorig).Count == 0) sum = int.MinValue;
                     foreach (Int32 val in (ArrayList)objorig) {
                         // Same bitmask rule as the non-dimensional form: each choice code v adds
                         // 2^v. An out-of-range code or an overflow yields int.MinValue, which is
@@ -435,7 +436,7 @@ namespace Sytaria.Functions {
                             // 0 to VarLength-1. For example, codes {1, 3} with VarLength 4 give
                             // "0101", and codes at or beyond VarLength are ignored.
                             for (int i = 0; i < VarLength; i++) {
-                                if (v.currentValue.Contains(i)) {
+                                if (((ArrayList)o).Contains(i)) {
                                     str += "1";
                                 } else {
                                     str += "0";
@@ -531,9 +532,8 @@ namespace Sytaria.Functions {
 
                 case Sytaria.Study.EVariableType.MULTIPLE:
                     if (RadioButton1) {
-                        // The codes are read from the variable's own current value rather than
-                        // from the paired occurrence in objorig.
-                        foreach (Int32 val in var.currentValue) {
+                        // The codes are read from the paired occurrence in objorig.
+                        foreach (Int32 val in (ArrayList)objorig) {
                             if (val.ToString("g").Length > VarLength) {
                                 str = null;
                                 break;
@@ -542,7 +542,7 @@ namespace Sytaria.Functions {
                         }
                     } else {
                         for (int i = 0; i < VarLength; i++) {
-                            if (var.currentValue.Contains(i)) {
+                            if (((ArrayList)objorig).Contains(i)) {
                                 str += "1";
                             } else {
                                 str += "0";
