@@ -25,7 +25,7 @@ namespace Sytaria.Functions
 			int IComparer.Compare(Object x, Object y)  
 			{
                 if ((x != null) && (y != null))
-                    return (((int)x)-((int)y));
+                    return ((int)x).CompareTo((int)y);
 
                 if (x==null)
                     if (y==null)

@@ -14,7 +14,7 @@ namespace Sytaria.Functions
 
 		/// <summary>
 		/// Orders by min, and on equal min the larger max comes first, so the widest range leads
-		/// and absorbs the rest when merging. The max difference can overflow for open bounds.
+		/// and absorbs the rest when merging.
 		/// </summary>
 		public int Compare(object x, object y)
 		{
@@ -23,7 +23,7 @@ namespace Sytaria.Functions
 			if(sRange1.min < sRange2.min)
 				return -1;
 			else if(sRange1.min == sRange2.min)
-				return sRange2.max - sRange1.max;	// the longest first
+				return sRange2.max.CompareTo(sRange1.max);	// the longest first
 			else
 				return 1;
 		}
