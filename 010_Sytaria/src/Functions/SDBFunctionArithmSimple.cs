@@ -36,6 +36,12 @@ namespace Sytaria.Functions
             return;
           }
           int num = (int)double.Parse(obj.ToString().Replace(",", "."), SDBConfiguration.ci);
+          if (num == int.MinValue)
+          {
+            m_variable.currentValue[0] = int.MinValue;
+            m_variable.NA = true;
+            return;
+          }
           text += num;
         }
         else
