@@ -53,9 +53,9 @@ namespace Sytaria.Functions
               sDBOccurence.NA = true;
               return;
             }
-            // The occurrence value is appended as is, without the truncation applied to other
-            // operands.
-            text += sDBOccurence2.currentValue[0];
+            // The occurrence value is truncated like the other operands before being appended.
+            int occNum = (int)double.Parse(sDBOccurence2.currentValue[0].ToString().Replace(",", "."), SDBConfiguration.ci);
+            text += occNum;
           }
         }
         else
