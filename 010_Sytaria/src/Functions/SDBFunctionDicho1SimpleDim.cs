@@ -65,7 +65,7 @@ namespace Sytaria.Functions
         protected override bool PrivateBuild()
         {
             // Once false, m_valid stays false here; only the Valid setter turns it back on.
-            if (m_variable.study.GetVariable(m_var) == null) m_valid = false;
+            if (m_variable.study.GetVariable(VarNameWithoutTitle(m_var)) == null) m_valid = false;
             return m_valid;
         }
 
