@@ -96,8 +96,8 @@ namespace Sytaria.Functions
 					m_variable.currentValue[0] = recent.Year - old.Year;
 					break;
 				case "Quarter":
-					// Divides by 120 days, so 240 days give 2.
-					m_variable.currentValue[0] = ((int)span.TotalDays)/120;
+					// Divides by a quarter of 365.25 days, so 240 days give 2.
+					m_variable.currentValue[0] = (int)(span.TotalDays/(365.25/4));
 					break;
 				case "Month":
 					// For example, from 2002-11 to 2003-02 gives 2 - 11 + 12 = 3.
