@@ -207,9 +207,8 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override bool PrivateBuild()
 		{
-			// A function with no import link chosen fails to build; m_valid never returns to true.
-			if(m_importLinkIndex==-1)
-				m_valid = false;
+			// A function with no import link chosen fails to build.
+			m_valid = (m_importLinkIndex != -1);
 			return m_valid;
 		}
 
