@@ -34,8 +34,8 @@ namespace Sytaria.Functions
 					{
 						long offset = (long)importLink.IndexHT[key];
 						int to = importLink.RecordLength;
-						// Only the unshifted end column is compared with the record length here.
-						if (To > to)
+						// The shifted end column is compared with the record length here.
+						if (To + index * m_occurStep > to)
 						{
 							occur.NA = true;
 							return;
