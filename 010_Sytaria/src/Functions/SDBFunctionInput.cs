@@ -122,14 +122,13 @@ namespace Sytaria.Functions
         /// <returns></returns>
         public static SDBFunction Parse( SDBVariable variable, string line )
         {
-            // newFunction picks the concrete subclass. Parse's true/false result is not checked
-            // here, so a malformed line still yields a function with whatever fields were parsed
-            // before the error.
+            // newFunction picks the concrete subclass. Parse's true/false result is kept in
+            // m_valid, so a malformed line yields a function that does not build.
             SDBFunctionInput f = (SDBFunctionInput)SDBFunction.newFunction( EFunctionType.INPUT, variable );
             if (f != null)
             {
                 f.line = line;
-                f.Parse();
+                f.m_valid = f.Parse();
                 return f;
             }
             return f;
@@ -167,9 +166,9 @@ namespace Sytaria.Functions
                     // Example: "12-15" gives m_from 12, m_to 15 and a value width of 4.
                     m_to = GetInt( s, beginParen + 1, ref endParen );
                     m_valueStep = (m_to - m_from + 1);
-                    // The +1 skips the character that ended the number. Only spaces are skipped
-                    // afterwards, so "12-15*3" would skip the '*'.
-                    beginParen = endParen + 1;
+                    // endParen is on the character that ended the number. Only spaces are skipped
+                    // afterwards.
+                    beginParen = endParen;
                 }
 
                 // Si une * est trouvee, on extraYt n_occursField( peut etre negatif= &)).
@@ -187,7 +186,7 @@ namespace Sytaria.Functions
                     // use as the number of slots to read.
                     m_nbValues = GetInt( s, beginParen, ref endParen );
                     m_variable.size = m_nbValues;
-                    beginParen = endParen + 1;
+                    beginParen = endParen;
                 }
 
                 if (SkipBlanks( s, beginParen, ref beginParen ))
@@ -267,10 +266,11 @@ namespace Sytaria.Functions
             {
                 item = item.Trim();
             }
-            // A successful TryParse overwrites value. A failed one sets it to 0, so the only case
-            // left at int.MinValue is an empty item.
+            // A successful TryParse overwrites value. A failed one sets it to 0, so it is reset
+            // to int.MinValue unless /B turns a blank field into 0.
             if ((item.Length != 0) && (!int.TryParse( item, out value )))
             {
+                value = int.MinValue;
                 if ((item.Trim().Length == 0)
                     && (m_spaceToZero == true))
                 {
