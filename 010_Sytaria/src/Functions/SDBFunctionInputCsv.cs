@@ -72,7 +72,7 @@ namespace Sytaria.Functions
 				{
 					item = item.Trim();
 				}
-				if (item.Length != 0)
+				if (item.Length != 0 || m_spaceToZero)
 				{
 					value = Convert.ToInt32(item);
 				}
@@ -100,7 +100,7 @@ namespace Sytaria.Functions
 				{
 					item = item.Trim();
 				}
-				if (item.Length > 0)
+				if (item.Length > 0 || m_spaceToZero)
 				{
 					value = Convert.ToDouble(item, SDBConfiguration.ci);
 				}
@@ -168,6 +168,7 @@ namespace Sytaria.Functions
 			m_spaceToZero = input.SpaceToZero;
 			m_recordTypes = input.RecordTypes;
 			m_byValue = input.ByValue;
+			m_oneValuePerColumn = input.OneValuePerColumn;
 			m_occurStep = input.OccurStep;
 			m_line = input.Line;
 		}
@@ -572,8 +573,8 @@ namespace Sytaria.Functions
 			int offset = Field + index * m_occurStep;
 			SDBOccurence occur = (SDBOccurence)m_variable.occurences[index];
 			occur.currentValue.Clear();
-			// Only the by-value and flag-string layouts are read here, while _Write also handles
-			// one field per code.
+			// Reads the same three layouts that _Write emits: by value, one field per code, or
+			// a flag string.
 			if (ByValue)
 			{
 				for (int vIndex = 0; vIndex < m_variable.size; vIndex++)
@@ -587,6 +588,24 @@ namespace Sytaria.Functions
 							if (value > 0)
 								occur.currentValue.Add(value);
 						}
+					}
+					catch (Exception ex)
+					{
+						Logger.Error(ex.ToString());
+					}
+					offset += m_valueStep;
+				}
+			}
+			else if (m_oneValuePerColumn)
+			{
+				for (int vIndex = 0; vIndex < m_nbValues; vIndex++)
+				{
+					try
+					{
+						data = m_variable.study.FieldValue(line, offset);
+						data = (String.IsNullOrEmpty(data) ? "0" : data.Trim());
+						if ("0" != data)
+							occur.currentValue.Add(vIndex + 1);
 					}
 					catch (Exception ex)
 					{
