@@ -75,9 +75,8 @@ namespace Sytaria.Functions
         protected override void _Write(SDBDataOutputBuffer buffer, int index)
         {
             int nbPos = (m_to - m_from) + 1;
-            // The position is 0-based here, while the non-dimensioned writers pass m_from, which
-            // is 1-based.
-            int position = (m_from - 1) + (index * m_occurStep);
+            // The position is 1-based, like the m_from the non-dimensioned writers pass.
+            int position = m_from + (index * m_occurStep);
             string value = ((SDBOccurence)m_variable.occurences[index]).NA ? "0" : "1";
 
             buffer.Add(m_recordType, position, Format(nbPos, value));

@@ -76,9 +76,9 @@ namespace Sytaria.Functions
         protected override void _Write(SDBDataOutputBuffer buffer, int index)
         {
             int nbPos = (m_to - m_from) + 1;
-            // The position is 0-based, unlike the 1-based position used by
+            // The position is 1-based, like the position used by
             // SDBFunctionInputNumeric._Write.
-            int position = (m_from - 1) + (index * m_occurStep);
+            int position = m_from + (index * m_occurStep);
             SDBOccurence occurrence = ((SDBOccurence)m_variable.occurences[index]);
 
             try
