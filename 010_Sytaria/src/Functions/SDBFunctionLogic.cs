@@ -103,9 +103,11 @@ namespace Sytaria.Functions
 		{
 			foreach (SDBLogicLine logicLine in LogicLines)
 			{
-				// An operand that starts with a digit is taken as a constant. At the first operand
+				// An operand that starts with a digit, a quoted word or a signed decimal number is
+				// taken as a constant. At the first operand
 				// that is neither a constant nor a variable, the function is marked invalid.
-				if (!IsNumber(logicLine.VarOrConst[0]) && m_variable.study.GetVariable(logicLine.VarOrConst) == null)
+				string varOrConst = SDBFunction.VarNameWithoutTitle(logicLine.VarOrConst);
+				if (!IsNumber(logicLine.VarOrConst[0]) && !Regex.IsMatch(varOrConst, @"^\""([\w])+\""$") && !Regex.IsMatch(varOrConst, @"^-?\d+(\.\d+)?$") && m_variable.study.GetVariable(varOrConst) == null)
 				{
 					m_valid = false;
 					break;
