@@ -404,7 +404,7 @@ namespace Sytaria.Functions
 
 		protected override bool PrivateBuild()
 		{
-			SDBVariable selectedVariable = m_variable.study.GetVariable(m_var);
+			SDBVariable selectedVariable = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 
 			if (null != selectedVariable)
 			{
@@ -470,7 +470,7 @@ namespace Sytaria.Functions
 		protected override void _Run()
 		{
 			string varname = SDBFunction.VarNameWithoutTitle(this.Var);
-			SDBVariable varUsed = m_variable.study.GetVariable(this.Var);
+			SDBVariable varUsed = m_variable.study.GetVariable(varname);
 
 			int currentVal = int.MaxValue;
 
@@ -576,7 +576,7 @@ namespace Sytaria.Functions
 
 		protected override void _Run(int index)
 		{
-			SDBVariable varUsed = m_variable.study.GetVariable(this.Var);
+			SDBVariable varUsed = m_variable.study.GetVariable(VarNameWithoutTitle(this.Var));
 
 			// Work is done only when the source variable sits at a higher-numbered level than this
 			// one.

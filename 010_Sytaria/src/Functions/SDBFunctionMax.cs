@@ -111,7 +111,7 @@ namespace Sytaria.Functions
 		protected override bool PrivateBuild()
 		{
 			// calculated in build
-			SDBVariable v = m_variable.study.GetVariable(m_var);
+			SDBVariable v = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 			if (v != null)
 			{
 				// get the level of the function itself

@@ -34,7 +34,7 @@ namespace Sytaria.Functions
 		protected override void _Run()
 		{
 			string varName = VarNameWithoutTitle(Var);
-			SDBVariable var = m_variable.study.GetVariable(Var);
+			SDBVariable var = m_variable.study.GetVariable(varName);
 			int v = int.MinValue;
 
 			// At the same level, the max is taken across the source's occurrences within the
@@ -134,7 +134,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run(int index)
 		{
-			SDBVariable o = m_variable.study.GetVariable(Var);
+			SDBVariable o = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
 			// This acts only when the levels differ. Otherwise the occurrence is left as Reset set
 			// it.
 			if (m_variable.study.hasLevels && m_variable.level != o.level)
