@@ -64,9 +64,9 @@ namespace Sytaria.Functions {
 
       if (iPosF > -1) {
         if (WordOnly) {
-          // Padded index minus one; a word at the start of "AB CD" is found at index 1 and gives
-          // 0.
-          m_variable.currentValue[0] = iPosF -= 1;
+          // Padded index is already one-based; a word at the start of "AB CD" is found at index 1
+          // and gives 1.
+          m_variable.currentValue[0] = iPosF;
           m_variable.NA = false;
         }
         else {

@@ -67,9 +67,8 @@ namespace Sytaria.Functions {
 
       if (iPosF > -1) {
         if (WordOnly) {
-          // Padded index minus one, so a word-only result is zero-based while a plain result is
-          // one-based.
-          occ.currentValue[0] = iPosF -= 1;
+          // Padded index is already one-based, like a plain result.
+          occ.currentValue[0] = iPosF;
           occ.NA = false;
         }
         else {
