@@ -53,12 +53,9 @@ namespace Sytaria.Functions {
       Int32 iPosF = charStrIn.IndexOf(charStrFor, iPos);
 
       if (WordOnly) {
-        // When the first match is not a whole word the result is NA; later occurrences are not
-        // searched.
-        if (iPosF > -1 && (' ' != charStrIn[iPosF - 1] || ' ' != charStrIn[iPosF + charStrFor.Length])) {
-          m_variable.currentValue[0] = Int32.MinValue;
-          m_variable.NA = true;
-          return;
+        // A non-word match is skipped and the search goes on to later occurrences.
+        while (iPosF > -1 && (' ' != charStrIn[iPosF - 1] || ' ' != charStrIn[iPosF + charStrFor.Length])) {
+          iPosF = charStrIn.IndexOf(charStrFor, iPosF + 1);
         }
       }
 

@@ -57,11 +57,9 @@ namespace Sytaria.Functions {
       Int32 iPosF = charStrIn.IndexOf(charStrFor, iPos);
 
       if (WordOnly) {
-        // The first non-word match gives NA; the search does not go on to later occurrences.
-        if (iPosF > -1 && (' ' != charStrIn[iPosF - 1] || ' ' != charStrIn[iPosF + charStrFor.Length])) {
-          occ.currentValue[0] = Int32.MinValue;
-          occ.NA = true;
-          return;
+        // A non-word match is skipped and the search goes on to later occurrences.
+        while (iPosF > -1 && (' ' != charStrIn[iPosF - 1] || ' ' != charStrIn[iPosF + charStrFor.Length])) {
+          iPosF = charStrIn.IndexOf(charStrFor, iPosF + 1);
         }
       }
 
