@@ -34,11 +34,13 @@ namespace Sytaria.Functions
 		}
 
 		/// <summary>
-		/// Only the source text variable is registered here. The start and length variables are not
-		/// added to used or notFound.
+		/// The source text variable is registered here, and so are the start and length variables
+		/// when they are given by name.
 		/// </summary>
 		public override void Parameters(Hashtable used, Hashtable notFound)
 		{
+			AddOptionalParameter(VarExtractStart, used, notFound);
+			AddOptionalParameter(VarLength, used, notFound);
 			string name = VarNameWithoutTitle(VarSubStr);
 			SDBVariable var = m_variable.study.GetVariable(name);
 			if(null == var)
@@ -48,6 +50,18 @@ namespace Sytaria.Functions
 				if(false == used.Contains(var.name))
 					used.Add(var.name, var);
 			}
+		}
+
+		private void AddOptionalParameter(string varName, Hashtable used, Hashtable notFound)
+		{
+			if(null == varName || 0 == varName.Length)
+				return;
+			string name = VarNameWithoutTitle(varName);
+			SDBVariable var = m_variable.study.GetVariable(name);
+			if(null == var)
+				AddNotFound(notFound, name);
+			else if(false == used.Contains(var.name))
+				used.Add(var.name, var);
 		}
 
 		public string line
