@@ -69,7 +69,7 @@ namespace Sytaria.Functions
 				length = ((extractStart + length) > valueToCheck.Length ? (valueToCheck.Length- extractStart) : length);
 				// The "@"-prefixed NA message text counts as a missing answer. A start exactly one
 				// past the end, such as 4 on "ABC", gives "" with NA false.
-				if (valueToCheck == "@" + SDBMessages.GetMessage("Study.NA") || extractStart > valueToCheck.Length)
+				if (valueToCheck == "@" + SDBMessages.GetMessage("Study.NA") || extractStart > valueToCheck.Length || extractStart < 0 || length < 0)
 				{
 					m_variable.currentValue[0] = "";
 					m_variable.NA = true;

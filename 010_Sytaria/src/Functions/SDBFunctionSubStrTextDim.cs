@@ -69,9 +69,9 @@ namespace Sytaria.Functions
 				// If extractStart + length passes the end, keep only what remains, e.g. "ABCD"
 				// from index 1 with length 9 gives length 3.
 				length = ((extractStart + length) > valueToCheck.Length ? (valueToCheck.Length- extractStart) : length);
-				// Must return before Substring, because a start past the end would throw
-				// ArgumentOutOfRangeException.
-				if (valueToCheck == "@" + SDBMessages.GetMessage("Study.NA") || extractStart > valueToCheck.Length)
+				// Must return before Substring, because a start past the end or a negative start or
+				// length would throw ArgumentOutOfRangeException.
+				if (valueToCheck == "@" + SDBMessages.GetMessage("Study.NA") || extractStart > valueToCheck.Length || extractStart < 0 || length < 0)
 				{
 					variable.currentValue[0] = "";
 					variable.NA = true;
