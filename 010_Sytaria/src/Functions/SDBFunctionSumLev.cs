@@ -58,7 +58,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override bool PrivateBuild()
 		{			
-			SDBVariable sVariable = m_variable.study.GetVariable(m_var);
+			SDBVariable sVariable = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 			if (null != sVariable)
 			{
 				m_level = sVariable.level;			
