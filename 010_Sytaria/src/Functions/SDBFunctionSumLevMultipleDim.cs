@@ -39,7 +39,7 @@ namespace Sytaria.Functions
 						break;
 				}
                 ArrayToSet(sumative.currentValue);
-				m_variable.NA = (0 == sumative.currentValue.Count); 
+				sumative.NA = (0 == sumative.currentValue.Count); 
 			}
 			else sumative.NA = true;
 		}
