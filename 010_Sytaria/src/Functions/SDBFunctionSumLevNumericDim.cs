@@ -45,7 +45,7 @@ namespace Sytaria.Functions
 						break;
 				}
 				occ.currentValue[0] = nb;
-				occ.NA = (int.MinValue == nb);
+				occ.NA = (int.MinValue == nb) || double.IsNaN(nb);
 			}
 			else
 			{
