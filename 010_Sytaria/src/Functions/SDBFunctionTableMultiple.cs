@@ -41,7 +41,7 @@ namespace Sytaria.Functions
 				switch (m_variable.type)
 				{
 					case EVariableType.SIMPLE:
-						m_variable.currentValue[0] = figure.currentValue[0];
+						m_variable.currentValue.Add(figure.currentValue[0]);
 						break;
 					case EVariableType.MULTIPLE:
 						foreach (int i in figure.currentValue)
