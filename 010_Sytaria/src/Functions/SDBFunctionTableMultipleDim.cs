@@ -43,7 +43,7 @@ namespace Sytaria.Functions
 				switch (m_variable.type)
 				{
 					case EVariableType.SIMPLE:
-						currentOcc.currentValue[0] = figure.currentValue[0];
+						currentOcc.currentValue.Add(figure.currentValue[0]);
 						break;
 					case EVariableType.MULTIPLE:
 						foreach (int i in figure.currentValue)
