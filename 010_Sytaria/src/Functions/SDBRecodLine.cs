@@ -149,10 +149,10 @@ namespace Sytaria.Functions
 			try
 			{
 				xmlWriter.WriteStartElement("recodLine");
-				xmlWriter.WriteAttributeString("code",m_code.ToString());
-				xmlWriter.WriteAttributeString("label",m_label.ToString());
+				xmlWriter.WriteAttributeString("code",m_code);
+				xmlWriter.WriteAttributeString("label",m_label);
 				xmlWriter.WriteAttributeString("variable",m_variableInfo);
-				xmlWriter.WriteAttributeString("recodification",m_recodification.ToString());
+				xmlWriter.WriteAttributeString("recodification",m_recodification);
 				
 				xmlWriter.WriteStartElement("recodificationValues");
 
