@@ -38,12 +38,12 @@ namespace Sytaria.Functions
 		/// <summary>
 		/// This assumes `with` does not start before this range, which holds after the comparer
 		/// sort. Touching ranges also join, so 1-3 and 4-6 become 1-6. Both ranges get the new max.
-		/// Int32.MaxValue + 1 overflows without a check.
+		/// The bound check uses long, so Int32.MaxValue + 1 does not overflow.
 		/// </summary>
 		public override bool Merge(SDBValueRange with)
 		{
 			SDBRecodRangeInt sRange = (SDBRecodRangeInt) with;
-			if(sRange.min <= m_max + 1)
+			if(sRange.min <= (long)m_max + 1)
 			{
 				int newMax = (m_max < sRange.max ? sRange.max : m_max);
 				m_max = newMax;
