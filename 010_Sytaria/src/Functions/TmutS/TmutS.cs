@@ -56,9 +56,8 @@ namespace Sytaria.Functions.TmutS {
 			// Expand with current
 			var f = m_variable.run as SDBFunctionTmutS;
 			if (f != null) {
-				// SelectedText sets the editable text, not SelectedItem, so an OK click without a
-				// choice passes null to TextVariable.
-				comboBoxTextVariable.SelectedText = f.TextVariable;
+				// Select the current text variable so an OK click without a new choice keeps it.
+				comboBoxTextVariable.SelectedItem = f.TextVariable;
 			}
 		}
 
