@@ -272,7 +272,7 @@ namespace Sytaria.Functions
 					for(int i = 0; i < m_study.variables.IndexOf(m_variable); i++)
 					{
 						Study.SDBVariable var = m_study.variables[i] as Study.SDBVariable;
-						if(var.level <= m_variable.level)
+						if(!m_varsConcat.Contains(var.name) && var.level <= m_variable.level)
 						{
 							switch(m_variable.type)
 							{
@@ -489,14 +489,19 @@ namespace Sytaria.Functions
 			if(listBoxSelected.Items.Count > 0)
 			{
 				m_variable.VarsUsedHT.Clear();
+				int slot = 0;
 				for(int i = 0; i < listBoxSelected.Items.Count; i++)
 				{
 					string varName = listBoxSelected.Items[i].ToString();
 					((SDBFunctionConcat)m_variable.run).VarsConcat.Add(SDBFunction.VarNameWithoutTitleOccurOK(varName));
 					m_variable.AddToVarsUsed(varName);
+					Study.SDBVariable source = m_variable.study.GetVariable(SDBFunction.VarNameWithoutTitleOccurOK(varName));
+					int count = (SDBFunction.VarNameWithoutTitleOccurOK(varName).IndexOf("<") > -1) ? 1 : source.dimension;
 					if(checkBoxTitle.Checked)
-						((Study.SDBVariable)((Study.SDBVariable)m_variable).occurences[i]).title = 
-							m_variable.study.GetVariable(SDBFunction.VarNameWithoutTitleOccurOK(varName)).title;
+						for(int k = 0; k < count; k++)
+							((Study.SDBVariable)((Study.SDBVariable)m_variable).occurences[slot + k]).title = 
+								(count > 1) ? ((Study.SDBVariable)source.occurences[k]).title : source.title;
+					slot += count;
 				}
 			}
 			else
@@ -579,7 +584,7 @@ namespace Sytaria.Functions
 		private void listBoxAvailable_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
 			// Space does the same as the context menu item.
-			if(e.KeyChar == ' ')
+			if(e.KeyChar == ' ' && this.listBoxAvailable.SelectedItems.Count > 0)
 				this.menuItemOccurence_Click(sender,e);
 		}
 
