@@ -16,10 +16,12 @@ namespace Sytaria.Misc
 		private System.ComponentModel.Container components;
 		private Button buttonRename;
 		private Button buttonUpdate;
+		private bool m_finished = false;
 
 		public FTablePageModelsManager()
 		{
 			InitializeComponent();
+			Closed += new EventHandler(FTablePageModelsManager_Closed);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -418,11 +420,23 @@ namespace Sytaria.Misc
 			// dialog opened, including creations, renames and deletions.
 			m_preferences.Commit();
 			m_preferences.Save();
+			m_finished = true;
 		}
 
 		private void buttonCancel_Click(object sender, EventArgs e)
 		{
 			m_preferences.Rollback();
+			m_finished = true;
+		}
+
+		private void FTablePageModelsManager_Closed(object sender, EventArgs e)
+		{
+			// Under Mono, Closed fires before the OK click handler, so OK is tested too.
+			if (!m_finished && DialogResult != DialogResult.OK)
+			{
+				m_preferences.Rollback();
+				m_finished = true;
+			}
 		}
 
 		/// <summary>
