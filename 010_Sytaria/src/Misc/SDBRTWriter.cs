@@ -19,6 +19,17 @@ namespace Sytaria.Misc
 			m_rt.Text+=value;
 		}
 
+		public override void Write(char value)
+		{
+			m_rt.Text+=value;
+		}
+
+		public override void WriteLine(string value)
+		{
+			Write(value);
+			WriteLine();
+		}
+
 		public override void WriteLine()
 		{
 			// Adds CR and LF.
