@@ -81,7 +81,7 @@ namespace Sytaria.Misc
 			if(m_line<m_maxLines)
 			{
 				if(m_stack.Count>0)
-					return ((string)m_stack.Peek())[0];
+					return ((string)m_stack.Peek()).Length>0?((string)m_stack.Peek())[0]:'\n';
 				return m_sr.Peek();
 			}
 			return -1;
