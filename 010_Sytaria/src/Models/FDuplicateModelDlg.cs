@@ -335,8 +335,21 @@ namespace Sytaria.Models
 		protected override bool OnOK()
 		{
 			// The padded text parses back to the plain number, e.g. "035" gives 35.
-			int toNumber = Convert.ToInt32(textBoxToModelNumber.Text);
-			if(m_study.ModelExists(toNumber))
+			int toNumber = 0;
+			bool numberValid = true;
+			try
+			{
+				toNumber = Convert.ToInt32(textBoxToModelNumber.Text);
+			}
+			catch(FormatException)
+			{
+				numberValid = false;
+			}
+			catch(OverflowException)
+			{
+				numberValid = false;
+			}
+			if(!numberValid || m_study.ModelExists(toNumber))
 			{
 				SDBMessages.DisplayError(textBoxModelNumber.Text, "Study.Errors.InvalidModelNumber", null);
 				// None keeps the dialog open so the user can pick another number.
