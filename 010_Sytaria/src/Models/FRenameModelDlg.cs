@@ -287,7 +287,13 @@ namespace Sytaria.Models
 		protected override bool OnOK()
 		{
 			// Rename model in study
-			return m_study.RenameModel(m_model, Convert.ToInt32(textBoxToModelNumber.Text), textBoxToModelTitle.Text);
+			int number;
+			if (!int.TryParse(textBoxToModelNumber.Text, out number))
+			{
+				textBoxToModelNumber.Focus();
+				return false;
+			}
+			return m_study.RenameModel(m_model, number, textBoxToModelTitle.Text);
 			
 		}
 	}
