@@ -113,13 +113,18 @@ namespace Sytaria.Models
 		
 
 		/// <summary>
-		/// The clone goes directly after its source. Existing bases are not shifted here, unlike
-		/// NewTag.
+		/// The clone goes directly after its source. Bases at or beyond the clone's row number are
+		/// shifted as in NewTag.
 		/// </summary>
 		protected override SDBListViewItemWrapper CloneTag(int index, object from)
 		{
 			SDBModelItem mi = ((SDBModelItem)((SDBModelItemWrapper)from).data).Clone(m_model);
 			m_model.Items.Insert(index+1, mi);
+			foreach(SDBModelItem item in m_model.Items)
+			{
+				if(item.lbase >= mi.number)
+					item.lbase++;
+			}
 			return new SDBModelItemWrapper(this, mi, SDBModelItemTemplate.Get());
 		}
 
