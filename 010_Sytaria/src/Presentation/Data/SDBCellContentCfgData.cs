@@ -227,10 +227,11 @@ namespace Sytaria.Presentation.Data
 			// axes are considered free.
 			bool[,] isOccupied = new bool[m_nbFields, m_nbFields];
 			
-			// The moved item marks its own cell as free, so it stays put unless another item
+			// The moved item does not mark its own cell, so it stays put unless another item
 			// shares that cell.
 			for (int i = 0; i < m_nbFields; i++)
-				isOccupied[m_X[i], m_Y[i]] = i == index ? false : true;
+				if (i != index)
+					isOccupied[m_X[i], m_Y[i]] = true;
 			
 			if (!isOccupied[X, Y])
 				return;
