@@ -180,7 +180,7 @@ namespace Sytaria.Presentation.Data
 			}
 			// child2 is the last nested block built in the loop. If every nested group is skipped,
 			// or hBlock1 has no children, it stays null.
-			if (!firstHGroup && ri1.pageBreak)
+			if (!firstHGroup && ri1.pageBreak && child2 != null)
 			{
 				child2.pageBreak = true;
 			}
