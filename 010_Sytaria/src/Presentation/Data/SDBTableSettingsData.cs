@@ -1075,8 +1075,8 @@ namespace Sytaria.Presentation.Data
 			m_hHeader.GetDynamicCells(dcAll2);
 
 			// Size container
-			m_hDynaCells = new double[m_pHeader.allCells.Count, m_vHeader.allCells.Count, dcAll2.Count];
-			ResetArray(m_hDynaCells, m_pHeader.allCells.Count, m_vHeader.allCells.Count, dcAll2.Count);
+			m_hDynaCells = new double[m_pHeader.GetMaxCellIndex()+1, m_vHeader.allCells.Count, dcAll2.Count];
+			ResetArray(m_hDynaCells, m_pHeader.GetMaxCellIndex()+1, m_vHeader.allCells.Count, dcAll2.Count);
 
 			// Fill dynamic cells
 			count = 0;
@@ -2718,25 +2718,25 @@ namespace Sytaria.Presentation.Data
 						}
 						else if (line.LMI.option==EModelItemOption.T)
 						{
-							// Both branches test !weight, so lineTUW, lineNUW and lineAUW are set
-							// only for a second unweighted item of the same kind.
+							// The first item of each kind fills the slot that matches its
+							// weighting.
 							if (!line.LMI.weight && lineTW==null)
 								lineTW=line;
-							else if (!line.LMI.weight && lineTUW==null)
+							else if (line.LMI.weight && lineTUW==null)
 								lineTUW=line;
 						}
 						else if (line.LMI.option==EModelItemOption.N)
 						{
 							if (!line.LMI.weight && lineNW==null)
 								lineNW=line;
-							else if (!line.LMI.weight && lineNUW==null)
+							else if (line.LMI.weight && lineNUW==null)
 								lineNUW=line;
 						}
 						else if (line.LMI.option==EModelItemOption.A)
 						{
 							if (!line.LMI.weight && lineAW==null)
 								lineAW=line;
-							else if (!line.LMI.weight && lineAUW==null)
+							else if (line.LMI.weight && lineAUW==null)
 								lineAUW=line;
 						}
 						lastHLine=line;
@@ -2936,25 +2936,25 @@ namespace Sytaria.Presentation.Data
                     }
                     else if (column.LMI.option == EModelItemOption.T)
                     {
-                        // As in the vertical grouping, only the !weight case is tested, so the UW
-                        // slots are filled only by a second unweighted item.
+                        // As in the vertical grouping, the first item of each kind fills the slot
+                        // that matches its weighting.
                         if (!column.LMI.weight && columnTW == null)
                             columnTW = column;
-                        else if (!column.LMI.weight && columnTUW == null)
+                        else if (column.LMI.weight && columnTUW == null)
                             columnTUW = column;
                     }
                     else if (column.LMI.option == EModelItemOption.N)
                     {
                         if (!column.LMI.weight && columnNW == null)
                             columnNW = column;
-                        else if (!column.LMI.weight && columnNUW == null)
+                        else if (column.LMI.weight && columnNUW == null)
                             columnNUW = column;
                     }
                     else if (column.LMI.option == EModelItemOption.A)
                     {
                         if (!column.LMI.weight && columnAW == null)
                             columnAW = column;
-                        else if (!column.LMI.weight && columnAUW == null)
+                        else if (column.LMI.weight && columnAUW == null)
                             columnAUW = column;
                     }
                     lastHColumn = column;
