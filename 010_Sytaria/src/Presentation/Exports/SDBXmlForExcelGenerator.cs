@@ -83,8 +83,8 @@ namespace Sytaria.Presentation.Exports
 
         /// <summary>
         /// Writes one file per table. The first keeps the given name and later ones add "~1", "~2"
-        /// and so on before the extension. Only the file name part of fileName is kept, so files
-        /// are written relative to the current directory. An exception is logged, not rethrown, and
+        /// and so on before the extension. Files are written in the folder of fileName, or
+        /// relative to the current directory when it has none. An exception is logged, not rethrown, and
         /// it stops all remaining tables.
         /// </summary>
         public void Export(ArrayList tables, string fileName)
@@ -93,7 +93,7 @@ namespace Sytaria.Presentation.Exports
             try
             {
                 int index = 0;
-                string name = Path.GetFileNameWithoutExtension(fileName);
+                string name = Path.Combine(Path.GetDirectoryName(fileName) ?? "", Path.GetFileNameWithoutExtension(fileName));
                 string ext = Path.GetExtension(fileName);
                 foreach (SDBTableSettings table in tables)
                 {
