@@ -136,7 +136,7 @@ namespace Sytaria.Presentation.Expressions
                     boundsX += dw;
                     break;
                 case StringAlignment.Far:
-                    boundsX -= (this.width - m_innerWidth);
+                    boundsX += (this.width - m_innerWidth);
                     break;
                 case StringAlignment.Near:
                 default:
@@ -150,7 +150,7 @@ namespace Sytaria.Presentation.Expressions
                     boundsY += dh;
                     break;
                 case StringAlignment.Far:
-                    boundsY -= (height - m_innerHeight);
+                    boundsY += (height - m_innerHeight);
                     break;
                 case StringAlignment.Near:
                 default:
