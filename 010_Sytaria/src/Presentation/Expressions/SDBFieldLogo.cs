@@ -14,6 +14,7 @@ namespace Sytaria.Presentation.Expressions
     public class SDBFieldLogo : SDBField
     {
         private Bitmap m_bitmap = null;
+        private bool m_loadFailed = false;
 
         private string m_fileName = "";
         private int m_zoom = 100;
@@ -82,6 +83,11 @@ namespace Sytaria.Presentation.Expressions
         /// </summary>
         private void LoadBitmap()
         {
+            if (m_loadFailed)
+            {
+                return;
+            }
+
             try
             {
                 int i = m_parameters.IndexOf(",");
@@ -101,6 +107,7 @@ namespace Sytaria.Presentation.Expressions
             }
             catch (Exception e)
             {
+                m_loadFailed = true;
                 MessageBox.Show(e.ToString());
             }
         }
@@ -133,11 +140,10 @@ namespace Sytaria.Presentation.Expressions
 
         public override int Draw(Graphics g, SDBFont font, int boundsX, int boundsY, int height)
         {
-            // Draw may run before UpdateBounds, so the bitmap is loaded here too, but unscaled and
-            // with m_width and m_height left unchanged.
+            // Draw may run before UpdateBounds, so the bitmap is loaded and scaled here too.
             if (m_bitmap == null)
             {
-                this.LoadBitmap();
+                this.UpdateBounds(g, font);
             }
 
             if (m_bitmap != null)
@@ -149,7 +155,7 @@ namespace Sytaria.Presentation.Expressions
                         boundsX += dw;
                         break;
                     case StringAlignment.Far:
-                        boundsX -= (this.width - m_width);
+                        boundsX += (this.width - m_width);
                         break;
                     case StringAlignment.Near:
                     default:
@@ -163,7 +169,7 @@ namespace Sytaria.Presentation.Expressions
                         boundsY += dh;
                         break;
                     case StringAlignment.Far:
-                        boundsY -= (height - m_height);
+                        boundsY += (height - m_height);
                         break;
                     case StringAlignment.Near:
                     default:
