@@ -38,6 +38,7 @@ namespace Sytaria.Presentation
       InitializeComponent();
 
       m_table = table;
+      this.Closing += new System.ComponentModel.CancelEventHandler(this.FTableIndexDlg_Closing);
     }
 
     /// <summary>
@@ -541,6 +542,7 @@ namespace Sytaria.Presentation
     private System.Windows.Forms.MenuItem menuItemStylesIndentLeft;
     private System.Windows.Forms.MenuItem menuItemStylesIndentRight;
     private SDBTableSettingsData m_table = null;
+    private bool m_closedByButton = false;
 
     private void FTableIndexDlg_Load(object sender, System.EventArgs e)
     {
@@ -579,6 +581,9 @@ namespace Sytaria.Presentation
     /// </summary>
     private void buttonOK_Click(object sender, System.EventArgs e)
     {
+      m_closedByButton = true;
+      if (m_table == null)
+        return;
       if (m_table.hHeader.logicalPageTitles != null)
       {
         foreach (SDBLogicalPageData lp in m_table.hHeader.logicalPageTitles)
@@ -596,6 +601,9 @@ namespace Sytaria.Presentation
 
     private void buttonCancel_Click(object sender, System.EventArgs e)
     {
+      m_closedByButton = true;
+      if (m_table == null)
+        return;
       if (m_table.hHeader.logicalPageTitles != null)
       {
         foreach (SDBLogicalPageData lp in m_table.hHeader.logicalPageTitles)
@@ -609,6 +617,13 @@ namespace Sytaria.Presentation
       }
 
       m_table.Rollback();
+    }
+
+    private void FTableIndexDlg_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+    {
+      // Under Mono, Closing fires before the OK click handler, so OK is tested too.
+      if (!m_closedByButton && DialogResult != System.Windows.Forms.DialogResult.OK)
+        buttonCancel_Click(this, System.EventArgs.Empty);
     }
 
     private void buttonRefresh_Click(object sender, System.EventArgs e)
