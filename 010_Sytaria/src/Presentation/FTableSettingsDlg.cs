@@ -1930,9 +1930,12 @@ namespace Sytaria.Presentation
 
 		private void buttonSaveAs_Click(object sender, EventArgs e)
 		{
-			// Runs in both modes, so a save from the general panel also writes the hidden layout
-			// controls into m_table.
-			this.UpdateLayoutData();
+			// Only the layout mode copies the layout controls into m_table; in other modes they
+			// were never loaded from the table.
+			if (this.m_mode == 1)
+			{
+				this.UpdateLayoutData();
+			}
 
 			SDBTableStyleSaveAs sDBTableStyleSaveAs = new SDBTableStyleSaveAs(this.m_mode, this.m_table);
 			sDBTableStyleSaveAs.ShowDialog();
