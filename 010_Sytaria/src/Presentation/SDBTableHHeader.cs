@@ -98,7 +98,6 @@ namespace Sytaria.Presentation
 			//-------------------------------------------------------
 			if (hCellFrom.data.pageBreak)
 			{
-				lastPage.Clear();
 				HH = boundsH;
 				if (lastPage.allCells.Count > 0)
 				{
@@ -122,6 +121,7 @@ namespace Sytaria.Presentation
 				}
 				else
 				{
+					lastPage.Clear();
 					parent = lastPage.InitFromCellAndHeader(this,hCellFrom.data.parent);
 					foreach(SDBTableCell hCellFrom2 in lastPage.allCells)
 					{
@@ -204,14 +204,27 @@ namespace Sytaria.Presentation
 					}
 					if (hCellFrom.children.Count > 0)
 					{
-						parent = hc;
 						foreach(SDBTableCell hCellFrom2 in hCellFrom.children)
 						{
+							parent = PageCell(lastPage,hCellFrom.data,hc);
 							SplitHHeader(hCellFrom2,page,boundsH,ref HH,ref lastPage,ref parent,pageList);
 						}
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Returns the cell of the given page that holds the given data, or the fallback cell.
+		/// </summary>
+		private static SDBTableCell PageCell(SDBTableHHeader page,SDBTableCellData data,SDBTableCell fallback)
+		{
+			for (int i = page.allCells.Count - 1; i >= 0; i--)
+			{
+				SDBTableCell cell = (SDBTableCell)page.allCells[i];
+				if (cell.data == data) return cell;
+			}
+			return fallback;
 		}
 
 		/// <summary>
