@@ -485,7 +485,7 @@ namespace Sytaria.Presentation
 		}
 
 		/// <summary>
-		/// Measures cell contents for one page and, if the whole width fits WSize, scales column
+		/// Measures cell contents for one page and, if the whole width exceeds WSize, scales column
 		/// widths down proportionally. Returns true only when a fit was computed; width, heights
 		/// and content arrays are replaced only when g and cube are present and the header is wider
 		/// than WSize.
@@ -603,7 +603,7 @@ namespace Sytaria.Presentation
 					//resize
 					bool result = tWidth <= WSize;
 
-					if (result)
+					if (!result)
 					{
 						if (tWidth > 0 && vlPage.tWidth > WSize)
 						{
@@ -629,6 +629,7 @@ namespace Sytaria.Presentation
 							}
 							width = (int)(koef * width);
 							tWidth = width * vlPage.allCells.Count;
+							result = tWidth <= WSize;
 						}
 					}
 					return result;
