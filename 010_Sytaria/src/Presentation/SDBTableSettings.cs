@@ -294,7 +294,7 @@ namespace Sytaria.Presentation
             int height      = 0;
             if ((from <= 0) && (boundsH > 0) && hCell.visible)
             {
-                if (hHeader.displayEmpty || !hCell.data.empty[page])
+                if (hHeader.displayEmpty || ((hCell.data.empty != null) && !hCell.data.empty[page]))
                 {
                     // A hidden stage is still drawn for final rows. Any other hidden-stage cell is
                     // only logged.
