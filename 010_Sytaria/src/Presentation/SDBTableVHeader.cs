@@ -203,10 +203,10 @@ namespace Sytaria.Presentation
         // Otherwise it takes no width.
         if ( m_tableHeaderData.displayEmpty || ( vCellFrom.data.empty != null && vCellFrom.data.empty[page] == false ) )
         {
-          // The leaf fits if the page has more than one column unit left. For example, with
+          // The leaf fits if the page has at least one column unit left. For example, with
           // boundsW 300 and uWidth 100, the page holds the first leaf plus two more before a new
           // page starts.
-          bool split = ( lastPage != null && VW > m_tableHeaderData.uWidth );
+          bool split = ( lastPage != null && VW >= m_tableHeaderData.uWidth );
 
           if ( split )
           {
@@ -323,7 +323,7 @@ namespace Sytaria.Presentation
 
     /// <summary>
     /// Width is uWidth times the number of visible final cells. Depth is the highest visible stage
-    /// plus one, so stages 0 to n give n+1 lines. If every cell is at stage 0, the depth stays 0
+    /// plus one, so stages 0 to n give n+1 lines. If no cell is visible, the depth stays 0
     /// and the height is 0.
     /// </summary>
     public override void UpdateBounds()
@@ -354,7 +354,7 @@ namespace Sytaria.Presentation
         }
       }
 
-      if ( m_depth > 0 )
+      if ( m_tWidth > 0 )
       {
         m_depth++;
       }
