@@ -359,8 +359,8 @@ namespace Sytaria.Presentation {
             int nbLines = SystemInformation.MouseWheelScrollLines;
             if (e.Delta < 0) {
                 nbLines += vScrollBar.Value;
-                if (nbLines > vScrollBar.Maximum) {
-                    nbLines = vScrollBar.Maximum;
+                if (nbLines > vScrollBar.Maximum - vScrollBar.LargeChange) {
+                    nbLines = vScrollBar.Maximum - vScrollBar.LargeChange;
                 }
             } else {
                 nbLines = vScrollBar.Value - nbLines;
@@ -490,9 +490,9 @@ namespace Sytaria.Presentation {
                     step = vScrollBar.LargeChange;
                 }
                 int page = vScrollBar.Value + step;
-                // Near the end, the value jumps straight to Maximum.
+                // Near the end, the value jumps straight to the highest value a user can reach.
                 if (page > (vScrollBar.Maximum - vScrollBar.LargeChange)) {
-                    page = vScrollBar.Maximum;
+                    page = vScrollBar.Maximum - vScrollBar.LargeChange;
                 }
                 vScrollBar.Value = page;
                 this.Refresh();
