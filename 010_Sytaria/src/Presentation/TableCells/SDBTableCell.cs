@@ -497,7 +497,7 @@ namespace Sytaria.Presentation.TableCells
                         decimalModifying = true;
                         integerModifying = false;
                     }
-                    else if (decimalPartRank > intPartRank)
+                    else
                     {
                         if (intPartRank < SDBTableTestLabelCellData.codes[0].Length)
                             sigAsString += SDBTableTestLabelCellData.codes[0][intPartRank];
@@ -511,11 +511,11 @@ namespace Sytaria.Presentation.TableCells
                 return sigAsString;
             }
             else if (!mean && test == 3)
-                return v3.ToString(formatV, SDBConfiguration.ci) + formatPercent;
+                return v3.ToString(formatV, ci) + formatPercent;
             else if (!mean && test == 4)
-                return v3.ToString(formatH, SDBConfiguration.ci) + formatPercent;
+                return v3.ToString(formatH, ci) + formatPercent;
             else if (mean && test == 2)
-                return v3.ToString(formatH, SDBConfiguration.ci);
+                return v3.ToString(formatH, ci);
 
             return "";
         }
@@ -743,6 +743,8 @@ namespace Sytaria.Presentation.TableCells
                         matrix = matrix + n;
                         matrix = matrix + "".PadLeft(cfgData.actualColumnsNumber - c, ';');
                     }
+                    else
+                        matrix = matrix + "".PadLeft(cfgData.actualColumnsNumber, ';');
                     goto EXIT;
                 }
             }
