@@ -114,8 +114,10 @@ namespace Sytaria.Presentation.TableCells
         public override void FontToXMLForExcel(XmlWriter writer, SDBTableSettings table, string tag, int direction, int part, bool first, bool last, int indent)
         {
             SDBLabel label = ((SDBTableLabelCellData)m_data).label;
-            // Unlike DrawContent, this does not check for a null label.
-            label.fontData.ToXMLForExcel(writer, true);
+            // Like DrawContent, this skips the label font when there is no label.
+            if (label != null)
+                label.fontData.ToXMLForExcel(writer, true);
+            int labelIndent = label != null ? label.indent : 0;
             SDBStringFormatData format = new SDBStringFormatData();
             // In direction 0, VJustify feeds Alignment and HJustify feeds LineAlignment; the other
             // direction always uses top-left alignment.
@@ -123,13 +125,13 @@ namespace Sytaria.Presentation.TableCells
             {
                 format.Alignment = (StringAlignment)(table.data.vHeader.VJustify);
                 format.LineAlignment = (StringAlignment)(table.data.vHeader.HJustify);
-                format.ToXMLForExcel(writer, indent + label.indent);
+                format.ToXMLForExcel(writer, indent + labelIndent);
             }
             else
             {
                 format.Alignment = StringAlignment.Near;
                 format.LineAlignment = StringAlignment.Near;
-                format.ToXMLForExcel(writer, indent + label.indent);
+                format.ToXMLForExcel(writer, indent + labelIndent);
             }
         }
 
