@@ -231,6 +231,10 @@ namespace Sytaria.Rectification
 			{
 				comboBoxV1.SelectedIndex = 0;
 			}
+			else
+			{
+				buttonOK.Enabled = false;
+			}
 			// V2 always holds the placeholder, so index 0 exists. Setting it raises
 			// SelectedIndexChanged, which fills the occurrence box.
 			comboBoxV2.SelectedIndex = 0;
@@ -292,7 +296,7 @@ namespace Sytaria.Rectification
 			m_reference.V1 = ((SDBVariable) comboBoxV1.SelectedItem).name;
 			if(v1.dimension > 1)
 			{
-				m_reference.occurence1 = ((SDBVariable) comboBoxV1Occurence.SelectedItem).occurence;
+				m_reference.occurence1 = ((SDBOccurence) comboBoxV1Occurence.SelectedItem).occurence;
 			}
 
 			SDBVariable v2 = (SDBVariable) comboBoxV2.SelectedItem;
@@ -303,7 +307,7 @@ namespace Sytaria.Rectification
 				m_reference.V2 = ((SDBVariable) comboBoxV2.SelectedItem).name;
 				if(v2.dimension > 1)
 				{
-					m_reference.occurence2 = ((SDBVariable) comboBoxV2Occurence.SelectedItem).occurence;
+					m_reference.occurence2 = ((SDBOccurence) comboBoxV2Occurence.SelectedItem).occurence;
 				}
 			}
 		}
