@@ -1577,7 +1577,7 @@ namespace Sytaria.Rectification
 					v1Labels.simpleLabels.Add(new SDBLabel(int.MaxValue.ToString(), SDBMessages.GetMessage("Rectification.Reference.Total")));
 				}
 			}
-			if(v2 != null)
+			if(v2 != null && v2Labels != null)
 			{
 				foreach(SDBLabel label in v2Labels.simpleLabels)
 				{
