@@ -299,7 +299,7 @@ namespace Sytaria.Rectification
 				col = (int)m_simpleLabels2HT[int.MinValue];
 			}
 			// Row-major position: with 4 V2 labels, line 2 and column 1 give 2*4+1 = 9.
-			return line * m_simpleLabels2HT.Count + col;
+			return line * m_V2Labels.Count + col;
 		}
 
 		public override void StartTransaction()
