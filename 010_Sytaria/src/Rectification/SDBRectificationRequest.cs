@@ -510,6 +510,12 @@ namespace Sytaria.Rectification
 						return false;
 					}
 
+				if (v1 == null)
+				{
+					SDBMessages.DisplayError(m_title, "Rectification.Errors.InvalidReference", null);
+					return false;
+				}
+
 				// An extra NA label is added to both label lists, so the last value cell of each
 				// reference holds the missing-value combination; the first pass in Execute depends
 				// on that position.
@@ -750,6 +756,7 @@ namespace Sytaria.Rectification
 				
 				double target_cumul = 0;
 				double total=0;
+				double weightSum = 0;
 				int NAs = 0;
 				m_iteration = 0;
 				// Each pass recomputes the achieved distributions from the current weights, stops
@@ -767,6 +774,7 @@ namespace Sytaria.Rectification
 					// the extrapolation figure.
 					target_cumul = m_doNotExtrapolate ? 0 : m_extrapolateTo;
 					total = 0;
+					weightSum = 0;
 					// Each pass rereads the file from the start; reading stops when PeekChar
 					// reaches the end.
 					reader.BaseStream.Seek (0, SeekOrigin.Begin);
@@ -780,6 +788,7 @@ namespace Sytaria.Rectification
 						m_processed++;
 						reader.ReadString();
 						double initialWeight = reader.ReadDouble();
+						weightSum += initialWeight;
 						if (m_vQuantityToAdjust == null)
 						{
 							total += initialWeight;
@@ -856,7 +865,7 @@ namespace Sytaria.Rectification
 								reference.R[r] = 0;
 				
 					NAs = 0;
-					total = 0;
+					weightSum = 0;
 					reader.BaseStream.Seek (0, SeekOrigin.Begin);
 
 					m_processed = 0;
@@ -916,7 +925,7 @@ namespace Sytaria.Rectification
 							weight = 0;
 						writer.Write(weight);
 
-						total += weight;
+						weightSum += weight;
 						reader.BaseStream.Seek(positionR, SeekOrigin.Begin);
 					}
 
@@ -924,12 +933,12 @@ namespace Sytaria.Rectification
 					m_iteration++;
 				}
 
-				// The final ratio uses the total from the last pass that rewrote the weights, so
+				// The final ratio uses the plain sum of the current weights, so
 				// the printed weights add up to the scaling target; with absolute targets the
 				// weights are left as they are.
 				double ratio;
 				if (m_target == 1)
-					ratio = target_cumul / total;
+					ratio = target_cumul / weightSum;
 				else
 					ratio = 1;
 
