@@ -117,9 +117,10 @@ namespace Sytaria.Reports
         {
             if(m_loading)
                 return;
-            // This fires the radio handler for the currently selected folder, which may not be the
-            // folder being checked, before the model changes.
-            radioButtonSelectedRequests.Checked = true;
+            // This fires the radio handler before the model changes, and only when the folder being
+            // checked is the currently selected folder.
+            if (e.Item.Selected)
+                radioButtonSelectedRequests.Checked = true;
             if (e.Item.Checked)
             {
                 m_reportModel.AddFolder(e.Item.Tag as SDBRequestFolder, true);
