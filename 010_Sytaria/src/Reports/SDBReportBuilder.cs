@@ -170,6 +170,9 @@ namespace Sytaria.Reports
                 // ".model" in the path. This branch is outside the try below, so its exceptions
                 // reach the caller.
                 string notFilteredModelPath = reportModel.LastFile.Replace(".model", "");
+                // A template name without ".model" gets the NoFilter title appended, so the template is not its own output.
+                if (String.Equals(notFilteredModelPath, reportModel.LastFile, StringComparison.OrdinalIgnoreCase))
+                    notFilteredModelPath = Path.Combine(Path.GetDirectoryName(reportModel.LastFile), Path.GetFileNameWithoutExtension(reportModel.LastFile) + "_" + StripInvalidChars(NoFilter) + Path.GetExtension(reportModel.LastFile));
                 // The template itself stays unchanged; an existing output file is overwritten.
                 File.Copy(reportModel.LastFile, notFilteredModelPath, true);
 
