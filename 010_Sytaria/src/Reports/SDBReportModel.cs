@@ -227,6 +227,7 @@ namespace Sytaria.Reports
             if (request == null) return false;
             // The request's folder is looked up by title.
             SDBRequestFolder folder = request.folder;
+            if (folder == null) return false;
             IList<SDBRequest> requests = null;
             if (!m_requests.TryGetValue(folder.title, out requests))
             {
