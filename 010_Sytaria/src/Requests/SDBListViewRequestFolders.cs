@@ -19,7 +19,7 @@ namespace Sytaria.Requests
 		public SDBRequestFolder folder
 		{
 			get { return m_folder; }
-			set { SetFolder( value ); }
+			set { m_folder = value; SetFolder( value ); }
 		}
 		
 		private FStudyWorkbook m_wbk;
