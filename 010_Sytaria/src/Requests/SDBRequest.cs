@@ -504,6 +504,13 @@ namespace Sytaria.Requests
 				{
 					++iRequestItem.lbase;
 				}
+				foreach (SDBRequestItem kRequestItem in iRequestItem.children)
+				{
+					if (kRequestItem.lbase >= line)
+					{
+						++kRequestItem.lbase;
+					}
+				}
 			}
 
 			return requestItem;
@@ -770,11 +777,11 @@ namespace Sytaria.Requests
 				{
 					if (child.lbase == fromI)
 					{
-						l1.Add(item);
+						l1.Add(child);
 					}
 					else if (child.lbase == fromJ)
 					{
-						l2.Add(item);
+						l2.Add(child);
 					}
 				}
 			}
@@ -1955,7 +1962,7 @@ namespace Sytaria.Requests
 
 				tw.WriteLine("<html><body>");
 				int nrpc = 0;
-				foreach (string[] ppgc in pageLabels)
+				foreach (object[] ppgc in pageLabels)
 				{
 					tw.WriteLine("Page = {0}/{1}", ppgc[0], ppgc[1]);
 					tw.WriteLine("<table border=1>");
@@ -1986,7 +1993,7 @@ namespace Sytaria.Requests
 								{
 									if (nrc < columnLabels.Count)
 									{
-										tw.WriteLine("<TD colspan={0}>{1}</td>", rcs.ds, ((string[])columnLabels[nrc])[0]);
+										tw.WriteLine("<TD colspan={0}>{1}</td>", rcs.ds, ((object[])columnLabels[nrc])[0]);
 									}
 									else
 									{
@@ -2002,14 +2009,14 @@ namespace Sytaria.Requests
 
 					// Line of column strings
 					tw.WriteLine("<tr><td></td><td></td>");
-					foreach (string[] prcb in columnLabels)
+					foreach (object[] prcb in columnLabels)
 					{
 						tw.WriteLine("<td>{0}</td>", prcb[1]);
 					}
 					tw.WriteLine("</tr>");
 
 					int nrlc = 0;
-					foreach (string[] lbl in lineLabels)
+					foreach (object[] lbl in lineLabels)
 					{
 						tw.WriteLine("<tr>");
 						tw.WriteLine("<td>{0}</td><td>{1}</td>", lbl[0], lbl[1]);
