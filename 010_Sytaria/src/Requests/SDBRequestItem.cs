@@ -695,7 +695,7 @@ using Sytaria.Study;
                 }
                 else if(v != null && parent != null)
                 {
-                    String pageVar = ((SDBRequestItem)m_request.pageRequestItems[0]).variable;
+                    String pageVar = m_request.pageRequestItems.Count > 0 ? ((SDBRequestItem)m_request.pageRequestItems[0]).variable : null;
                     if(pageVar == null || pageVar.Equals(""))
                     {
                         study.errors.Add(new SDBError(study.errors.Count + 1, 0, 0, this, "Study.Errors.InvalidRequestItemVariable"));
