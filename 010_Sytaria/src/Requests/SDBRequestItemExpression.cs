@@ -433,8 +433,8 @@ namespace Sytaria.Requests
 				{
 					try
 					{
-						value = Math.Pow(((SDBOperator)m_children[0]).GetValue(indexes, cube, pIndex, vIndex, hIndex, field),
-							((SDBOperator)m_children[1]).GetValue(indexes, cube, pIndex, vIndex, hIndex, field));
+						value = Math.Pow(((SDBOperator)m_children[1]).GetValue(indexes, cube, pIndex, vIndex, hIndex, field),
+							((SDBOperator)m_children[0]).GetValue(indexes, cube, pIndex, vIndex, hIndex, field));
 					}
 					catch(Exception)
 					{
@@ -754,7 +754,7 @@ namespace Sytaria.Requests
 				// Any out-of-range cube or index access results in NaN instead of an exception.
 				try
 				{
-					return cube[pIndex, vIndex, indexes[m_index],0];
+					return cube[pIndex, vIndex, indexes[m_index],field];
 				}
 				catch(Exception)
 				{
@@ -1342,9 +1342,13 @@ namespace Sytaria.Requests
 		public static SDBOperator Parse(string expression, ArrayList errors)
 		{
 			SDBRequestItemExpression ex = new SDBRequestItemExpression();
-			ex.expression = expression;
+			ex.m_expression = expression;
 			SDBOperator rootOp = new SDBOperator(null);
-			ex.SetExpression(expression);
+			ex.Parse(new Stack(), expression, 0, ref rootOp, rootOp, null, errors);
+			if (errors.Count > 0)
+			{
+				MessageBox.Show("Parsing error");
+			}
 			return rootOp;
 		}
 
