@@ -333,8 +333,7 @@ namespace Sytaria.Requests
 
         /// <summary>
         /// Gives the full index range of one variable for an option: one index for the single-cell
-        /// options, one per editable label for D, one per occurrence for LO. Md has no case here,
-        /// so it adds nothing.
+        /// options, one per editable label for D, one per occurrence for LO.
         /// </summary>
         private void BuildAllIndices(SDBVariable V, EModelItemOption MO, ArrayList I)
         {
@@ -352,6 +351,7 @@ namespace Sytaria.Requests
                 case EModelItemOption.M:
                 case EModelItemOption.Mi:
                 case EModelItemOption.Ma:
+                case EModelItemOption.Md:
                 case EModelItemOption.NB:
                 case EModelItemOption.W:
                 case EModelItemOption.NT:
