@@ -178,15 +178,15 @@ namespace Sytaria.Rescut
             m_request.title = textBoxTitle.Text;
 
             Sytaria.Study.SDBVariable variable = (Sytaria.Study.SDBVariable)comboBoxBase.SelectedItem;
-			// The placeholder item is not null, so choosing it stores its name rather than the
-			// empty string.
-			if (variable != null) 
+			// The placeholder item is not null, so choosing it is treated like no selection and
+			// stores the empty string.
+			if (variable != null && variable != m_noVariable) 
                 m_request.baseVariable = variable.name;
 			else
                 m_request.baseVariable = "";
 
 			variable = (Sytaria.Study.SDBVariable)comboBoxWeight.SelectedItem;
-			if (variable != null) 
+			if (variable != null && variable != m_noVariable) 
                 m_request.weightVariable = variable.name;
 			else
                 m_request.weightVariable = "";
