@@ -81,6 +81,7 @@ namespace Sytaria.Rescut {
         /// Mise à jour de la requête en cours
         /// </summary>
         private bool UpdateRequest() {
+          if (m_request == null) return false ;
           // These writes happen before the ID check, so a refused OK or Run still leaves them in
           // the request.
           m_request.title = textBoxTitle.Text;
@@ -132,8 +133,10 @@ namespace Sytaria.Rescut {
         ) {
             // Cancel, and the close box of a modal dialog, always roll back and close. Any other
             // close needs a successful OK.
-            if (DialogResult == DialogResult.Cancel)
-                m_request.Rollback() ;
+            if (DialogResult == DialogResult.Cancel) {
+                if (m_request != null)
+                    m_request.Rollback() ;
+            }
             else if(!m_canClose)
                 e.Cancel = true;
         }
