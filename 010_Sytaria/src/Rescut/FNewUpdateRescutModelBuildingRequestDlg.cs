@@ -268,6 +268,7 @@ namespace Sytaria.Rescut
 
 			// Data files are asked for only when the study has none; cancelling the picker still
 			// runs with the empty list.
+			openFileDialogStudyPreview.Multiselect = true;
 			if (m_request.study.dataFiles.Count == 0)
 				if (openFileDialogStudyPreview.ShowDialog() == DialogResult.OK)
 				{

@@ -164,6 +164,7 @@ namespace Sytaria.Rescut {
 
             // Si la liste de fichiers est vide, affichage d'une fenetre
             // FileOpenDialog pour sélectionner les fichiers à exploiter
+            openFileDialogStudyPreview.Multiselect = true;
             if (m_request.study.dataFiles.Count == 0 && openFileDialogStudyPreview.ShowDialog() == DialogResult.OK) {
                 m_request.study.dataFiles.Clear();
                 // The chosen files become the study's data files, so later runs skip the chooser.

@@ -137,6 +137,7 @@ namespace Sytaria.Rescut {
         {
           // Si la liste de fichiers est vide, affichage d'une fenetre
           // FileOpenDialog pour sélectionner les fichiers à exploiter
+          openFileDialogStudyPreview.Multiselect = true;
           if (m_study.dataFiles.Count == 0 && openFileDialogStudyPreview.ShowDialog() == DialogResult.OK)
           {
             m_study.dataFiles.Clear();
