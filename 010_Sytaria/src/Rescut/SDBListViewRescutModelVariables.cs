@@ -75,10 +75,10 @@ namespace Sytaria.Rescut
 
             public override object GetValue(int index)
             {
-                // The first column is the header editor, so it has no value. Later columns are
-                // shifted down by one to index the collection.
+                // The first column is the header editor, so it has no value. Later columns index
+                // the collection directly, since it also counts the header at index 0.
                 if (index > 0)
-                    return base.GetValue(index - 1);
+                    return base.GetValue(index);
                 else
                     return null;
             }
