@@ -474,6 +474,7 @@ namespace Sytaria.Rescut
 						}
 					catch (Exception) {
 						SDBMessages.DisplayError (m_title, "Rescut.Failed.BuildTemporaryFile", dataFile);
+						return false;
 						}
 					finally {
 						if (reader != null)
