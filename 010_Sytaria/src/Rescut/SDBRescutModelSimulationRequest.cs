@@ -166,9 +166,9 @@ namespace Sytaria.Rescut
 				{
 					if (targetValue == null)
 						targetValue = "";
-					// For text, NA is set when the string is non-empty, so an empty or null target
-					// is the only non-NA text constant.
-					variable.NA = !String.IsNullOrEmpty(targetValue);
+					// For text, NA is set when the string is empty, so an empty or null target
+					// is the only NA text constant.
+					variable.NA = String.IsNullOrEmpty(targetValue);
 					variable.currentValue = new ArrayList();
 					variable.currentValue.Add(targetValue);
 					break;
