@@ -388,7 +388,7 @@ namespace Sytaria.Rescut
 					{
 						case '"':
 							if (i >= 1)
-								return line.Substring(i + 1);
+								return line.Substring(Math.Min(i + 2, line.Length));
 							break;
 						case '\\':
 							i++;
@@ -701,6 +701,7 @@ namespace Sytaria.Rescut
 					}
 					catch (System.Exception)
 					{
+						bProcessed = false;
 						//rien dans le fichier cible
 						SDBMessages.DisplayError(m_title, "Rescut.Failed.WriteResult", new string[] {outputFile});
 					}
