@@ -22,7 +22,7 @@ namespace Sytaria.Rescut
 	{
 		public SDBRescutVariable New(SDBVariable variable)
 		{
-			return SDBRescutExplanatoryVariable.New(variable,null);
+			return SDBRescutExplanatoryVariable.New(variable,new ArrayList());
 		}
 
 		public SDBRescutVariable New(SDBVariable variable, ArrayList codes)
