@@ -115,6 +115,9 @@ namespace SDBListView
 				if(null==shell)
 					shell = new WshShell();
 
+				// Shortcuts that cannot be read, or whose target cannot be listed, are left out.
+				try
+				{
 				IWshShortcut shortcut = (IWshShortcut) shell.CreateShortcut(shortcutName);
 				String directoryPath = shortcut.TargetPath;
 				if(Directory.Exists(directoryPath)) 
@@ -126,6 +129,8 @@ namespace SDBListView
 						childNode.Nodes.Add("");
 					node.Nodes.Add(childNode);
 				}
+				}
+				catch(Exception) {}
 			}
 
 			foreach(String directory in Directory.GetDirectories(parentDirectory))
