@@ -31,6 +31,11 @@ namespace SDBListView
 		/// </summary>
 		private void SDBExpressionEditor_KeyPress(object sender, KeyPressEventArgs e)
 		{
+			if(char.IsControl(e.KeyChar))
+			{
+				m_store = "";
+				return;
+			}
 			int start = this.SelectionStart;
 			int length = this.SelectionLength;
 			if(this.SelectionLength > 0)
@@ -51,7 +56,7 @@ namespace SDBListView
 			// which echoes the prefix, only the typed character is inserted.
 			this.Text = this.Text.Insert(start, find.Substring(m_store.Length - 1));
 			this.SelectionStart = start + 1;
-			this.SelectionLength = find.Length - 1;
+			this.SelectionLength = find.Length - m_store.Length;
 			this.SelectionStart = start + 1;
 			e.Handled = true;
 		}
