@@ -37,6 +37,7 @@ namespace Sytaria.Study
 
 		SDBStudy m_study;
 		private bool m_canClose = true;
+		private bool m_pending = false;
 
 		public FFileStructureDlg(SDBStudy study)
 		{
@@ -424,6 +425,7 @@ namespace Sytaria.Study
 			// committed on OK or rolled back on Cancel.
 			m_study.RecordTypes.StartTransaction();
 			m_study.FileStructureItems.StartTransaction();
+			m_pending = true;
 			listViewRecordTypes.Load(m_study);
 			listViewStructure.Load(m_study);
 
@@ -515,6 +517,7 @@ namespace Sytaria.Study
 
 			m_study.RecordTypes.Commit();
 			m_study.FileStructureItems.Commit();
+			m_pending = false;
 			// Set only after both commits, so the dialog closes only when every entry passed the
 			// checks.
 			m_canClose = true;
@@ -527,6 +530,7 @@ namespace Sytaria.Study
 			m_canClose = true;
 			m_study.RecordTypes.Rollback();
 			m_study.FileStructureItems.Rollback();
+			m_pending = false;
 		}
 
 		private void FFileStructureDlg_Closing(object sender, System.ComponentModel.CancelEventArgs e)
@@ -534,6 +538,12 @@ namespace Sytaria.Study
 			if (m_canClose == false)
 			{
 				e.Cancel = true;
+			}
+			else if (m_pending)
+			{
+				m_study.RecordTypes.Rollback();
+				m_study.FileStructureItems.Rollback();
+				m_pending = false;
 			}
 			// The flag is reset after each close attempt, so a blocked close does not also block
 			// the next one, for example pressing Cancel afterwards.
