@@ -291,7 +291,16 @@ namespace Sytaria.Study
 		/// </summary>
 		private void buttonParseValues_Click(object sender, System.EventArgs e)
 		{
-			SDBFormatValuesList formatValues = new SDBFormatValuesList( m_labels.type, textBoxFormatValue.Text );
+			SDBFormatValuesList formatValues;
+			// On a parse failure the text box and the ticks keep their previous state.
+			try
+			{
+				formatValues = new SDBFormatValuesList( m_labels.type, textBoxFormatValue.Text );
+			}
+			catch (Exception)
+			{
+				return;
+			}
 			textBoxFormatValue.Text = formatValues.ToString();
 			foreach (ListViewItem item in listViewFormatValuesList.Items )
 			{
