@@ -21,6 +21,7 @@ namespace Sytaria.Study
         private System.Windows.Forms.Button buttonOk;
         private System.Windows.Forms.Button buttonCancel;
         private int m_initialIndex = -1;
+        private bool m_transactionOpen = false;
         private System.Windows.Forms.RadioButton radioButtonValue;
         private System.Windows.Forms.RadioButton radioButtonRank;
         private System.Windows.Forms.GroupBox groupBoxRecords;
@@ -56,6 +57,7 @@ namespace Sytaria.Study
             InitializeComponent();
 
             this.m_variable = (SDBVariable)this.m_object;
+            this.Closed += new System.EventHandler(this.FFunctionImportCsvDlg_Closed);
         }
 
         /// <summary>
@@ -690,6 +692,11 @@ namespace Sytaria.Study
                                 sameDim = true;
                             }
                         }
+                        else
+                        {
+                            integrity = false;
+                            break;
+                        }
                     }
                 }
                 // displays a link only if its external key has a dimension compatible
@@ -709,9 +716,10 @@ namespace Sytaria.Study
             }
             // A stored index of -1, or one beyond the listed links, leaves the combo with no
             // selection and the occurrence step as loaded.
-            if (comboBoxImportLinks.Items.Count > index)
+            int comboIndex = (index >= 0 && index < m_linkName.Count) ? comboBoxImportLinks.Items.IndexOf(m_linkName[index]) : -1;
+            if (comboIndex >= 0)
             {
-                comboBoxImportLinks.SelectedIndex = index;
+                comboBoxImportLinks.SelectedIndex = comboIndex;
             }
         }
 
@@ -739,11 +747,11 @@ namespace Sytaria.Study
             bool runChanged = false;
             // Every change from here on ends in Commit on OK or Rollback on Cancel.
             this.m_variable.StartTransaction();
+            m_transactionOpen = true;
 
             if (this.m_variable.run != null)
             {
-                // When a run exists, the links are loaded and the saved settings are read back
-                // into the controls.
+                // When a run exists, the saved settings are read back into the controls.
                 runChanged = true;
                 // already run => then loads the parameters
                 // retrieves the link, the field, the space to zero boolean
@@ -752,13 +760,13 @@ namespace Sytaria.Study
                 {
                     m_initialIndex = alreadySelectedLink;
                 }
-                LoadLinks(m_initialIndex);
             }
+            LoadLinks(m_initialIndex);
 
             // fills the fields in the dialogs with the former informations
-            numericUpDownField.Value = ((SDBFunctionImportCsv)m_variable.run).Field;
             if (runChanged)
             {
+                numericUpDownField.Value = ((SDBFunctionImportCsv)m_variable.run).Field;
                 numericUpDownOccurStep.Value = ((SDBFunctionImportCsv)m_variable.run).OccurStep;
             }
             // Value and rank reading only apply to multiple-response variables, so their controls
@@ -820,7 +828,18 @@ namespace Sytaria.Study
         {
             // Cancel undoes everything done since StartTransaction in the Load handler.
             this.m_variable.Rollback();
+            m_transactionOpen = false;
             this.Close();
+        }
+
+        // window closed without OK or Cancel
+        private void FFunctionImportCsvDlg_Closed(object sender, System.EventArgs e)
+        {
+            if (m_transactionOpen && DialogResult != DialogResult.OK)
+            {
+                this.m_variable.Rollback();
+                m_transactionOpen = false;
+            }
         }
 
         // ok button clicked
@@ -839,6 +858,7 @@ namespace Sytaria.Study
             // The variable size follows the number of values in both value and rank modes.
             this.m_variable.size = (int)numericUpDownNumberOfValues.Value;
             this.m_variable.Commit();
+            m_transactionOpen = false;
             this.Close();
         }
 
