@@ -38,6 +38,7 @@ namespace Sytaria.Study
 		private int m_initialIndex = -1;
 		private ArrayList m_dimLink = new ArrayList();
 		private ArrayList m_linkName = new ArrayList();
+		private bool m_transactionOpen = false;
 
 		public FFunctionImportDlg()
 		{
@@ -603,7 +604,19 @@ namespace Sytaria.Study
 		public override DialogResult Display(object v)
 		{
 			m_variable = (SDBVariable)((SDBListView.SDBListViewItemWrapper)v).data;
-			return ShowDialog();
+			try
+			{
+				return ShowDialog();
+			}
+			finally
+			{
+				// Closing by the window close box ends neither OK nor Cancel.
+				if (m_transactionOpen)
+				{
+					m_transactionOpen = false;
+					m_variable.Rollback();
+				}
+			}
 		}
 
 		private void LoadLinks(int index)
@@ -644,6 +657,11 @@ namespace Sytaria.Study
 							if (keyVariable.dimension == m_variable.dimension && m_variable.dimension > 1 && keyVariable.dimension > 1)
 								sameDimension = true;
 						}
+						else
+						{
+							linkValid = false;
+							break;
+						}
 					}
 				}
 				if (linkValid && link.ExternalKeys[0].GetType().Name == "SDBExternalStdKey")
@@ -661,11 +679,11 @@ namespace Sytaria.Study
 				numericUpDownOccurStep.Enabled = false;
 			}
 
-			// The index counts positions in study.ImportLinks, not combo entries. FindString
-			// matches by prefix and returns the first hit.
-			if (index != -1 && index < m_variable.study.ImportLinks.Count && m_variable.study.ImportLinks[index] is SDBImportLink)
+			// The index counts positions in m_linkName (the std-key links), not combo entries.
+			// FindString matches by prefix and returns the first hit.
+			if (index != -1 && index < m_linkName.Count)
 			{
-				string linkName = (m_variable.study.ImportLinks[index] as SDBImportLink).Name;
+				string linkName = (string)m_linkName[index];
 				int position = comboBoxImportLinks.FindString(linkName);
 				if (position != -1)
 					comboBoxImportLinks.SelectedIndex = position;
@@ -684,18 +702,19 @@ namespace Sytaria.Study
 
 			bool hasImport = false;
 			m_variable.StartTransaction();
-			// The cast throws if run holds a function other than an import.
-			SDBFunctionImport importFunction = (SDBFunctionImport)m_variable.run;
+			m_transactionOpen = true;
+			// Any function other than an import is treated as no import.
+			SDBFunctionImport importFunction = m_variable.run as SDBFunctionImport;
 			if (importFunction != null)
 			{
 				hasImport = true;
 				int linkIndex = importFunction.ImportLinkIndex;
 				if (linkIndex != -1)
 					m_initialIndex = linkIndex;
-				LoadLinks(m_initialIndex);
 				numericUpDownFrom.Value = importFunction.From;
 				numericUpDownTo.Value = importFunction.To;
 			}
+			LoadLinks(m_initialIndex);
 
 			if (hasImport)
 				numericUpDownOccurStep.Value = importFunction.OccurStep;
@@ -774,6 +793,7 @@ namespace Sytaria.Study
 		private void buttonCancel_Click(object sender, EventArgs e)
 		{
 			m_variable.Rollback();
+			m_transactionOpen = false;
 			Close();
 		}
 
@@ -799,6 +819,7 @@ namespace Sytaria.Study
 			// Size takes the number of values whatever the variable type is.
 			m_variable.size = (int)numericUpDownNumberOfValues.Value;
 			m_variable.Commit();
+			m_transactionOpen = false;
 			Close();
 		}
 
