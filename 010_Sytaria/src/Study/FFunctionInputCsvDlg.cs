@@ -30,6 +30,7 @@ namespace Sytaria.Study
 		#region Attributes
 		
 		private SDBVariable m_variable;
+		private bool m_transactionOpen=false;
 		private System.Windows.Forms.TextBox textBoxRecordTypes;
 		private System.Windows.Forms.NumericUpDown numericUpDownNumberOfValues;
 		private System.Windows.Forms.NumericUpDown numericUpDownValuesStep;
@@ -76,7 +77,18 @@ namespace Sytaria.Study
 		public override DialogResult Display(object v)
 		{
 			m_variable=(SDBVariable)((SDBListViewItemWrapper)v).data;
-			return ShowDialog();
+			try
+			{
+				return ShowDialog();
+			}
+			finally
+			{
+				if (m_transactionOpen)
+				{
+					m_transactionOpen=false;
+					m_variable.Rollback();
+				}
+			}
 		}
 		
 		#endregion
@@ -329,9 +341,10 @@ namespace Sytaria.Study
 		private void FFunctionInputCsvDlg_Load(object sender, System.EventArgs e)
 		{ 
 			bool exists=false;
-			// Opens the transaction closed by Commit on OK or Rollback on Cancel, so every showing
-			// of the dialog must end through one of those buttons.
+			// Opens the transaction closed by Commit on OK or Rollback on Cancel; any other way
+			// of closing the dialog rolls it back in Display.
 			m_variable.StartTransaction();
+			m_transactionOpen=true;
 			if (m_variable.run!=null)
 			{ // displays existent function
 				exists=true;
@@ -513,6 +526,7 @@ namespace Sytaria.Study
 		
 		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
+			m_transactionOpen=false;
 			m_variable.Rollback();
 			Close();
 		}
@@ -538,6 +552,7 @@ namespace Sytaria.Study
 			m_variable.size										=(int)numericUpDownNumberOfValues.Value;
 			// Pairs with the StartTransaction in the Load handler; Cancel rolls back instead.
 			m_variable.Commit();
+			m_transactionOpen=false;
 			Close();
 		}
 
