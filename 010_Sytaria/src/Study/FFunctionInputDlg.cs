@@ -33,11 +33,13 @@ namespace Sytaria.Study {
         private Label labelRecordsTo;
         private NumericUpDown numericUpDownTo;
         private GroupBox groupBoxMultiResponses;
+        private bool m_transactionOpen = false;
 
         private System.ComponentModel.Container components = null;
 
         public FFunctionInputDlg() {
             InitializeComponent();
+            this.Closed += new System.EventHandler(this.FFunctionInputDlg_Closed);
             m_variable = (SDBVariable)m_object;
         }
 
@@ -680,6 +682,7 @@ namespace Sytaria.Study {
         private void FFunctionInputDlg_Load(object sender, System.EventArgs e) {
             bool bFunctionPresent=false;
             m_variable.StartTransaction();
+            m_transactionOpen = true;
             if (m_variable.run!=null) {
                 bFunctionPresent=true;
                 // Setting From and To fires their ValueChanged handlers, which may overwrite the
@@ -843,7 +846,15 @@ namespace Sytaria.Study {
 
         private void buttonCancel_Click(object sender, System.EventArgs e) {
             m_variable.Rollback();
+            m_transactionOpen = false;
             this.Close();
+        }
+
+        private void FFunctionInputDlg_Closed(object sender, System.EventArgs e) {
+            if (m_transactionOpen && DialogResult != DialogResult.OK) {
+                m_transactionOpen = false;
+                m_variable.Rollback();
+            }
         }
 
         private void buttonOk_Click(object sender, System.EventArgs e) {
@@ -864,6 +875,7 @@ namespace Sytaria.Study {
             // for a multiple question grouped by value.
             m_variable.size = (int)numericUpDownNumberOfValues.Value;
             m_variable.Commit();
+            m_transactionOpen = false;
             this.Close();
         }
 
