@@ -46,7 +46,7 @@ namespace Sytaria.Study
 			buttonCancel = new Button();
 			SuspendLayout();
 			resources.ApplyResources(buttonOK, "buttonOK");
-			buttonOK.DialogResult = DialogResult.OK;
+			buttonOK.DialogResult = DialogResult.None;
 			buttonOK.Name = "buttonOK";
 			buttonOK.Click += new EventHandler(buttonOK_Click);
 			resources.ApplyResources(treeViewDirectory, "treeViewDirectory");
