@@ -48,7 +48,7 @@ namespace Sytaria.Study {
             m_recordType = recordType;
             // The snapshot must be taken before the dialog can change anything. The rule list
             // edits m_recordType directly, so this clone is the only copy of the starting state.
-            m_copyRecordType = m_recordType.Clone();
+            m_copyRecordType = (null != m_recordType) ? m_recordType.Clone() : null;
         }
         /// <summary>
         /// Clean up any resources being used.
@@ -578,6 +578,10 @@ namespace Sytaria.Study {
                 e.Cancel = true;
             } else {
                 e.Cancel = false;
+                // any close other than an accepted OK restores the initial state
+                if (this.DialogResult != System.Windows.Forms.DialogResult.OK && null != m_recordType) {
+                    m_recordType.InitFrom(m_copyRecordType);
+                }
             }
             m_canClose = true;
         }
