@@ -225,9 +225,9 @@ namespace Sytaria.Study
                         ThrowParsingException(FMain.message("Parsing.ParsingError"), lineno, line);
                         continue;
                     }
-                    // The key ends one character before the slash, so "1 /Yes" gives key 1 and
+                    // The key is the text before the slash, so "1 /Yes" gives key 1 and
                     // label Yes.
-                    key = line.Substring(0, pos - 1).Trim();
+                    key = line.Substring(0, pos).Trim();
                     try {
                         // Only simple and multiple variables keep labels, and only with integer
                         // keys; other lines are dropped without error.
@@ -263,7 +263,7 @@ namespace Sytaria.Study
                     else
                     {
                         // Occurrence indexes are taken as written, not shifted from one-based.
-                        v.SetOccurence(Convert.ToInt32(line.Substring(0, pos - 1).Trim()), line.Substring(pos + 1).Trim());
+                        v.SetOccurence(Convert.ToInt32(line.Substring(0, pos).Trim()), line.Substring(pos + 1).Trim());
                     }
                 }
                 else
@@ -319,7 +319,7 @@ namespace Sytaria.Study
                 {
                     m_study.AddVariable(v);
                     sr.PushBack(line);
-                    break;
+                    return;
                 }
                 c = line[0];
                 switch (c)
@@ -335,8 +335,7 @@ namespace Sytaria.Study
                         break;
                 }
             }
-            // Reached at end of file; note a variable closed by the break above has already been
-            // added once.
+            // Reached at end of file; a variable closed above has already been added and returned.
             m_study.AddVariable(v);
         }
         public void ProcessVariablesSection(Sytaria.Misc.SDBStreamReader sr, ref int lineno, ref string line)
