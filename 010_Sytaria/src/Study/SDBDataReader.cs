@@ -41,7 +41,7 @@ namespace Sytaria.Study
             {
                 // The file stream is owned by the returned reader and closed by its Close.
                 BinaryReader fStream = new BinaryReader(
-                        new FileStream(streamName, FileMode.Open));
+                        new FileStream(streamName, FileMode.Open, FileAccess.Read, FileShare.Read));
                 return new SDBStudyImageDataReader(study, fStream, filterByFormats, usedVariables);
             }
 
