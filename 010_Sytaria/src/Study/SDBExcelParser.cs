@@ -39,8 +39,8 @@ namespace Sytaria.Study
 			m_study.escape="\"";
 
 			string ext = Path.GetExtension(file);
-			// Path.GetExtension keeps the leading dot, so this comparison never matches "csv".
-			if ("csv".Equals(ext))
+			// Path.GetExtension keeps the leading dot, so the comparison includes it.
+			if (".csv".Equals(ext, StringComparison.OrdinalIgnoreCase))
 				ParseCsvFile(file);
 			else ParseExcelFile(ext, file, worksheetNum);
 		}
@@ -92,7 +92,7 @@ namespace Sytaria.Study
 				string value = cell.Value == null ? "" : cell.Value.ToString();
 				if (!string.IsNullOrEmpty(value))
 					empty = false;
-				sb.Append(value.Replace("\"", "\"\""));
+				sb.Append("\"").Append(value.Replace("\"", "\"\"")).Append("\"");
 				if (j >= nbVariables)
 					break;
 			}
