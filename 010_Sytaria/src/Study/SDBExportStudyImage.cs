@@ -184,13 +184,13 @@ namespace Sytaria.Study
 					}
 					catch
 					{
-						// A failure while reading one data file closes its reader and moves on to
-						// the next file, so the cache can end up with only some of the rows. The
-						// reader is closed only on failure.
+						// A failure while reading one data file closes its reader and is passed on,
+						// so BuildCache returns false. The reader is closed only on failure.
 						if (d != null)
 						{
 							d.Close();
 						}
+						throw;
 					}
 				}
 			}
@@ -322,7 +322,8 @@ namespace Sytaria.Study
 			// The study file must be saved before the cache is built, because BuildCache uses the
 			// data file name from the image study.
 			imageStudy.SaveAs(Path.Combine(ImageDirectory, "Data"), 0, Title);
-			BuildCache(imageStudy.ImageDataFileName());
+			if (!BuildCache(imageStudy.ImageDataFileName()))
+				this._canceled = true;
 		}
 		#region SDBCollection Member
 		/// <summary>
