@@ -173,9 +173,8 @@ namespace Sytaria.Study
 				// update dimension. if variable does not have all occurences, use last occurence
 				if (kv.dimension > 1)
 				{
-					// The dimension only changes when it is already above 1, so starting from 1 it
-					// stays 1 whatever the key variables hold.
-					if (m_dimension > 1 && kv.dimension != m_dimension) m_dimension = kv.dimension;
+					// The dimension takes the largest number of occurrences among the key variables.
+					if (m_dimension == 1 || kv.dimension > m_dimension) m_dimension = kv.dimension;
 				}
 			}
 		}
