@@ -166,7 +166,7 @@ namespace Sytaria.Study
 		}
 
 		/// <summary>
-		/// Index order must match GetValue, Reset and GetCount. Case 5 expects a string and accepts
+		/// Index order must match GetValue, Reset and GetCount. Case 5 takes a double or a string and accepts
 		/// ',' as decimal separator; a bad value leaves the coefficient unchanged.
 		/// </summary>
 		protected override void SetValue(int index, object value)
@@ -186,7 +186,7 @@ namespace Sytaria.Study
 				case 5 :
 					try
 					{
-						m_coefficient	= Convert.ToDouble(((string) value).Replace(",", "."), SDBConfiguration.ci);
+						m_coefficient	= (value is double) ? (double) value : Convert.ToDouble(((string) value).Replace(",", "."), SDBConfiguration.ci);
 					}
 					catch (System.Exception)
 					{
