@@ -94,9 +94,10 @@ namespace Sytaria.Study
                                         }
                                         break;
                                     case EVariableType.MULTIPLE:
-                                        // The multiple case appends to the starting ".", so values
-                                        // 2 and 5 show as ".;2;5". A dot alone means no values.
+                                        // The multiple case replaces the starting ".", so values
+                                        // 2 and 5 show as "2;5". A dot alone means no values.
                                         int icptValue = 0;
+                                        text = "";
                                         for (int i = 0; i < o.currentValue.Count; i++)
                                         {
                                             if (o.currentValue[i] != null)
