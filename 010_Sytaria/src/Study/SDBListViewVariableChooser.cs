@@ -129,8 +129,7 @@ namespace Sytaria.Study
 							{
 								fontStyle |= FontStyle.Strikeout; 
 							}
-							// The font and brush built from the topic are not disposed in this
-							// method.
+							// The font and brush built from the topic are disposed after drawing.
 							font = new Font(fontData.family, fontData.size, fontStyle);
 
 							// Set Brush
@@ -159,6 +158,12 @@ namespace Sytaria.Study
 						itemRect.X += itemRect.Height; 
 
 						base.Draw(g, font, brush, itemRect, line, column, data); 
+
+						if (topic != null)
+						{
+							font.Dispose();
+							brush.Dispose();
+						}
 					} 
 				} 
 			}
@@ -1055,6 +1060,8 @@ namespace Sytaria.Study
 					g.DrawString (variable.name, f, b, itemRect, df);
 					b.Dispose(); 
 				} 
+				f.Dispose();
+				df.Dispose();
 			}
 			else
 			{
