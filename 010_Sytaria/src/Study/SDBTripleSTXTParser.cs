@@ -330,7 +330,10 @@ namespace Sytaria.Study
                         break;
 
                     case "VALUES":
-                        values = ParseValues(fileReader);
+                        if (variable.type != EVariableType.NUMERIC || value.Length == 0)
+                        {
+                            values = ParseValues(fileReader);
+                        }
                         break;
                 }
             }
