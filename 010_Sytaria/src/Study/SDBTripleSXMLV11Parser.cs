@@ -98,7 +98,7 @@ namespace Sytaria.Study
             labels.type = variable.type;
             foreach (XmlNode value in xmlValues)
             {
-                if (value.Name.Equals("value"))
+                if (value.Name.ToLower().Equals("value"))
                 {
                     // A value element without a code attribute throws NullReferenceException and
                     // stops the whole import.
