@@ -257,12 +257,12 @@ namespace Sytaria.Study
         }
 
         /// <summary>
-        /// Two strings of the same length count as adjacent only by their last character: "A1" to
-        /// "A2" is 1, whatever the prefix. Different lengths give 0.
+        /// Two strings of the same length and the same prefix count as adjacent by their last
+        /// character: "A1" to "A2" is 1. Different lengths or prefixes give 0.
         /// </summary>
         protected int dist(string x, string y)
         {
-            if (x.Length == y.Length)
+            if (x.Length == y.Length && string.CompareOrdinal(x, 0, y, 0, x.Length - 1) == 0)
             {
                 return y[y.Length - 1] - x[x.Length - 1];
             }
