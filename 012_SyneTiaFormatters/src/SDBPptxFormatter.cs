@@ -578,7 +578,7 @@ namespace SyneTia.Formatters
         /// </summary>
         private TableCellProperties SortTableCellProperties(TableCellProperties tableCellProperties)
         {
-            TableCellProperties sorted = new TableCellProperties();
+            TableCellProperties sorted = (TableCellProperties)tableCellProperties.CloneNode(false);
 
             OpenXmlElement[] elements = new OpenXmlElement[5];
             foreach (var child in tableCellProperties.ChildElements)
