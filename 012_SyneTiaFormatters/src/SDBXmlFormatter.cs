@@ -410,7 +410,7 @@ namespace SyneTia.Formatters
 
 		public override void NewCell( string s, string width, SDBTableCellStyle style, SDBFontData font )
 		{
-			_writer.WriteLine("<Cell width=\"{0}\" {1} {2} {3}>{4}</Cell>", width, BordersToStyle(style), FontToStyle(font), FontToAlignment(font), s);
+			_writer.WriteLine("<Cell width=\"{0}\" {1} {2} {3}>{4}</Cell>", width, BordersToStyle(style), FontToStyle(font), FontToAlignment(font), System.Security.SecurityElement.Escape(s));
 		}
 
 		public override void NewCell( string s, int colspan, SDBTableCellStyle style, SDBFontData font )
@@ -518,7 +518,7 @@ namespace SyneTia.Formatters
 		{
 			_writer.WriteLine("<Cell colspan=\"{0}\" {1} {2} {3} height=\"{4}\">{5}</Cell>", 
 				colspan, BordersToStyle(style), FontToStyle(font), FontToAlignment(font), height,
-				s);
+				System.Security.SecurityElement.Escape(s));
 		}
 
         public override void NewCell(double value, string format, SDBTableCellStyle style, SDBFontData font)
