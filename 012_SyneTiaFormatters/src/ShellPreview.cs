@@ -8,7 +8,7 @@ namespace SyneTia.Formatters
 	/// </summary>
 	public class ShellPreview
 	{
-		[DllImport("shell32.dll")] 
+		[DllImport("shell32.dll", CharSet = CharSet.Auto)] 
 		public static extern IntPtr ShellExecute(
 			IntPtr hwnd, 
 			[MarshalAs(UnmanagedType.LPTStr)] string lpOperation,
@@ -20,8 +20,8 @@ namespace SyneTia.Formatters
 
 		public static void Open( string fileName )
 		{
-			// The last argument is the window show command, passed here as 0.
-			ShellExecute(System.IntPtr.Zero, "open", fileName, "", "", 0);
+			// The last argument is the window show command, passed here as 1 (show normal).
+			ShellExecute(System.IntPtr.Zero, "open", fileName, "", "", 1);
 		}
 	}
 }
