@@ -97,6 +97,21 @@ namespace Sytaria.Tests.Formatters
         }
 
         [Fact]
+        public void XmlKeepsLabelsWithAnAmpersandOrAngleBracketsAsText()
+        {
+            SyneTia.Core.SDBTable table = SampleTable.Build();
+            table.Cells[1, 0].Text = "Town & area";
+            table.Cells[3, 0].Text = "<Lyon>";
+            string path = SampleTable.TempFile(".xml");
+            SampleTable.Write(new SDBXmlFormatter(path), table);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            XmlNodeList rows = doc.SelectNodes("/Document/Page/Table/Row");
+            Assert.Equal("Town & area", rows[1].SelectSingleNode("Cell").InnerText);
+            Assert.Equal("<Lyon>", rows[3].SelectSingleNode("Cell").InnerText);
+        }
+
+        [Fact]
         public void HtmlHoldsTheLabelsValuesAndCellStyles()
         {
             string path = SampleTable.TempFile(".html");

@@ -95,6 +95,25 @@ namespace Sytaria.Tests.Formatters
             }
         }
 
+        [Fact]
+        public void PptxCellsKeepTheirTextAnchorWhenANeighbourBorderIsCopiedOntoThem()
+        {
+            string path = SampleTable.TempFile(".pptx");
+            SampleTable.Write(new SDBPptxFormatter(SampleTable.PptxTemplate(), path), SampleTable.Build());
+            using (PresentationDocument doc = PresentationDocument.Open(path, false))
+            {
+                A.TableRow[] rows = doc.PresentationPart.SlideParts
+                    .SelectMany(s => s.Slide.Descendants<A.TableRow>()).ToArray();
+                // "Paris" and "120" take the left border of the cell on their right as their
+                // right border; their anchor stays that of the other body cells.
+                A.TableCell[] paris = rows[2].Elements<A.TableCell>().ToArray();
+                Assert.NotNull(paris[0].TableCellProperties.GetFirstChild<A.RightBorderLineProperties>());
+                Assert.NotNull(paris[2].TableCellProperties.Anchor);
+                Assert.Equal(paris[2].TableCellProperties.Anchor.Value, paris[0].TableCellProperties.Anchor?.Value);
+                Assert.Equal(paris[2].TableCellProperties.Anchor.Value, paris[1].TableCellProperties.Anchor?.Value);
+            }
+        }
+
         [Theory]
         [InlineData(".xls", 255)]
         [InlineData(".xlsx", 259)]

@@ -204,6 +204,28 @@ namespace Sytaria.Tests.ListViewControl
         }
 
         [Fact]
+        public void OpeningAnEmptyNumberCellShowsAnEmptyBoxAndEnterStoresTheTypedNumber()
+        {
+            // A row whose number column is edited by the Double editor, with no value yet.
+            SDBListViewItemTemplate template = new SDBListViewItemTemplate();
+            template.AddEditor(new SDBListViewDoubleEditor());
+            ListViewItem item = new ListViewItem("");
+            item.Tag = new SDBListViewItemWrapper(m_list, new ArrayList { null, "", "", false }, template);
+            m_list.Items.Add(item);
+
+            Select(4, 0);
+            m_list.OpenEditor();
+            SDBTextBox box = null;
+            foreach (Control c in m_list.Controls)
+                if (c is SDBTextBox && c.Visible) box = (SDBTextBox)c;
+            Assert.NotNull(box);
+            Assert.Equal("", box.Text);
+            box.AppendText("2.5");
+            m_list.GetEditor(4, 0).ProcessKey(Keys.Enter);
+            Assert.Equal("2.5", Cell(4, 0));
+        }
+
+        [Fact]
         public void MoveUpAndDownStopAtTheEnds()
         {
             Select(0, 0);
