@@ -123,5 +123,27 @@ namespace Sytaria.Tests.CPLLib
                       "if (a between 1, 3) debug(\"in\") if (a outside 2, 3) debug(\"edge\") " +
                       "if (a <> q) debug(\"ne\") else debug(\"none\")"));
         }
+
+        [Fact]
+        public void LogicalAssignedToTextHoldsTheTrueKeyword()
+        {
+            Assert.Equal("true|@na",
+                Debug("var L l var T t l = 1 t = l debug(t) l = 0 t = l debug(t)"));
+        }
+
+        [Fact]
+        public void ArithmeticBindsBeforeModuloAndComparisons()
+        {
+            Assert.Equal("2|le",
+                Debug("var S a = 3 debug(2 * 3 % 4) if (a > 2 + 1) debug(\"gt\") else debug(\"le\")"));
+        }
+
+        [Fact]
+        public void IncrementAndDecrementGiveTheirValueAfterAMissingOne()
+        {
+            Assert.Equal("@na @na|5 1.5",
+                Debug("var S x = @na var Q q = @na var S r var Q d var S i " +
+                      "for (i = 1; i <= 2; i++) { r = x++ d = q-- debug(r, \" \", d) x = 5 q = 1.5 }"));
+        }
     }
 }
