@@ -61,5 +61,28 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("1;\"Male\";0;2;;1;;", lines[4]);
             Assert.Equal("1;\"Female\";0;1;;2;;", lines[6]);
         }
+
+        [Fact]
+        public void TabInATextAnswerStaysInItsSpadColumn()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "CITY", EVariableType.TEXT, "F = (6-11)");
+            File.WriteAllText(study.dataFiles[0].ToString(), "12511St\tDen\n23420Lyon  \n");
+            string zip = Path.Combine(dir, "out.zip");
+            Sytaria.Export.SDBExportRequest request = new Sytaria.Export.SDBExportRequest(study);
+            request.targetData = new Sytaria.Export.SDBExportSPADData { fileName = zip };
+            request.AddVariable(0, "AGE", -1).length = 2;
+            request.AddVariable(1, "CITY", -1).length = 6;
+            request.Execute();
+
+            string[] lines;
+            using (ICSharpCode.SharpZipLib.Zip.ZipFile package = new ICSharpCode.SharpZipLib.Zip.ZipFile(zip))
+            using (StreamReader reader = new StreamReader(package.GetInputStream(package.GetEntry("_DATA"))))
+                lines = reader.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            // One line per record, each with the two columns and the closing tab.
+            Assert.Equal(2, lines.Length);
+            Assert.Equal(new[] { "25", "St Den", "" }, lines[0].Split('\t').Select(f => f.TrimEnd(' ')).ToArray());
+        }
     }
 }

@@ -21,5 +21,21 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("3", sex.GetValue(0, 1));
             Assert.Equal("3", sex.GetValue(0, 2));
         }
+
+        [Fact]
+        public void MedianLiesWithinTheValueThatCrossesTwoQuartiles()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            // AGE 10, 20, 20, 20, 30, 40: the three 20s take the cumulated share from 1/6 to 4/6,
+            // past both 25% and 50%.
+            System.IO.File.WriteAllText((string)study.dataFiles[0], "11011\n12011\n12011\n12011\n13011\n14011\n");
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            SDBVariableFrequencyTable age = new SDBVariableFrequencyTable(study.GetVariable("AGE"));
+            new SDBFrequencyTableBuilder(study, new ArrayList { age }).Execute();
+
+            Assert.Equal(10 + 10 * (0.25 - 1.0 / 6) / 0.5, double.Parse(age.GetQ1(0)), 6);
+            Assert.Equal(10 + 10 * (0.5 - 1.0 / 6) / 0.5, double.Parse(age.GetQ2(0)), 6);
+            Assert.Equal(25, double.Parse(age.GetQ3(0)), 6);
+        }
     }
 }
