@@ -60,6 +60,47 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(expected, SmallStudy.ReadAll(loaded, "AGEGRP", "MONTHS", "SCORE", "EITHER", "BOTH"));
         }
 
+        // A NUMERIC arithmetic variable with a comma-decimal constant ("0,5", the form Postfix
+        // reads as a number) under a culture whose decimal mark is a dot.
+        [Fact]
+        public void ArithmeticWithACommaDecimalConstantComputesUnderADotDecimalCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+                SDBVariable half = Derived(study, "HALF", EVariableType.NUMERIC, EFunctionType.ARITHM);
+                ((SDBFunctionArithm)half.run).ArithmLines.Add(new SDBArithmLine("AGE", "*"));
+                ((SDBFunctionArithm)half.run).ArithmLines.Add(new SDBArithmLine("0,5", "+"));
+                Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+                Assert.Equal("12.5;17;22.5;9.5;33.5;29;", SmallStudy.ReadAll(study, "HALF"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        // A formula of 21 lines, opened in FFunctionArithmDlg and accepted with OK unchanged.
+        [Fact]
+        public void ArithmeticDialogKeepsAFormulaOfMoreThanTwentyLinesOnOk()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBVariable plus = Derived(study, "PLUS20", EVariableType.NUMERIC, EFunctionType.ARITHM);
+            ((SDBFunctionArithm)plus.run).ArithmLines.Add(new SDBArithmLine("AGE", "+"));
+            for (int i = 0; i < 20; i++)
+                ((SDBFunctionArithm)plus.run).ArithmLines.Add(new SDBArithmLine("1", "+"));
+            using (FFunctionArithmDlg dlg = new FFunctionArithmDlg(new SDBVariableDisplayWrapper(null, plus, null, null)))
+            {
+                dlg.Show(); // Load fills the rows from the stored lines
+                ((System.Windows.Forms.Button)dlg.Controls.Find("buttonOk", true)[0]).PerformClick();
+            }
+            Assert.Equal(21, ((SDBFunctionArithm)plus.run).ArithmLines.Count);
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("45;54;65;39;87;78;", SmallStudy.ReadAll(study, "PLUS20"));
+        }
+
         // A levels study built as FNewStudyDlg (levels checked) and FFileStructureDlg make one:
         // record type 1 "H" keyed by household (2-3) as root item, record type 2 "P" keyed by person (4)
         // under it. Household-level Min and Max over the person-level NUMERIC AGE, set up as the
