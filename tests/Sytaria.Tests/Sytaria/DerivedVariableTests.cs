@@ -101,6 +101,23 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("45;54;65;39;87;78;", SmallStudy.ReadAll(study, "PLUS20"));
         }
 
+        // FFunctionTmutS opened on a function that already names its text variable, accepted with
+        // OK without choosing again.
+        [Fact]
+        public void TextToSimpleDialogKeepsItsTextVariableOnOk()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "NAME", EVariableType.TEXT, null);
+            SDBVariable coded = Derived(study, "CODED", EVariableType.SIMPLE, EFunctionType.TMUTS);
+            ((Sytaria.Functions.TmutS.SDBFunctionTmutS)coded.run).TextVariable = "NAME";
+            using (Sytaria.Functions.TmutS.FFunctionTmutS dlg = new Sytaria.Functions.TmutS.FFunctionTmutS(new SDBVariableDisplayWrapper(null, coded, null, null)))
+            {
+                dlg.Show(); // Load lists the text variables before CODED
+                ((System.Windows.Forms.Button)dlg.Controls.Find("buttonOk", true)[0]).PerformClick();
+            }
+            Assert.Equal("NAME", ((Sytaria.Functions.TmutS.SDBFunctionTmutS)coded.run).TextVariable);
+        }
+
         // A levels study built as FNewStudyDlg (levels checked) and FFileStructureDlg make one:
         // record type 1 "H" keyed by household (2-3) as root item, record type 2 "P" keyed by person (4)
         // under it. Household-level Min and Max over the person-level NUMERIC AGE, set up as the
