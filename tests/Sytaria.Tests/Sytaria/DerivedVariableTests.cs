@@ -225,5 +225,53 @@ namespace Sytaria.Tests.SytariaApp
             Assert.StartsWith("SCORE => ", errors[0]);
             Assert.StartsWith("MONTHS => ", errors[1]);
         }
+
+        // SubStr set up as FFunctionSubStr does, with its start taken from a variable that is 0
+        // for some respondents (the active flag): those get NA and the read goes on.
+        [Fact]
+        public void SubStrWithAStartVariableOfZeroGivesNAAndTheReadGoesOn()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
+            SmallStudy.Input(study, "FLAG", EVariableType.SIMPLE, "F = (5)");
+            SDBFunctionSubStr part = (SDBFunctionSubStr)Derived(study, "PART", EVariableType.TEXT, EFunctionType.SUBSTR).run;
+            part.VarSubStr = "ID";
+            part.VarExtractStart = "FLAG";
+            part.CstLength = 2;
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("12;NA;14;21;NA;25;", SmallStudy.ReadAll(study, "PART"));
+        }
+
+        // Arithmetic on a SIMPLE result (ArithmSimple), 10 plus a recode that is NA for
+        // ages of 40 and over: those respondents get NA, not a number.
+        [Fact]
+        public void WholeNumberArithmeticOnAnNAOperandGivesNA()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBVariable young = Derived(study, "YOUNG", EVariableType.SIMPLE, EFunctionType.RECOD);
+            ((SDBFunctionRecod)young.run).RecodLines.Add(new SDBRecodLine("1", "Under 40", "AGE", "0-39", Range(0, 39)));
+            SDBVariable plus10 = Derived(study, "PLUS10", EVariableType.SIMPLE, EFunctionType.ARITHM);
+            ((SDBFunctionArithm)plus10.run).ArithmLines.Add(new SDBArithmLine("10", "+"));
+            ((SDBFunctionArithm)plus10.run).ArithmLines.Add(new SDBArithmLine("YOUNG", "+"));
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("1,11;1,11;NA,NA;1,11;NA,NA;NA,NA;", SmallStudy.ReadAll(study, "YOUNG", "PLUS10"));
+        }
+
+        // DiffTime in quarters between two dates set as FFunctionDiffTime sets its constants:
+        // 200 days are two whole quarters.
+        [Fact]
+        public void DiffTimeInQuartersCountsQuartersOfAboutNinetyOneDays()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBFunctionDiffTime diff = (SDBFunctionDiffTime)Derived(study, "QUARTERS", EVariableType.SIMPLE, EFunctionType.DIFFTIME).run;
+            diff.CstRecent = "2003-07-20 00:00:00";
+            diff.CstOld = "2003-01-01 00:00:00";
+            diff.DiffUnit = "Quarter";
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("2;2;2;2;2;2;", SmallStudy.ReadAll(study, "QUARTERS"));
+        }
     }
 }
