@@ -31,5 +31,22 @@ namespace Sytaria.Tests.SytariaApp
                 Assert.Equal(1, table.BuildPrinterPages(g, 0, 0, 850, 1100, new SyneTia.Core.SDBDocumentIndex(table.data.indexStyles), false));
             Assert.Equal("Small study - SEX by REGION: Page 1 of 1 &[Nothing] &[Page", line.cols[2].GetValue());
         }
+
+        [Fact]
+        public void ExcelXmlExportWritesTheWorkbookIntoTheChosenFolder()
+        {
+            // The file name comes from the save dialog as a full path (SDBTableExporter.ToExcelXml).
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SDBRequest request = RequestTests.Cross(study, "SEX", "REGION", "");
+            RequestTests.Execute(request);
+            SDBTableSettings table = new SDBTableSettings();
+            table.request = request;
+            table.Init();
+            string file = System.IO.Path.Combine(dir, "workbook.xml");
+            new Sytaria.Presentation.Exports.SDBXmlForExcelGenerator().Export(new System.Collections.ArrayList { table }, file);
+            Assert.True(System.IO.File.Exists(file), file);
+            Assert.Contains("Worksheet", System.IO.File.ReadAllText(file));
+        }
     }
 }

@@ -87,5 +87,32 @@ namespace Sytaria.Tests.SytariaApp
                         Assert.True(itemHeight >= fontItemHeight, f.Name + ": items " + itemHeight + " px, " + fontItemHeight + " px for its font");
                     }
         }
+
+        [Fact]
+        public void DuplicatingAModelRowKeepsTheBasesOfTheRowsBelowOnTheirRows()
+        {
+            // Rows: 1 total, 2 total, 3 detail based on row 2; row 1 is duplicated as the models
+            // editor's Duplicate does it.
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            Sytaria.Models.SDBModel model = new Sytaria.Models.SDBModel(study, 1, "Model");
+            for (int i = 0; i < 3; i++)
+                model.Items.Add(new Sytaria.Models.SDBModelItem(model));
+            Sytaria.Models.SDBModelItem detail = (Sytaria.Models.SDBModelItem)model.Items[2];
+            detail.option = Sytaria.Models.EModelItemOption.D;
+            detail.lbase = 2;
+            using (Form form = new Form())
+            {
+                Sytaria.Models.SDBListViewModelItems list = new Sytaria.Models.SDBListViewModelItems();
+                form.Controls.Add(list);
+                form.Show();
+                list.model = model;
+                list.Items[0].Selected = true;
+                list.Duplicate();
+                form.Close();
+            }
+            Assert.Equal(4, model.Items.Count);
+            Assert.Equal(4, detail.number);
+            Assert.Equal(3, detail.lbase);
+        }
     }
 }
