@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Sytaria.Models;
 using Sytaria.Presentation;
+using Sytaria.Rectification;
 using Sytaria.Requests;
 using Sytaria.Study;
 using Xunit;
@@ -107,6 +109,41 @@ namespace Sytaria.Tests.SytariaApp
             study.ExecuteRequest(request);
             Assert.Equal(new[] { "SEX by NOSUCH[1] => Invalid variable." }, SmallStudy.Errors(study));
             Assert.Null(request.cube);
+        }
+
+        // A computed line "POW(2,3)", as the request item editor sets it.
+        [Fact]
+        public void PowRaisesItsFirstArgumentToTheSecond()
+        {
+            SDBRequestItemExpression expression = new SDBRequestItemExpression();
+            expression.expression = "POW(2,3)";
+            Assert.Equal(8.0, expression.GetValue(new int[0], new double[1, 1, 1, 3], 0, 0, 0, 0));
+        }
+
+        // Targets already met on the first pass, with AGE as the quantity to adjust: the weights
+        // stay 1 and add up to the number of respondents.
+        [Fact]
+        public void RectificationMetAtOnceWithAQuantityToAdjustKeepsTheWeightsAtOne()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-5)");
+            SDBRectificationRequest request = study.AddRectificationRequest(0, "Sex");
+            request.ID = "ID";
+            request.weight = "AGE";
+            request.quantityToAdjust = "AGE";
+            SDBRectificationReference reference = new SDBRectificationReference();
+            reference.V1 = "SEX";
+            // AGE sums: 137 for men, 111 for women, out of 248.
+            reference.SetValue(0, 0, 55.24);
+            reference.SetValue(1, 0, 44.76);
+            request.references.Add(reference);
+
+            request.Execute();
+
+            string[] weights = File.ReadAllLines(Path.Combine(study.repository, "W1-Sex.txt"));
+            Assert.Equal(6, weights.Length);
+            foreach (string line in weights)
+                Assert.EndsWith(";       1.00000", line);
         }
     }
 }
