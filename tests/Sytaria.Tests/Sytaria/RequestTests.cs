@@ -8,6 +8,7 @@ using Sytaria.Models;
 using Sytaria.Presentation;
 using Sytaria.Rectification;
 using Sytaria.Requests;
+using Sytaria.Rescut;
 using Sytaria.Study;
 using Xunit;
 
@@ -144,6 +145,34 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(6, weights.Length);
             foreach (string line in weights)
                 Assert.EndsWith(";       1.00000", line);
+        }
+
+        // A model whose response is a text variable, as the model building request saves it:
+        // its codes are quoted in the utility lines.
+        [Fact]
+        public void AModelWithQuotedResponseCodesIsUsed()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-5)");
+            SDBVariable area = SmallStudy.Input(study, "AREA", EVariableType.TEXT, "F = (4)");
+            string model = Path.Combine(study.repository, "M001_Area.txt");
+            File.WriteAllText(model,
+                "NBResponseVariables;1\n" +
+                "AREA;" + area.typeAsString + ";True;\"1\";\"2\"\n" +
+                "NBExplanatoryVariables;1\n" +
+                "SEX;" + study.GetVariable("SEX").typeAsString + ";True;1;2\n" +
+                "AREA;\"1\";SEX;0.66667;0.33333\n" +
+                "AREA;\"2\";SEX;0.33333;0.66667\n");
+            SDBRescutModelUsingRequest request = new SDBRescutModelUsingRequest(study);
+            request.title = "Area";
+            request.ID = "ID";
+            request.SourceModel = model;
+
+            ListActionTests.OnUi(() => ListActionTests.Answer(request.Execute, ListActionTests.CloseMessageBox));
+
+            string output = Path.Combine(study.repository, "R001_Area.csv");
+            Assert.True(File.Exists(output));
+            Assert.Equal(6, File.ReadAllLines(output).Length);
         }
     }
 }
