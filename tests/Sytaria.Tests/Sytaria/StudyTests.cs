@@ -48,6 +48,51 @@ namespace Sytaria.Tests.SytariaApp
             Assert.False(study.PreviewNext(null));
         }
 
+        // Triple-S text: a quantity whose range stands on its VALUES line has no END VALUES, so
+        // the variables after it must still be read.
+        [Fact]
+        public void TripleSTextQuantityRangeKeepsTheVariablesAfterIt()
+        {
+            string file = Path.Combine(SmallStudy.NewFolder(), "survey.sss");
+            File.WriteAllText(file,
+                "SSS\n  VERSION 1.2\n  SURVEY\n    RECORD V\n" +
+                "      VARIABLE 1\n        NAME \"AMOUNT\"\n        TYPE QUANTITY\n        POSITION 1 TO 3\n        VALUES 0 TO 999\n      END VARIABLE\n" +
+                "      VARIABLE 2\n        NAME \"CITY\"\n        TYPE CHARACTER\n        POSITION 4 TO 8\n      END VARIABLE\n" +
+                "    END RECORD\n  END SURVEY\nEND SSS\n");
+            SDBStudy study = new SDBStudy();
+            study.ImportFromTripleSTXT(file, System.Text.Encoding.ASCII);
+            Assert.Equal(new[] { "AMOUNT", "CITY" }, Names(study));
+            Assert.Equal(EVariableType.NUMERIC, study.GetVariable("AMOUNT").type);
+            Assert.NotNull(study.GetVariable("AMOUNT").run);
+        }
+
+        // Cosi: a label key written against the slash keeps all its digits.
+        [Fact]
+        public void CosiLabelKeyWrittenAgainstTheSlashKeepsAllItsDigits()
+        {
+            string file = Path.Combine(SmallStudy.NewFolder(), "study.sct");
+            File.WriteAllText(file, "[Variable]\nV = Q1 S \"Question\"\nF = (1-2)\nL = 1 - 12\n\t1 / Yes\n\t12/No\n\n");
+            SDBStudy study = new SDBStudy();
+            study.ImportFromCosi(file, System.Text.Encoding.ASCII);
+            SDBLabel label = (SDBLabel)study.GetLabels("Q1").labels[1];
+            Assert.Equal("12", label.values);
+            Assert.Equal("No", label.label);
+        }
+
+        // The formats dialog's Cancel rolls the label set back, coefficient included.
+        [Fact]
+        public void LabelRollbackRestoresTheCoefficient()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBLabels labels = study.GetLabels("SEX");
+            SDBLabel male = (SDBLabel)labels.labels[0];
+            male.coefficient = 2.5;
+            labels.StartTransaction();
+            male.coefficient = 7;
+            labels.Rollback();
+            Assert.Equal(2.5, male.coefficient);
+        }
+
         static string[] Names(SDBStudy study)
         {
             string[] names = new string[study.variables.Count];
