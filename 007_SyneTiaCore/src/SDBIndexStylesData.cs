@@ -49,7 +49,7 @@ namespace SyneTia.Core
 				m_stylesCopy.Clear();
 				foreach(SDBTextWithStyle s in m_styles)
 				{
-					((SDBCollection)s).StartTransaction();
+					s.StartTransaction();
 					m_stylesCopy.Add(s);
 				}
 				inTransaction = true;
@@ -61,7 +61,7 @@ namespace SyneTia.Core
 			{
 				foreach(SDBTextWithStyle s in m_styles)
 				{
-					((SDBCollection)s).Commit();
+					s.Commit();
 				}
 				m_stylesCopy.Clear();
 				inTransaction = false;
@@ -78,7 +78,7 @@ namespace SyneTia.Core
 				m_styles.Clear();
 				foreach(SDBTextWithStyle s in m_stylesCopy)
 				{
-					((SDBCollection)s).Rollback();
+					s.Rollback();
 					m_styles.Add(s);
 				}
 				m_stylesCopy.Clear();

@@ -50,11 +50,11 @@ namespace SyneTia.Core
 				this.BorderRight = from.BorderRight;
 				this.BorderTop = from.BorderTop;
 				this.BorderBottom = from.BorderBottom;
-				if ((object)from.Background != null)
+				if (from.Background != null)
 				{
 					this.Background = new SDBColorData(from.Background);
 				}
-				if ((object)from.Foreground != null)
+				if (from.Foreground != null)
 				{
 					this.Foreground = new SDBColorData(from.Foreground);
 				}
