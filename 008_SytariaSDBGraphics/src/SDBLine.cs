@@ -18,7 +18,7 @@ namespace Sytaria.SDBGraphics
 			if (lineData.width > 0)
 			{
 				Brush brush = new SolidBrush(lineData.color.color);
-				m_pen = new Pen(brush, (float)lineData.width);
+				m_pen = new Pen(brush, lineData.width);
 				// Pen copies what it needs from the brush, so the brush can be disposed straight
 				// away.
 				brush.Dispose();

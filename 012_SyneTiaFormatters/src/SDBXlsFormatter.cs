@@ -375,9 +375,8 @@ namespace SyneTia.Formatters
                 style.Font.Name   = font.family;
                 style.Font.Italic = font.italic;
                 style.Font.Weight = font.bold ? ExcelFont.BoldWeight : ExcelFont.NormalWeight;
-                // Font size is set in twentieths of a point. The cast applies to font.size before
-                // the multiplication, so 10.5 points gives 200, not 210.
-                style.Font.Size   = (int) font.size * 20;
+                // Font size is set in twentieths of a point.
+                style.Font.Size   = font.size * 20;
                 if (font.color != null)
                 {
                     // Alpha is dropped; only RGB is copied, so the colour is always opaque.
