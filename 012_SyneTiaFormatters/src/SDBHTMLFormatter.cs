@@ -30,7 +30,7 @@ namespace SyneTia.Formatters {
         /// </summary>
         /// <param name="where">directory for output files, or full file name</param>
         /// <param name="templateDirectory">directory containing XSLT templates</param>
-        public SDBHTMLFormatter(string where, string templateDirectory) : base((TextWriter)null) {
+        public SDBHTMLFormatter(string where, string templateDirectory) : base(null) {
             // An existing directory means one page file per report page, plus the index files
             // written into it. Any other value is taken as the path of a single output document,
             // and its parent becomes the directory for copied images.

@@ -39,7 +39,7 @@ namespace SyneTia.Formatters
 		/// existing directory selects one file per page, and any other path is taken as the single
 		/// output file.
 		/// </summary>
-		public SDBXmlFormatter( string where ) : base( (TextWriter)null )
+		public SDBXmlFormatter( string where ) : base( null )
 		{
 			if (Directory.Exists(where))
 			{
