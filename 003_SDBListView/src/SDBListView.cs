@@ -27,7 +27,7 @@ namespace SDBListView
         private ArrayList m_matches = new ArrayList();
         private int m_matchIndex = -1;
         private String m_findWhat = "";
-        private int m_findMode = 0;
+        private int m_findMode = MATCH_PART;
         private int m_headerHeight = 0;
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace SDBListView
                     return true;
                 case Keys.Control | Keys.F:
                 case Keys.F3:
-                    FindMatches(true, "", 0, "", 0);
+                    FindMatches(true, "", 0, "", MATCH_PART);
                     return true;
             }
             return base.ProcessDialogKey(keyData);

@@ -107,7 +107,7 @@ namespace CPLLib
 		{
 			//parse type
 			ECPLValueType type = CPLValue.GetCPLType(tokenizer.Next().value);
-			if((short)type == 0)
+			if(type == ECPLValueType.NONE)
 				return null;
 			//variables list 
 			do
