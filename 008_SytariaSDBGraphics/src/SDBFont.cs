@@ -54,8 +54,7 @@ namespace Sytaria.SDBGraphics
 
 		public StringFormat GetStringFormat()
 		{
-			StringFormat format = new StringFormat() {Alignment = m_fontData.stringFormat.Alignment, LineAlignment = m_fontData.stringFormat.LineAlignment, Trimming = m_fontData.stringFormat.Trimming };
-			return format;
+			return new StringFormat() {Alignment = m_fontData.stringFormat.Alignment, LineAlignment = m_fontData.stringFormat.LineAlignment, Trimming = m_fontData.stringFormat.Trimming };
 		}
 
 		/// <summary>

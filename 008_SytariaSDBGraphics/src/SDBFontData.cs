@@ -73,8 +73,6 @@ namespace Sytaria.SDBGraphics
 		/// </summary>
 		public bool ToXML( XmlWriter xmlWriter )
 		{
-			bool				bOK	= true;
-
 			xmlWriter.WriteAttributeString("strikeOut", m_strikeOut ? "1" : "0");
 			xmlWriter.WriteAttributeString("underline", m_underline ? "1" : "0");
 			xmlWriter.WriteAttributeString("bold", m_bold ? "1" : "0");
@@ -84,7 +82,7 @@ namespace Sytaria.SDBGraphics
 
 			m_stringFormat.ToXML( xmlWriter );
 			m_color.ToXML( xmlWriter );
-			return bOK;
+			return true;
 		}
 
 		public void Load(XmlNode xmlData)

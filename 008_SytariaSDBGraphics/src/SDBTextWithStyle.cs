@@ -37,13 +37,11 @@ namespace Sytaria.SDBGraphics
 		}
 		public virtual bool ToXML( XmlWriter xmlWriter )
 		{
-			bool bOK = true;
-
 			m_fontData.ToXML( xmlWriter );
 			xmlWriter.WriteAttributeString("text", m_text);
 			xmlWriter.WriteAttributeString("indent", m_indent.ToString());
 
-			return bOK;
+			return true;
 		}
 
 		/// <summary>
