@@ -849,8 +849,8 @@ namespace SyneTia.Formatters
             // whole block of colspan x rowspan is declared.
             for (int i = 0; i < colspan; i++)
             {
-                var cellxx = _currentTableRow.ChildElements[_cellIndex + i] as A.TableCell;
-                cellxx.RowSpan = rowspan;
+                var cell = _currentTableRow.ChildElements[_cellIndex + i] as A.TableCell;
+                cell.RowSpan = rowspan;
             }
         }
         public override void NewEmptyCell()
@@ -903,11 +903,11 @@ namespace SyneTia.Formatters
             P.NonVisualDrawingProperties nonVisualDrawingProperties = new P.NonVisualDrawingProperties() { Id = 4U, Name = "Tableau 3" };
             nonVisualGraphicFrameProperties.Append(nonVisualDrawingProperties);
 
-            P.NonVisualGraphicFrameDrawingProperties nvFramePropertiesExtension = new P.NonVisualGraphicFrameDrawingProperties();
+            P.NonVisualGraphicFrameDrawingProperties nonVisualGraphicFrameDrawingProperties = new P.NonVisualGraphicFrameDrawingProperties();
             A.GraphicFrameLocks graphicFrameLocks = new A.GraphicFrameLocks() { NoGrouping = true };
-            nvFramePropertiesExtension.Append(graphicFrameLocks);
+            nonVisualGraphicFrameDrawingProperties.Append(graphicFrameLocks);
 
-            nonVisualGraphicFrameProperties.Append(nvFramePropertiesExtension);
+            nonVisualGraphicFrameProperties.Append(nonVisualGraphicFrameDrawingProperties);
             P.ApplicationNonVisualDrawingProperties nonVisualGraphicFrameApplicationProperties = new P.ApplicationNonVisualDrawingProperties();
             nonVisualGraphicFrameProperties.Append(nonVisualGraphicFrameApplicationProperties);
 
