@@ -1255,7 +1255,7 @@ namespace Sytaria
 			{
 				// The full path is kept in Tag while only the file name is shown. Two data files
 				// with the same name in different folders therefore appear as identical entries.
-				MenuItem fileItem = new MenuItem(Path.GetFileName((string)file), (item, args) =>
+				MenuItem fileItem = new MenuItem(Path.GetFileName(file), (item, args) =>
 				{
 					try
 					{
@@ -1278,7 +1278,7 @@ namespace Sytaria
 						Logger.Error(ex);
 					}
 				})
-				{ Tag = (object)file };
+				{ Tag = file };
 				contextMenuFiles.MenuItems.Add(fileItem);
 			}
 

@@ -360,7 +360,7 @@ namespace Sytaria.Models
 			
 			// Only the copy is renumbered and renamed, so the source model keeps its own number
 			// and title.
-			m_clone = (SDBModel)m_model.Clone();
+			m_clone = m_model.Clone();
 			
 			m_clone.number = toNumber;
 			

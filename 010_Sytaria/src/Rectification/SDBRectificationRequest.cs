@@ -1038,7 +1038,7 @@ namespace Sytaria.Rectification
 							SDBMessages.GetMessage("Rectification.Log.Col3").PadLeft(14, ' ')
 							);
 						for (int l = 0; l < reference.V1Labels.Count; l++)
-							logWriter.WriteLine(" {0}{1}{2}{3}", TruncateLabel(reference.GetV1Label(l)), ToDouble((double)reference.VOI[l]), ToDouble((double)reference.VI[l]), ToDouble((double)reference.VR[l]));
+							logWriter.WriteLine(" {0}{1}{2}{3}", TruncateLabel(reference.GetV1Label(l)), ToDouble(reference.VOI[l]), ToDouble(reference.VI[l]), ToDouble(reference.VR[l]));
 					}
 					else
 					{
@@ -1053,7 +1053,7 @@ namespace Sytaria.Rectification
 								);
 							int baseIndex = l1 * reference.V2Labels.Count;
 							for (int l2 = 0; l2 < reference.V2Labels.Count; l2++)
-								logWriter.WriteLine(" {0}{1}{2}{3}", TruncateLabel(reference.GetV2Label(l2), 29), ToDouble((double)reference.VOI[l2 + baseIndex]), ToDouble((double)reference.VI[l2 + baseIndex]), ToDouble((double)reference.VR[l2 + baseIndex]));
+								logWriter.WriteLine(" {0}{1}{2}{3}", TruncateLabel(reference.GetV2Label(l2), 29), ToDouble(reference.VOI[l2 + baseIndex]), ToDouble(reference.VI[l2 + baseIndex]), ToDouble(reference.VR[l2 + baseIndex]));
 						}
 
 					}

@@ -141,7 +141,7 @@ namespace Sytaria.Requests
 				list.BeginUpdate();
 				
 				int index = list.SelectedIndices[0];
-				SDBRequestItem requestitem = (SDBRequestItem) list.GetRequestItem(index);
+				SDBRequestItem requestitem = list.GetRequestItem(index);
 				requestitem.variable = GetVariableName(listViewVariables.SelectedItems[0]);
 				requestitem.dynamic = false;
 				
@@ -215,7 +215,7 @@ namespace Sytaria.Requests
 				list.BeginUpdate();
 				
 				int index = list.SelectedIndices[0];
-				SDBRequestItem requestitem = (SDBRequestItem) list.GetRequestItem(index);
+				SDBRequestItem requestitem = list.GetRequestItem(index);
 				// Expression rows carry "*" as their variable, matching the add-expression
 				// handlers.
 				requestitem.variable = "*";

@@ -237,7 +237,7 @@ namespace Sytaria.Requests
 					// the group still draws its end.
 					if(((SDBRequestItemWrapper)(item.Tag)).last && (item.Index > 0))
 					{
-						((SDBRequestItemWrapper)(((ListViewItem)(Items[item.Index - 1])).Tag)).last = true;
+						((SDBRequestItemWrapper)(Items[item.Index - 1].Tag)).last = true;
 					}
 					
 					ri.parent.RemoveChild(ri);

@@ -527,8 +527,8 @@ namespace Sytaria.Requests {
                     // For a universe error, line is taken as the start offset and column as the
                     // end offset in the text, so the selection length is their difference; a line
                     // of 5 and a column of 12 select 7 characters.
-                    textBoxRequestUniverse.SelectionStart  = (int)error.line;
-                    textBoxRequestUniverse.SelectionLength = (int)error.column - (int)error.line;
+                    textBoxRequestUniverse.SelectionStart  = error.line;
+                    textBoxRequestUniverse.SelectionLength = error.column - error.line;
                     break;
                 }
                 case EErrorType.REQUESTITEM: {
