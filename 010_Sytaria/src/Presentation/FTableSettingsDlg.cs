@@ -1535,22 +1535,22 @@ namespace Sytaria.Presentation
 				// outside 0..4 leaves the designer default (None) checked.
 				switch (this.m_table.ND.test)
 				{
-				case 0:
+				case SDBElementaryTestFactory.NONE:
 					this.radioButtonCountsTestNone.Checked = true;
 					break;
-				case 1:
+				case SDBElementaryTestFactory.CHI2:
 					this.radioButtonCountsTestChi2.Checked = true;
 					break;
-				case 2:
+				case SDBElementaryTestFactory.PROP:
 					this.radioButtonCountsTestProportions.Checked = true;
 					// compareToTotal is only pushed into the checkbox for the proportions test;
 					// for other tests the checkbox keeps its earlier state.
 					this.checkBoxCountsTestCompareProportionsToTotal.Checked = this.m_table.ND.compareToTotal;
 					break;
-				case 3:
+				case SDBElementaryTestFactory.CIV:
 					this.radioButtonCountsCIV.Checked = true;
 					break;
-				case 4:
+				case SDBElementaryTestFactory.CIH:
 					this.radioButtonCountsCIH.Checked = true;
 					break;
 				}
@@ -1559,14 +1559,14 @@ namespace Sytaria.Presentation
 				// the mean radio handlers.
 				switch (this.m_table.MD.test)
 				{
-				case 0:
+				case SDBElementaryTestFactory.NONE:
 					this.radioButtonMeanTestNone.Checked = true;
 					break;
-				case 1:
+				case SDBElementaryTestFactory.MM:
 					this.radioButtonMeanTestMean.Checked = true;
 					this.checkBoxTestMeanCompareToTotal.Checked = this.m_table.MD.compareToTotal;
 					break;
-				case 2:
+				case SDBElementaryTestFactory.CIM:
 					this.radioButtonMeanTestCI.Checked = true;
 					break;
 				}
@@ -1637,7 +1637,7 @@ namespace Sytaria.Presentation
 			// the checked one writes the test, so each switch applies exactly one code.
 			if (this.radioButtonCountsTestProportions.Checked)
 			{
-				this.m_table.ND.test = 2;
+				this.m_table.ND.test = SDBElementaryTestFactory.PROP;
 				// The radio's display text becomes the label of the test row in slot 2.
 				this.m_table.ND.strings[2] = this.radioButtonCountsTestProportions.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
@@ -1681,7 +1681,7 @@ namespace Sytaria.Presentation
 			this.checkBoxTestMeanCompareToTotal.Enabled = this.radioButtonMeanTestMean.Checked;
 			if (this.radioButtonMeanTestMean.Checked)
 			{
-				this.m_table.MD.test = 1;
+				this.m_table.MD.test = SDBElementaryTestFactory.MM;
 				this.m_table.MD.strings[2] = this.radioButtonMeanTestMean.Text;
 				this.m_table.MD.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
@@ -1698,7 +1698,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonCountsTestNone.Checked)
 			{
-				this.m_table.ND.test = 0;
+				this.m_table.ND.test = SDBElementaryTestFactory.NONE;
 				// Slot 2 of strings and visible holds the test-result row. Clearing it here hides
 				// that row when no test runs.
 				this.m_table.ND.strings[2] = "";
@@ -1724,7 +1724,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonCountsTestChi2.Checked)
 			{
-				this.m_table.ND.test = 1;
+				this.m_table.ND.test = SDBElementaryTestFactory.CHI2;
 				this.m_table.ND.strings[2] = this.radioButtonCountsTestChi2.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
@@ -1750,7 +1750,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonMeanTestNone.Checked)
 			{
-				this.m_table.MD.test = 0;
+				this.m_table.MD.test = SDBElementaryTestFactory.NONE;
 				this.m_table.MD.strings[2] = "";
 				this.m_table.MD.visible[2] = false;
 				if (this.sdbucCellContentCfgMD.selectedIndex == 2)
@@ -2298,7 +2298,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonCountsCIV.Checked)
 			{
-				this.m_table.ND.test = 3;
+				this.m_table.ND.test = SDBElementaryTestFactory.CIV;
 				this.m_table.ND.strings[2] = this.radioButtonCountsCIV.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
@@ -2315,7 +2315,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonCountsCIH.Checked)
 			{
-				this.m_table.ND.test = 4;
+				this.m_table.ND.test = SDBElementaryTestFactory.CIH;
 				this.m_table.ND.strings[2] = this.radioButtonCountsCIH.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
@@ -2332,7 +2332,7 @@ namespace Sytaria.Presentation
 		{
 			if (this.radioButtonMeanTestCI.Checked)
 			{
-				this.m_table.MD.test = 2;
+				this.m_table.MD.test = SDBElementaryTestFactory.CIM;
 				this.m_table.MD.strings[2] = this.radioButtonMeanTestCI.Text;
 				this.m_table.MD.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();

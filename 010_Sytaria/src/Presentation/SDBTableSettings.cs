@@ -648,7 +648,7 @@ namespace Sytaria.Presentation
                 // also cover the stage above it, which holds the test labels.
                 int h1 = vHeader.height(vHeader.depth - 1);
 
-                if (m_tableSettingsData.ND.test == 2 || m_tableSettingsData.MD.test == 1)
+                if (m_tableSettingsData.ND.test == SDBElementaryTestFactory.PROP || m_tableSettingsData.MD.test == SDBElementaryTestFactory.MM)
                     h1 += vHeader.height(vHeader.depth - 2);
                 if (h1 > 0)
                 {

@@ -105,7 +105,7 @@ namespace Sytaria.Presentation
         for (int i=0; i<m_cfg.nbFields; i++)
         {
           // Field 2 is not drawn while test is 0.
-          if (!(i==2 && m_cfg.test == 0))
+          if (!(i==2 && m_cfg.test == SDBElementaryTestFactory.NONE))
           {
             Rectangle rect = new Rectangle(m_cfg.X[i]*hcw+1, m_cfg.Y[i]*hch+1, hcw-2, hch-2);
             SDBFont font = new SDBFont(m_cfg.fontData[i]);

@@ -268,7 +268,7 @@ namespace Sytaria.Presentation.Data
 			for (int i = 0; i < m_nbFields; i++) {
 				if (m_visible[i]) {
 					// The test item counts only when a test is selected (m_test not 0).
-					if (i != 2 || (i == 2 && m_test != 0)) {
+					if (i != 2 || (i == 2 && m_test != SDBElementaryTestFactory.NONE)) {
 						if (m_X[i] < minX)
 							minX = m_X[i];
 						if (m_X[i] > maxX)
@@ -296,7 +296,7 @@ namespace Sytaria.Presentation.Data
 			// (0,0).
 			for (int i = 0; i < m_nbFields; i++) {
 				if (m_visible[i]) {
-					if (i != 2 || (i == 2 && m_test != 0))
+					if (i != 2 || (i == 2 && m_test != SDBElementaryTestFactory.NONE))
 						m_grid[m_X[i] - m_XOrg, m_Y[i] - m_YOrg] = i;
 				}
 			}

@@ -461,7 +461,7 @@ namespace Sytaria.Presentation.Data
 			}
 
 			// On enlève les labels de test et on s'arrête là s'il n'y a pas de test
-			if ((m_tableSettingsData.ND.test != 2) && (m_tableSettingsData.MD.test != 1))
+			if ((m_tableSettingsData.ND.test != SDBElementaryTestFactory.PROP) && (m_tableSettingsData.MD.test != SDBElementaryTestFactory.MM))
 			{
 				if (existChildren == true)
 				{
@@ -483,9 +483,9 @@ namespace Sytaria.Presentation.Data
 
 			SDBTableCellData prevCell = null;
 
-			bool vAccu = (m_tableSettingsData.ND.test == 2
+			bool vAccu = (m_tableSettingsData.ND.test == SDBElementaryTestFactory.PROP
 							&& m_tableSettingsData.ND.compareToTotal)
-							|| (m_tableSettingsData.MD.test == 1
+							|| (m_tableSettingsData.MD.test == SDBElementaryTestFactory.MM
 							&& m_tableSettingsData.MD.compareToTotal);
 
 			// Parcours des cellules par ordre vertical
@@ -573,7 +573,7 @@ namespace Sytaria.Presentation.Data
 			}
 
 			// On enlève les labels de test et on s'arrête là s'il n'y a pas de test
-			if ((m_tableSettingsData.ND.test != 2) && (m_tableSettingsData.MD.test != 1))
+			if ((m_tableSettingsData.ND.test != SDBElementaryTestFactory.PROP) && (m_tableSettingsData.MD.test != SDBElementaryTestFactory.MM))
 			{
 				// The depth was raised by one when labels were added, so it is lowered only if
 				// labels existed; otherwise the header depth would shrink on every call with no
@@ -598,9 +598,9 @@ namespace Sytaria.Presentation.Data
 
 			SDBTableCellData prevCell = null;
 
-			bool vAccu = (m_tableSettingsData.ND.test == 2
+			bool vAccu = (m_tableSettingsData.ND.test == SDBElementaryTestFactory.PROP
 							&& m_tableSettingsData.ND.compareToTotal)
-							|| (m_tableSettingsData.MD.test == 1
+							|| (m_tableSettingsData.MD.test == SDBElementaryTestFactory.MM
 							&& m_tableSettingsData.MD.compareToTotal);
 
 			// Parcours des cellules par ordre vertical

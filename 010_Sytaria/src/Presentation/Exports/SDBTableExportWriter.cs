@@ -722,7 +722,7 @@ namespace Sytaria.Presentation.Exports
                 // The chi-square colouring applies only to non-mean cells whose test result exists
                 // and whose ND.test is 1. The test value is truncated to an int before it picks a
                 // colour.
-                if (!mean && cfgData.table.UseBackColorsForChi2 && !double.IsNaN(v3) && cfgData.table.ND.test == 1)
+                if (!mean && cfgData.table.UseBackColorsForChi2 && !double.IsNaN(v3) && cfgData.table.ND.test == SDBElementaryTestFactory.CHI2)
                 {
                     _currentStyle.Background = cfgData.GetBackColorFromChi2((int)v3);
                 }

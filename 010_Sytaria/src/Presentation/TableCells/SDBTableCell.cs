@@ -393,7 +393,7 @@ namespace Sytaria.Presentation.TableCells
             int test = cfgData.test;
             // True when the test column holds a plain number: percent-style tests 3 and 4 for
             // counts, test 2 for means. Other tests produce symbol strings.
-            return !mean && test == 3 || !mean && test == 4 || mean && test == 2;
+            return !mean && test == SDBElementaryTestFactory.CIV || !mean && test == SDBElementaryTestFactory.CIH || mean && test == SDBElementaryTestFactory.CIM;
         }
 
         public static string GetTestFormat(SDBCellContentCfgData cfgData, string formatH, string formatV, string formatPercent, bool mean)
@@ -401,9 +401,9 @@ namespace Sytaria.Presentation.TableCells
             int test = cfgData.test;
             // For counts, test 3 uses the standard-error format and test 4 the percent format,
             // each followed by the percent text. Everything else uses formatH.
-            if (!mean && test == 3)
+            if (!mean && test == SDBElementaryTestFactory.CIV)
                 return formatV + formatPercent;
-            else if (!mean && test == 4)
+            else if (!mean && test == SDBElementaryTestFactory.CIH)
                 return formatH + formatPercent;
             return formatH;
         }
@@ -418,11 +418,11 @@ namespace Sytaria.Presentation.TableCells
             if (double.IsNaN(v3))
                 return "";
             int test = cfgData.test;
-            if (test == 0)
+            if (test == SDBElementaryTestFactory.NONE)
                 return v3.ToString(formatH, ci);
-            else if (test == 1 && !mean)
+            else if (test == SDBElementaryTestFactory.CHI2 && !mean)
                 return SDBTableTestLabelCellData.chi2Labels[3 + (int)v3];
-            else if ((test == 2 && !mean) || (test == 1 && mean))
+            else if ((test == SDBElementaryTestFactory.PROP && !mean) || (test == SDBElementaryTestFactory.MM && mean))
             {
                 string sigAsString = "";
                 int intPart;
@@ -510,11 +510,11 @@ namespace Sytaria.Presentation.TableCells
                 }
                 return sigAsString;
             }
-            else if (!mean && test == 3)
+            else if (!mean && test == SDBElementaryTestFactory.CIV)
                 return v3.ToString(formatV, ci) + formatPercent;
-            else if (!mean && test == 4)
+            else if (!mean && test == SDBElementaryTestFactory.CIH)
                 return v3.ToString(formatH, ci) + formatPercent;
-            else if (mean && test == 2)
+            else if (mean && test == SDBElementaryTestFactory.CIM)
                 return v3.ToString(formatH, ci);
 
             return "";
@@ -588,7 +588,7 @@ namespace Sytaria.Presentation.TableCells
                 // A chi2 background colour is used only when the table's count test is 1 and a
                 // test value is present. Otherwise the plain cell colour is used.
                 if (!mean && cfg.cfgData.table.UseBackColorsForChi2 && !double.IsNaN(v3)
-                    && cfg.cfgData.table.ND.test == 1)
+                    && cfg.cfgData.table.ND.test == SDBElementaryTestFactory.CHI2)
                 {
                     g.FillRectangle(cfg.GetBackColorFromChi2((int)v3), X, Y - 2, W, H);
                 }
