@@ -218,8 +218,7 @@ namespace Sytaria.Reports
             }
 
             // A fresh list on each call that is never stored, so adding to it has no effect.
-            IList<SDBRequest> copy = new List<SDBRequest>();
-            return copy;
+            return new List<SDBRequest>();
         }
 
         public bool IsFolderRequestSelected(SDBRequest request)
