@@ -1639,7 +1639,7 @@ namespace Sytaria.Presentation
 			{
 				this.m_table.ND.test = SDBElementaryTestFactory.PROP;
 				// The radio's display text becomes the label of the test row in slot 2.
-				this.m_table.ND.strings[2] = this.radioButtonCountsTestProportions.Text;
+				this.m_table.ND.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonCountsTestProportions.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				// Tests are recomputed before the column headers are updated, so UpdateVHeader
 				// sees the new results.
@@ -1682,7 +1682,7 @@ namespace Sytaria.Presentation
 			if (this.radioButtonMeanTestMean.Checked)
 			{
 				this.m_table.MD.test = SDBElementaryTestFactory.MM;
-				this.m_table.MD.strings[2] = this.radioButtonMeanTestMean.Text;
+				this.m_table.MD.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonMeanTestMean.Text;
 				this.m_table.MD.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
 				if (this.m_requestPanel != null)
@@ -1701,8 +1701,8 @@ namespace Sytaria.Presentation
 				this.m_table.ND.test = SDBElementaryTestFactory.NONE;
 				// Slot 2 of strings and visible holds the test-result row. Clearing it here hides
 				// that row when no test runs.
-				this.m_table.ND.strings[2] = "";
-				this.m_table.ND.visible[2] = false;
+				this.m_table.ND.strings[(int)SDBCellContentData.EStringField.TEST] = "";
+				this.m_table.ND.visible[(int)SDBCellContentData.EStringField.TEST] = false;
 				// If the hidden test row was selected, the selection is dropped and the Visible
 				// and Style controls are disabled, so they cannot edit a row that is turned off.
 				if (this.sdbucCellContentCfgND.selectedIndex == 2)
@@ -1725,7 +1725,7 @@ namespace Sytaria.Presentation
 			if (this.radioButtonCountsTestChi2.Checked)
 			{
 				this.m_table.ND.test = SDBElementaryTestFactory.CHI2;
-				this.m_table.ND.strings[2] = this.radioButtonCountsTestChi2.Text;
+				this.m_table.ND.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonCountsTestChi2.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
 				if (this.m_requestPanel != null)
@@ -1751,8 +1751,8 @@ namespace Sytaria.Presentation
 			if (this.radioButtonMeanTestNone.Checked)
 			{
 				this.m_table.MD.test = SDBElementaryTestFactory.NONE;
-				this.m_table.MD.strings[2] = "";
-				this.m_table.MD.visible[2] = false;
+				this.m_table.MD.strings[(int)SDBCellContentData.EStringField.TEST] = "";
+				this.m_table.MD.visible[(int)SDBCellContentData.EStringField.TEST] = false;
 				if (this.sdbucCellContentCfgMD.selectedIndex == 2)
 				{
 					this.sdbucCellContentCfgMD.selectedIndex = -1;
@@ -2299,7 +2299,7 @@ namespace Sytaria.Presentation
 			if (this.radioButtonCountsCIV.Checked)
 			{
 				this.m_table.ND.test = SDBElementaryTestFactory.CIV;
-				this.m_table.ND.strings[2] = this.radioButtonCountsCIV.Text;
+				this.m_table.ND.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonCountsCIV.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
 				if (this.m_requestPanel != null)
@@ -2316,7 +2316,7 @@ namespace Sytaria.Presentation
 			if (this.radioButtonCountsCIH.Checked)
 			{
 				this.m_table.ND.test = SDBElementaryTestFactory.CIH;
-				this.m_table.ND.strings[2] = this.radioButtonCountsCIH.Text;
+				this.m_table.ND.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonCountsCIH.Text;
 				this.m_table.ND.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
 				if (this.m_requestPanel != null)
@@ -2333,7 +2333,7 @@ namespace Sytaria.Presentation
 			if (this.radioButtonMeanTestCI.Checked)
 			{
 				this.m_table.MD.test = SDBElementaryTestFactory.CIM;
-				this.m_table.MD.strings[2] = this.radioButtonMeanTestCI.Text;
+				this.m_table.MD.strings[(int)SDBCellContentData.EStringField.TEST] = this.radioButtonMeanTestCI.Text;
 				this.m_table.MD.UpdateTestLocation(this.m_loading);
 				this.m_table.ComputeTests();
 				if (this.m_requestPanel != null)

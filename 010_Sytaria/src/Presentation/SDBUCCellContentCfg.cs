@@ -85,7 +85,7 @@ namespace Sytaria.Presentation
         int hcw = (int)Math.Ceiling((double)this.Width/(double)SDBCellContentCfgData.nbLines);
         int hch = (int)Math.Ceiling((double)this.Height/(double)SDBCellContentCfgData.nbColumns);
 
-        Brush b = new SolidBrush(m_cfg.backColorData[0].color);
+        Brush b = new SolidBrush(m_cfg.backColorData[(int)SDBCellContentData.EColorField.BACK].color);
         e.Graphics.FillRectangle(b, 0, 0, this.Width, this.Height);
         b.Dispose();
 
@@ -105,7 +105,7 @@ namespace Sytaria.Presentation
         for (int i=0; i<m_cfg.nbFields; i++)
         {
           // Field 2 is not drawn while test is 0.
-          if (!(i==2 && m_cfg.test == SDBElementaryTestFactory.NONE))
+          if (!(i==(int)SDBCellContentData.EStringField.TEST && m_cfg.test == SDBElementaryTestFactory.NONE))
           {
             Rectangle rect = new Rectangle(m_cfg.X[i]*hcw+1, m_cfg.Y[i]*hch+1, hcw-2, hch-2);
             SDBFont font = new SDBFont(m_cfg.fontData[i]);

@@ -252,10 +252,10 @@ namespace Sytaria.Presentation.Data
 		public void UpdateTestLocation(bool loading)
 		{
 			// Field 2 is the test item in every cell configuration.
-			MoveToFreeCell(2);
+			MoveToFreeCell((int)SDBCellContentData.EStringField.TEST);
 			// While loading, the saved visibility is kept rather than forced on.
 			if (!loading)
-				m_visible[2] = true;
+				m_visible[(int)SDBCellContentData.EStringField.TEST] = true;
 		}
 
 		public void UpdateBounds()
@@ -268,7 +268,7 @@ namespace Sytaria.Presentation.Data
 			for (int i = 0; i < m_nbFields; i++) {
 				if (m_visible[i]) {
 					// The test item counts only when a test is selected (m_test not 0).
-					if (i != 2 || (i == 2 && m_test != SDBElementaryTestFactory.NONE)) {
+					if (i != (int)SDBCellContentData.EStringField.TEST || (i == (int)SDBCellContentData.EStringField.TEST && m_test != SDBElementaryTestFactory.NONE)) {
 						if (m_X[i] < minX)
 							minX = m_X[i];
 						if (m_X[i] > maxX)
@@ -296,7 +296,7 @@ namespace Sytaria.Presentation.Data
 			// (0,0).
 			for (int i = 0; i < m_nbFields; i++) {
 				if (m_visible[i]) {
-					if (i != 2 || (i == 2 && m_test != SDBElementaryTestFactory.NONE))
+					if (i != (int)SDBCellContentData.EStringField.TEST || (i == (int)SDBCellContentData.EStringField.TEST && m_test != SDBElementaryTestFactory.NONE))
 						m_grid[m_X[i] - m_XOrg, m_Y[i] - m_YOrg] = i;
 				}
 			}

@@ -728,7 +728,7 @@ namespace Sytaria.Presentation.Exports
                 }
                 else
                 {
-                    this._currentStyle.Background = config.backColorData[0];
+                    this._currentStyle.Background = config.backColorData[(int)SDBCellContentData.EColorField.BACK];
                 }
 
 
@@ -774,7 +774,7 @@ namespace Sytaria.Presentation.Exports
                             }
                             break;
                         case 2: // v3
-                            if (!double.IsNaN(v3) && cfgData.visible[2])
+                            if (!double.IsNaN(v3) && cfgData.visible[(int)SDBCellContentData.EStringField.TEST])
                             {
                                 if (SDBTableCell.IsTestNumeric(cfgData, mean))
                                 {
@@ -829,7 +829,7 @@ namespace Sytaria.Presentation.Exports
             else
             {
                 // v1 est NaN
-                this._currentStyle.Background = config.backColorData[0];
+                this._currentStyle.Background = config.backColorData[(int)SDBCellContentData.EColorField.BACK];
 
                 for (int i = 0; i < cfgData.actualColumnsNumber; i++)
                 {
@@ -1131,7 +1131,7 @@ namespace Sytaria.Presentation.Exports
             SDBTableCellStyle style = new SDBTableCellStyle();
             style.BorderTop = ESDBTableCellBorder.INTERNAL;
             style.BorderLeft = ESDBTableCellBorder.INTERNAL;
-            style.Background = data.backColorData[0];
+            style.Background = data.backColorData[(int)SDBCellContentData.EColorField.BACK];
 
             SDBTable sdbtable = new SDBTable(data.actualLinesNumber, data.actualColumnsNumber);
 

@@ -624,7 +624,7 @@ namespace Sytaria.Presentation.TableCells
                                 }
                                 break;
                             case 2:
-                                if (!double.IsNaN(v3) && cfg.visible[2]) //hide test column
+                                if (!double.IsNaN(v3) && cfg.visible[(int)SDBCellContentData.EStringField.TEST]) //hide test column
                                 {
                                     Font font = cfg.GetFont(2);
                                     s = GetTestValueString(cfg.cfgData, v3, fPercent, fStandardError, percentAsString, mean, SDBConfiguration.ci);
@@ -766,7 +766,7 @@ namespace Sytaria.Presentation.TableCells
                             matrix = matrix + ";";
                             break;
                         case 2:
-                            if (!double.IsNaN(v3) && cfgData.visible[2])
+                            if (!double.IsNaN(v3) && cfgData.visible[(int)SDBCellContentData.EStringField.TEST])
                                 matrix = matrix + GetTestValueString(cfgData, v3, fPercent, fStandardError, "", mean, SDBConfiguration.csvci);
                             matrix = matrix + ";";
                             break;
