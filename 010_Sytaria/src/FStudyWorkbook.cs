@@ -1546,7 +1546,7 @@ namespace Sytaria
                 }
                 if (sd != null)
                 {
-                    FTableSettingsDlg dlg = new FTableSettingsDlg(0, sd, this.sdbRequestPanel);
+                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.table, sd, this.sdbRequestPanel);
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         if (requests.Count > 0)
@@ -1592,7 +1592,7 @@ namespace Sytaria
                 }
                 if (sd != null)
                 {
-                    FTableSettingsDlg dlg = new FTableSettingsDlg(1, sd, this.sdbRequestPanel);
+                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.page, sd, this.sdbRequestPanel);
                     if (dlg.ShowDialog() == DialogResult.OK && b)
                     {
                         foreach (SDBRequest request in this.sdbRequestPanel.currentFolder.requests)

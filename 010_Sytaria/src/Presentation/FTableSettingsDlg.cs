@@ -317,13 +317,13 @@ namespace Sytaria.Presentation
 			this.m_mode = mode;
 			switch (this.m_mode)
 			{
-			case 0:
+			case startupPage.table:
 				this.panelGeneral.Visible = true;
 				panelGeneral.Location = new System.Drawing.Point(0, 0);
 				this.panelLayout.Visible = false;
 				this.Text = SDBMessages.GetMessage ("TableSettingsTitle");
 				break;
-			case 1:
+			case startupPage.page:
 				this.panelGeneral.Visible = false;
 				this.panelLayout.Visible = true;
 				this.panelLayout.Location = new System.Drawing.Point(0, 0);
@@ -1506,7 +1506,7 @@ namespace Sytaria.Presentation
 			this.m_table.StartTransaction();
 			switch (this.m_mode)
 			{
-			case 0:
+			case startupPage.table:
 				this.comboBoxColumnsHJustify.images = this.imageList;
 				this.comboBoxColumnsVJustify.images = this.imageList;
 				this.checkBoxStubsFirstStageVisible.Checked = this.m_table.hHeader.visible(0);
@@ -1597,7 +1597,7 @@ namespace Sytaria.Presentation
 				// typed.
 				this.textBoxCharacterForEmptyCells.Text = this.m_table.characterForEmptyCells.ToString();
 				break;
-			case 1:
+			case startupPage.page:
 				// Any direction other than RightDown is shown as DownRight.
 				if (this.m_table.direction == ETableSplitDirection.RightDown)
 				{
@@ -1919,9 +1919,9 @@ namespace Sytaria.Presentation
 		{
 			switch (this.m_mode)
 			{
-			case 0:
+			case startupPage.table:
 				break;
-			case 1:
+			case startupPage.page:
 				this.UpdateLayoutData();
 				break;
 			}
@@ -1932,7 +1932,7 @@ namespace Sytaria.Presentation
 		{
 			// Only the layout mode copies the layout controls into m_table; in other modes they
 			// were never loaded from the table.
-			if (this.m_mode == 1)
+			if (this.m_mode == startupPage.page)
 			{
 				this.UpdateLayoutData();
 			}

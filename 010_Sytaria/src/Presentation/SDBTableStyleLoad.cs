@@ -34,7 +34,7 @@ namespace Sytaria.Presentation
 			listBoxStyles = new ListBox();
 			listBoxStyles.Location = new Point(12, 12);
 			listBoxStyles.Size = new Size(276, 180);
-			foreach (SDBTableSettingsData style in (mode == 1 ? SDBPreferences.instance.pages : SDBPreferences.instance.tables))
+			foreach (SDBTableSettingsData style in (mode == FTableSettingsDlg.startupPage.page ? SDBPreferences.instance.pages : SDBPreferences.instance.tables))
 			{
 				// The list shows ToString, which is the style name.
 				listBoxStyles.Items.Add(style);

@@ -63,7 +63,7 @@ namespace Sytaria.Presentation
 
 		private ArrayList Styles
 		{
-			get { return m_mode == 1 ? SDBPreferences.instance.pages : SDBPreferences.instance.tables; }
+			get { return m_mode == FTableSettingsDlg.startupPage.page ? SDBPreferences.instance.pages : SDBPreferences.instance.tables; }
 		}
 
 		private void buttonOK_Click(object sender, EventArgs e)
@@ -81,7 +81,7 @@ namespace Sytaria.Presentation
 
 			if (existing != null)
 				existing.InitFrom(m_table);
-			else if (m_mode == 1)
+			else if (m_mode == FTableSettingsDlg.startupPage.page)
 				SDBPreferences.instance.AddPage(name, m_table);
 			else
 				SDBPreferences.instance.AddTable(name, m_table);
