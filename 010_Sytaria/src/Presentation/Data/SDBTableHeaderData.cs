@@ -50,7 +50,7 @@ namespace Sytaria.Presentation.Data
 		protected ArrayList m_logicalPageTitles;
 		protected ArrayList m_strings=new ArrayList();
 		protected bool m_inTransaction=false;
-		protected bool [] m_copyVisible=new bool[5];
+		protected bool [] m_copyVisible=new bool[m_nbRows];
 		protected bool m_copyDisplayEmpty;
 		protected int m_copySort;
 

@@ -416,7 +416,7 @@ namespace Sytaria.Presentation.Data
 			// With no nesting, the deeper levels 2 to 4 are hidden.
 			if (m_depth == 2)
 			{
-				for (int i = 2; i < 5; i++)
+				for (int i = 2; i < m_nbRows; i++)
 				{
 					m_visible[i] = false;
 				}
