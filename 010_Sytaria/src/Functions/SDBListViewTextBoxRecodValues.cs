@@ -80,7 +80,7 @@ namespace Sytaria.Functions
 				case EVariableType.SIMPLE : 
 				case EVariableType.MULTIPLE : 
 					// 051002 : Manage the negative values
-					// #6351 : L'input -inf <= x <= 3 est refusé, permettre des vaelurs avec '-' à l'interieur de l'intervalle
+					// L'input -inf <= x <= 3 est refusé, permettre des vaelurs avec '-' à l'interieur de l'intervalle
 					regex = new Regex("^((0|(-?(((0|[1-9]\\d*))|([1-9]\\d*)))))$");
 					// Accepts a single whole number, optionally negative; ranges are not allowed
 					// in one cell.
@@ -92,8 +92,8 @@ namespace Sytaria.Functions
 							valeur="-2";
 						}
 
-						valeur = valeur.Replace(" ",""); // #91498 - Output corruption: Remove space issued from Sample's test data results
-						// #91498 - Indefinite empty 'begin' or 'end' boxes in Recoding tab, spaces must be inserted around the '-' sign
+						valeur = valeur.Replace(" ",""); // Output corruption: Remove space issued from Sample's test data results
+						// Indefinite empty 'begin' or 'end' boxes in Recoding tab, spaces must be inserted around the '-' sign
 						if(valeur.IndexOf("-")>0)
 						{
 							valeur = valeur.Replace("-"," - "); 
@@ -122,8 +122,8 @@ namespace Sytaria.Functions
 					regex = new Regex("^((0|(-?(((0|[1-9]\\d*)\\.\\d+)|([1-9]\\d*)))))$");
 					if (regex.IsMatch(nbDest))
 					{
-						nbDest =nbDest.Replace(" ",""); // #91498 - Output corruption: Remove space issued from Sample's test data results
-						// #91498 - Indefinite empty 'begin' or 'end' boxes in Recoding tab, spaces must be inserted around the '-' sign
+						nbDest =nbDest.Replace(" ",""); // Output corruption: Remove space issued from Sample's test data results
+						// Indefinite empty 'begin' or 'end' boxes in Recoding tab, spaces must be inserted around the '-' sign
 						if(nbDest.IndexOf("-")>0)
 						{
 							nbDest = nbDest.Replace("-"," - "); 
