@@ -251,27 +251,27 @@ namespace Sytaria.Functions
 			System.Collections.ArrayList types = new System.Collections.ArrayList();
 			types.Add(Sytaria.Study.EVariableType.SIMPLE);
 			types.Add(Sytaria.Study.EVariableType.NUMERIC);
-			string author = "";
+			string name = "";
 
 			if ("" != textBoxVar.Text)
 			{
-				author = SDBFunction.VarNameWithoutTitle(textBoxVar.Text);
+				name = SDBFunction.VarNameWithoutTitle(textBoxVar.Text);
 			}
 
 			// The current choice is preselected only if its name still resolves in the study.
-			if (author != "" && m_study.variablesHT.ContainsKey(author))
+			if (name != "" && m_study.variablesHT.ContainsKey(name))
 			{
 				// Without levels only variables with several occurrences are offered. With levels,
 				// the other dimensions are offered too, and the level rule is ALL.
 				if (m_variable.study.hasLevels == false)
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, author, types, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
+					f = new FChooseVariable(m_variable, name, types, (int) EDimensionConstraint.MULTIPLE, (int) ELevelConstraint.ALL);
 				}
 				else
 				{
 					// simple or numeric
-					f = new FChooseVariable(m_variable, author, types, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
+					f = new FChooseVariable(m_variable, name, types, (int) (EDimensionConstraint.MULTIPLE | EDimensionConstraint.COMPATIBLE), (int) ELevelConstraint.ALL);
 				}
 			}
 			else
@@ -303,8 +303,8 @@ namespace Sytaria.Functions
 					{
 						ListViewItem lvSelected = f.listViewVariables.Items[f.listViewVariables.SelectedIndices[0]];
 
-						author = SDBFunction.VarNameWithoutTitle(f.GetVariableNameAndTitle(lvSelected));
-						SDBVariable v = m_variable.study.GetVariable(author);
+						name = SDBFunction.VarNameWithoutTitle(f.GetVariableNameAndTitle(lvSelected));
+						SDBVariable v = m_variable.study.GetVariable(name);
 
 						// A variable at a higher level spread over several dimensions cannot feed
 						// a one-dimension target.

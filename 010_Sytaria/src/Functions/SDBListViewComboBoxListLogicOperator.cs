@@ -28,12 +28,12 @@ namespace Sytaria.Functions
 			{
 				data = rm.GetString("Data");
 			}
-			XmlDocument languages = new XmlDocument();
-			languages.LoadXml(data);
-			m_logicOper.Add(languages.SelectSingleNode("//and/text()").Value);
-			m_logicOper.Add(languages.SelectSingleNode("//or/text()").Value);
-			m_logicOper.Add(languages.SelectSingleNode("//xor/text()").Value);
-			m_logicOper.Add(languages.SelectSingleNode("//except/text()").Value);
+			XmlDocument operators = new XmlDocument();
+			operators.LoadXml(data);
+			m_logicOper.Add(operators.SelectSingleNode("//and/text()").Value);
+			m_logicOper.Add(operators.SelectSingleNode("//or/text()").Value);
+			m_logicOper.Add(operators.SelectSingleNode("//xor/text()").Value);
+			m_logicOper.Add(operators.SelectSingleNode("//except/text()").Value);
 		}
 
 		public override void Load(int line, int column, SDBListView.SDBListViewItemWrapper data)
