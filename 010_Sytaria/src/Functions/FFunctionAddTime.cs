@@ -495,23 +495,23 @@ namespace Sytaria.Functions
 		private void buttonVarTime_Click(object sender, EventArgs e)
 		{
 			FChooseVariable fChooseVariable;
-			ArrayList arrayList = new ArrayList();
+			ArrayList variableTypes = new ArrayList();
 			// Only TEXT variables are offered as the date and time source.
-			arrayList.Add(EVariableType.TEXT);
-			string text = "";
+			variableTypes.Add(EVariableType.TEXT);
+			string varName = "";
 			if ("" != textBoxVarTime.Text)
 			{
-				text = SDBFunction.VarNameWithoutTitle(textBoxVarTime.Text);
+				varName = SDBFunction.VarNameWithoutTitle(textBoxVarTime.Text);
 			}
 			// The chooser preselects the current variable only when its name still exists in the
 			// study.
-			if ("" != text && m_study.variablesHT.ContainsKey(text))
+			if ("" != varName && m_study.variablesHT.ContainsKey(varName))
 			{
-				fChooseVariable = new FChooseVariable(m_variable, text, arrayList, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
 			}
 			else
 			{
-				fChooseVariable = new FChooseVariable(m_variable, arrayList, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, variableTypes, 1, 0);
 			}
 			if (fChooseVariable.ShowDialog() == DialogResult.OK && fChooseVariable.listViewVariables.SelectedIndices.Count > 0)
 			{
@@ -523,8 +523,8 @@ namespace Sytaria.Functions
 					SDBMessages.DisplayWarningOk("Warning", "Warning.Only1DimensionAllowed", null);
 					return;
 				}
-				text = SDBFunction.VarNameWithoutTitle(fChooseVariable.GetVariableNameWithoutDimension(lvi));
-				m_variable.study.GetVariable(text);
+				varName = SDBFunction.VarNameWithoutTitle(fChooseVariable.GetVariableNameWithoutDimension(lvi));
+				m_variable.study.GetVariable(varName);
 				textBoxVarTime.Text = fChooseVariable.GetVariableNameAndTitle(lvi);
 				datePickerTime.Checked = false;
 				timePickerTime.Enabled = false;
@@ -535,21 +535,21 @@ namespace Sytaria.Functions
 		private void buttonVarAdd_Click(object sender, EventArgs e)
 		{
 			FChooseVariable fChooseVariable;
-			ArrayList arrayList = new ArrayList();
+			ArrayList variableTypes = new ArrayList();
 			// Only SIMPLE variables are offered as the amount to add.
-			arrayList.Add(EVariableType.SIMPLE);
-			string text = "";
+			variableTypes.Add(EVariableType.SIMPLE);
+			string varName = "";
 			if ("" != textBoxVarAdd.Text)
 			{
-				text = SDBFunction.VarNameWithoutTitle(textBoxVarAdd.Text);
+				varName = SDBFunction.VarNameWithoutTitle(textBoxVarAdd.Text);
 			}
-			if ("" != text && m_study.variablesHT.ContainsKey(text))
+			if ("" != varName && m_study.variablesHT.ContainsKey(varName))
 			{
-				fChooseVariable = new FChooseVariable(m_variable, text, arrayList, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
 			}
 			else
 			{
-				fChooseVariable = new FChooseVariable(m_variable, arrayList, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, variableTypes, 1, 0);
 			}
 			if (fChooseVariable.ShowDialog() == DialogResult.OK && fChooseVariable.listViewVariables.SelectedIndices.Count > 0)
 			{
@@ -559,8 +559,8 @@ namespace Sytaria.Functions
 					SDBMessages.DisplayWarningOk("Warning", "Warning.Only1DimensionAllowed", null);
 					return;
 				}
-				text = SDBFunction.VarNameWithoutTitle(fChooseVariable.GetVariableNameWithoutDimension(lvi));
-				m_variable.study.GetVariable(text);
+				varName = SDBFunction.VarNameWithoutTitle(fChooseVariable.GetVariableNameWithoutDimension(lvi));
+				m_variable.study.GetVariable(varName);
 				textBoxVarAdd.Text = fChooseVariable.GetVariableNameAndTitle(lvi);
 				m_modified = true;
 			}
@@ -587,9 +587,9 @@ namespace Sytaria.Functions
 			}
 			else
 			{
-				string text = FMain.message("Warning.NoTimeVariableOrConstChoosen");
-				string text2 = FMain.message("Warning.SaveAsIs");
-				if (MessageBox.Show(this, text, text2, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+				string question = FMain.message("Warning.NoTimeVariableOrConstChoosen");
+				string title = FMain.message("Warning.SaveAsIs");
+				if (MessageBox.Show(this, question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 				{
 					// The OK button has DialogResult.OK, so this reset is what keeps the dialog
 					// open when the user declines to save an incomplete setting.
@@ -606,9 +606,9 @@ namespace Sytaria.Functions
 				}
 				else
 				{
-					string text3 = FMain.message("Warning.NoAddUnitChoosen");
-					string text4 = FMain.message("Warning.SaveAsIs");
-					if (MessageBox.Show(this, text3, text4, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+					string question = FMain.message("Warning.NoAddUnitChoosen");
+					string title = FMain.message("Warning.SaveAsIs");
+					if (MessageBox.Show(this, question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 					{
 						base.DialogResult = DialogResult.None;
 						return;
@@ -624,9 +624,9 @@ namespace Sytaria.Functions
 				}
 				else
 				{
-					string text5 = FMain.message("Warning.NoAddUnitChoosen");
-					string text6 = FMain.message("Warning.SaveAsIs");
-					if (MessageBox.Show(this, text5, text6, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+					string question = FMain.message("Warning.NoAddUnitChoosen");
+					string title = FMain.message("Warning.SaveAsIs");
+					if (MessageBox.Show(this, question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 					{
 						base.DialogResult = DialogResult.None;
 						return;
@@ -636,9 +636,9 @@ namespace Sytaria.Functions
 			}
 			else
 			{
-				string text7 = FMain.message("Warning.NoAddVariableOrConstChoosen");
-				string text8 = FMain.message("Warning.SaveAsIs");
-				if (MessageBox.Show(this, text7, text8, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+				string question = FMain.message("Warning.NoAddVariableOrConstChoosen");
+				string title = FMain.message("Warning.SaveAsIs");
+				if (MessageBox.Show(this, question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 				{
 					base.DialogResult = DialogResult.None;
 					return;
@@ -664,11 +664,11 @@ namespace Sytaria.Functions
 
 		private void buttonCancel_Click(object sender, EventArgs e)
 		{
-			string text = FMain.message("Warning.Quit.AskConfirmation");
-			string text2 = FMain.message("Warning.CancelModifications");
+			string question = FMain.message("Warning.Quit.AskConfirmation");
+			string title = FMain.message("Warning.CancelModifications");
 			// Confirmation is asked only after a change. A No answer keeps the dialog and the open
 			// transaction.
-			if (m_modified && MessageBox.Show(this, text, text2, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+			if (m_modified && MessageBox.Show(this, question, title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 			{
 				base.DialogResult = DialogResult.None;
 				return;
