@@ -507,11 +507,11 @@ namespace Sytaria.Functions
 			// study.
 			if ("" != varName && m_study.variablesHT.ContainsKey(varName))
 			{
-				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				fChooseVariable = new FChooseVariable(m_variable, variableTypes, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			if (fChooseVariable.ShowDialog() == DialogResult.OK && fChooseVariable.listViewVariables.SelectedIndices.Count > 0)
 			{
@@ -545,11 +545,11 @@ namespace Sytaria.Functions
 			}
 			if ("" != varName && m_study.variablesHT.ContainsKey(varName))
 			{
-				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, varName, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				fChooseVariable = new FChooseVariable(m_variable, variableTypes, 1, 0);
+				fChooseVariable = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			if (fChooseVariable.ShowDialog() == DialogResult.OK && fChooseVariable.listViewVariables.SelectedIndices.Count > 0)
 			{

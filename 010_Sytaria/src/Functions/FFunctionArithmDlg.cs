@@ -356,9 +356,9 @@ namespace Sytaria.Functions
             string currentName = SDBFunction.VarNameWithoutTitle(values[0]);
             // The current variable is preselected only if its name still exists in the study.
             if ("" != currentName && m_study.variablesHT.ContainsKey(currentName))
-                fcv = new FChooseVariable(m_variable, currentName, variables, 1, 0);
+                fcv = new FChooseVariable(m_variable, currentName, variables, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
             else
-                fcv = new FChooseVariable(m_variable, variables, 1, 0);
+                fcv = new FChooseVariable(m_variable, variables, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
             if(fcv.ShowDialog() == DialogResult.OK && fcv.listViewVariables.SelectedIndices.Count > 0)
             {
                 ListViewItem lvi1 = fcv.listViewVariables.Items[fcv.listViewVariables.SelectedIndices[0]];

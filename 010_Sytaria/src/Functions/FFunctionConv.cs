@@ -546,9 +546,9 @@ namespace Sytaria.Functions {
 			FChooseVariable fChooseVariable;
 			// Pre-select the current source only if its name still exists in the study.
 			if ( varName != "" && m_study.variablesHT.ContainsKey(varName) ) {
-				fChooseVariable = new FChooseVariable(m_variable, varName, listVarType, 1, 1);
+				fChooseVariable = new FChooseVariable(m_variable, varName, listVarType, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME);
 			} else {
-				fChooseVariable = new FChooseVariable(m_variable, listVarType, 1, 1);
+				fChooseVariable = new FChooseVariable(m_variable, listVarType, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME);
 			}
 			if ( fChooseVariable.ShowDialog() == DialogResult.OK ) {
 				if ( fChooseVariable.listViewVariables.SelectedIndices.Count > 0 ) {

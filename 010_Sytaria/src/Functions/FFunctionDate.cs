@@ -303,9 +303,9 @@ namespace Sytaria.Functions
 			// The chooser preselects the current variable only when its name is still in the
 			// study.
 			if ("" != s && m_study.variablesHT.ContainsKey(s))
-				frm = new FChooseVariable(m_variable, s, variableTypes, 1, 0);
+				frm = new FChooseVariable(m_variable, s, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			else
-				frm = new FChooseVariable(m_variable, variableTypes, 1, 0);
+				frm = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 
 			if (frm.ShowDialog() == DialogResult.OK)
 			{

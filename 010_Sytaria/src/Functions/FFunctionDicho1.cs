@@ -243,10 +243,10 @@ namespace Sytaria.Functions
                 varName = SDBFunction.VarNameWithoutTitle(textBoxVar.Text);
             if ("" != varName && m_study.variablesHT.ContainsKey(varName))
 				fChooseVariable = new FChooseVariable(m_variable, varName,
-                 list, 3, 1);
+                 list, 3, (int)ELevelConstraint.SAME);
             else
                 fChooseVariable = new FChooseVariable(m_variable, list, 3,
-                                                      1);
+                                                      (int)ELevelConstraint.SAME);
             if(fChooseVariable.ShowDialog() == DialogResult.OK
              && fChooseVariable.listViewVariables.SelectedIndices.Count > 0)
             {

@@ -387,12 +387,12 @@ namespace Sytaria.Functions
 				&& m_study.variablesHT.ContainsKey(id))
 			{
 				// Ouverture en mode sélection
-				fchooseVariable = new FChooseVariable(m_variable, id, autorized, 2, 1);
+				fchooseVariable = new FChooseVariable(m_variable, id, autorized, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.SAME);
 			}
 			else
 			{
 				// Ouverture en mode ouvert
-				fchooseVariable = new FChooseVariable(m_variable, autorized, 2, 1);
+				fchooseVariable = new FChooseVariable(m_variable, autorized, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.SAME);
 			}
 
 			if (DialogResult.OK == fchooseVariable.ShowDialog()

@@ -584,9 +584,9 @@ namespace Sytaria.Functions {
 				varName = SDBFunction.VarNameWithoutTitle(textBoxVarRecent.Text);
 
 			if (! "".Equals(varName) && m_study.variablesHT.ContainsKey(varName)) {
-				variableChooser = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
+				variableChooser = new FChooseVariable(m_variable, varName, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			} else {
-				variableChooser = new FChooseVariable(m_variable, variableTypes, 1, 0);
+				variableChooser = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			// A single selected row is required; an OK with nothing selected leaves the current
 			// choice untouched.
@@ -617,9 +617,9 @@ namespace Sytaria.Functions {
 				varName = SDBFunction.VarNameWithoutTitle(textBoxVarOld.Text);
 
 			if (! "".Equals(varName) && m_study.variablesHT.ContainsKey(varName)) {
-				variableChooser = new FChooseVariable(m_variable, varName, variableTypes, 1, 0);
+				variableChooser = new FChooseVariable(m_variable, varName, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			} else {
-				variableChooser = new FChooseVariable(m_variable, variableTypes, 1, 0);
+				variableChooser = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			if (variableChooser.ShowDialog() == DialogResult.OK && variableChooser.listViewVariables.SelectedIndices.Count > 0) {
 				ListViewItem itemSelected = variableChooser.listViewVariables.Items[variableChooser.listViewVariables.SelectedIndices[0]];

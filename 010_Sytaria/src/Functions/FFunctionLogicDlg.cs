@@ -246,11 +246,11 @@ namespace Sytaria.Functions
             string name = SDBFunction.VarNameWithoutTitle(values[0]);
             if ("" != name && m_study.variablesHT.ContainsKey(name))
             {
-                dlg = new FChooseVariable(m_variable, name, types, 1, 0);
+                dlg = new FChooseVariable(m_variable, name, types, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
             }
             else
             {
-                dlg = new FChooseVariable(m_variable, types, 1, 0);
+                dlg = new FChooseVariable(m_variable, types, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
             }
             if (dlg.ShowDialog() == DialogResult.OK)
             {

@@ -246,22 +246,22 @@ namespace Sytaria.Functions
 				// dimension.
 				if (m_variable.dimension > 1)
 				{
-					dialog = new FChooseVariable(m_variable, var, list, 2, 2);
+					dialog = new FChooseVariable(m_variable, var, list, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.LOWER);
 				}
 				else
 				{
-					dialog = new FChooseVariable(m_variable, var, list, 4, 2);
+					dialog = new FChooseVariable(m_variable, var, list, (int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.LOWER);
 				}
 			}
 			else
 			{
 				if (m_variable.dimension > 1)
 				{
-					dialog = new FChooseVariable(m_variable, list, 2, 2);
+					dialog = new FChooseVariable(m_variable, list, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.LOWER);
 				}
 				else
 				{
-					dialog = new FChooseVariable(m_variable, list, 4, 2);
+					dialog = new FChooseVariable(m_variable, list, (int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.LOWER);
 				}
 			}
 			if ((DialogResult.OK == dialog.ShowDialog()) && (dialog.listViewVariables.SelectedIndices.Count > 0))

@@ -620,11 +620,11 @@ namespace Sytaria.Functions
 			{
 				// The search-in chooser passes 4+2 where the search-for chooser passes 1, so the
 				// two sources can offer different variable lists.
-				form = new FChooseVariable(this.m_variable, selectedVarName, types, 4+2, 0);
+				form = new FChooseVariable(this.m_variable, selectedVarName, types, 4+2, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				form = new FChooseVariable(this.m_variable, types, 4+2, 0);
+				form = new FChooseVariable(this.m_variable, types, 4+2, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			if (form.ShowDialog() == DialogResult.OK)
 			{
@@ -667,11 +667,11 @@ namespace Sytaria.Functions
 
 			if ("" != selectedVarName && this.m_study.variablesHT.ContainsKey(selectedVarName))
 			{
-				form = new FChooseVariable(this.m_variable, selectedVarName, types, 1, 0);
+				form = new FChooseVariable(this.m_variable, selectedVarName, types, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
-				form = new FChooseVariable(this.m_variable, types, 1, 0);
+				form = new FChooseVariable(this.m_variable, types, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			if (form.ShowDialog() == DialogResult.OK)
 			{

@@ -559,11 +559,11 @@ namespace Sytaria.Functions
                 FChooseVariable fcv;
                 if ("" != vnot && m_study.variablesHT.ContainsKey(vnot))
                 {
-                    fcv = new FChooseVariable(m_variable, vnot, tmpvarlist, 1, 0);
+                    fcv = new FChooseVariable(m_variable, vnot, tmpvarlist, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
                 }
                 else
                 {
-                    fcv = new FChooseVariable(m_variable, tmpvarlist, 1, 0);
+                    fcv = new FChooseVariable(m_variable, tmpvarlist, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
                 }
 
                 if (fcv.ShowDialog() == DialogResult.OK)

@@ -243,9 +243,9 @@ namespace Sytaria.Functions
 			FChooseVariable dialog;
 			// The current variable is preselected only if it still exists in the study.
 			if("" != name && m_study.variablesHT.ContainsKey(name))
-				dialog = new FChooseVariable(m_variable, name, numericVars, 6, 2);
+				dialog = new FChooseVariable(m_variable, name, numericVars, 6, (int)ELevelConstraint.LOWER);
 			else
-				dialog = new FChooseVariable(m_variable, numericVars, 6, 2);				
+				dialog = new FChooseVariable(m_variable, numericVars, 6, (int)ELevelConstraint.LOWER);				
 			if(DialogResult.OK == dialog.ShowDialog())
 			{	//first OK, then check if something is selected
 				if(0 < dialog.listViewVariables.SelectedIndices.Count)

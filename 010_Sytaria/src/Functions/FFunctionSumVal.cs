@@ -249,9 +249,9 @@ namespace Sytaria.Functions
 			FChooseVariable f;
 			// The current choice is preselected only if that name still exists in the study.
 			if(varName != "" && m_study.variablesHT.ContainsKey(varName))
-				f = new FChooseVariable(m_variable, varName, al, 2, 1);
+				f = new FChooseVariable(m_variable, varName, al, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.SAME);
 			else
-				f = new FChooseVariable(m_variable, al, 2, 1);
+				f = new FChooseVariable(m_variable, al, (int)EDimensionConstraint.MULTIPLE, (int)ELevelConstraint.SAME);
 			if(f.ShowDialog() == DialogResult.OK)
 			{
 				if(f.listViewVariables.SelectedIndices.Count > 0)
