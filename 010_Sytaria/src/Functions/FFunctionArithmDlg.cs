@@ -380,8 +380,8 @@ namespace Sytaria.Functions
                     return;
                 }
                 SDBListViewItemWrapper wrapper = (SDBListViewItemWrapper)lvi.Tag;
-                values = (ArrayList) ((SDBArithmLine)((SDBListViewItemWrapper)wrapper).data).GetValues();
-                ((SDBArithmLine)((SDBListViewItemWrapper)wrapper).data).SetValues(new SDBArithmLine(s, values[1]));
+                values = (ArrayList) ((SDBArithmLine)wrapper.data).GetValues();
+                ((SDBArithmLine)wrapper.data).SetValues(new SDBArithmLine(s, values[1]));
                 m_modified = true;
             }
         }
@@ -417,7 +417,7 @@ namespace Sytaria.Functions
             {
                 SDBListViewItemWrapper wrapper = (SDBListViewItemWrapper)lvi.Tag;
                 ArrayList values = new ArrayList();
-                values = (ArrayList) ((SDBArithmLine)((SDBListViewItemWrapper)wrapper).data).GetValues();
+                values = (ArrayList) ((SDBArithmLine)wrapper.data).GetValues();
                 // Rows with both cells empty are skipped. Rows with exactly one cell filled are
                 // kept but flag the formula as incomplete.
                 if ("" != (string)values[0] && "" != (string)values[1])

@@ -280,7 +280,7 @@ public class FFunctionChainDlg : SDBListView.SDBListViewButtonEditorDlg
 		if (varName == null)
 			return "";
 		string strName = null;
-		SDBVariable var = (SDBVariable) m_variable.study.GetVariable(varName);
+		SDBVariable var = m_variable.study.GetVariable(varName);
 		// A repeated variable shows as, for example, "Q5[3]". The "[" marks a row that can be
 		// expanded into its occurrences.
 		if (var.dimension > 1)

@@ -241,11 +241,11 @@ namespace Sytaria.Functions
 			if (""!= varName && m_study.variablesHT.ContainsKey(varName))
 			{
 				// Création de la dialog des variables, en présélectionnant la variable active
-				dlgVariables = new Sytaria.Study.FChooseVariable((Sytaria.Study.SDBVariable) this.m_variable, varName, variables, (int)EDimensionConstraint.MULTIPLE,(int)ELevelConstraint.SAME);
+				dlgVariables = new Sytaria.Study.FChooseVariable(this.m_variable, varName, variables, (int)EDimensionConstraint.MULTIPLE,(int)ELevelConstraint.SAME);
 			}
 			else
 			{
-				dlgVariables = new Sytaria.Study.FChooseVariable((Sytaria.Study.SDBVariable) this.m_variable, variables, (int)EDimensionConstraint.MULTIPLE,(int)ELevelConstraint.SAME);
+				dlgVariables = new Sytaria.Study.FChooseVariable(this.m_variable, variables, (int)EDimensionConstraint.MULTIPLE,(int)ELevelConstraint.SAME);
 			}
             
 			// Traitement du OK

@@ -1277,7 +1277,7 @@ namespace Sytaria.Functions
                         // silently.
                         for (i = first; i < second + 1; i++)
                             for (int j = 0; j < l.Count; j++)
-                                if (i.ToString() == ((SDBLabel)l.GetLabelAtIndex(j + 1)).values)
+                                if (i.ToString() == l.GetLabelAtIndex(j + 1).values)
                                     parsed.Add(i - 1);
                     }
                     else
@@ -1286,14 +1286,14 @@ namespace Sytaria.Functions
                         // its code. The position i is used both as the code and as the label
                         // position.
                         for (i = first; i < l.Count + 1; i++)
-                            if (i.ToString() == ((SDBLabel)l.GetLabelAtIndex(i)).values)
+                            if (i.ToString() == l.GetLabelAtIndex(i).values)
                                 parsed.Add(i - 1);
                     } // Interval.
                 } // if it's an interval.
                 else
                 {
                     for (i = 0; i < l.Count; i++)
-                        if (code == ((SDBLabel)l.GetLabelAtIndex(i + 1)).values)
+                        if (code == l.GetLabelAtIndex(i + 1).values)
                             parsed.Add(i);
                 } // Loop for intervals.
             }

@@ -576,7 +576,7 @@ namespace Sytaria.Functions
 			{
 				if (dialogChooseVariable.listViewVariables.SelectedIndices.Count>0)
 				{
-					ListViewItem lvi=(ListViewItem)dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
+					ListViewItem lvi=dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
 					//check if more than one dimension
 					if (dialogChooseVariable.IsMoreThanOneDimension(lvi) && m_variable.dimension==1)
 					{
@@ -622,7 +622,7 @@ namespace Sytaria.Functions
 			{
 				if (dialogChooseVariable.listViewVariables.SelectedIndices.Count>0)
 				{
-					ListViewItem lvi=(ListViewItem)dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
+					ListViewItem lvi=dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
 					//check if more than one dimension
 					if (dialogChooseVariable.IsMoreThanOneDimension(lvi) && m_variable.dimension==1)
 					{
@@ -660,7 +660,7 @@ namespace Sytaria.Functions
 			{
 				if (dialogChooseVariable.listViewVariables.SelectedIndices.Count>0)
 				{
-					ListViewItem lvi=(ListViewItem)dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
+					ListViewItem lvi=dialogChooseVariable.listViewVariables.Items[dialogChooseVariable.listViewVariables.SelectedIndices[0]];
 					//check if more than one dimension
 					if (dialogChooseVariable.IsMoreThanOneDimension(lvi) && m_variable.dimension==1)
 					{

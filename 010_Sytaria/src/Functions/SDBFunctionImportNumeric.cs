@@ -20,7 +20,7 @@ namespace Sytaria.Functions
 		{
 			try
 			{
-				SDBImportLink importLink = (SDBImportLink)variable.importLink;
+				SDBImportLink importLink = variable.importLink;
 				string key = importLink.GetCompositeKey();
 				if (key == null)
 				{

@@ -18,7 +18,7 @@ namespace Sytaria.Functions
 
 		protected override void _Run(int index)
 		{
-			SDBImportLink importLink = (SDBImportLink)variable.importLink;
+			SDBImportLink importLink = variable.importLink;
 			SDBVariable occur = m_variable.GetOccurence(index);
 			try
 			{

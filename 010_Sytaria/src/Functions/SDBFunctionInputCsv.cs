@@ -217,7 +217,7 @@ namespace Sytaria.Functions
 				{
 					// Occurrences are matched by position, so the base needs at least as many
 					// occurrences as this variable.
-					if (((SDBVariable)m_vBase.GetOccurence(i)).NA)
+					if (m_vBase.GetOccurence(i).NA)
 						m_variable.GetOccurence(i).NA = true;
 				}
 			}

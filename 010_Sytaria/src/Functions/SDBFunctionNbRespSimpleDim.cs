@@ -39,7 +39,7 @@ namespace Sytaria.Functions
             else
             {
                 // An NA source occurrence counts as 0, so the result is never NA.
-                occ.currentValue[0] = (int)0;
+                occ.currentValue[0] = 0;
             }
         }
         occ.NA = false;

@@ -52,7 +52,7 @@ namespace Sytaria.Functions {
     /// </summary>
     public override void Parameters(Hashtable used, Hashtable notFound) {
       if (VarSearchIn != null && VarSearchIn != "") {
-        SDBVariable varSearchIn = (SDBVariable) m_variable.study.GetVariable(VarNameWithoutTitle(VarSearchIn));
+        SDBVariable varSearchIn = m_variable.study.GetVariable(VarNameWithoutTitle(VarSearchIn));
         if (varSearchIn != null) {
           // A variable read by both operands is added to used only once, since Hashtable.Add
           // throws on a duplicate key.
@@ -63,7 +63,7 @@ namespace Sytaria.Functions {
           AddNotFound(notFound, VarSearchIn);
       }
       if (VarSearchFor != null && VarSearchFor != "") {
-        SDBVariable varSearchFor = (SDBVariable) m_variable.study.GetVariable(VarNameWithoutTitle(VarSearchFor));
+        SDBVariable varSearchFor = m_variable.study.GetVariable(VarNameWithoutTitle(VarSearchFor));
         if (varSearchFor != null) {
           if (!used.Contains(varSearchFor.name))
             used.Add(varSearchFor.name, varSearchFor);

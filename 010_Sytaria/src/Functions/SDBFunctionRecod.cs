@@ -598,7 +598,7 @@ namespace Sytaria.Functions
 			
 			// The recode can add duplicate codes. ArrayToSet normalizes the list to a set, and the
 			// result is NA only when no code was added.
-			ArrayToSet((ArrayList) m_variable.currentValue);
+			ArrayToSet(m_variable.currentValue);
 			m_variable.NA = (m_variable.currentValue.Count == 0);
 		}
 	}
@@ -749,7 +749,7 @@ namespace Sytaria.Functions
 						}
 					}
 				}
-				ArrayToSet((ArrayList)occ.currentValue);
+				ArrayToSet(occ.currentValue);
 				occ.NA = (occ.currentValue.Count == 0);
 			}
 		}

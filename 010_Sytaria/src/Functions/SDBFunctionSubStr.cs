@@ -22,7 +22,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected int m_cstExtractStart = 1;
 		protected string m_varLength = null;
-		protected int m_cstLength = (int)1;
+		protected int m_cstLength = 1;
 		protected string m_line = "";
 		bool m_valid = true;
 

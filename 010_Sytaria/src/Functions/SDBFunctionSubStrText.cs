@@ -32,7 +32,7 @@ namespace Sytaria.Functions
 				if (null != VarExtractStart  && "" != VarExtractStart)
 				{
 					name = VarNameWithoutTitle(VarExtractStart);
-					SDBVariable varExtr = (SDBVariable) m_variable.study.GetVariable(name);
+					SDBVariable varExtr = m_variable.study.GetVariable(name);
 					if(false == varExtr.NA)
 						extractStart = ((int)varExtr.currentValue[0])-1;
 					else
@@ -50,7 +50,7 @@ namespace Sytaria.Functions
 				if (null != VarLength && "" != VarLength)
 				{
 					name = VarNameWithoutTitle(VarLength);
-					SDBVariable varExtr = (SDBVariable) m_variable.study.GetVariable(name);
+					SDBVariable varExtr = m_variable.study.GetVariable(name);
 					if(false == varExtr.NA)
 						length = (int) varExtr.currentValue[0];
 					else

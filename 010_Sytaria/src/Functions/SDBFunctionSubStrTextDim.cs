@@ -33,7 +33,7 @@ namespace Sytaria.Functions
 				if (null != VarExtractStart  && "" != VarExtractStart)
 				{
 					name = VarNameWithoutTitle(VarExtractStart);
-					SDBVariable varExtr = (SDBVariable) m_variable.study.GetVariable(name);
+					SDBVariable varExtr = m_variable.study.GetVariable(name);
 					if(false == varExtr.NA)
 						extractStart = ((int)varExtr.currentValue[0])-1;
 					else
@@ -52,7 +52,7 @@ namespace Sytaria.Functions
 				if (null != VarLength && "" != VarLength)
 				{
 					name = VarNameWithoutTitle(VarLength);
-					SDBVariable varExtr = (SDBVariable) m_variable.study.GetVariable(name);
+					SDBVariable varExtr = m_variable.study.GetVariable(name);
 					if(false == varExtr.NA)
 						length = (int) varExtr.currentValue[0];
 					else

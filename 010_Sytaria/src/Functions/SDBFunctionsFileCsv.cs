@@ -523,7 +523,7 @@ namespace Sytaria.Functions
                     // 4.
                     for (int i = 0; i < csvItem.Length; i++)
                     {
-                        if ((((char)'0') != csvItem[i]) && (((char)' ') != csvItem[i]))
+                        if (('0' != csvItem[i]) && (' ' != csvItem[i]))
                         {
                             m_variable.currentValue.Add(i + 1);
                         }
@@ -619,7 +619,7 @@ namespace Sytaria.Functions
                 {
                     for (int i = 0; i < csvItem.Length; i++)
                     {
-                        if ((((char)'0') != csvItem[i]) && (((char)' ') != csvItem[i]))
+                        if (('0' != csvItem[i]) && (' ' != csvItem[i]))
                         {
                             occurence.currentValue.Add(i + 1);
                         }

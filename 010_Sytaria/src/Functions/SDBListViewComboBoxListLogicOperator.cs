@@ -46,9 +46,9 @@ namespace Sytaria.Functions
 				this.Items.Add(s);
 			}
 			// If the row's operator text is not in the list, no selection is set here.
-			if (m_logicOper.Contains(((SDBLogicLine)lLine).Operator))
+			if (m_logicOper.Contains(lLine.Operator))
 			{
-				this.SelectedIndex = m_logicOper.IndexOf(((SDBLogicLine)lLine).Operator);
+				this.SelectedIndex = m_logicOper.IndexOf(lLine.Operator);
 			}
 		}
 

@@ -212,7 +212,7 @@ namespace Sytaria.Functions
 				{
 					foreach(string s in m_varsConcat)
 					{
-						Study.SDBVariable var = m_variable.study.GetVariable(s) as Study.SDBVariable;
+						Study.SDBVariable var = m_variable.study.GetVariable(s);
 						// m_dimension starts as the slot total of the sources already stored, so
 						// the label and the OK check begin from the saved state.
 						m_dimension += var.dimension;
@@ -224,7 +224,7 @@ namespace Sytaria.Functions
 					labelDimensionValue.Text = "= " + m_dimension.ToString();
 					foreach(string s in m_varsConcat)
 					{
-						Study.SDBVariable var = m_variable.study.GetVariable(s) as Study.SDBVariable;
+						Study.SDBVariable var = m_variable.study.GetVariable(s);
 						// A row is the padded name, then the padded type, then the title. With a
 						// widest name of 6, "Q1[3]" gets PadRight(7), which adds two spaces. The
 						// handlers read the name back out of this row text.
@@ -425,7 +425,7 @@ namespace Sytaria.Functions
 			if(listBoxSelected.Items.Count > 0)
 			{
 				string[] used = new string[this.listBoxSelected.Items.Count];
-				((ListBox.ObjectCollection)listBoxSelected.Items).CopyTo(used,0);
+				listBoxSelected.Items.CopyTo(used,0);
 				for(int i = 0; i < used.Length; i++)
 				{
 					string varName = used[i];
@@ -499,7 +499,7 @@ namespace Sytaria.Functions
 					int count = (SDBFunction.VarNameWithoutTitleOccurOK(varName).IndexOf("<") > -1) ? 1 : source.dimension;
 					if(checkBoxTitle.Checked)
 						for(int k = 0; k < count; k++)
-							((Study.SDBVariable)((Study.SDBVariable)m_variable).occurences[slot + k]).title = 
+							((Study.SDBVariable)m_variable.occurences[slot + k]).title = 
 								(count > 1) ? ((Study.SDBVariable)source.occurences[k]).title : source.title;
 					slot += count;
 				}

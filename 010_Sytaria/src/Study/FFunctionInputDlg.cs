@@ -860,7 +860,7 @@ namespace Sytaria.Study {
         private void buttonOk_Click(object sender, System.EventArgs e) {
             // A new function object replaces any existing one, so every field must be copied from
             // the controls below, including those of disabled controls.
-            m_variable.run = SDBFunction.newFunction(EFunctionType.INPUT,(SDBVariable)m_variable);
+            m_variable.run = SDBFunction.newFunction(EFunctionType.INPUT,m_variable);
             int base_to=(int)numericUpDownTo.Value;
             int base_from=(int)numericUpDownFrom.Value;
             ((SDBFunctionInput)m_variable.run).From = base_from;

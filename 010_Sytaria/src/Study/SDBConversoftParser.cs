@@ -21,7 +21,7 @@ namespace Sytaria.Study
         private void ThrowParsingException(string msg, int lineno, string line)
         {
             throw new Exception(msg + 
-                " (" + FMain.message("Global.AtLine") + " " + ((int)(lineno)).ToString() + ") : \n" + line);
+                " (" + FMain.message("Global.AtLine") + " " + lineno.ToString() + ") : \n" + line);
         }
         public void ProcessVariable(int lineno, string line)
         {

@@ -19,7 +19,7 @@ namespace Sytaria.Study
         private void ThrowParsingException(string msg, int lineno, string line)
         {
             throw new Exception(msg +
-                " (" + FMain.message("Global.AtLine") + " " + ((int)(lineno)).ToString() + ") : \n" + line);
+                " (" + FMain.message("Global.AtLine") + " " + lineno.ToString() + ") : \n" + line);
         }
         /// <summary>
         /// Returns the index of the first non-blank at or after start, or the line length if the

@@ -151,7 +151,7 @@ namespace Sytaria.Study
 				SDBStudyImageWriter cache = new SDBStudyImageWriter(bw);
 				// When UniverseName matches no variable, filter is null and every record is
 				// written.
-				SDBVariable filter = (SDBVariable)Study.GetVariableByKey(UniverseName);
+				SDBVariable filter = Study.GetVariableByKey(UniverseName);
 				foreach (String dataFile in this.Study.dataFiles)
 				{
 					SDBDataReader d = null;
@@ -273,7 +273,7 @@ namespace Sytaria.Study
 				SDBVariable copyVariable;
 				// Each variable is cloned and made read-only. Its run reference is cleared, so the
 				// copy does not keep the source's runtime state.
-				copyVariable = (SDBVariable)variable.Clone();
+				copyVariable = variable.Clone();
 				copyVariable.IsReadOnly = true;
 				copyVariable.run = null;
 				imageStudy.AddVariable(copyVariable);

@@ -24,7 +24,7 @@ namespace Sytaria.Study
         /// </summary>
         public SDBImportLink(SDBStudy study, int lastLinkNumber)
 		{
-			string str = "L" + ((int)(lastLinkNumber + 1)).ToString();
+			string str = "L" + (lastLinkNumber + 1).ToString();
 			m_name = str;
 			m_file = "";
 			m_externalKeys = new ArrayList();

@@ -782,7 +782,7 @@ namespace Sytaria.Study
 						// variable; its variable ends up being the last one given.
 						if (v2.type == orgF.variable.type && v2.dimension == orgF.variable.dimension) 
 						{ 
-							v2.run = (Functions.SDBFunction)orgF; 
+							v2.run = orgF; 
 							v2.ResetRun();
 							v2.run.variable = v2; 
 						}

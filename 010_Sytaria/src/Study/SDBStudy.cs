@@ -1529,27 +1529,27 @@ namespace Sytaria.Study
                 {
                     if (node.Name.Equals("variables"))
                     {
-                        LoadVariables(node as XmlNode);
+                        LoadVariables(node);
                     }
                     else if (node.Name.Equals("dataFiles"))
                     {
-                        LoadDataFiles(node as XmlNode);
+                        LoadDataFiles(node);
                     }
                     else if (node.Name.Equals("labels"))
                     {
-                        LoadLabels(node as XmlNode);
+                        LoadLabels(node);
                     }
                     else if (node.Name.Equals("models"))
                     {
-                        LoadModels(node as XmlNode);
+                        LoadModels(node);
                     }
                     else if (node.Name.Equals("folders"))
                     {
-                        LoadFolders(node as XmlNode);
+                        LoadFolders(node);
                     }
                     else if (node.Name.Equals("importLinks"))
                     {
-                        LoadImportLinks(node as XmlNode);
+                        LoadImportLinks(node);
                     }
                     else if (node.Name.Equals("recordtypes"))
                     {
