@@ -190,7 +190,7 @@ namespace Sytaria.Functions
 			{
 				// Reset for every line, so a true left by an earlier line never carries over. A
 				// line that fails leaves false and NA, and the method returns right after it.
-				m_variable.currentValue[0] = (object)false;
+				m_variable.currentValue[0] = false;
 				m_variable.NA = true;
 				string var = recodLine.VariableInfo; //Guarda la variable con el "value"
 
@@ -218,7 +218,7 @@ namespace Sytaria.Functions
 						// int.MinValue can match it.
 						if (recibidos.Count == 0 && val.isIn(System.Int32.MinValue)) 
 						{
-							m_variable.currentValue[0] = (object)true;
+							m_variable.currentValue[0] = true;
 							m_variable.NA = false;
 						}
 						else
@@ -226,12 +226,12 @@ namespace Sytaria.Functions
 							{
 								if (NA && val.isIn(System.Int32.MinValue))
 								{
-									m_variable.currentValue[0] = (object)true;
+									m_variable.currentValue[0] = true;
 									m_variable.NA = false;
 								}
 								else if (val.isIn(recibidos[i]))
 								{
-									m_variable.currentValue[0] = (object)true;
+									m_variable.currentValue[0] = true;
 									m_variable.NA = false;
 								}
 								if ((bool)m_variable.currentValue[0])
@@ -281,7 +281,7 @@ namespace Sytaria.Functions
 						{
 							if (naMatch)
 							{
-								m_variable.currentValue[0] = (object)true;
+								m_variable.currentValue[0] = true;
 								m_variable.NA = false;
 							}
 						}
@@ -291,13 +291,13 @@ namespace Sytaria.Functions
 							// holding 1 can match it.
 							if (!v.NA && val.isIn(1))
 							{
-								m_variable.currentValue[0] = (object)true;
+								m_variable.currentValue[0] = true;
 								m_variable.NA = false;
 							}
 						}
 						else if (val.isIn(OccOrVar(recodLine.VariableInfo, v)))
 						{
-							m_variable.currentValue[0] = (object)true;
+							m_variable.currentValue[0] = true;
 							m_variable.NA = false;
 						}
 					}
@@ -327,7 +327,7 @@ namespace Sytaria.Functions
 		protected override void _Run(int index)
 		{
 			SDBOccurence occ = (SDBOccurence)m_variable.occurences[index];
-			occ.currentValue[0] = (object)false;
+			occ.currentValue[0] = false;
 			occ.NA = true;
 			bool ok = false;
 			foreach (SDBRecodLine recodLine in m_recodLines)
@@ -371,7 +371,7 @@ namespace Sytaria.Functions
 						}
 						if (naMatch)
 						{
-							occ.currentValue[0] = (object)true;
+							occ.currentValue[0] = true;
 							occ.NA = false;
 						}
 						else if (v.dimension == 1 || SDBFunction.VarNameWithoutTitleOccurOK(recodLine.VariableInfo).IndexOf("<") > -1)
@@ -380,7 +380,7 @@ namespace Sytaria.Functions
 							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 							if (recibidos.Count > 0 && val.isIn(recibidos))
 							{
-								occ.currentValue[0] = (object)true;
+								occ.currentValue[0] = true;
 								occ.NA = false;
 							}
 						}
@@ -394,7 +394,7 @@ namespace Sytaria.Functions
 								(v2.NA && v2.type == EVariableType.TEXT && val.isIn("@" + SDBMessages.GetMessage("Study.NA"))) ||
 								(!v2.NA && val.isIn(v2.currentValue[0])))
 							{
-								occ.currentValue[0] = (object)true;
+								occ.currentValue[0] = true;
 								occ.NA = false;
 							}
 						}
@@ -412,23 +412,23 @@ namespace Sytaria.Functions
 							ArrayList recibidos = new ArrayList();
 							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 
-							occ.currentValue[0] = (object)false;
+							occ.currentValue[0] = false;
 							occ.NA = true;
 							if (recibidos.Count == 0 && val.isIn(System.Int32.MinValue))
 							{
-								occ.currentValue[0] = (object)true;
+								occ.currentValue[0] = true;
 								occ.NA = false;
 							}
 							else for (int i = 0; i < recibidos.Count; i++)
 							{
 								if (v.NA && val.isIn(System.Int32.MinValue))
 								{
-									occ.currentValue[0] = (object)true;
+									occ.currentValue[0] = true;
 									occ.NA = false;
 								}
 								else if (val.isIn(recibidos[i]))
 								{
-									occ.currentValue[0] = (object)true;
+									occ.currentValue[0] = true;
 									occ.NA = false;
 								}
 								// This loop stops at the first value that fails, unlike the other
@@ -444,14 +444,14 @@ namespace Sytaria.Functions
 						SDBVariable dim = v.GetOccurence(index);
 						if (dim.currentValue.Count == 0 && val.isIn(System.Int32.MinValue))
 						{
-							occ.currentValue[0] = (object)true;
+							occ.currentValue[0] = true;
 							occ.NA = false;
 						}
 						else for (int i = 0; i < dim.currentValue.Count; i++)
 						{
 							if (val.isIn(dim.currentValue[i]))
 							{
-								occ.currentValue[0] = (object)true;
+								occ.currentValue[0] = true;
 								occ.NA = false;
 							}
 							if ((bool)occ.currentValue[0])
@@ -769,7 +769,7 @@ namespace Sytaria.Functions
 		protected override void _Run()
 		{
 			// int.MinValue is the NA sentinel for the result, and it is kept when no line matches.
-			m_variable.currentValue[0] = (object)System.Int32.MinValue;
+			m_variable.currentValue[0] = System.Int32.MinValue;
 			m_variable.NA = true;
 			bool recibeValue = false;
 
@@ -796,7 +796,7 @@ namespace Sytaria.Functions
 					{
 						if (NA && System.Int32.MinValue == Convert.ToInt32(recType[0].ToString()))
 						{
-							m_variable.currentValue[0] = (object)recodLine.ICode;
+							m_variable.currentValue[0] = recodLine.ICode;
 							m_variable.NA = false;
 							recibeValue = true;
 							break;
@@ -811,7 +811,7 @@ namespace Sytaria.Functions
 							{
 								if (val.isIn(recibidos[i]))
 								{
-									m_variable.currentValue[0] = (object)recodLine.ICode;
+									m_variable.currentValue[0] = recodLine.ICode;
 									m_variable.NA = false;
 									recibeValue = true;
 									break;
@@ -835,7 +835,7 @@ namespace Sytaria.Functions
 								// and the recibeValue check below then ends the range loop.
 								if (System.Int32.MinValue == Convert.ToInt32(recType[0].ToString()) || Convert.ToInt32(recType[0].ToString()) == 0)
 								{
-									m_variable.currentValue[0] = (object)recodLine.ICode;
+									m_variable.currentValue[0] = recodLine.ICode;
 									m_variable.NA = false;
 									recibeValue = true;
 									break;
@@ -854,7 +854,7 @@ namespace Sytaria.Functions
 						case EVariableType.SIMPLE:
 							if (NA && System.Int32.MinValue == Convert.ToInt32(recType[0].ToString()))
 							{
-								m_variable.currentValue[0] = (object)recodLine.ICode;
+								m_variable.currentValue[0] = recodLine.ICode;
 								m_variable.NA = false;
 								recibeValue = true;
 							}
@@ -866,7 +866,7 @@ namespace Sytaria.Functions
 						case EVariableType.TEXT:
 							if (NA && ("@" + SDBMessages.GetMessage("Study.NA")) == (string)recType[0])
 							{
-								m_variable.currentValue[0] = (object)recodLine.ICode;
+								m_variable.currentValue[0] = recodLine.ICode;
 								m_variable.NA = false;
 								recibeValue = true;
 							}
@@ -879,7 +879,7 @@ namespace Sytaria.Functions
 						case EVariableType.NUMERIC:
 							if (NA && (Double.IsNaN((double)recType[0])))
 							{
-								m_variable.currentValue[0] = (object)recodLine.ICode;
+								m_variable.currentValue[0] = recodLine.ICode;
 								m_variable.NA = false;
 								recibeValue = true;
 							}
@@ -894,7 +894,7 @@ namespace Sytaria.Functions
 
 					if (val2.isIn(OccOrVar(recodLine.VariableInfo,v)))
 					{
-						m_variable.currentValue[0] = (object)recodLine.ICode;
+						m_variable.currentValue[0] = recodLine.ICode;
 						m_variable.NA = false;
 						recibeValue = true;
 						break;
@@ -948,7 +948,7 @@ namespace Sytaria.Functions
 								{
 									if (System.Int32.MinValue == Convert.ToInt32(recType[0].ToString()) || Convert.ToInt32(recType[0].ToString()) == 0)
 									{
-										occ.currentValue[0] = (object)recodLine.ICode;
+										occ.currentValue[0] = recodLine.ICode;
 										occ.NA = false;
 										recibeValue = true;
 										// This break exits only the switch. The recibeValue check
@@ -969,7 +969,7 @@ namespace Sytaria.Functions
 							case EVariableType.SIMPLE:
 								if (v.NA && v.dimension == 1 && int.MinValue == Convert.ToInt32(recType[0].ToString()))
 								{
-									occ.currentValue[0] = (object)recodLine.ICode;
+									occ.currentValue[0] = recodLine.ICode;
 									occ.NA = false;
 									recibeValue = true;
 								}
@@ -981,7 +981,7 @@ namespace Sytaria.Functions
 							case EVariableType.TEXT:
 								if (v.NA && v.dimension == 1 && ("@" + SDBMessages.GetMessage("Study.NA")) == (string)recType[0])
 								{
-									occ.currentValue[0] = (object)recodLine.ICode;
+									occ.currentValue[0] = recodLine.ICode;
 									occ.NA = false;
 									recibeValue = true;
 								}
@@ -993,7 +993,7 @@ namespace Sytaria.Functions
 							case EVariableType.NUMERIC:
 								if (v.NA && v.dimension == 1 && Double.IsNaN((double)recType[0]))
 								{
-									occ.currentValue[0] = (object)recodLine.ICode;
+									occ.currentValue[0] = recodLine.ICode;
 									occ.NA = false;
 									recibeValue = true;
 								}
@@ -1010,7 +1010,7 @@ namespace Sytaria.Functions
 						{
 							if (val.isIn(OccOrVar(recodLine.VariableInfo, v)))
 							{
-								occ.currentValue[0] = (object)recodLine.ICode;
+								occ.currentValue[0] = recodLine.ICode;
 								occ.NA = false;
 								recibeValue = true;
 								break;
@@ -1021,7 +1021,7 @@ namespace Sytaria.Functions
 							SDBVariable dim = v.GetOccurence(index);
 							if (val.isIn(dim.currentValue[0]))
 							{
-								occ.currentValue[0] = (object)recodLine.ICode;
+								occ.currentValue[0] = recodLine.ICode;
 								occ.NA = false;
 								recibeValue = true;
 								break;
@@ -1032,14 +1032,14 @@ namespace Sytaria.Functions
 						// assignment never survives.
 						if (!recibeValue)
 						{
-							occ.currentValue[0] = (object)System.Int32.MinValue;
+							occ.currentValue[0] = System.Int32.MinValue;
 							occ.NA = true;
 						}
 						continue;
 					}
 					if (v.NA && v.dimension == 1 && int.MinValue == Convert.ToInt32(recType[0].ToString()))
 					{
-						occ.currentValue[0] = (object)recodLine.ICode;
+						occ.currentValue[0] = recodLine.ICode;
 						occ.NA = false;
 						recibeValue = true;
 						break;
@@ -1055,7 +1055,7 @@ namespace Sytaria.Functions
 							{
 								if (val.isIn(recibidos[i]))
 								{
-									occ.currentValue[0] = (object)recodLine.ICode;
+									occ.currentValue[0] = recodLine.ICode;
 									occ.NA = false;
 									recibeValue = true;
 									break;
@@ -1074,7 +1074,7 @@ namespace Sytaria.Functions
 									(dim.type != EVariableType.BASE && val.isIn(int.MinValue))
 									)
 								{
-									occ.currentValue[0] = (object)recodLine.ICode;
+									occ.currentValue[0] = recodLine.ICode;
 									occ.NA = false;
 									recibeValue = true;
 									break;
@@ -1086,7 +1086,7 @@ namespace Sytaria.Functions
 								{
 									if (val.isIn(dim.currentValue[i]))
 									{
-										occ.currentValue[0] = (object)recodLine.ICode;
+										occ.currentValue[0] = recodLine.ICode;
 										occ.NA = false;
 										recibeValue = true;
 										break;
@@ -1099,7 +1099,7 @@ namespace Sytaria.Functions
 					}
 					if (!recibeValue)
 					{
-						occ.currentValue[0] = (object)System.Int32.MinValue;
+						occ.currentValue[0] = System.Int32.MinValue;
 						occ.NA = true;
 					}
 				}

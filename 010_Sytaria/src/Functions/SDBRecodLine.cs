@@ -232,27 +232,27 @@ namespace Sytaria.Functions
 					{
 						case "TEXT":
 							string stringValue = SDBXmlReader.GetString(node,"begin");
-							line.Add((object) stringValue);
+							line.Add(stringValue);
 							stringValue = SDBXmlReader.GetString(node,"end");
-							line.Add((object) stringValue);
-							line.Add((object) type);
-							RecodValues.Add((object) line);
+							line.Add(stringValue);
+							line.Add(type);
+							RecodValues.Add(line);
 							break;
 						case "NUMERIC":
 							double doubleValue = SDBXmlReader.GetDouble(node, "begin");
-							line.Add((object) doubleValue);
+							line.Add(doubleValue);
 							doubleValue = SDBXmlReader.GetDouble(node, "end");
-							line.Add((object) doubleValue);
-							line.Add((object) type);
-							RecodValues.Add((object) line);
+							line.Add(doubleValue);
+							line.Add(type);
+							RecodValues.Add(line);
 							break;
 						default:
 							int IntValue = SDBXmlReader.GetInt(node, "begin");
 							line.Add(IntValue);
 							IntValue = SDBXmlReader.GetInt(node, "end");
 							line.Add(IntValue);
-							line.Add((object)type);
-							RecodValues.Add((object) line);
+							line.Add(type);
+							RecodValues.Add(line);
 							break;
 					}
 				}
