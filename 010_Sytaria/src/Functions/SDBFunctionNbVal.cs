@@ -65,8 +65,7 @@ namespace Sytaria.Functions
 			SDBVariable v = m_variable.study.GetVariable(m_var);
             // A resolvable variable Q12 gives "NbVal(Q12)"; a name not found in the study gives
             // just "NbVal".
-            string v2 = this.m_name + (v != null ? ("(" + v.name + ")") : "");
-			return v2;
+            return this.m_name + (v != null ? ("(" + v.name + ")") : "");
 		}
 
 		protected override bool PrivateBuild()
