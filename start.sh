@@ -4,7 +4,7 @@
 set -eu
 cd "$(dirname "$0")"
 case "${1:-}" in
-  Cotab) dir=005_Cotab ;; Conversotab) dir=001_Conversotab ;; CotabReader) dir=004_CotabReader ;;
+  Cotab) dir=Cotab ;; Conversotab) dir=Conversotab ;; CotabReader) dir=CotabReader ;;
   *) echo "usage: $0 Cotab|Conversotab|CotabReader [args]"; exit 2 ;;
 esac
 prog=$1; shift

@@ -19,7 +19,7 @@ namespace IWshRuntimeLibrary
 		}
 	}
 
-	// IWshShortcut is declared by its caller (010_Sytaria/src/IWshRuntimeLibrary), so the shortcut is
+	// IWshShortcut is declared by its caller (Sytaria/src/IWshRuntimeLibrary), so the shortcut is
 	// a proxy that casts to it, as a COM object does.
 	internal class WshShortcut : RealProxy, IRemotingTypeInfo
 	{
