@@ -94,7 +94,7 @@ namespace Sytaria.Tests.SytariaApp
             using (FFunctionArithmDlg dlg = new FFunctionArithmDlg(new SDBVariableDisplayWrapper(null, plus, null, null)))
             {
                 dlg.Show(); // Load fills the rows from the stored lines
-                ((System.Windows.Forms.Button)dlg.Controls.Find("buttonOk", true)[0]).PerformClick();
+                ListActionTests.Find<System.Windows.Forms.Button>(dlg, "buttonOk").PerformClick();
             }
             Assert.Equal(21, ((SDBFunctionArithm)plus.run).ArithmLines.Count);
             Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
@@ -113,7 +113,7 @@ namespace Sytaria.Tests.SytariaApp
             using (Sytaria.Functions.TmutS.FFunctionTmutS dlg = new Sytaria.Functions.TmutS.FFunctionTmutS(new SDBVariableDisplayWrapper(null, coded, null, null)))
             {
                 dlg.Show(); // Load lists the text variables before CODED
-                ((System.Windows.Forms.Button)dlg.Controls.Find("buttonOk", true)[0]).PerformClick();
+                ListActionTests.Find<System.Windows.Forms.Button>(dlg, "buttonOk").PerformClick();
             }
             Assert.Equal("NAME", ((Sytaria.Functions.TmutS.SDBFunctionTmutS)coded.run).TextVariable);
         }

@@ -389,7 +389,7 @@ namespace Sytaria.Tests.SytariaApp
             return true;
         }
 
-        static T Find<T>(Control root, string name) where T : Control
+        internal static T Find<T>(Control root, string name) where T : Control
         {
             foreach (Control c in root.Controls)
             {
