@@ -36,8 +36,8 @@ namespace Sytaria.Functions
               return;
             }
 
-            object obj = OccOrVar(e.VarOrConst, variable);
-            if (obj.GetType().Name.Equals("ArrayList") && ((ArrayList)obj).Count == 0)
+            object value = OccOrVar(e.VarOrConst, variable);
+            if (value.GetType().Name.Equals("ArrayList") && ((ArrayList)value).Count == 0)
             {
               m_variable.currentValue[0] = double.NaN;
               m_variable.NA = true;
@@ -45,8 +45,8 @@ namespace Sytaria.Functions
             }
             // Commas are turned into points so values typed with either decimal mark parse under
             // the configured culture.
-            double num = double.Parse(obj.ToString().Replace(",", "."), SDBConfiguration.ci);
-            text += num;
+            double operand = double.Parse(value.ToString().Replace(",", "."), SDBConfiguration.ci);
+            text += operand;
           }
           else
           {
@@ -57,10 +57,10 @@ namespace Sytaria.Functions
         // The last term's operator has nothing after it, so the last character is removed. This
         // assumes the operator is exactly one character.
         text = text.Remove(text.Length - 1, 1);
-        double num2 = Convert.ToDouble(m_postfix.Solve(m_postfix.Convert(text)).Replace(",", "."), SDBConfiguration.ci);
-        m_variable.currentValue[0] = num2;
+        double result = Convert.ToDouble(m_postfix.Solve(m_postfix.Convert(text)).Replace(",", "."), SDBConfiguration.ci);
+        m_variable.currentValue[0] = result;
         // Infinities, for example from division by zero, count as NA as well as NaN.
-        m_variable.NA = double.IsNaN(num2) || double.IsNegativeInfinity(num2) || double.IsPositiveInfinity(num2);
+        m_variable.NA = double.IsNaN(result) || double.IsNegativeInfinity(result) || double.IsPositiveInfinity(result);
       }
       catch (Exception)
       {

@@ -20,7 +20,7 @@ namespace Sytaria.Functions
     protected override void _Run(int index)
     {
       string text = "";
-      SDBOccurence sDBOccurence = (SDBOccurence)m_variable.occurences[index];
+      SDBOccurence occurence = (SDBOccurence)m_variable.occurences[index];
       foreach (SDBArithmLine e in ArithmLines)
       {
         if (!IsNumber(e.VarOrConst[0]))
@@ -31,32 +31,32 @@ namespace Sytaria.Functions
           {
             if (variable.NA)
             {
-              sDBOccurence.currentValue[0] = double.NaN;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = double.NaN;
+              occurence.NA = true;
               return;
             }
 
-            object obj = OccOrVar(e.VarOrConst, variable);
-            if (obj.GetType().Name.Equals("ArrayList") && ((ArrayList)obj).Count == 0)
+            object value = OccOrVar(e.VarOrConst, variable);
+            if (value.GetType().Name.Equals("ArrayList") && ((ArrayList)value).Count == 0)
             {
-              sDBOccurence.currentValue[0] = double.NaN;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = double.NaN;
+              occurence.NA = true;
               return;
             }
-            double num = double.Parse(obj.ToString().Replace(",", "."), SDBConfiguration.ci);
-            text += num;
+            double operand = double.Parse(value.ToString().Replace(",", "."), SDBConfiguration.ci);
+            text += operand;
           }
           else
           {
             // The referenced variable is assumed to have at least index+1 occurrences.
-            SDBOccurence sDBOccurence2 = (SDBOccurence)variable.occurences[index];
-            if (sDBOccurence2.NA)
+            SDBOccurence operandOccurence = (SDBOccurence)variable.occurences[index];
+            if (operandOccurence.NA)
             {
-              sDBOccurence.currentValue[0] = double.NaN;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = double.NaN;
+              occurence.NA = true;
               return;
             }
-            text += sDBOccurence2.currentValue[0];
+            text += operandOccurence.currentValue[0];
           }
         }
         else
@@ -70,14 +70,14 @@ namespace Sytaria.Functions
       // propagates to the caller.
       try
       {
-        double num2 = Convert.ToDouble(m_postfix.Solve(m_postfix.Convert(text)).Replace(",", "."), SDBConfiguration.ci);
-        sDBOccurence.currentValue[0] = num2;
-        sDBOccurence.NA = double.IsNaN(num2) || double.IsNegativeInfinity(num2) || double.IsPositiveInfinity(num2);
+        double result = Convert.ToDouble(m_postfix.Solve(m_postfix.Convert(text)).Replace(",", "."), SDBConfiguration.ci);
+        occurence.currentValue[0] = result;
+        occurence.NA = double.IsNaN(result) || double.IsNegativeInfinity(result) || double.IsPositiveInfinity(result);
       }
       catch (Exception)
       {
-        sDBOccurence.currentValue[0] = double.NaN;
-        sDBOccurence.NA = true;
+        occurence.currentValue[0] = double.NaN;
+        occurence.NA = true;
       }
     }
   }

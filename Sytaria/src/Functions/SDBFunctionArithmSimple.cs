@@ -28,35 +28,35 @@ namespace Sytaria.Functions
           // The result of the call above is discarded, so the lookup uses the raw term text.
           SDBVariable variable = m_variable.study.GetVariable(e.VarOrConst);
 
-          object obj = OccOrVar(e.VarOrConst, variable);
-          if (obj.GetType().Name.Equals("ArrayList") && ((ArrayList)obj).Count == 0)
+          object value = OccOrVar(e.VarOrConst, variable);
+          if (value.GetType().Name.Equals("ArrayList") && ((ArrayList)value).Count == 0)
           {
             m_variable.currentValue[0] = int.MinValue;
             m_variable.NA = true;
             return;
           }
-          int num = (int)double.Parse(obj.ToString().Replace(",", "."), SDBConfiguration.ci);
-          if (num == int.MinValue)
+          int operand = (int)double.Parse(value.ToString().Replace(",", "."), SDBConfiguration.ci);
+          if (operand == int.MinValue)
           {
             m_variable.currentValue[0] = int.MinValue;
             m_variable.NA = true;
             return;
           }
-          text += num;
+          text += operand;
         }
         else
         {
-          int num2 = (int)double.Parse(e.VarOrConst.Replace(",", "."), SDBConfiguration.ci);
-          text += num2;
+          int constant = (int)double.Parse(e.VarOrConst.Replace(",", "."), SDBConfiguration.ci);
+          text += constant;
         }
         text += e.Operator;
       }
       text = text.Remove(text.Length - 1, 1);
       try
       {
-        int num3 = int.Parse(m_postfix.SolveInt(m_postfix.Convert(text)), SDBConfiguration.ci);
-        m_variable.currentValue[0] = num3;
-        m_variable.NA = num3 == int.MinValue;
+        int result = int.Parse(m_postfix.SolveInt(m_postfix.Convert(text)), SDBConfiguration.ci);
+        m_variable.currentValue[0] = result;
+        m_variable.NA = result == int.MinValue;
       }
       catch (Exception)
       {

@@ -19,7 +19,7 @@ namespace Sytaria.Functions
     protected override void _Run(int index)
     {
       string text = "";
-      SDBOccurence sDBOccurence = (SDBOccurence)m_variable.occurences[index];
+      SDBOccurence occurence = (SDBOccurence)m_variable.occurences[index];
       foreach (SDBArithmLine e in ArithmLines)
       {
         if (!IsNumber(e.VarOrConst[0]))
@@ -28,54 +28,54 @@ namespace Sytaria.Functions
           SDBVariable variable = m_variable.study.GetVariable(varName);
           if (variable.dimension == 1 || SDBFunction.VarNameWithoutTitleOccurOK(e.VarOrConst).IndexOf("<") > -1)
           {
-            object obj = OccOrVar(e.VarOrConst, variable);
-            if (obj.GetType().Name.Equals("ArrayList") && ((ArrayList)obj).Count == 0)
+            object value = OccOrVar(e.VarOrConst, variable);
+            if (value.GetType().Name.Equals("ArrayList") && ((ArrayList)value).Count == 0)
             {
-              sDBOccurence.currentValue[0] = int.MinValue;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = int.MinValue;
+              occurence.NA = true;
               return;
             }
-            int num = (int)double.Parse(obj.ToString().Replace(",", "."), SDBConfiguration.ci);
-            if (num == int.MinValue)
+            int operand = (int)double.Parse(value.ToString().Replace(",", "."), SDBConfiguration.ci);
+            if (operand == int.MinValue)
             {
-              sDBOccurence.currentValue[0] = int.MinValue;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = int.MinValue;
+              occurence.NA = true;
               return;
             }
-            text += num;
+            text += operand;
           }
           else
           {
-            SDBOccurence sDBOccurence2 = (SDBOccurence)variable.occurences[index];
-            if (sDBOccurence2.NA)
+            SDBOccurence operandOccurence = (SDBOccurence)variable.occurences[index];
+            if (operandOccurence.NA)
             {
-              sDBOccurence.currentValue[0] = int.MinValue;
-              sDBOccurence.NA = true;
+              occurence.currentValue[0] = int.MinValue;
+              occurence.NA = true;
               return;
             }
             // The occurrence value is truncated like the other operands before being appended.
-            int occNum = (int)double.Parse(sDBOccurence2.currentValue[0].ToString().Replace(",", "."), SDBConfiguration.ci);
+            int occNum = (int)double.Parse(operandOccurence.currentValue[0].ToString().Replace(",", "."), SDBConfiguration.ci);
             text += occNum;
           }
         }
         else
         {
-          int num2 = (int)double.Parse(e.VarOrConst.Replace(",", "."), SDBConfiguration.ci);
-          text += num2;
+          int constant = (int)double.Parse(e.VarOrConst.Replace(",", "."), SDBConfiguration.ci);
+          text += constant;
         }
         text += e.Operator;
       }
       text = text.Remove(text.Length - 1, 1);
       try
       {
-        int num3 = int.Parse(m_postfix.SolveInt(m_postfix.Convert(text)), SDBConfiguration.ci);
-        sDBOccurence.currentValue[0] = num3;
-        sDBOccurence.NA = num3 == int.MinValue;
+        int result = int.Parse(m_postfix.SolveInt(m_postfix.Convert(text)), SDBConfiguration.ci);
+        occurence.currentValue[0] = result;
+        occurence.NA = result == int.MinValue;
       }
       catch (Exception)
       {
-        sDBOccurence.currentValue[0] = int.MinValue;
-        sDBOccurence.NA = true;
+        occurence.currentValue[0] = int.MinValue;
+        occurence.NA = true;
       }
     }
   }
