@@ -64,18 +64,18 @@ namespace Sytaria.Functions {
 
         StringBuilder sb = new StringBuilder();
         Stack stack = new Stack();
-        String[] array = infix.Split(' ');
+        String[] tokens = infix.Split(' ');
 
-        for (int i = 0; i < array.Length; i++) {
-          array[i] = array[i].Trim();
+        for (int i = 0; i < tokens.Length; i++) {
+          tokens[i] = tokens[i].Trim();
           // A token containing an underscore is a set operand and goes to the output unchanged.
-          if (IsNum(array[i]) || array[i].IndexOf("_") > -1) {  //if is a number or a source
-            sb.Append(array[i] + " ");
+          if (IsNum(tokens[i]) || tokens[i].IndexOf("_") > -1) {  //if is a number or a source
+            sb.Append(tokens[i] + " ");
             continue;
           }
 
-          switch (array[i]) {
-            case "(": stack.Push(array[i]); break;
+          switch (tokens[i]) {
+            case "(": stack.Push(tokens[i]); break;
             case ")":
               // Throws when the stack empties with no "(", and the outer catch returns that
               // message as the result.
@@ -87,8 +87,8 @@ namespace Sytaria.Functions {
             default:
               // An operator is pushed only if it binds strictly tighter than the top, so equal
               // precedence pops first and the operators group left to right.
-              if (stack.Count == 0 || stack.Peek().ToString() == "(" || HasPrecedence(array[i], stack.Peek().ToString()))
-                stack.Push(array[i]);
+              if (stack.Count == 0 || stack.Peek().ToString() == "(" || HasPrecedence(tokens[i], stack.Peek().ToString()))
+                stack.Push(tokens[i]);
               else {
                 sb.Append(stack.Pop() + " ");
                 // Retries the same token after the pop until it can be pushed.
@@ -126,17 +126,17 @@ namespace Sytaria.Functions {
 
         StringBuilder sb = new StringBuilder();
         Stack stack = new Stack();
-        String[] array = infix.Split(' ');
+        String[] tokens = infix.Split(' ');
 
-        for (int i = 0; i < array.Length; i++) {
-          array[i] = array[i].Trim();
-          if (IsNum(array[i]) || array[i].IndexOf("_") > -1) {  //if is a number or a source
-            sb.Append(array[i] + " ");
+        for (int i = 0; i < tokens.Length; i++) {
+          tokens[i] = tokens[i].Trim();
+          if (IsNum(tokens[i]) || tokens[i].IndexOf("_") > -1) {  //if is a number or a source
+            sb.Append(tokens[i] + " ");
             continue;
           }
 
-          switch (array[i]) {
-            case "(": stack.Push(array[i]); break;
+          switch (tokens[i]) {
+            case "(": stack.Push(tokens[i]); break;
             case ")":
               while (stack.Peek().ToString() != "(")	// Unstack while there is not a "(" 
                 sb.Append(stack.Pop() + " ");
@@ -144,8 +144,8 @@ namespace Sytaria.Functions {
 
               break;
             default:
-              if (stack.Count == 0 || stack.Peek().ToString() == "(" || HasPrecedence(array[i], stack.Peek().ToString()))
-                stack.Push(array[i]);
+              if (stack.Count == 0 || stack.Peek().ToString() == "(" || HasPrecedence(tokens[i], stack.Peek().ToString()))
+                stack.Push(tokens[i]);
               else {
                 sb.Append(stack.Pop() + " ");
                 i--;
@@ -243,14 +243,14 @@ namespace Sytaria.Functions {
       try {
         Stack stack = new Stack();
         Double solution = 0;
-        String[] array = p.Split(' ');
+        String[] tokens = p.Split(' ');
 
         // Every token that is not a number is taken as an operator and pops two values, n2 first,
         // so that n1 op n2 keeps the left-to-right order.
-        for (int i = 0; i < array.Length; i++) {
-          array[i] = array[i].Trim();
-          if (IsNum(array[i])) {
-            stack.Push(array[i]);
+        for (int i = 0; i < tokens.Length; i++) {
+          tokens[i] = tokens[i].Trim();
+          if (IsNum(tokens[i])) {
+            stack.Push(tokens[i]);
             continue;
           }
 
@@ -259,7 +259,7 @@ namespace Sytaria.Functions {
           Double n2 = Double.Parse(stack.Pop().ToString().Replace(',', '.'), CultureInfo.InvariantCulture),
                  n1 = Double.Parse(stack.Pop().ToString().Replace(',', '.'), CultureInfo.InvariantCulture);
           // Unknown operators fall through and push the previous solution again.
-          switch (array[i]) {
+          switch (tokens[i]) {
             case "+": solution = n1 + n2; break;
             case "-": solution = n1 - n2; break;
             case "*": solution = n1 * n2; break;
@@ -288,18 +288,18 @@ namespace Sytaria.Functions {
       try {
         Stack stack = new Stack();
         Int32 solution = 0;
-        String[] array = p.Split(' ');
+        String[] tokens = p.Split(' ');
 
-        for (int i = 0; i < array.Length; i++) {
-          array[i] = array[i].Trim();
-          if (IsNum(array[i])) {
-            stack.Push(array[i]);
+        for (int i = 0; i < tokens.Length; i++) {
+          tokens[i] = tokens[i].Trim();
+          if (IsNum(tokens[i])) {
+            stack.Push(tokens[i]);
             continue;
           }
 
           Int32 n2 = Int32.Parse(stack.Pop().ToString()),
                  n1 = Int32.Parse(stack.Pop().ToString());
-          switch (array[i]) {
+          switch (tokens[i]) {
             case "+": solution = n1 + n2; break;
             case "-": solution = n1 - n2; break;
             case "*": solution = n1 * n2; break;
@@ -330,23 +330,23 @@ namespace Sytaria.Functions {
       // set {a, b, c}.
       try {
         Stack stack = new Stack();
-        String[] array = p.Split(' ');
+        String[] tokens = p.Split(' ');
 
         HashedSet hsOut = new HashedSet();
-        for (int i = 0; i < array.Length; i++) {
-          array[i] = array[i].Trim();
-          if (IsNum(array[i])) {
-            stack.Push(array[i].Split(' '));
+        for (int i = 0; i < tokens.Length; i++) {
+          tokens[i] = tokens[i].Trim();
+          if (IsNum(tokens[i])) {
+            stack.Push(tokens[i].Split(' '));
             continue;
           }
-          else if (array[i].IndexOf("_") > -1) {
-            stack.Push(array[i].ToString().Split('_'));
+          else if (tokens[i].IndexOf("_") > -1) {
+            stack.Push(tokens[i].ToString().Split('_'));
             continue;
           }
 
           HashedSet hsN2 = new HashedSet((string[]) stack.Pop()),
                  hsN1 = new HashedSet((string[]) stack.Pop());
-          switch (array[i]) {
+          switch (tokens[i]) {
             case "&":
               // A set holding "-100" takes part specially: for & it is returned as the result,
               // while for the other operators the other set is returned.

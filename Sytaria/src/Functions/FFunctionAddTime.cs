@@ -60,9 +60,9 @@ namespace Sytaria.Functions
 			InitializeComponent();
 			// v must be an SDBVariableDisplayWrapper whose data is an SDBVariable, or these casts
 			// throw InvalidCastException.
-			SDBVariableDisplayWrapper sDBVariableDisplayWrapper = (SDBVariableDisplayWrapper)v;
-			m_variable = (SDBVariable)sDBVariableDisplayWrapper.data;
-			m_study = ((SDBVariable)sDBVariableDisplayWrapper.data).study;
+			SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper)v;
+			m_variable = (SDBVariable)wrapper.data;
+			m_study = ((SDBVariable)wrapper.data).study;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -582,8 +582,8 @@ namespace Sytaria.Functions
 				// CstTime is stored as the short date, a space, then the long time, for example
 				// "3/14/2024 2:05:00 PM". Load reads it back with DateTime.Parse, so writing and
 				// reading both depend on the current culture's formats.
-				SDBFunctionAddTime sDBFunctionAddTime = (SDBFunctionAddTime)m_variable.run;
-				sDBFunctionAddTime.CstTime = sDBFunctionAddTime.CstTime + " " + timePickerTime.Value.ToLongTimeString();
+				SDBFunctionAddTime function = (SDBFunctionAddTime)m_variable.run;
+				function.CstTime = function.CstTime + " " + timePickerTime.Value.ToLongTimeString();
 			}
 			else
 			{

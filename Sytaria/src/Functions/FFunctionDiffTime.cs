@@ -45,9 +45,9 @@ namespace Sytaria.Functions {
 
 		public FFunctionDiffTime(object v) {
             InitializeComponent();
-            SDBVariableDisplayWrapper sDBVariableDisplayWrapper = (SDBVariableDisplayWrapper)v;
-            this.m_variable = (SDBVariable)sDBVariableDisplayWrapper.data;
-            this.m_study = ((SDBVariable)sDBVariableDisplayWrapper.data).study;
+            SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper)v;
+            this.m_variable = (SDBVariable)wrapper.data;
+            this.m_study = ((SDBVariable)wrapper.data).study;
 
 
 		}

@@ -61,9 +61,9 @@ namespace Sytaria.Functions
     /// </summary>
     public override void SetValues(object o)
     {
-      SDBArithmLine obj = (SDBArithmLine)o;
-      m_varOrConst = obj.VarOrConst;
-      m_operator = obj.Operator;
+      SDBArithmLine line = (SDBArithmLine)o;
+      m_varOrConst = line.VarOrConst;
+      m_operator = line.Operator;
     }
     protected override void SetValue(int index, object value)
     {

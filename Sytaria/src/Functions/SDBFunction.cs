@@ -599,8 +599,8 @@ namespace Sytaria.Functions
 						// The number between '<' and '>' is 1-based and converted to a 0-based
 						// index. For example, "<2>" selects occurrences[1]. A non-numeric or
 						// out-of-range value throws.
-						int num = int.Parse(varNameWithoutTitle.Substring((debut + 1), ((fin) - (debut) - 1)))-1;
-						SDBOccurence occ = (SDBOccurence)v.occurences[num];
+						int occurenceIndex = int.Parse(varNameWithoutTitle.Substring((debut + 1), ((fin) - (debut) - 1)))-1;
+						SDBOccurence occ = (SDBOccurence)v.occurences[occurenceIndex];
 						varNameAndTitle = varNameWithoutTitle;
 						string titleOccurence=occ.title;
 						if ("" != titleOccurence && null != titleOccurence)

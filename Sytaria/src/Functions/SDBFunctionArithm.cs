@@ -68,13 +68,13 @@ namespace Sytaria.Functions
       foreach (SDBArithmLine e in ArithmLines)
       {
         string text = e.VarOrConst;
-        SDBVariable sDBVariable = m_variable.study.GetVariable(text);
-        if (sDBVariable != null)
+        SDBVariable variable = m_variable.study.GetVariable(text);
+        if (variable != null)
         {
-          text = sDBVariable.ToString();
+          text = variable.ToString();
           if (!used.Contains(text))
           {
-            used.Add(text, sDBVariable);
+            used.Add(text, variable);
           }
         }
         else if (!Regex.IsMatch(text, "^\\\"([\\w])+\\\"$") && !Regex.IsMatch(text, "^-?\\d+(\\.\\d+)?$"))
@@ -152,9 +152,9 @@ namespace Sytaria.Functions
     /// </summary>
     public override void InitFrom(SDBFunction from)
     {
-      SDBFunctionArithm sDBFunctionArithm = (SDBFunctionArithm)from;
+      SDBFunctionArithm arithm = (SDBFunctionArithm)from;
       base.InitFrom(from);
-      m_arithmLines = sDBFunctionArithm.m_arithmLines;
+      m_arithmLines = arithm.m_arithmLines;
     }
   }
 }

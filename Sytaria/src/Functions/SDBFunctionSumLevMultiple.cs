@@ -20,21 +20,21 @@ namespace Sytaria.Functions
 		{
 			string name = VarNameWithoutTitle(Var);
 			SDBVariable var = m_variable.study.GetVariable(name);
-			object obj = OccOrVar(m_var, var);
+			object value = OccOrVar(m_var, var);
 			// An ArrayList from OccOrVar is accepted only for a multiple source; otherwise the
 			// result is NA.
-			if("ArrayList" != obj.GetType().Name || EVariableType.MULTIPLE == var.type)
+			if("ArrayList" != value.GetType().Name || EVariableType.MULTIPLE == var.type)
 			{
 				switch (var.type)
 				{
 					// int.MinValue marks a missing simple answer and is skipped.
 					case EVariableType.SIMPLE:
 						//all corresponding to the same occurence if not NA
-						if(int.MinValue != (int)obj)
-							m_variable.currentValue.Add(obj);
+						if(int.MinValue != (int)value)
+							m_variable.currentValue.Add(value);
 						break;
 					case EVariableType.MULTIPLE:
-						foreach (int i in (ArrayList) obj)
+						foreach (int i in (ArrayList) value)
 							m_variable.currentValue.Add(i);
 						break;
 				}

@@ -29,22 +29,22 @@ namespace Sytaria.Functions
 				{
 					dResult = (double) m_variable.currentValue[0];				
 				}
-				object obj = OccOrVar(m_var, var);
-				if("ArrayList" != obj.GetType().Name || EVariableType.MULTIPLE == var.type)
+				object value = OccOrVar(m_var, var);
+				if("ArrayList" != value.GetType().Name || EVariableType.MULTIPLE == var.type)
 				{
 					switch (var.type)
 					{
 						// int.MinValue or NaN makes the total NaN, which sets NA below.
 						case EVariableType.SIMPLE:
 							//all corresponding to the same occurence if not NA
-							if(int.MinValue != (int)obj)
-								dResult += System.Convert.ToDouble(obj);
+							if(int.MinValue != (int)value)
+								dResult += System.Convert.ToDouble(value);
 							else
 								dResult = Double.NaN;
 							break;
 						case EVariableType.NUMERIC:
-							if(false==Double.IsNaN((double)obj))
-								dResult += (double) obj;
+							if(false==Double.IsNaN((double)value))
+								dResult += (double) value;
 							else
 								dResult = Double.NaN;
 							break;

@@ -26,14 +26,14 @@ namespace Sytaria.Functions
     /// </summary>
     public override void Load(int line, int column, SDBListView.SDBListViewItemWrapper data)
     {
-      SDBArithmLine sDBArithmLine = (SDBArithmLine)(object)data.data;
+      SDBArithmLine arithmLine = (SDBArithmLine)(object)data.data;
       base.Items.Clear();
       foreach (string text in m_arithmOper)
       {
         base.Items.Add(text);
       }
-      if (m_arithmOper.Contains(sDBArithmLine.Operator))
-        this.SelectedIndex = m_arithmOper.IndexOf(sDBArithmLine.Operator);
+      if (m_arithmOper.Contains(arithmLine.Operator))
+        this.SelectedIndex = m_arithmOper.IndexOf(arithmLine.Operator);
     }
 
     /// <summary>
