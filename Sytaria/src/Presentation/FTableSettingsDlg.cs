@@ -1322,13 +1322,13 @@ namespace Sytaria.Presentation
 			{
 				// The SDBFont wraps fontData[index]; changes made through SetColor and SetFont are
 				// expected to reach the table's entry.
-				SDBFont sDBFont = new SDBFont(this.m_table.ND.fontData[index]);
-				this.fontDialog.Font = sDBFont.font;
-				this.fontDialog.Color = sDBFont.color;
+				SDBFont font = new SDBFont(this.m_table.ND.fontData[index]);
+				this.fontDialog.Font = font.font;
+				this.fontDialog.Color = font.color;
 				if (this.fontDialog.ShowDialog() == DialogResult.OK)
 				{
-					sDBFont.SetColor(this.fontDialog.Color);
-					sDBFont.SetFont(this.fontDialog.Font);
+					font.SetColor(this.fontDialog.Color);
+					font.SetFont(this.fontDialog.Font);
 					this.sdbucCellContentCfgND.Refresh();
 					this.RefreshDisplay();
 				}
@@ -1344,13 +1344,13 @@ namespace Sytaria.Presentation
 			int index = this.sdbucCellContentCfgMD.selectedIndex;
 			if (index != -1)
 			{
-				SDBFont sDBFont = new SDBFont(this.m_table.MD.fontData[index]);
-				this.fontDialog.Font = sDBFont.font;
-				this.fontDialog.Color = sDBFont.color;
+				SDBFont font = new SDBFont(this.m_table.MD.fontData[index]);
+				this.fontDialog.Font = font.font;
+				this.fontDialog.Color = font.color;
 				if (this.fontDialog.ShowDialog() == DialogResult.OK)
 				{
-					sDBFont.SetColor(this.fontDialog.Color);
-					sDBFont.SetFont(this.fontDialog.Font);
+					font.SetColor(this.fontDialog.Color);
+					font.SetFont(this.fontDialog.Font);
 					this.sdbucCellContentCfgMD.Refresh();
 					this.RefreshDisplay();
 				}
@@ -1411,9 +1411,9 @@ namespace Sytaria.Presentation
 			}
 			// Indexes 1 and 3 of the counts configuration are the only rows that offer percentage
 			// adjustment. Cfg is cast to SDBCellContentCfgDataCount, so ND must hold that type.
-			bool flag = selectedIndex == 1 || selectedIndex == 3;
-			this.checkBoxAdjustPercentages.Visible = flag;
-			if (flag)
+			bool adjustable = selectedIndex == 1 || selectedIndex == 3;
+			this.checkBoxAdjustPercentages.Visible = adjustable;
+			if (adjustable)
 			{
 				// Only read when the checkbox is shown, so the count-specific getter is never
 				// called for other rows.
@@ -1659,11 +1659,11 @@ namespace Sytaria.Presentation
 		/// </summary>
 		private void SelectFont(SDBTableHeaderData header, int index)
 		{
-			SDBFont sDBFont = new SDBFont(header.fontData[index]);
+			SDBFont font = new SDBFont(header.fontData[index]);
 			this.fontDialog.ShowColor = true;
 			this.fontDialog.ShowEffects = true;
-			this.fontDialog.Font = sDBFont.font;
-			this.fontDialog.Color = sDBFont.color;
+			this.fontDialog.Font = font.font;
+			this.fontDialog.Color = font.color;
 			if (this.fontDialog.ShowDialog() == DialogResult.OK)
 			{
 				header.SetFont(index, this.fontDialog.Font, this.fontDialog.Color);
@@ -1937,14 +1937,14 @@ namespace Sytaria.Presentation
 				this.UpdateLayoutData();
 			}
 
-			SDBTableStyleSaveAs sDBTableStyleSaveAs = new SDBTableStyleSaveAs(this.m_mode, this.m_table);
-			sDBTableStyleSaveAs.ShowDialog();
+			SDBTableStyleSaveAs dialog = new SDBTableStyleSaveAs(this.m_mode, this.m_table);
+			dialog.ShowDialog();
 		}
 
 		private void buttonLoad_Click(object sender, EventArgs e)
 		{
-			SDBTableStyleLoad sDBTableStyleLoad = new SDBTableStyleLoad(this.m_mode, this.m_table);
-			if (sDBTableStyleLoad.ShowDialog() == DialogResult.OK)
+			SDBTableStyleLoad dialog = new SDBTableStyleLoad(this.m_mode, this.m_table);
+			if (dialog.ShowDialog() == DialogResult.OK)
 			{
 				this.Reload();
 				base.Refresh();
@@ -2093,18 +2093,18 @@ namespace Sytaria.Presentation
 
 
 		/// <summary>
-		/// num is fixed at 0, so this always edits the first back color entry of cfg, whatever row
+		/// index is fixed at 0, so this always edits the first back color entry of cfg, whatever row
 		/// is selected.
 		/// </summary>
 		private void SelectCellBackColor(SDBUCCellContentCfg display, SDBCellContentCfgData cfg)
 		{
-			int num = 0;
-			if (num != -1)
+			int index = 0;
+			if (index != -1)
 			{
-				this.colorDialog.Color = cfg.backColorData[num].color;
+				this.colorDialog.Color = cfg.backColorData[index].color;
 				if (this.colorDialog.ShowDialog() == DialogResult.OK)
 				{
-					cfg.backColorData[num].SetColor(this.colorDialog.Color);
+					cfg.backColorData[index].SetColor(this.colorDialog.Color);
 					display.Refresh();
 					this.RefreshDisplay();
 				}
