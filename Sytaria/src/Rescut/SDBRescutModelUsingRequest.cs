@@ -307,29 +307,29 @@ namespace Sytaria.Rescut
 
 				// get variable name
 				int index = 0;
-				int index2 = line.IndexOf(';');
-				if (index2 == -1)
+				int fieldEnd = line.IndexOf(';');
+				if (fieldEnd == -1)
 				{
 					DisplayParsingError(lineno);
 					return null;
 				}
-				string name = line.Substring(0, index2);
+				string name = line.Substring(0, fieldEnd);
 				SDBVariable vSup = m_study.GetVariable(name);
 				if (vSup == null)
 				{
 					SDBMessages.DisplayError(m_title, "Rescut.Failed.VariableNotFound", new string[] {name});
 					return null;
 				}
-				index = index2 + 1;
+				index = fieldEnd + 1;
 
 				// get variable type
-				index2 = line.IndexOf(';', index);
-				if (index2 == -1)
+				fieldEnd = line.IndexOf(';', index);
+				if (fieldEnd == -1)
 				{
 					DisplayParsingError(lineno);
 					return null;
 				}
-				string sType = line.Substring(index, index2 - index);
+				string sType = line.Substring(index, fieldEnd - index);
 				EVariableType type = SDBVariable.StringToType(sType);
 				if (type == EVariableType.NONE)
 				{
@@ -342,14 +342,14 @@ namespace Sytaria.Rescut
 					SDBMessages.DisplayError(m_title, "Rescut.Failed.InvalidVariableType", new string[] {name, sType});
 					return null;
 				}
-				index = index2 + 1;
+				index = fieldEnd + 1;
 
 				// get if explanatory variable is formatted
-				index2 = line.IndexOf(';', index + 1);
-				if (index2 == -1)
-					index2 = line.Length;
-				string formatted = line.Substring(index, index2 - index);
-				index = index2 + 1;
+				fieldEnd = line.IndexOf(';', index + 1);
+				if (fieldEnd == -1)
+					fieldEnd = line.Length;
+				string formatted = line.Substring(index, fieldEnd - index);
+				index = fieldEnd + 1;
 				
 				if (formatted.Equals("true", StringComparison.InvariantCultureIgnoreCase))
 				{

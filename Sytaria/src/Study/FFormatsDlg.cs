@@ -481,8 +481,8 @@ namespace Sytaria.Study
 				index = listViewFormatItems.SelectedIndices[0];
 				SDBLabel newLabel = m_labels.DuplicateLabel(index);
 				SDBListViewItemWrapper oldWrapper = (SDBListViewItemWrapper) listViewFormatItems.Items[index].Tag;
-				ListViewItem item1 = listViewFormatItems.Items.Insert(index, "");
-				item1.Tag = new SDBListViewItemWrapper(oldWrapper.listView, newLabel, oldWrapper.template);
+				ListViewItem newItem = listViewFormatItems.Items.Insert(index, "");
+				newItem.Tag = new SDBListViewItemWrapper(oldWrapper.listView, newLabel, oldWrapper.template);
 			}
 		
 		}

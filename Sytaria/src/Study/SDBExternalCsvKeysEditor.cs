@@ -101,12 +101,12 @@ public class SDBExternalCsvKeysEditor : System.Windows.Forms.UserControl
     {
         // Cleared first so a row left selected earlier is not taken for the marked one.
         this.listViewExternalCsvKeys.SelectedItems.Clear();
-        int num = this.listViewExternalCsvKeys.FindObject(error.on);
+        int row = this.listViewExternalCsvKeys.FindObject(error.on);
         // When the error's object is not in the list, nothing is scrolled or marked.
-        if (num >= 0)
+        if (row >= 0)
         {
-            this.listViewExternalCsvKeys.EnsureVisible(num);
-            marker.Set(this.listViewExternalCsvKeys, num);
+            this.listViewExternalCsvKeys.EnsureVisible(row);
+            marker.Set(this.listViewExternalCsvKeys, row);
         }
     }
 

@@ -107,12 +107,12 @@ public class SDBExternalKeysEditor : System.Windows.Forms.UserControl
     {
         // Cleared first so a row left selected earlier is not taken for the marked one.
         this.listViewExternalKeys.SelectedItems.Clear();
-        int num = this.listViewExternalKeys.FindObject(error.on);
+        int row = this.listViewExternalKeys.FindObject(error.on);
         // When the error's object is not in the list, nothing is scrolled or marked.
-        if (num >= 0)
+        if (row >= 0)
         {
-            this.listViewExternalKeys.EnsureVisible(num);
-            marker.Set(this.listViewExternalKeys, num);
+            this.listViewExternalKeys.EnsureVisible(row);
+            marker.Set(this.listViewExternalKeys, row);
         }
     }
 

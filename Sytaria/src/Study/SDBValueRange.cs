@@ -96,9 +96,9 @@ namespace Sytaria.Study
             // open upper bound.
             if (range.min <= m_max + 1)
             {
-                int num = m_max < range.max ? range.max : m_max;
-                m_max = num;
-                range.max = num;
+                int widerMax = m_max < range.max ? range.max : m_max;
+                m_max = widerMax;
+                range.max = widerMax;
                 return true;
             }
             return false;
@@ -108,8 +108,8 @@ namespace Sytaria.Study
         {
             try
             {
-                int num = Convert.ToInt32(value);
-                return num >= m_min && num <= m_max;
+                int number = Convert.ToInt32(value);
+                return number >= m_min && number <= m_max;
             }
             catch (Exception)
             {
@@ -139,17 +139,17 @@ namespace Sytaria.Study
         {
             // Orders by min ascending, then by max descending on equal mins, so the wider range
             // comes first.
-            var valueRangeInt = (SDBValueRangeInt)x;
-            var valueRangeInt1 = (SDBValueRangeInt)y;
-            if (valueRangeInt.min < valueRangeInt1.min)
+            var range1 = (SDBValueRangeInt)x;
+            var range2 = (SDBValueRangeInt)y;
+            if (range1.min < range2.min)
             {
                 return -1;
             }
-            if (valueRangeInt.min == valueRangeInt1.min)
+            if (range1.min == range2.min)
             {
                 // Subtraction can overflow when the max values are far apart, for example
                 // int.MaxValue against a negative one.
-                return valueRangeInt1.max - valueRangeInt.max;
+                return range2.max - range1.max;
             }
             return 1;
         }
@@ -200,9 +200,9 @@ namespace Sytaria.Study
             // Uses the same one-unit adjacency as the int range, so 1.0-2.0 and 2.9-4.0 merge.
             if (range.min <= m_max + 1.0)
             {
-                double num = m_max < range.max ? range.max : m_max;
-                m_max = num;
-                range.max = num;
+                double widerMax = m_max < range.max ? range.max : m_max;
+                m_max = widerMax;
+                range.max = widerMax;
                 return true;
             }
             return false;
@@ -212,8 +212,8 @@ namespace Sytaria.Study
         {
             try
             {
-                double num = Convert.ToDouble(value);
-                return num >= m_min && num <= m_max;
+                double number = Convert.ToDouble(value);
+                return number >= m_min && number <= m_max;
             }
             catch (Exception)
             {
@@ -328,16 +328,16 @@ namespace Sytaria.Study
     {
         public int Compare(object x, object y)
         {
-            var valueRangeString = (SDBValueRangeString)x;
-            var valueRangeString1 = (SDBValueRangeString)y;
-            if (valueRangeString.min.CompareTo(valueRangeString1.min) < 0)
+            var range1 = (SDBValueRangeString)x;
+            var range2 = (SDBValueRangeString)y;
+            if (range1.min.CompareTo(range2.min) < 0)
             {
                 return -1;
             }
-            if (valueRangeString.min.Equals(valueRangeString1.min))
+            if (range1.min.Equals(range2.min))
             {
                 // On equal mins this sorts by max ascending, unlike the int comparer.
-                return valueRangeString.max.CompareTo(valueRangeString1.max);
+                return range1.max.CompareTo(range2.max);
             }
             return 1;
         }
