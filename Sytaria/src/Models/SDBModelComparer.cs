@@ -12,12 +12,11 @@ namespace Sytaria.Models
 		}
 
 		/// <summary>
-		/// The difference is used as the sign; it overflows only for numbers far apart near the int
-		/// limits.
+		/// Orders the models by number.
 		/// </summary>
 		public int Compare(object x, object y)
 		{
-			return ((SDBModel)x).number -((SDBModel)y).number;
+			return ((SDBModel)x).number.CompareTo(((SDBModel)y).number);
 		}
 	}
 }

@@ -147,9 +147,7 @@ namespace Sytaria.Study
             }
             if (range1.min == range2.min)
             {
-                // Subtraction can overflow when the max values are far apart, for example
-                // int.MaxValue against a negative one.
-                return range2.max - range1.max;
+                return range2.max.CompareTo(range1.max);
             }
             return 1;
         }
