@@ -1594,7 +1594,7 @@ namespace Sytaria.Rectification
 				v2Col.Text				= "-";
 				listViewTargets.Columns.Add(v2Col);
 			}
-			if(v1 != null)
+			if(v1 != null && v1Labels != null)
 			{
 				vLabelsCount				= reference.V1Labels.Count;
 				// The template gets the V2 label count as the column count; since column 0 holds
