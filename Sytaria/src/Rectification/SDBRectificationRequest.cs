@@ -528,7 +528,7 @@ namespace Sytaria.Rectification
 				labels1.Add(vNA);
 				System.Collections.ArrayList labels2;
                                 
-				if (v2 != null)
+				if (v2 != null && v2.vLabels != null)
 				{
 					SDBLabels ls2 = v2.vLabels;
 					ls2.BuildSimpleLabelsList();
