@@ -661,6 +661,7 @@ namespace Sytaria.Rectification
 					catch (Exception)
 					{
 						SDBMessages.DisplayError(m_title, "RectificationRequest.Failed.BuildTemporaryFile", new string[]{fn});
+						return false;
 					}
 					finally { if (dr != null) dr.Close(); }
 				}
