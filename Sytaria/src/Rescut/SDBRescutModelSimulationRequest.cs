@@ -402,6 +402,7 @@ namespace Sytaria.Rescut
 					}
 					catch (System.Exception)
 					{
+						bProcessed = false;
 						SDBMessages.DisplayError(m_title, "Rescut.Failed.WriteResult", new string[] {resultFileName});
 					}
 					finally
