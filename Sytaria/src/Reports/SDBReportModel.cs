@@ -290,6 +290,7 @@ namespace Sytaria.Reports
         public void RemoveFolderRequest(SDBRequest request)
         {
             SDBRequestFolder folder = request.folder;
+            if (folder == null) return;
             IList<SDBRequest> requests = null;
             if (!m_requests.TryGetValue(folder.title, out requests))
             {
