@@ -147,6 +147,32 @@ namespace Sytaria.Tests.SytariaApp
                 Assert.EndsWith(";       1.00000", line);
         }
 
+        // A reference crossing SEX with AREA, a variable with no label set: AREA gets only the NA
+        // column, and the targets, met at once, keep the weights at one.
+        [Fact]
+        public void RectificationByAVariableWithNoLabelSetRuns()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-5)");
+            SmallStudy.Input(study, "AREA", EVariableType.SIMPLE, "F = (4)");
+            SDBRectificationRequest request = study.AddRectificationRequest(0, "Area");
+            request.ID = "ID";
+            request.weight = "AGE";
+            SDBRectificationReference reference = new SDBRectificationReference();
+            reference.V1 = "SEX";
+            reference.V2 = "AREA";
+            reference.SetValue(0, 0, 50);
+            reference.SetValue(1, 0, 50);
+            request.references.Add(reference);
+
+            request.Execute();
+
+            string[] weights = File.ReadAllLines(Path.Combine(study.repository, "W1-Area.txt"));
+            Assert.Equal(6, weights.Length);
+            foreach (string line in weights)
+                Assert.EndsWith(";       1.00000", line);
+        }
+
         // A model whose response is a text variable, as the model building request saves it:
         // its codes are quoted in the utility lines.
         [Fact]
