@@ -1882,6 +1882,18 @@ namespace Sytaria.Presentation
 			this.RefreshDisplay();
 		}
 
+		protected override void OnClosed(EventArgs e)
+		{
+			// Closing by the title-bar box rolls back the transaction opened in Reload and repaints
+			// the preview; OK commits in its Click, which Mono runs after Closed.
+			if (this.DialogResult != DialogResult.OK)
+			{
+				this.m_table.Rollback();
+				this.RefreshDisplay();
+			}
+			base.OnClosed(e);
+		}
+
 		/// <summary>
 		/// Copies the layout controls into m_table. Margins, header and footer sizes and the page
 		/// start have no change handlers, so they reach the table only here, not through live
