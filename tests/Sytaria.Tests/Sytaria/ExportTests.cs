@@ -63,6 +63,35 @@ namespace Sytaria.Tests.SytariaApp
         }
 
         [Fact]
+        public void BaseOnlyCellOnTwoLinesKeepsEveryRowAsWideAsTheOthers()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SDBRequest request = RequestTests.Cross(study, "SEX", "REGION", "");
+            RequestTests.Execute(request);
+            SDBTableSettings table = new SDBTableSettings();
+            table.request = request;
+            table.Init();
+            // Count hidden, percentage on the first line and field 3 on the second: with no bases
+            // only the count is written, on the first line, and the second line is blank.
+            Sytaria.Presentation.Data.SDBCellContentCfgData nd = table.data.ND;
+            nd.visible[0] = false;
+            nd.visible[1] = true;
+            nd.visible[3] = true;
+            nd.UpdateBounds();
+            nd.Init();
+            string file = Path.Combine(dir, "table.xml");
+            new Sytaria.Presentation.Exports.SDBTableExportWriter().Export(new ArrayList { table }, new SyneTia.Formatters.SDBXmlFormatter(file));
+
+            System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+            doc.Load(file);
+            int[] widths = doc.SelectNodes("/Document/Page/Table/Row").Cast<System.Xml.XmlElement>()
+                .Select(row => row.ChildNodes.OfType<System.Xml.XmlElement>().Sum(c => c.HasAttribute("colspan") ? int.Parse(c.GetAttribute("colspan")) : 1)).ToArray();
+            Assert.True(widths.Length > 4);
+            Assert.All(widths, w => Assert.Equal(widths[0], w));
+        }
+
+        [Fact]
         public void TabInATextAnswerStaysInItsSpadColumn()
         {
             string dir = SmallStudy.NewFolder();

@@ -677,8 +677,8 @@ namespace Sytaria.Presentation.Exports
             // Base-only layout. When the count field is hidden, the cell is non-mean with a
             // positive count, and noBase is set (both headers have lbase 0), only the count is
             // written. It goes on the sub-line that holds the first field, and all other sub-lines
-            // get nothing from this branch. The & here is the non-short-circuit AND, which gives
-            // the same result as && for these bools.
+            // get one blank span as wide as the grid. The & here is the non-short-circuit AND,
+            // which gives the same result as && for these bools.
             if (!cfgData.visible[0]
                 && (v1 > 0 && !mean) & noBase)
             {
@@ -715,6 +715,11 @@ namespace Sytaria.Presentation.Exports
 
                         this._writer.NewCell(v1, formatC, this._currentStyle, config.fontData[0]);
                     }
+                }
+                else
+                {
+                    this._currentStyle.BorderRight = save;
+                    this._writer.SpanCols(cfgData.actualColumnsNumber, this._currentStyle);
                 }
             }
             else if (!double.IsNaN(v1))
