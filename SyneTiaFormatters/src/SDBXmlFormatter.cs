@@ -395,17 +395,17 @@ namespace SyneTia.Formatters
 
 		public override void NewCell( string s )
 		{
-			_writer.WriteLine("<Cell>{0}</Cell>", s);
+			_writer.WriteLine("<Cell>{0}</Cell>", System.Security.SecurityElement.Escape(s));
 		}
 
 		public override void NewCell( string s, int colspan )
 		{
-			_writer.WriteLine("<Cell colspan=\"{1}\">{0}</Cell>", s, colspan);
+			_writer.WriteLine("<Cell colspan=\"{1}\">{0}</Cell>", System.Security.SecurityElement.Escape(s), colspan);
 		}
 
 		public override void NewCell( string s, SDBTableCellStyle style, SDBFontData font )
 		{
-			_writer.WriteLine("<Cell {0} {1} {2}>{3}</Cell>", BordersToStyle(style), FontToStyle(font), FontToAlignment(font), s);
+			_writer.WriteLine("<Cell {0} {1} {2}>{3}</Cell>", BordersToStyle(style), FontToStyle(font), FontToAlignment(font), System.Security.SecurityElement.Escape(s));
 		}
 
 		public override void NewCell( string s, string width, SDBTableCellStyle style, SDBFontData font )
@@ -415,7 +415,7 @@ namespace SyneTia.Formatters
 
 		public override void NewCell( string s, int colspan, SDBTableCellStyle style, SDBFontData font )
 		{
-			_writer.WriteLine("<Cell colspan=\"{0}\" {1} {2} {3}>{4}</Cell>", colspan, BordersToStyle(style), FontToStyle(font), FontToAlignment(font), s);
+			_writer.WriteLine("<Cell colspan=\"{0}\" {1} {2} {3}>{4}</Cell>", colspan, BordersToStyle(style), FontToStyle(font), FontToAlignment(font), System.Security.SecurityElement.Escape(s));
 		}
 
 		public override void NewEmptyCell()
