@@ -75,6 +75,12 @@ namespace Sytaria.Requests
 
 					itemRect.X += itemRect.Height;
 					base.Draw( g, font, brush, itemRect, line, column, data );
+
+					if ( topicData != null )
+					{
+						font.Dispose();
+						brush.Dispose();
+					}
 				}
 			}
 		}
