@@ -140,7 +140,7 @@ namespace Sytaria.Presentation
 				if( fontData.strikeOut ) {
 					fontStyle |= FontStyle.Strikeout ;
 				}
-				// The font is built from family, size and style flags and is not disposed here.
+				// The font is built from family, size and style flags and is disposed after drawing.
 				Font f = new Font(fontData.family, (float)fontData.size, fontStyle);
 				
 				//string format
@@ -160,6 +160,8 @@ namespace Sytaria.Presentation
 					g.DrawString(textWithStyle.text,f,draw,itemRect,format);
 					draw.Dispose();
 				}
+				f.Dispose();
+				format.Dispose();
 			}
 		}
 		#endregion
