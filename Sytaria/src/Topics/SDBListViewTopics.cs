@@ -81,6 +81,8 @@ namespace Sytaria.Topics
 					g.DrawString(lineData.text, drawFont, fontBrush, itemRect, stringFormat);
 					fontBrush.Dispose();
 				}
+				drawFont.Dispose();
+				stringFormat.Dispose();
 			}
 		}
 
