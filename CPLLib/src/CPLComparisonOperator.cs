@@ -89,7 +89,7 @@ namespace CPLLib
 			// it is not NA, and its stored bool is not read.
 			bool val1=!((CPLValue)values[0]).NA;
 			for(int i=1;i<values.Count;++i)
-				if(!((CPLValue)values[i]).NA && !val1){rslt=false;break;}
+				if(!((CPLValue)values[i]).NA || !val1){rslt=false;break;}
 
 			returnValue.NA=!rslt;
 			returnValue.CurrentValue[0]=rslt;
