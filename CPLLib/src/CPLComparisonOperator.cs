@@ -211,13 +211,9 @@ namespace CPLLib
 		public static bool LogicalLT(System.Collections.ArrayList values,CPLValue returnValue)
 		{	
 			bool             rslt=true;
-			CPLValue val2=(CPLValue)values[0];
-			bool val1=!val2.NA;
-			// The loop only runs when the first operand is present. If it is NA, the result stays
-			// true whatever the other operands hold.
-			if(!val2.NA)
+			bool val1=!((CPLValue)values[0]).NA;
 			for(int i=1;i<values.Count;++i)
-				if(!((CPLValue)values[i]).NA && val1){rslt=false;break;}
+				if(((CPLValue)values[i]).NA || val1){rslt=false;break;}
 
 			returnValue.NA=!rslt;
 			returnValue.CurrentValue[0]=rslt;

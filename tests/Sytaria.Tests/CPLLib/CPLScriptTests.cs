@@ -125,6 +125,16 @@ namespace Sytaria.Tests.CPLLib
         }
 
         [Fact]
+        public void LogicalComparisonsPutNoBeforeYes()
+        {
+            Assert.Equal("yes>no|no<yes|no<=no|no>=no",
+                Debug("var L y = 1 var L n = 0 var L m = 0 " +
+                      "if (y < n) debug(\"yes<no\") if (y > n) debug(\"yes>no\") if (n < y) debug(\"no<yes\") " +
+                      "if (n < m) debug(\"no<no\") if (n > m) debug(\"no>no\") " +
+                      "if (n <= m) debug(\"no<=no\") if (n >= m) debug(\"no>=no\")"));
+        }
+
+        [Fact]
         public void LogicalAssignedToTextHoldsTheTrueKeyword()
         {
             Assert.Equal("true|@na",
