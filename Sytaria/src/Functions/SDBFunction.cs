@@ -660,7 +660,7 @@ namespace Sytaria.Functions
 		protected string OccOrVarString(string var, SDBVariable v)
 		{
 			Object o = OccOrVar(var, v);
-			if (o.GetType().Name.Equals("ArrayList"))
+			if (o == null || o.GetType().Name.Equals("ArrayList"))
 				return null;
 			return (string)o;
 		}
