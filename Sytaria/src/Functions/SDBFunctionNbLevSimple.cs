@@ -30,7 +30,7 @@ namespace Sytaria.Functions
 				val = 0;
 			object target = this.OccOrVar(Var, v);
 			// A list target for a source that is not MULTIPLE makes the result missing (NA).
-			if (target.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE)
+			if (target != null && target.GetType().Name == "ArrayList" && v.type != EVariableType.MULTIPLE)
 			{
 				val = int.MinValue;
 			}
@@ -42,7 +42,7 @@ namespace Sytaria.Functions
 					{
 						case EVariableType.TEXT:
 						{
-							if (((string) target).Trim().Length > 0)
+							if (target != null && ((string) target).Trim().Length > 0)
 							{
 								val++;
 							}
