@@ -43,7 +43,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override bool PrivateBuild()
 		{
-			SDBVariable v = m_variable.study.GetVariable(m_var);
+			SDBVariable v = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 
 			if (v != null)
 			{
