@@ -23,16 +23,16 @@ namespace Sytaria.Functions
 
 		protected override void _Run()
 		{
-			// The title is stripped for the occurrence lookup, while GetVariable gets the full
-			// text.
+			// The title is stripped for the variable lookup, while OccOrVar gets the full text so an
+			// occurrence such as Q5<2> is still selected.
 			string varName = VarNameWithoutTitle(Var);
-			SDBVariable var = m_variable.study.GetVariable(Var);
+			SDBVariable var = m_variable.study.GetVariable(varName);
 			if(!m_variable.NA)
 			{
 				int nb = (int)m_variable.currentValue[0];//valeur de la variable en cours
 				// A symbolic answer comes back as an ArrayList. For a non-MULTIPLE source it makes
 				// the result no response.
-				object oc = OccOrVar(varName, var);
+				object oc = OccOrVar(Var, var);
 				//symbolic values are processed differently
 				if(oc.GetType().Name == "ArrayList" && var.type != EVariableType.MULTIPLE)
 					nb = int.MinValue;
