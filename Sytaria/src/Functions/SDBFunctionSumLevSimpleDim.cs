@@ -19,7 +19,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run(int index)
 		{
-			SDBVariable variable = m_variable.study.GetVariable(Var);
+			SDBVariable variable = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
 			SDBOccurence occ = (SDBOccurence)m_variable.occurences[index];
 			SDBOccurence varOcc = (SDBOccurence)variable.occurences[index];
 			// The sum builds on this occurrence's current int value, not on zero.
