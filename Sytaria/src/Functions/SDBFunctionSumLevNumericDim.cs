@@ -19,7 +19,7 @@ namespace Sytaria.Functions
 
 		protected override void _Run(int index)
 		{
-			SDBVariable variable = m_variable.study.GetVariable(Var);
+			SDBVariable variable = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
 			SDBOccurence occ = (SDBOccurence)m_variable.occurences[index];
 			SDBOccurence varOcc = (SDBOccurence)variable.occurences[index];
 			double nb = 0;
