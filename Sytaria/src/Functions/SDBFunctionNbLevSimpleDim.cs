@@ -19,7 +19,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run(int index)
 		{
-			SDBVariable v = m_variable.study.GetVariable(Var);
+			SDBVariable v = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
 			SDBOccurence o = (SDBOccurence) m_variable.occurences[index];
 			SDBOccurence u = (SDBOccurence) v.occurences[index];
 			int val = (int) o.currentValue[0];
