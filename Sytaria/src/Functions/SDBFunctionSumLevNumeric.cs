@@ -18,7 +18,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run()
 		{			
-			SDBVariable var = m_variable.study.GetVariable(m_var);
+			SDBVariable var = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 			//if the sum has already been ruled as NA, it is no necessary to go further
 			if(false == m_variable.NA)
 			{
