@@ -17,7 +17,7 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run(int index)
 		{
-			SDBVariable var = m_variable.study.GetVariable(m_var);
+			SDBVariable var = m_variable.study.GetVariable(VarNameWithoutTitle(m_var));
 			SDBOccurence sumative = (SDBOccurence) m_variable.occurences[index];
             SDBOccurence occurrence = (SDBOccurence) var.occurences[index];
 			if(false == occurrence.NA)
