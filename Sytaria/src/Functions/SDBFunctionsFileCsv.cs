@@ -225,10 +225,8 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override bool PrivateBuild()
 		{
-			// A function with no CSV link chosen fails to build; once false, m_valid stays false
-			// for this instance.
-			if(m_importCsvLinkIndex==-1)
-				m_valid = false;
+			// A function with no CSV link chosen fails to build.
+			m_valid = (m_importCsvLinkIndex != -1);
 			return m_valid;
 		}
 
