@@ -76,7 +76,7 @@ namespace Sytaria.Functions
 				// returns Int32.MinValue instead of throwing.
 				if(!m_spaceToZero)
 					item = item.Trim();
-				if(item.Length != 0) 
+				if(item.Length != 0 || m_spaceToZero) 
 				{
 					// With spaceToZero the field is not trimmed, so a blank field such as "   "
 					// fails to convert and the catch below turns it into 0.
@@ -107,7 +107,7 @@ namespace Sytaria.Functions
 				// blanks as NaN, untrimmed blanks fall into the catch and become 0.0.
 				if(!m_spaceToZero)
 					item = item.Trim();
-				if(item.Length>0) 
+				if(item.Length>0 || m_spaceToZero) 
 				{
 					// The configured culture fixes the decimal separator, so "1.5" or "1,5" parse
 					// the same way on every machine.
