@@ -44,8 +44,7 @@ namespace Sytaria.Functions
 		}
 
 		/// <summary>
-		/// Registers the base date variable only; the variable named by VarAdd is neither added to
-		/// used nor reported in notFound.
+		/// Registers the base date variable, and the amount variable when VarAdd names one.
 		/// </summary>
 		public override void Parameters(Hashtable used, Hashtable notFound)
 		{
@@ -59,6 +58,19 @@ namespace Sytaria.Functions
 			}
 			else
 				AddNotFound(notFound, varName);
+
+			if(""!=VarAdd && null!=VarAdd)
+			{
+				varName = VarNameWithoutTitle(VarAdd);
+				SDBVariable varAdd = m_variable.study.GetVariable(varName);
+				if (null != varAdd)
+				{
+					if (!used.Contains(varAdd.name))
+						used.Add(varAdd.name, varAdd);
+				}
+				else
+					AddNotFound(notFound, varName);
+			}
 		}
 
 		/// <summary>
