@@ -259,6 +259,24 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("1,11;1,11;NA,NA;1,11;NA,NA;NA,NA;", SmallStudy.ReadAll(study, "YOUNG", "PLUS10"));
         }
 
+        // Year of a text date taken from a concatenated occurrence (ConcatTextDim), where the date
+        // field lies past the end of every record: no answer gives NA and the read goes on.
+        [Fact]
+        public void YearOfAnUnansweredTextDateGivesNA()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SmallStudy.Input(study, "DATE", EVariableType.TEXT, "F = (6-13)");
+            SDBVariable dates = SmallStudy.Input(study, "DATES", EVariableType.TEXT, null);
+            dates.dimension = 2;
+            dates.SetFunction(EFunctionType.CONCAT);
+            ((SDBFunctionConcat)dates.run).VarsConcat.Add("DATE");
+            ((SDBFunctionConcat)dates.run).VarsConcat.Add("DATE");
+            ((SDBFunctionYear)Derived(study, "YEAR", EVariableType.SIMPLE, EFunctionType.YEAR).run).Var = "DATES<1>";
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("NA;NA;NA;NA;NA;NA;", SmallStudy.ReadAll(study, "YEAR"));
+        }
+
         // DiffTime in quarters between two dates set as FFunctionDiffTime sets its constants:
         // 200 days are two whole quarters.
         [Fact]
