@@ -209,6 +209,29 @@ namespace Sytaria.Tests.SytariaApp
             }
         }
 
+        // ImportCsv with SpaceToZero on, as FFunctionImportCsvDlg sets it, on a table whose amount
+        // field is empty for one key: that amount reads as 0, not as missing.
+        [Fact]
+        public void ImportCsvWithSpaceToZeroReadsAnEmptyFieldAsZero()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "KEY", EVariableType.TEXT, "F = (1)");
+            File.WriteAllText(Path.Combine(dir, "ext.csv"), "1;North;\n2;South;700\n");
+            SDBImportLink csv = new SDBImportLink(study, 1) { File = Path.Combine(dir, "ext.csv") };
+            csv.ExternalKeys.Add(new SDBExternalCsvKey(1, "KEY"));
+            study.ImportLinks.Add(csv);
+            SDBFunctionImportCsv amount = (SDBFunctionImportCsv)Derived(study, "AMOUNT", EVariableType.NUMERIC, EFunctionType.IMPORTCSV).run;
+            amount.Field = 3;
+            amount.SpaceToZero = true;
+            amount.ImportCsvLinkIndex = 0;
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            study.OpenUsedLinks();
+            Assert.Equal("0;700;0;700;0;700;", SmallStudy.ReadAll(study, "AMOUNT"));
+            study.CloseUsedLinks();
+        }
+
         [Fact]
         public void FunctionsThatCannotBuildAreReportedByCheck()
         {
