@@ -92,9 +92,8 @@ namespace Sytaria.Study
         public override bool Merge(SDBValueRange with)
         {
             var range = (SDBValueRangeInt)with;
-            // m_max + 1 overflows at int.MaxValue and wraps negative, so nothing merges onto an
-            // open upper bound.
-            if (range.min <= m_max + 1)
+            // The bound check uses long, so int.MaxValue + 1 does not overflow.
+            if (range.min <= (long)m_max + 1)
             {
                 int widerMax = m_max < range.max ? range.max : m_max;
                 m_max = widerMax;

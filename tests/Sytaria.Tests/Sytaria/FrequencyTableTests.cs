@@ -23,6 +23,23 @@ namespace Sytaria.Tests.SytariaApp
         }
 
         [Fact]
+        public void LabelRangeWithAnOpenUpperBoundCountsInsteadOfHanging()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            // "2-abc" leaves the upper bound open (int.MaxValue), which must still merge with itself.
+            ((SDBLabel)study.GetLabels("REGION").labels[1]).values = "2-abc";
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            SDBVariableFrequencyTable region = new SDBVariableFrequencyTable(study.GetVariable("REGION"));
+            System.Threading.Thread worker = new System.Threading.Thread(() => new SDBFrequencyTableBuilder(study, new ArrayList { region }).Execute());
+            worker.Start();
+            bool done = worker.Join(30000);
+            if (!done)
+                worker.Abort();
+            Assert.True(done, "the count did not end");
+            Assert.Equal("3", region.GetValue(0, 2));
+        }
+
+        [Fact]
         public void MedianLiesWithinTheValueThatCrossesTwoQuartiles()
         {
             SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
