@@ -194,8 +194,9 @@ namespace Sytaria.Functions
             // back and reopens it.
             m_variable.StartTransaction();
             ArrayList list = ((SDBFunctionLogic)m_variable.run).LogicLines;
-            // Twenty blank rows always exist, so Items[0] below is always present.
-            for (int i = 0; i < 20; ++i)
+            // At least twenty rows, more when more lines are stored, so Items[0] below is always
+            // present.
+            for (int i = 0; i < Math.Max(20, list.Count); ++i)
             {
                 listViewValues.AddItem();
             }
