@@ -69,7 +69,7 @@ namespace Sytaria.Study
 			// buttonOK
 			// 
 			resources.ApplyResources(this.buttonOK, "buttonOK");
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.Click += new System.EventHandler(this.ButtonOK_Click);
 			// 
