@@ -52,7 +52,7 @@ namespace Sytaria.Study
 
                 // Assumes every values string is a single integer; anything else throws inside
                 // Sort.
-                return(Convert.ToInt32(l1.values) - Convert.ToInt32(l2.values));
+                return(Convert.ToInt32(l1.values).CompareTo(Convert.ToInt32(l2.values)));
             }
 
             #endregion
