@@ -13,7 +13,7 @@ namespace Sytaria.Rescut
 			
 			// Simple and multiple variables sort numerically; Convert throws if values cannot
 			// become an Int32.
-			return Convert.ToInt32(label1.values) - Convert.ToInt32(label2.values);
+			return Convert.ToInt32(label1.values).CompareTo(Convert.ToInt32(label2.values));
 		}
 	}
 
