@@ -872,10 +872,10 @@ namespace Sytaria.Study
 				{
 					// Let's ask at least one file
 					System.Windows.Forms.OpenFileDialog od = new System.Windows.Forms.OpenFileDialog(); 
+					od.Multiselect = true;
 					if (od.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 					{ 
-						// Multiselect is not switched on, so FileNames holds at most one file
-						// here.
+						// Every chosen file becomes a data file of the study.
 						m_study.dataFiles.Clear(); 
 						m_study.dataFiles.InsertRange(0, od.FileNames); 
 					} 
