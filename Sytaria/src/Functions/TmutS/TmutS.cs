@@ -31,9 +31,9 @@ namespace Sytaria.Functions.TmutS {
 			//
 			InitializeComponent();
 
-			var tmp = (SDBVariableDisplayWrapper)v;
-			m_variable = (SDBVariable)tmp.data;
-			m_study = ((SDBVariable)(tmp.data)).study;
+			var wrapper = (SDBVariableDisplayWrapper)v;
+			m_variable = (SDBVariable)wrapper.data;
+			m_study = m_variable.study;
 		}
 
 		/// <summary>
