@@ -41,7 +41,7 @@ namespace Sytaria.Functions
             InitializeComponent();
             SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper)v;
             m_variable = (SDBVariable) wrapper.data;
-            m_study = ((SDBVariable) wrapper.data).study;
+            m_study = m_variable.study;
         }
 
         protected override void Dispose( bool disposing )

@@ -49,7 +49,7 @@ public class FFunctionChainDlg : SDBListView.SDBListViewButtonEditorDlg
 		InitializeComponent();
 		SDBVariableDisplayWrapper w = (SDBVariableDisplayWrapper)v;
 		m_variable = (SDBVariable)w.data;
-		m_study = ((SDBVariable)w.data).study;
+		m_study = m_variable.study;
 		// The dialog reads the chain from the current run function. OK replaces run with a new
 		// function, so this list is only read here.
 		m_varsChain =  ((SDBFunctionChain)m_variable.run).VarsChain;

@@ -41,7 +41,7 @@ namespace Sytaria.Functions
 			// these casts throw InvalidCastException.
 			SDBVariableDisplayWrapper w = (SDBVariableDisplayWrapper)v;
 			m_variable = (SDBVariable)w.data;
-			m_study = ((SDBVariable)w.data).study;
+			m_study = m_variable.study;
 		}
 
 		/// <summary>

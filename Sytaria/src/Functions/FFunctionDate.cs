@@ -45,7 +45,7 @@ namespace Sytaria.Functions
 			SDBVariableDisplayWrapper to = (SDBVariableDisplayWrapper) v;
 
 			m_variable= (SDBVariable) to.data;
-			m_study= ((SDBVariable) to.data).study;
+			m_study= m_variable.study;
 		}
 
 		/// <summary>

@@ -37,7 +37,7 @@ namespace Sytaria.Functions
 
             SDBVariableDisplayWrapper vw = (SDBVariableDisplayWrapper) v;
             m_variable = (SDBVariable) vw.data;
-            m_study = ((SDBVariable) vw.data).study;
+            m_study = m_variable.study;
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace Sytaria.Functions
 			// SDBVariable; any other object throws InvalidCastException here.
 			SDBVariableDisplayWrapper w = (SDBVariableDisplayWrapper)v;
 			m_variable = (Sytaria.Study.SDBVariable)w.data;
-			m_study = ((Sytaria.Study.SDBVariable)w.data).study;
+			m_study = m_variable.study;
 
 		}
 

@@ -35,7 +35,7 @@ namespace Sytaria.Functions
 			// these casts throw InvalidCastException.
 			Sytaria.Study.SDBVariableDisplayWrapper wrVariable = (Sytaria.Study.SDBVariableDisplayWrapper) v;
 			m_variable = (Sytaria.Study.SDBVariable) wrVariable.data;
-			m_study = ((Sytaria.Study.SDBVariable) wrVariable.data).study;
+			m_study = m_variable.study;
 		}
 
 		/// <summary>

@@ -53,7 +53,7 @@ namespace Sytaria.Functions
 			// study is taken from that variable.
 			Sytaria.Study.SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper) v;
 			this.m_variable	= (SDBVariable) wrapper.data;
-			this.m_study = ((SDBVariable) wrapper.data).study;
+			this.m_study = this.m_variable.study;
 			#endregion INIT VARIABLES
 		}
 

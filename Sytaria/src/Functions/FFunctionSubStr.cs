@@ -44,7 +44,7 @@ namespace Sytaria.Functions
 			// the casts throw InvalidCastException.
 			SDBVariableDisplayWrapper w=(SDBVariableDisplayWrapper)v;
 			this.m_variable = (Sytaria.Study.SDBVariable)w.data;
-			this.m_study=((Sytaria.Study.SDBVariable) w.data).study;
+			this.m_study=this.m_variable.study;
 		}
 
 

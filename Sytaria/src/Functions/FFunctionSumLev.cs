@@ -31,7 +31,7 @@ namespace Sytaria.Functions
 			// casts throw.
 			SDBVariableDisplayWrapper vdw = (SDBVariableDisplayWrapper) v;
 			m_variable = (SDBVariable) vdw.data;
-			m_study = ((SDBVariable)vdw.data).study;
+			m_study = m_variable.study;
 		}
 	
 		#region Dispose / InitializeComponent

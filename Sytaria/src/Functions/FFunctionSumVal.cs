@@ -40,7 +40,7 @@ namespace Sytaria.Functions
 			this.Closed += new System.EventHandler(this.FFunctionSumVal_Closed);
 			SDBVariableDisplayWrapper w = (SDBVariableDisplayWrapper)v;
 			m_variable = (SDBVariable)w.data;
-			m_study = ((SDBVariable)w.data).study;
+			m_study = m_variable.study;
 		}
 
 		/// <summary>

@@ -44,7 +44,7 @@ namespace Sytaria.Functions
 			// otherwise the cast throws. The variable and its study are kept for the whole life of
 			// the dialog.
 			m_variable = (SDBVariable) data.data;
-			m_study = ((SDBVariable) data.data).study;
+			m_study = m_variable.study;
 		}
 		
 		/// <summary>
