@@ -597,10 +597,10 @@ namespace Sytaria.Functions
 		/// </summary>
 		private void SwapItems(int from, int to)
 		{
-			object temp = listBoxSelected.Items[from];
-			object temp2 = listBoxSelected.Items[to];
-			listBoxSelected.Items[to]= temp;
-			listBoxSelected.Items[from]= temp2;
+			object fromItem = listBoxSelected.Items[from];
+			object toItem = listBoxSelected.Items[to];
+			listBoxSelected.Items[to]= fromItem;
+			listBoxSelected.Items[from]= toItem;
 			listBoxSelected.Refresh();
 		}
 
