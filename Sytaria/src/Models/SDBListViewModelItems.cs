@@ -75,15 +75,15 @@ namespace Sytaria.Models
 		/// </summary>
 		protected override int Swap(int i, int j)
 		{
-			SDBModelItemWrapper tmp = (SDBModelItemWrapper) Items[i].Tag;
-			SDBModelItemWrapper tmp2 = (SDBModelItemWrapper) Items[j].Tag;
-			Items[i].Tag = tmp2;
-			Items[j].Tag = tmp;
+			SDBModelItemWrapper wrapperI = (SDBModelItemWrapper) Items[i].Tag;
+			SDBModelItemWrapper wrapperJ = (SDBModelItemWrapper) Items[j].Tag;
+			Items[i].Tag = wrapperJ;
+			Items[j].Tag = wrapperI;
 
-			object tmpi = m_model.Items[i];
-			object tmpj = m_model.Items[j];
-			m_model.Items[i] = tmpj;
-			m_model.Items[j] = tmpi;
+			object itemI = m_model.Items[i];
+			object itemJ = m_model.Items[j];
+			m_model.Items[i] = itemJ;
+			m_model.Items[j] = itemI;
 
 			m_model.SwapBases(i, j);
 
