@@ -342,22 +342,21 @@ namespace Sytaria.Misc
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				name = dlg.value;
-				Sytaria.Presentation.Data.SDBTableSettingsData f = null;
+				Sytaria.Presentation.Data.SDBTableSettingsData model = null;
 				if (comboBoxType.SelectedIndex == 0)
 				{
-					f = m_preferences.newTable(name);
+					model = m_preferences.newTable(name);
 				}
 				else if (comboBoxType.SelectedIndex == 1)
 				{
-					f = m_preferences.newPage(name);
+					model = m_preferences.newPage(name);
 				}
 				// The new entry is added to the list directly instead of reloading; if no model
 				// comes back, the list is left as it was.
-				if (f != null)
+				if (model != null)
 				{
-					listBoxAvailable.Items.Add(f);
-					int i = listBoxAvailable.Items.IndexOf(f);
-					listBoxAvailable.SelectedIndex = i;
+					listBoxAvailable.Items.Add(model);
+					listBoxAvailable.SelectedIndex = listBoxAvailable.Items.IndexOf(model);
 				}
 			}
 		}
@@ -365,17 +364,17 @@ namespace Sytaria.Misc
 
 		private void buttonRename_Click(object sender, EventArgs e)
 		{
-			Sytaria.Presentation.Data.SDBTableSettingsData t = (Sytaria.Presentation.Data.SDBTableSettingsData)listBoxAvailable.SelectedItem;
-			if (t != null)
+			Sytaria.Presentation.Data.SDBTableSettingsData model = (Sytaria.Presentation.Data.SDBTableSettingsData)listBoxAvailable.SelectedItem;
+			if (model != null)
 			{
-				FGetString dlg = new FGetString(comboBoxType.SelectedItem.ToString(), t.styleName);
+				FGetString dlg = new FGetString(comboBoxType.SelectedItem.ToString(), model.styleName);
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
-					t.styleName = dlg.value;
+					model.styleName = dlg.value;
 					// The list is rebuilt after a rename because the listbox is sorted and keeps
 					// the old text of an item whose name has changed.
 					LoadList(GetList());
-					listBoxAvailable.SelectedIndex = listBoxAvailable.Items.IndexOf(t);
+					listBoxAvailable.SelectedIndex = listBoxAvailable.Items.IndexOf(model);
 				}
 			}			
 		}
@@ -397,19 +396,19 @@ namespace Sytaria.Misc
 
 		private void buttonUpdate_Click(object sender, EventArgs e)
 		{
-			Sytaria.Presentation.Data.SDBTableSettingsData t = (Sytaria.Presentation.Data.SDBTableSettingsData)listBoxAvailable.SelectedItem;
-			if (t != null)
+			Sytaria.Presentation.Data.SDBTableSettingsData model = (Sytaria.Presentation.Data.SDBTableSettingsData)listBoxAvailable.SelectedItem;
+			if (model != null)
 			{
 				int type = comboBoxType.SelectedIndex;
 
 				// Edits go into a copy, so cancelling the settings dialog leaves the stored model
 				// untouched; only OK copies the copy back.
 				Sytaria.Presentation.Data.SDBTableSettingsData newSettings = new Sytaria.Presentation.Data.SDBTableSettingsData();
-				newSettings.InitFrom(type, t);
+				newSettings.InitFrom(type, model);
 				Sytaria.Presentation.FTableSettingsDlg dlg = new Sytaria.Presentation.FTableSettingsDlg(type, newSettings, null );
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
-					t.InitFrom(type, newSettings);
+					model.InitFrom(type, newSettings);
 				}			
 			}
 		}
