@@ -206,7 +206,7 @@ namespace Sytaria.Presentation.Data
 				else if (index < 0)
 					return m_backColorData[4+index];
 				else
-					return m_backColorData[0];
+					return m_backColorData[(int)SDBCellContentData.EColorField.BACK];
 			}
 			catch
 			{
