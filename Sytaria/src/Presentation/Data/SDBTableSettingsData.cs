@@ -2984,26 +2984,26 @@ namespace Sytaria.Presentation.Data
 			{
 				// The cast always succeeds because m_ND is built as SDBCellContentCfgDataCount in
 				// both constructors.
-				SDBCellContentCfgDataCount tmp = this.ND as SDBCellContentCfgDataCount;
+				SDBCellContentCfgDataCount countCfg = this.ND as SDBCellContentCfgDataCount;
 
 				// If the cells data as already been modified and we have to recompute the cells datas
 				// then we have to recompute the cells datas eventually with no modification on the cells
 				// that will cause the user no to see his modification
-				if ((!tmp.adjustPercentagesV && m_vPercentagesAdjusted)||
-					(!tmp.adjustPercentagesH && m_hPercentagesAdjusted))
+				if ((!countCfg.adjustPercentagesV && m_vPercentagesAdjusted)||
+					(!countCfg.adjustPercentagesH && m_hPercentagesAdjusted))
 				{
 					LoadCube();
 				}
 
 				// Adjust Percentages Columns
-				if (tmp.adjustPercentagesV && !m_vPercentagesAdjusted)
+				if (countCfg.adjustPercentagesV && !m_vPercentagesAdjusted)
 				{
 					this.AdjustPercentagesV();
 					m_vPercentagesAdjusted=true;
 				}
 
 				// Adjust Percentages Lines
-				if(tmp.adjustPercentagesH && !m_hPercentagesAdjusted)
+				if(countCfg.adjustPercentagesH && !m_hPercentagesAdjusted)
 				{
 					this.AdjustPercentagesH();
 					m_hPercentagesAdjusted=true;
