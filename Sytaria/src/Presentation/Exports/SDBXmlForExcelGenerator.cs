@@ -241,7 +241,7 @@ namespace Sytaria.Presentation.Exports
                     int j = 2;
                     foreach (SDBTableCell cell in arr)
                     {
-                        cell.DrawToXMLForExcel(writer, j, page.vPart); ;
+                        cell.DrawToXMLForExcel(writer, j, page.vPart);
                         j += cell.colspan;
                     }
                     EndRow(writer);
@@ -318,7 +318,7 @@ namespace Sytaria.Presentation.Exports
             {
                 SDBTableCellData pCellData = (SDBTableCellData)page.table.data.pHeader.allCells[page.pageIndex];
                 SDBModelItem mi = pCellData.MI;
-                int z = pCellData.cellIndex;
+                int pageCellIndex = pCellData.cellIndex;
                 try
                 {
                     foreach (SDBTableCell vCell in page.vPart.allCells)
@@ -332,33 +332,33 @@ namespace Sytaria.Presentation.Exports
                         int cellBorder = leftBorder + 2 * rightBorder;
                         if (!vCell.data.dynamic && !hCell.data.dynamic)
                         {
-                            SDBModelItem mni = SDBRequest.isMNB(vCell.data.MI, hCell.data.MI, mi);
-                            double mdv = data[z, vCell.data.cellIndex, hCell.data.cellIndex, 2];
+                            SDBModelItem meanItem = SDBRequest.isMNB(vCell.data.MI, hCell.data.MI, mi);
+                            double baseValue = data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 2];
                             // A zero in the cube's slot 2 is treated as missing (NaN), so no value
                             // is written for it.
-                            mdv = (mdv == 0 ? double.NaN : mdv);
+                            baseValue = (baseValue == 0 ? double.NaN : baseValue);
                             // A mean item comes from the vertical, horizontal and page items
                             // together. Its slots 0 and 1 are passed as values, followed by the
                             // test and slot 2.
-                            if (mni != null) // Is MNV
-                                hCell.DrawMeanToXmlForExcel(writer, index, j, cellBorder, border, page.table.data.MD, 0, mni.decimals, mni.decimals, hCell.rowspan, vCell.colspan, data[z, vCell.data.cellIndex, hCell.data.cellIndex, 0], data[z, vCell.data.cellIndex, hCell.data.cellIndex, 1], tests == null ? double.NaN : tests[z, vCell.data.cellIndex, hCell.data.cellIndex], mdv);
+                            if (meanItem != null) // Is MNV
+                                hCell.DrawMeanToXmlForExcel(writer, index, j, cellBorder, border, page.table.data.MD, 0, meanItem.decimals, meanItem.decimals, hCell.rowspan, vCell.colspan, data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 0], data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 1], tests == null ? double.NaN : tests[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex], baseValue);
                             else
                             {
                                 // Not Mean Items
-                                double mdvdp = data[z, vCell.data.cellIndex, hCell.data.cellIndex, 0];
-                                mdvdp = (mdvdp == 0 ? double.NaN : mdvdp);
+                                double value = data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 0];
+                                value = (value == 0 ? double.NaN : value);
                                 hCell.DrawDataToXmlForExcel(writer,
                                     vCell.data.LMI != null && vCell.data.LMI.lbase == 0 && hCell.data.LMI != null && hCell.data.LMI.lbase == 0,
                                     index, j, cellBorder, border, page.table.data.ND, 0,
                                     vCell.data.LMI != null ? vCell.data.LMI.decimals : 0,
                                     hCell.data.LMI != null ? hCell.data.LMI.decimals : 0,
-                                    hCell.rowspan, vCell.colspan, mdvdp,
+                                    hCell.rowspan, vCell.colspan, value,
                                     vCell.data.LMI != null && vCell.data.LMI.lbase > 0 && SDBRequest.isMiMaMd(vCell.data.LMI, hCell.data.LMI, mi) == null ?
-                                                        data[z, vCell.data.cellIndex, hCell.data.cellIndex, 1] :
+                                                        data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 1] :
                                                         double.NaN,
-                                    tests == null ? double.NaN : tests[z, vCell.data.cellIndex, hCell.data.cellIndex],
+                                    tests == null ? double.NaN : tests[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex],
                                     hCell.data.LMI != null && hCell.data.LMI.lbase > 0 && SDBRequest.isMiMaMd(vCell.data.LMI, hCell.data.LMI, mi) == null ?
-                                                        data[z, vCell.data.cellIndex, hCell.data.cellIndex, 2] :
+                                                        data[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex, 2] :
                                                         double.NaN);
                             }
                         }
@@ -367,10 +367,10 @@ namespace Sytaria.Presentation.Exports
                             hCell.DrawDataToXmlForExcel(writer,
                                       vCell.data.LMI != null && vCell.data.LMI.lbase == 0 && hCell.data.LMI != null && hCell.data.LMI.lbase == 0,
                                       index, j, border, cellBorder, page.table.data.ND, hCell.data.LMI.decimals, 0, 0,
-                                      hCell.rowspan, vCell.colspan, hDCells[z, vCell.data.cellIndex, hCell.data.cellIndex], double.NaN, double.NaN, double.NaN);
+                                      hCell.rowspan, vCell.colspan, hDCells[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex], double.NaN, double.NaN, double.NaN);
                         else
                             if (vCell.data.dynamic)
-                            vCell.DrawDataToXmlForExcel(writer, vCell.data.LMI != null && vCell.data.LMI.lbase == 0 && hCell.data.LMI != null && hCell.data.LMI.lbase == 0, index, j, border, cellBorder, page.table.data.ND, vCell.data.LMI.decimals, 0, 0, hCell.rowspan, vCell.colspan, vDCells[z, vCell.data.cellIndex, hCell.data.cellIndex], double.NaN, double.NaN, double.NaN);
+                            vCell.DrawDataToXmlForExcel(writer, vCell.data.LMI != null && vCell.data.LMI.lbase == 0 && hCell.data.LMI != null && hCell.data.LMI.lbase == 0, index, j, border, cellBorder, page.table.data.ND, vCell.data.LMI.decimals, 0, 0, hCell.rowspan, vCell.colspan, vDCells[pageCellIndex, vCell.data.cellIndex, hCell.data.cellIndex], double.NaN, double.NaN, double.NaN);
                         j += vCell.colspan;
                     }
                 }
@@ -383,13 +383,11 @@ namespace Sytaria.Presentation.Exports
             }
             else
             {
-                int c = 0;
                 foreach (SDBTableCell vCell in page.vPart.visibleCells)
                 {
                     for (int i = 0; i < vCell.colspan; i++)
                     {
                         AddEmptyCell(writer);
-                        c++;
                     }
                 }
             }
@@ -405,14 +403,14 @@ namespace Sytaria.Presentation.Exports
         /// </summary>
         public void WriteCellStyle(XmlWriter writer, SDBTableSettings table, SDBPrinterPage page, SDBTableCell cell, int direction, string tag, Hashtable styles)
         {
-            bool l = cell.first;
-            bool r = cell.last;
+            bool first = cell.first;
+            bool last = cell.last;
 
             SDBTableHeader part = (direction == 0 ? page.vPart : page.hPart);
             string key = tag + "P" + part.GetHashCode().ToString() + "C" + cell.GetHashCode().ToString();
             if (!styles.ContainsKey(key))
             {
-                cell.StyleToXMLForExcel(writer, table, tag, direction, part.GetHashCode(), l, r, (direction == 0 ? 0 : cell.data.stage));
+                cell.StyleToXMLForExcel(writer, table, tag, direction, part.GetHashCode(), first, last, (direction == 0 ? 0 : cell.data.stage));
                 styles.Add(key, key);
             }
             foreach (SDBTableCell child in cell.children)
