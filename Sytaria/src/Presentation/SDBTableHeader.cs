@@ -477,7 +477,7 @@ namespace Sytaria.Presentation
 				}
 			}
 			// Converts the list of lines into a typed ArrayList array, one entry per header depth.
-			return (ArrayList[])lines.ToArray(Type.GetType("System.Collections.ArrayList"));
+			return (ArrayList[])lines.ToArray(typeof(ArrayList));
 		}
 
 		public virtual void UpdateBounds()
@@ -541,10 +541,10 @@ namespace Sytaria.Presentation
 								{
 									if (!hCell.data.dynamic && !vCell.data.dynamic)
 									{
-										SDBModelItem mnbcol = SDBRequest.isMNB(vCell.data.MI, hCell.data.MI, pTable);
-										if (mnbcol != null)
+										SDBModelItem meanItem = SDBRequest.isMNB(vCell.data.MI, hCell.data.MI, pTable);
+										if (meanItem != null)
 										{
-											hCell.MeasureMeanContent(g, cM, 0, mnbcol.decimals, mnbcol.decimals, cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 0], cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 1], tests == null ? double.NaN : tests[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex], cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 2], contentH, contentW);
+											hCell.MeasureMeanContent(g, cM, 0, meanItem.decimals, meanItem.decimals, cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 0], cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 1], tests == null ? double.NaN : tests[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex], cube[i_pHeader, vCell.data.cellIndex, hCell.data.cellIndex, 2], contentH, contentW);
 										}
 										else
 										{
@@ -574,20 +574,20 @@ namespace Sytaria.Presentation
 						}
 					}
 
-					int temp;
+					int columnWidth;
 					//width
 					for (int i = 0; i < SDBCellContentCfgData.nbColumns; ++i)
 					{
-						temp = 0;
+						columnWidth = 0;
 						for (int j = 0; j < SDBCellContentCfgData.nbLines; ++j)
 						{
-							if (temp < contentW[i, j]) temp = contentW[i, j];
+							if (columnWidth < contentW[i, j]) columnWidth = contentW[i, j];
 						}
 						for (int j = 0; j < SDBCellContentCfgData.nbLines; ++j)
 						{
-							contentW[i, j] = temp;
+							contentW[i, j] = columnWidth;
 						}
-						width += temp;
+						width += columnWidth;
 					}
 
 					// Falls back to the header's unit width if nothing was measured, so tWidth
@@ -609,12 +609,12 @@ namespace Sytaria.Presentation
 						{
 							// Scale factor below or equal to 1; e.g. WSize 600 over tWidth 800
 							// gives 0.75, and a 40-pixel column becomes 30 after truncation.
-							double koef = (double)WSize / tWidth;
+							double scale = (double)WSize / tWidth;
 							for (int k = 0; k < SDBCellContentCfgData.nbLines; ++k)
 							{
 								for (int i = 0; i < SDBCellContentCfgData.nbColumns; ++i)
 								{
-									contentW[i, k] = (int)(koef * contentW[i, k]);
+									contentW[i, k] = (int)(scale * contentW[i, k]);
 								}
 							}
 
@@ -627,7 +627,7 @@ namespace Sytaria.Presentation
 									contentX[i, k] = contentX[i - 1, k] + contentW[i - 1, k];
 								}
 							}
-							width = (int)(koef * width);
+							width = (int)(scale * width);
 							tWidth = width * vlPage.allCells.Count;
 							result = tWidth <= WSize;
 						}
@@ -655,13 +655,13 @@ namespace Sytaria.Presentation
 				{
 					return (SDBTableBlockData)childCell.data;
 				}
-				foreach (SDBTableCell _childCell in childCell.children)
+				foreach (SDBTableCell child in childCell.children)
 				{
-					foreach (SDBTableCell __childCell in _childCell.children)
+					foreach (SDBTableCell grandChild in child.children)
 					{
-						if (__childCell.data.pageBreak)
+						if (grandChild.data.pageBreak)
 						{
-							return (SDBTableBlockData)__childCell.data;
+							return (SDBTableBlockData)grandChild.data;
 						}
 					}
 				}
