@@ -182,17 +182,17 @@ namespace Sytaria.Presentation
         }
         parent = splitTableCell;
 
-        SDBTableCell temp = null;
+        SDBTableCell childCopy = null;
 
         foreach ( SDBTableCell vCellChild in vCellFrom.children )
         {
-          temp = SplitVHeader( vCellChild, page, boundsW, ref VW, ref lastPage, ref parent, pageList );
+          childCopy = SplitVHeader( vCellChild, page, boundsW, ref VW, ref lastPage, ref parent, pageList );
 
-          if ( temp != null )
+          if ( childCopy != null )
           {
             // If a child moved to a new page, the copy of this cell on that page, its parent,
             // becomes the current cell.
-            splitTableCell = temp.parent;
+            splitTableCell = childCopy.parent;
           }
         }
         parent = splitTableCell.parent;
