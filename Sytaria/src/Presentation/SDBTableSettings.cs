@@ -173,8 +173,6 @@ namespace Sytaria.Presentation
             Graphics g, int boundsX, int boundsY, int boundsW, 
             int uWidth, int page, ref int from)
         {
-            // Not used below.
-            bool pageBreak = vCell.data.pageBreak;
             int width = 0;
 
             int visibleChildWidth = 0;
@@ -289,8 +287,6 @@ namespace Sytaria.Presentation
             int[, ] contentX, int[, ] contentY, int[, ] contentW, int[, ] contentH,
             int page, ref int from)
         {
-            // Not used below.
-            bool pageBreak   = hCell.data.pageBreak;
             int height      = 0;
             if ((from <= 0) && (boundsH > 0) && hCell.visible)
             {
