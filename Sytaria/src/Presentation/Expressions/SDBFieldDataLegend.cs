@@ -49,8 +49,8 @@ namespace Sytaria.Presentation.Expressions
         public override int UpdateBounds(Graphics g, SDBFont font)
         {
             //calculate bounds
-            double mh = 0;
-            double mw = 0;
+            double maxHeight = 0;
+            double maxWidth = 0;
 
             string s = "";
             for (int i = 0; i < m_cfg.nbFields; i++)
@@ -66,18 +66,18 @@ namespace Sytaria.Presentation.Expressions
 
                     SizeF size = g.MeasureString(s, font.font);
 
-                    if (mh < size.Height)
-                        mh = size.Height;
+                    if (maxHeight < size.Height)
+                        maxHeight = size.Height;
 
-                    if (mw < size.Width)
-                        mw = size.Width;
+                    if (maxWidth < size.Width)
+                        maxWidth = size.Width;
                 }					
             }
 
             // Each cell adds 4 pixels for top and bottom margins; a text height of 13.2 gives 14 +
             // 4 = 18 per line, so 3 lines make 54.
-            m_innerHeight = m_height = m_cfg.actualLinesNumber * ((int)System.Math.Ceiling(mh) + 4); //4 = margins (up + bottom)
-            m_innerWidth = m_width = m_cfg.actualColumnsNumber * ((int)System.Math.Ceiling(mw) + 4);
+            m_innerHeight = m_height = m_cfg.actualLinesNumber * ((int)System.Math.Ceiling(maxHeight) + 4); //4 = margins (up + bottom)
+            m_innerWidth = m_width = m_cfg.actualColumnsNumber * ((int)System.Math.Ceiling(maxWidth) + 4);
             return m_height;
         }
 

@@ -123,12 +123,12 @@ namespace Sytaria.Presentation.Expressions
                   if (m_bitmap != null)
                   {
                       // Zoom 150 on a 200x80 image yields 300x120; floor drops fractional pixels.
-                      float f = m_zoom / 100.0F;
-                      Size size = new Size((int)Math.Floor(f * m_bitmap.Width), (int)Math.Floor(f * m_bitmap.Height));
-                      Bitmap nbmp = new Bitmap(m_bitmap, size);
+                      float scale = m_zoom / 100.0F;
+                      Size size = new Size((int)Math.Floor(scale * m_bitmap.Width), (int)Math.Floor(scale * m_bitmap.Height));
+                      Bitmap scaled = new Bitmap(m_bitmap, size);
                       // The unscaled original is released once the scaled copy exists.
                       m_bitmap.Dispose();
-                      m_bitmap = nbmp;
+                      m_bitmap = scaled;
 
                       m_width = m_bitmap.Width;
                       m_height = m_bitmap.Height;
