@@ -313,24 +313,24 @@ namespace Sytaria.Functions
                 listViewValues.AddItem();
             if (arithmLines.Count > 0)
             {
-                int i1=0;
+                int lineIndex=0;
                 foreach(ListViewItem lvi in listViewValues.Items)
                 {
                     SDBArithmDisplayWrapper wrapper = (SDBArithmDisplayWrapper)lvi.Tag;
-                    if(arithmLines.Count > i1)
-                        ((SDBArithmLine)wrapper.data).SetValues(arithmLines[i1++]);
+                    if(arithmLines.Count > lineIndex)
+                        ((SDBArithmLine)wrapper.data).SetValues(arithmLines[lineIndex++]);
                     else
                         ((SDBArithmLine)wrapper.data).ResetItem();
                 }
             }
             else
             {
-                int i1=0;
+                int lineIndex=0;
                 foreach(ListViewItem lvi in listViewValues.Items)
                 {
                     SDBArithmDisplayWrapper wrapper = (SDBArithmDisplayWrapper)lvi.Tag;
-                    if(arithmLines.Count > i1)
-                        ((SDBArithmLine)wrapper.data).SetValues(arithmLines[i1++]);
+                    if(arithmLines.Count > lineIndex)
+                        ((SDBArithmLine)wrapper.data).SetValues(arithmLines[lineIndex++]);
                     else
                         ((SDBArithmLine)wrapper.data).ResetItem();
                 }
@@ -361,20 +361,20 @@ namespace Sytaria.Functions
                 fcv = new FChooseVariable(m_variable, variables, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
             if(fcv.ShowDialog() == DialogResult.OK && fcv.listViewVariables.SelectedIndices.Count > 0)
             {
-                ListViewItem lvi1 = fcv.listViewVariables.Items[fcv.listViewVariables.SelectedIndices[0]];
+                ListViewItem chosenItem = fcv.listViewVariables.Items[fcv.listViewVariables.SelectedIndices[0]];
                 // A one-dimension target rejects any multi-dimension pick.
-                if (fcv.IsMoreThanOneDimension(lvi1) && m_variable.dimension == 1)
+                if (fcv.IsMoreThanOneDimension(chosenItem) && m_variable.dimension == 1)
                 {
                     SDBMessages.DisplayWarningOk("Warning", "Warning.Only1DimensionAllowed", null);
                     return;
                 }
-                string s = fcv.GetVariableNameWithoutDimension(lvi1);
+                string s = fcv.GetVariableNameWithoutDimension(chosenItem);
                 currentName = SDBFunction.VarNameWithoutTitle(s);
                 SDBVariable tested = m_variable.study.GetVariable(currentName);
                 // Rejected only when both are multi-dimensional with different dimension counts. A
                 // one-dimension pick fits any target.
                 if (tested.dimension > 1 && m_variable.dimension > 1 && m_variable.dimension != tested.dimension
-                    && fcv.IsMoreThanOneDimension(lvi1))
+                    && fcv.IsMoreThanOneDimension(chosenItem))
                 {
                     SDBMessages.DisplayWarningOk("Warning", "Warning.DimensionsShouldMatch", null);
                     return;
@@ -416,8 +416,7 @@ namespace Sytaria.Functions
             foreach(ListViewItem lvi in this.listViewValues.Items)
             {
                 SDBListViewItemWrapper wrapper = (SDBListViewItemWrapper)lvi.Tag;
-                ArrayList values = new ArrayList();
-                values = (ArrayList) ((SDBArithmLine)wrapper.data).GetValues();
+                ArrayList values = (ArrayList) ((SDBArithmLine)wrapper.data).GetValues();
                 // Rows with both cells empty are skipped. Rows with exactly one cell filled are
                 // kept but flag the formula as incomplete.
                 if ("" != (string)values[0] && "" != (string)values[1])
