@@ -274,9 +274,9 @@ namespace Sytaria.Functions
             }
 			else // Pas de variable choisie
 			{
-				String e1 = FMain.message("Warning.NoVariableChoosen");
-				String e2 = FMain.message("Warning.SaveAsIs");
-				if (MessageBox.Show(this, e1, e2, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
+				String message = FMain.message("Warning.NoVariableChoosen");
+				String caption = FMain.message("Warning.SaveAsIs");
+				if (MessageBox.Show(this, message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
 				{
 					// Clearing DialogResult overrides the button's OK result and keeps the dialog
 					// open so the analyst can still pick a variable.
@@ -306,11 +306,11 @@ namespace Sytaria.Functions
 		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
 			// Vérification des modifications en cours
-			String t1 = FMain.message("Warning.Quit.AskConfirmation");
-			String t2 = FMain.message("Warning.CancelModifications");
+			String message = FMain.message("Warning.Quit.AskConfirmation");
+			String caption = FMain.message("Warning.CancelModifications");
 			// Short-circuit: the prompt appears only after a variable was picked, otherwise Cancel
 			// rolls back silently.
-			if (m_modified && MessageBox.Show(this, t1, t2, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
+			if (m_modified && MessageBox.Show(this, message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
 			{
 				base.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
