@@ -42,9 +42,9 @@ namespace Sytaria.Functions
 			//
 			InitializeComponent();
 
-			SDBVariableDisplayWrapper to = (SDBVariableDisplayWrapper) v;
+			SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper) v;
 
-			m_variable= (SDBVariable) to.data;
+			m_variable= (SDBVariable) wrapper.data;
 			m_study= m_variable.study;
 		}
 
@@ -292,7 +292,7 @@ namespace Sytaria.Functions
 
 		private void buttonVariable_Click(object sender, System.EventArgs e)
 		{
-			FChooseVariable frm;
+			FChooseVariable dialog;
 			ArrayList variableTypes = new ArrayList();
 			variableTypes.Add(EVariableType.TEXT);
 			string s = "";
@@ -303,25 +303,25 @@ namespace Sytaria.Functions
 			// The chooser preselects the current variable only when its name is still in the
 			// study.
 			if ("" != s && m_study.variablesHT.ContainsKey(s))
-				frm = new FChooseVariable(m_variable, s, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
+				dialog = new FChooseVariable(m_variable, s, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			else
-				frm = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
+				dialog = new FChooseVariable(m_variable, variableTypes, (int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 
-			if (frm.ShowDialog() == DialogResult.OK)
+			if (dialog.ShowDialog() == DialogResult.OK)
 			{
-				if (frm.listViewVariables.SelectedIndices.Count > 0)
+				if (dialog.listViewVariables.SelectedIndices.Count > 0)
 				{
-					ListViewItem lvi = frm.listViewVariables.Items[frm.listViewVariables.SelectedIndices[0]];
+					ListViewItem lvi = dialog.listViewVariables.Items[dialog.listViewVariables.SelectedIndices[0]];
 
 					// A multi-dimensional pick is refused and the previous choice is kept.
-					if (frm.IsMoreThanOneDimension(lvi))
+					if (dialog.IsMoreThanOneDimension(lvi))
 					{
 						SDBMessages.DisplayWarningOk("Warning", "Warning.Only1DimensionAllowed", null);
 						return;
 					}
-					s = SDBFunction.VarNameWithoutTitle(frm.GetVariableNameWithoutDimension(lvi));
+					s = SDBFunction.VarNameWithoutTitle(dialog.GetVariableNameWithoutDimension(lvi));
 					m_variable.study.GetVariable(s);
-					textBoxVar.Text = frm.GetVariableNameAndTitle(lvi);
+					textBoxVar.Text = dialog.GetVariableNameAndTitle(lvi);
 					m_modified = true;
 				}
 			}
@@ -331,7 +331,7 @@ namespace Sytaria.Functions
 		{
 			if ("" != textBoxVar.Text)
 			{
-				SDBLabels lab;
+				SDBLabels labels;
 
 				switch(m_variable.run.type)
 				{
@@ -346,20 +346,20 @@ namespace Sytaria.Functions
 						m_variable.run = SDBFunction.newFunction(EFunctionType.MONTH, m_variable);
 						((SDBFunctionMonth)m_variable.run).Var = SDBFunction.VarNameWithoutTitleOccurOK(textBoxVar.Text);
 
-						lab = m_variable.study.AddLabels("Months");
-						if (lab != null)
+						labels = m_variable.study.AddLabels("Months");
+						if (labels != null)
 						{
 							int i = 1;
 
 							foreach (string s in DateTimeFormatInfo.InvariantInfo.MonthNames)
 							{
-								lab.AddKey((i++).ToString(), s);
+								labels.AddKey((i++).ToString(), s);
 							}
 							// MonthNames holds 13 entries, so the loop adds key 13 as well;
 							// removing it leaves keys 1 to 12, January to December.
-							lab.RemoveLabel(13);
+							labels.RemoveLabel(13);
 							// The label set takes the type of the derived variable.
-							lab.type = m_variable.type;
+							labels.type = m_variable.type;
 						}
 						m_variable.labels = "Months";
 						m_variable.vLabels = m_variable.study.GetLabels("Months");
@@ -374,18 +374,18 @@ namespace Sytaria.Functions
 						m_variable.run = SDBFunction.newFunction(EFunctionType.DAYWEEK,m_variable);
 						((SDBFunctionDayWeek)m_variable.run).Var = SDBFunction.VarNameWithoutTitleOccurOK(textBoxVar.Text);
 
-						lab = m_variable.study.AddLabels("Days");
-						if (lab != null)
+						labels = m_variable.study.AddLabels("Days");
+						if (labels != null)
 						{
 							// DayNames starts with Sunday at index 0, so the loop adds Monday to
 							// Saturday as keys 1 to 6 and Sunday is added last as key 7. For
 							// example, "1" is Monday and "7" is Sunday.
 							for (int i = 1; i < DateTimeFormatInfo.InvariantInfo.DayNames.Length; i++)
 							{
-								lab.AddKey(i.ToString(), DateTimeFormatInfo.InvariantInfo.DayNames[i]);
+								labels.AddKey(i.ToString(), DateTimeFormatInfo.InvariantInfo.DayNames[i]);
 							}
-							lab.AddKey("7", DateTimeFormatInfo.InvariantInfo.DayNames[0]);
-							lab.type = m_variable.type;
+							labels.AddKey("7", DateTimeFormatInfo.InvariantInfo.DayNames[0]);
+							labels.type = m_variable.type;
 						}
 						m_variable.labels = "Days";
 						m_variable.vLabels = m_variable.study.GetLabels("Days");
@@ -404,10 +404,10 @@ namespace Sytaria.Functions
 			}
 			else
 			{
-				string l = FMain.message("Warning.NoVariableChoosen");
-				string t = FMain.message("Warning.SaveAsIs");
+				string message = FMain.message("Warning.NoVariableChoosen");
+				string caption = FMain.message("Warning.SaveAsIs");
 
-				if (MessageBox.Show(this, l, t, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
+				if (MessageBox.Show(this, message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 				{
 					// buttonOk carries DialogResult.OK, which would close the form. Resetting it
 					// to None keeps the dialog open.
@@ -427,12 +427,12 @@ namespace Sytaria.Functions
 
 		private void buttonCancel_Click(object sender, System.EventArgs e)
 		{
-			string l = FMain.message("Warning.Quit.AskConfirmation");
-			string t = FMain.message("Warning.CancelModifications");
+			string message = FMain.message("Warning.Quit.AskConfirmation");
+			string caption = FMain.message("Warning.CancelModifications");
 
 			// The confirmation is asked only after a variable was picked. Otherwise Cancel rolls
 			// back without asking.
-			if (m_modified && MessageBox.Show(this, l, t, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
+			if (m_modified && MessageBox.Show(this, message, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
 			{
 				// DialogResult is reset to None so the Cancel button's own result does not close
 				// the form.
