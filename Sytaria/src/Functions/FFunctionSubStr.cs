@@ -558,14 +558,14 @@ namespace Sytaria.Functions
 			ArrayList possibleVariableTypes=new ArrayList();
 			// Only text variables can be the source of the extraction.
 			possibleVariableTypes.Add(EVariableType.TEXT);
-			string tabForm="";
-			if ("" != this.textBoxVarSubStr.Text) tabForm=SDBFunction.VarNameWithoutTitle(this.textBoxVarSubStr.Text);
+			string currentName="";
+			if ("" != this.textBoxVarSubStr.Text) currentName=SDBFunction.VarNameWithoutTitle(this.textBoxVarSubStr.Text);
 			FChooseVariable dialogChooseVariable;
 			// The current choice is preselected only if its name still exists in the study.
 			// Otherwise the chooser opens without a selection.
-			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
+			if ((""!=currentName) && (this.m_study.variablesHT.ContainsKey(currentName)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.SAME_OR_SINGLE);
+				dialogChooseVariable=new FChooseVariable(m_variable,currentName,possibleVariableTypes,(int)EDimensionConstraint.COMPATIBLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
@@ -606,12 +606,12 @@ namespace Sytaria.Functions
 			ArrayList possibleVariableTypes=new ArrayList();
 			// The start position must come from a simple numeric variable.
 			possibleVariableTypes.Add(EVariableType.SIMPLE);
-			string tabForm="";
-			if ("" != this.textBoxVarExtractStart.Text) tabForm=SDBFunction.VarNameWithoutTitle(this.textBoxVarExtractStart.Text);
+			string currentName="";
+			if ("" != this.textBoxVarExtractStart.Text) currentName=SDBFunction.VarNameWithoutTitle(this.textBoxVarExtractStart.Text);
 			FChooseVariable dialogChooseVariable;
-			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
+			if ((""!=currentName) && (this.m_study.variablesHT.ContainsKey(currentName)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
+				dialogChooseVariable=new FChooseVariable(m_variable,currentName,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
@@ -644,12 +644,12 @@ namespace Sytaria.Functions
 			ArrayList possibleVariableTypes=new ArrayList();
 			// The length must come from a simple numeric variable.
 			possibleVariableTypes.Add(EVariableType.SIMPLE);
-			string tabForm="";
-			if ("" != this.textBoxVarLength.Text) tabForm=SDBFunction.VarNameWithoutTitle(this.textBoxVarLength.Text);
+			string currentName="";
+			if ("" != this.textBoxVarLength.Text) currentName=SDBFunction.VarNameWithoutTitle(this.textBoxVarLength.Text);
 			FChooseVariable dialogChooseVariable;
-			if ((""!=tabForm) && (this.m_study.variablesHT.ContainsKey(tabForm)))
+			if ((""!=currentName) && (this.m_study.variablesHT.ContainsKey(currentName)))
 			{
-				dialogChooseVariable=new FChooseVariable(m_variable,tabForm,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
+				dialogChooseVariable=new FChooseVariable(m_variable,currentName,possibleVariableTypes,(int)EDimensionConstraint.SINGLE, (int)ELevelConstraint.SAME_OR_SINGLE);
 			}
 			else
 			{
