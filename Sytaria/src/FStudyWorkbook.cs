@@ -907,10 +907,10 @@ namespace Sytaria
         /// </summary>
         public bool CloseWorkbook()
         {
-            DialogResult ret = DialogResult.No;
+            DialogResult answer = DialogResult.No;
             bool cancel = false;
-            ret = SDBMessages.DisplayYesNoCancel("Study.OnClose.SaveTitle", "Study.OnClose.SaveQuestion", null);
-            switch (ret)
+            answer = SDBMessages.DisplayYesNoCancel("Study.OnClose.SaveTitle", "Study.OnClose.SaveQuestion", null);
+            switch (answer)
             {
                 case DialogResult.Yes:
                     // A failed save cancels the close, so the window stays open and the study
@@ -1530,30 +1530,30 @@ namespace Sytaria
             if (this.sdbRequestPanel.Visible)
             {
                 ArrayList requests = new ArrayList();
-                SDBTableSettingsData sd = null;
+                SDBTableSettingsData settings = null;
                 if ((this.sdbRequestPanel.selectedIndex == 1) || (this.sdbRequestPanel.selectedIndex == 2))
                 {
-                    sd = this.sdbRequestPanel.currentRequest.tableSettingsData;
+                    settings = this.sdbRequestPanel.currentRequest.tableSettingsData;
                 }
                 else
                 {
                     this.sdbRequestPanel.SelectedRequests(requests);
-                    // When no requests are selected, sd stays null and no dialog opens.
+                    // When no requests are selected, settings stays null and no dialog opens.
                     if (requests.Count > 0)
                     {
-                        sd = (requests[0] as SDBRequest).tableSettingsData;
+                        settings = (requests[0] as SDBRequest).tableSettingsData;
                     }
                 }
-                if (sd != null)
+                if (settings != null)
                 {
-                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.table, sd, this.sdbRequestPanel);
+                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.table, settings, this.sdbRequestPanel);
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
                         if (requests.Count > 0)
                         {
                             foreach (SDBRequest request in requests)
                             {
-                                request.tableSettingsData.InitFrom(0, sd);
+                                request.tableSettingsData.InitFrom(0, settings);
                             }
                         }
                     }
@@ -1574,30 +1574,30 @@ namespace Sytaria
         {
             if (this.sdbRequestPanel.Visible)
             {
-                bool b = false;
-                SDBTableSettingsData sd = null;
+                bool copyToFolder = false;
+                SDBTableSettingsData settings = null;
                 if ((this.sdbRequestPanel.selectedIndex == 1) || (this.sdbRequestPanel.selectedIndex == 2))
                 {
-                    sd = this.sdbRequestPanel.currentRequest.tableSettingsData;
+                    settings = this.sdbRequestPanel.currentRequest.tableSettingsData;
                 }
                 else
                 {
                     if ((this.sdbRequestPanel.currentFolder !=null) && (this.sdbRequestPanel.currentFolder.requests.Count > 0))
                     {
-                        sd = (this.sdbRequestPanel.currentFolder.requests[0] as SDBRequest).tableSettingsData;
+                        settings = (this.sdbRequestPanel.currentFolder.requests[0] as SDBRequest).tableSettingsData;
                     }
                     // Set even when the folder is empty or missing. The copy loop runs only when
-                    // sd is non-null, which requires at least one request.
-                    b = true;
+                    // settings is non-null, which requires at least one request.
+                    copyToFolder = true;
                 }
-                if (sd != null)
+                if (settings != null)
                 {
-                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.page, sd, this.sdbRequestPanel);
-                    if (dlg.ShowDialog() == DialogResult.OK && b)
+                    FTableSettingsDlg dlg = new FTableSettingsDlg(FTableSettingsDlg.startupPage.page, settings, this.sdbRequestPanel);
+                    if (dlg.ShowDialog() == DialogResult.OK && copyToFolder)
                     {
                         foreach (SDBRequest request in this.sdbRequestPanel.currentFolder.requests)
                         {
-                                request.tableSettingsData.InitFrom(1, sd);
+                                request.tableSettingsData.InitFrom(1, settings);
                         }
                     }
                 }
