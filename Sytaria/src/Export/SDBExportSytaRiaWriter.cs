@@ -518,25 +518,25 @@ namespace Sytaria.Export
             try
             {
                 writer = new StreamWriter(file, false, System.Text.Encoding.Default);
-                string m = SDBMessages.GetMessage("Export.MapHeader");
-                if (m != null)
-                    writer.WriteLine(m.Replace(";", "\t"));
-                int y = 1;
+                string header = SDBMessages.GetMessage("Export.MapHeader");
+                if (header != null)
+                    writer.WriteLine(header.Replace(";", "\t"));
+                int number = 1;
                 if (field)
                     foreach (SDBVariable va in m_exportStudy.variables)
                     {
                         SDBFunctionInputCsv fi = (SDBFunctionInputCsv)va.run;
-                        writer.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}", y, va.level, va.name,
+                        writer.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}", number, va.level, va.name,
                             va.typeAsString, va.dimension, fi.NbValues, fi.Field);
-                        y++;
+                        number++;
                     }
                 else
                     foreach (SDBVariable va in m_exportStudy.variables)
                     {
                         SDBFunctionInput fi = (SDBFunctionInput)va.run;
-                        writer.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}", y, va.level, va.name,
+                        writer.WriteLine("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}", number, va.level, va.name,
                             va.typeAsString, va.dimension, fi.NbValues, fi.From, fi.To);
-                        y++;
+                        number++;
                     }
             }
             catch (Exception e)
