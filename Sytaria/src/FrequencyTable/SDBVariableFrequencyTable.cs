@@ -209,19 +209,19 @@ namespace Sytaria.FrequencyTable
             {
                 // Keep the answer counts before m_sum is overwritten with the real sum; the
                 // quartiles need them as totals.
-                double[] n = (double[])m_sum.Clone();
+                double[] counts = (double[])m_sum.Clone();
                 for (int i = 0; i < m_dimension; i++)
                 {
-                    double sum = m_sum[i];
-                    double dev = m_mean[i];
-                    double d = m_deviation[i];
-                    if (sum > 0)
+                    double count = m_sum[i];
+                    double total = m_mean[i];
+                    double sumOfSquares = m_deviation[i];
+                    if (count > 0)
                     {
-                        m_sum[i] = dev;
-                        m_mean[i] = dev / sum;
+                        m_sum[i] = total;
+                        m_mean[i] = total / count;
                         // Population deviation as sqrt(E[x²] - mean²). Example: 2 and 4 give
                         // sqrt(10 - 9) = 1.
-                        m_deviation[i] = Math.Sqrt(d / sum - dev * dev / (sum * sum));
+                        m_deviation[i] = Math.Sqrt(sumOfSquares / count - total * total / (count * count));
                     }
                     else
                     {
@@ -243,7 +243,7 @@ namespace Sytaria.FrequencyTable
                     double previousV = 0;
                     double previousCP = 0;
 
-                    int totalN = (int)n[i];
+                    int totalN = (int)counts[i];
                     m_Q1[i] = computeQ(l, h, totalN, ref from, ref cumulated, ref previousV, ref previousCP, 0.25);
                     m_Q2[i] = computeQ(l, h, totalN, ref from, ref cumulated, ref previousV, ref previousCP, 0.50);
                     m_Q3[i] = computeQ(l, h, totalN, ref from, ref cumulated, ref previousV, ref previousCP, 0.75);
