@@ -34,35 +34,35 @@ namespace Sytaria.Functions
 		protected override void _Run()
 		{
 			string varName = VarNameWithoutTitle(Var);
-			SDBVariable var = m_variable.study.GetVariable(varName);
-			int v = int.MinValue;
+			SDBVariable source = m_variable.study.GetVariable(varName);
+			int max = int.MinValue;
 
 			// At the same level, the max is taken across the source's occurrences within the
 			// current case.
-			if (!m_variable.study.hasLevels || m_variable.level == var.level)
+			if (!m_variable.study.hasLevels || m_variable.level == source.level)
 			{
-                for (int i = 0; i < var.dimension; i++)
+                for (int i = 0; i < source.dimension; i++)
 				{
 					if (isToProcess(i))
 					{
-						SDBOccurence occurence = (SDBOccurence)var.occurences[i];
+						SDBOccurence occurence = (SDBOccurence)source.occurences[i];
                         if (!occurence.NA)
 						{
-                            int iV;
+                            int value;
                             if (occurence.type == EVariableType.NUMERIC)
                             {
                                 // Numeric answers are stored as double and truncated toward zero,
                                 // e.g. 3.9 gives 3 and -2.7 gives -2.
-                                iV = (int)((double)occurence.currentValue[0]);
+                                value = (int)((double)occurence.currentValue[0]);
                             }
                             else
                             {
-                                iV = (int)occurence.currentValue[0];
+                                value = (int)occurence.currentValue[0];
                             }
                             // The comparison is strict, so on a tie the current value is kept.
-                            if (v.CompareTo(iV) < 0)
+                            if (max.CompareTo(value) < 0)
 							{
-								v = iV;
+								max = value;
 							}
 						}
 					}
@@ -72,34 +72,34 @@ namespace Sytaria.Functions
 			{
 				// At a different level, the value accumulates: currentValue holds the running max
 				// since Reset and each call folds in one value.
-				v = (int) m_variable.currentValue[0];
-				object o = OccOrVar(varName, var);
+				max = (int) m_variable.currentValue[0];
+				object sourceValue = OccOrVar(varName, source);
 				// A multi-occurrence result counts as no value.
-				if (o.GetType().Name == "ArrayList")
+				if (sourceValue.GetType().Name == "ArrayList")
 				{
-					o = int.MinValue;
+					sourceValue = int.MinValue;
 				}
-				else if (o.GetType().Name == "Double")
+				else if (sourceValue.GetType().Name == "Double")
 				{
 					// A NUMERIC value is a double, truncated as in the same-level case.
-					o = (int)((double)o);
+					sourceValue = (int)((double)sourceValue);
 				}
-				int tmp = (int) o;
-				if (v.CompareTo(tmp) < 0)
+				int candidate = (int) sourceValue;
+				if (max.CompareTo(candidate) < 0)
 				{
-					v = tmp;
+					max = candidate;
 				}
 			}
 			else
 			{
 				// Once NA is set, later calls keep the sentinel until Reset.
-				v = int.MinValue;
+				max = int.MinValue;
 			}
 
 			// display
-			m_variable.currentValue[0] = v;
+			m_variable.currentValue[0] = max;
             // NA means no processed value rose above the sentinel.
-            m_variable.NA = int.MinValue == v;
+            m_variable.NA = int.MinValue == max;
 		}
 	}
 
@@ -134,51 +134,51 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected override void _Run(int index)
 		{
-			SDBVariable o = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
+			SDBVariable source = m_variable.study.GetVariable(VarNameWithoutTitle(Var));
 			// This acts only when the levels differ. Otherwise the occurrence is left as Reset set
 			// it.
-			if (m_variable.study.hasLevels && m_variable.level != o.level)
+			if (m_variable.study.hasLevels && m_variable.level != source.level)
 			{
-				SDBOccurence v1 = (SDBOccurence) m_variable.occurences[index];
+				SDBOccurence occurence = (SDBOccurence) m_variable.occurences[index];
 				// Target and source occurrences are paired by the same index.
-				SDBOccurence v2 = (SDBOccurence) o.occurences[index];
+				SDBOccurence sourceOccurence = (SDBOccurence) source.occurences[index];
 
-                int iV1;
+                int max;
                 // An NA target counts as the sentinel, so any source value replaces it.
-                if (v1.NA)
+                if (occurence.NA)
                 {
-                    iV1 = int.MinValue;
+                    max = int.MinValue;
                 }
                 else
                 {
-                    iV1 = (int)v1.currentValue[0];
+                    max = (int)occurence.currentValue[0];
                 }
 
-                int iV2;
-                if (v2.NA)
+                int value;
+                if (sourceOccurence.NA)
                 {
-                    iV2 = int.MinValue;
+                    value = int.MinValue;
                 }
                 else
                 {
-                    if (v2.type == EVariableType.NUMERIC)
+                    if (sourceOccurence.type == EVariableType.NUMERIC)
                     {
-                        iV2 = (int)((double)v2.currentValue[0]);
+                        value = (int)((double)sourceOccurence.currentValue[0]);
                     }
                     else
                     {
 
-                        iV2 = (int)v2.currentValue[0];
+                        value = (int)sourceOccurence.currentValue[0];
                     }
                 }
-                if (iV1.CompareTo(iV2) < 0)
+                if (max.CompareTo(value) < 0)
 				{
-					iV1 = iV2;
+					max = value;
 				}
 
 				// display
-				v1.currentValue[0] = iV1;
-                v1.NA = int.MinValue == iV1;
+				occurence.currentValue[0] = max;
+                occurence.NA = int.MinValue == max;
 			}
 		}
 	}
