@@ -26,8 +26,8 @@ namespace Sytaria.Functions
         public override void Parameters(System.Collections.Hashtable used,
          System.Collections.Hashtable notFound)
         {
-            string var = VarNameWithoutTitle(Var);
-            SDBVariable variable = m_variable.study.GetVariable(var);
+            string varName = VarNameWithoutTitle(Var);
+            SDBVariable variable = m_variable.study.GetVariable(varName);
 
             if(variable != null)
             {
@@ -38,7 +38,7 @@ namespace Sytaria.Functions
             }
             else
             {
-                AddNotFound(notFound, var);
+                AddNotFound(notFound, varName);
             }
         }
             
@@ -112,8 +112,8 @@ namespace Sytaria.Functions
         /// </summary>
         protected override void _Run(int index)
         {
-            var var = VarNameWithoutTitle(Var);
-            SDBVariable variable = m_variable.study.GetVariable(var);
+            string varName = VarNameWithoutTitle(Var);
+            SDBVariable variable = m_variable.study.GetVariable(varName);
             SDBOccurence occurrence = (SDBOccurence)m_variable.occurences[index]; 
          
              switch(variable.type)
