@@ -82,14 +82,13 @@ namespace Sytaria.Functions
 					if (EVariableType.MULTIPLE == occur.type)
 						occur.currentValue.Clear();
 					else if (EVariableType.NUMERIC == m_variable.type)
-					{ double tempo = 0.0;
-						occur.currentValue[0] = tempo;
+					{
+						occur.currentValue[0] = 0.0;
 					}
 					else {
 						// SumLevNumeric reads a boxed Int32 as "start from zero", so the boxed
 						// type matters here.
-						int tempo = 0;
-						occur.currentValue[0] = tempo;
+						occur.currentValue[0] = 0;
 					}
 				}
 			}
@@ -100,13 +99,11 @@ namespace Sytaria.Functions
 					m_variable.currentValue.Clear();
 				else if (EVariableType.NUMERIC == m_variable.type)
 				{ 
-					double tempo = 0.0;
-					m_variable.currentValue[0] = tempo;
+					m_variable.currentValue[0] = 0.0;
 				}
 				else 
 				{
-					int tempo = 0;
-					m_variable.currentValue[0] = tempo;
+					m_variable.currentValue[0] = 0;
 				}
 			}
 		}
