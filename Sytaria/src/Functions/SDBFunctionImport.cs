@@ -72,23 +72,23 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected int GetInt(string item)
 		{
-			int int_val = Int32.MinValue;
+			int value = Int32.MinValue;
 			try
 			{
 				if(!m_spaceToZero)
 					item = item.Trim();
 				if(item.Length != 0) 
 				{
-					int_val = Convert.ToInt32(item);
+					value = Convert.ToInt32(item);
 				}
 			}
 			catch(Exception)
 			{
 				if(item.Trim().Length == 0 && m_spaceToZero)
 					// the field is '' and m_spaceToZero is true, return 0
-					int_val = 0;
+					value = 0;
 			}
-			return int_val;
+			return value;
 		}
 		/// <summary>
 		/// Convert a string to an numeric.
@@ -97,23 +97,23 @@ namespace Sytaria.Functions
 		/// </summary>
 		protected double GetNumeric(string item)
 		{
-			double double_val = Double.NaN;
+			double value = Double.NaN;
 			try
 			{
 				if(!m_spaceToZero)
 					item = item.Trim();
 				if(item.Length>0) 
 				{
-					double_val = Convert.ToDouble(item, SDBConfiguration.ci);
+					value = Convert.ToDouble(item, SDBConfiguration.ci);
 				}
 			}
 			catch(Exception)
 			{
 				if(item.Trim().Length == 0 && m_spaceToZero)
 					// the field is '' and m_spaceToZero is true, return 0
-					double_val = 0.0;
+					value = 0.0;
 			}
-			return double_val;
+			return value;
 		}
 		/// <summary>
 		/// Override the ToString method.
@@ -353,9 +353,9 @@ namespace Sytaria.Functions
                 // Return the answer				 		
                 try
                 {
-                    string respons = link.Fetch(pos, From, To);
+                    string response = link.Fetch(pos, From, To);
                     // Any value above zero is a yes; blank, zero or unreadable values give false.
-                    m_variable.currentValue[0] = (GetInt(respons) > 0);
+                    m_variable.currentValue[0] = (GetInt(response) > 0);
                     m_variable.NA = !(bool)m_variable.currentValue[0];
                 }
                 catch (Exception)
@@ -416,8 +416,8 @@ namespace Sytaria.Functions
                 // Return the answer				 		
                 try
                 {
-                    string respons = link.Fetch(pos, From + (index * m_occurStep), To + (index * m_occurStep));
-                    occurence.currentValue[0] = (GetInt(respons) > 0);
+                    string response = link.Fetch(pos, From + (index * m_occurStep), To + (index * m_occurStep));
+                    occurence.currentValue[0] = (GetInt(response) > 0);
                     occurence.NA = !(bool)occurence.currentValue[0];
                 }
                 catch (Exception)
