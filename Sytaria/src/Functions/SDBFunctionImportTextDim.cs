@@ -43,15 +43,15 @@ namespace Sytaria.Functions
 						try
 						{
 							// Columns for occurrence i are From and To plus i times OccurStep.
-							string _data = importLink.Fetch(offset, From + index * m_occurStep, To + index * m_occurStep);
-							if (_data == null || _data.Trim().Length == 0)
+							string data = importLink.Fetch(offset, From + index * m_occurStep, To + index * m_occurStep);
+							if (data == null || data.Trim().Length == 0)
 							{
 								occur.currentValue[0] = "";
 								occur.NA = true;
 							}
 							else
 							{
-								occur.currentValue[0] = _data.Trim();
+								occur.currentValue[0] = data.Trim();
 								occur.NA = false;
 							}
 						}
