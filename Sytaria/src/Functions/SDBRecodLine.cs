@@ -220,10 +220,10 @@ namespace Sytaria.Functions
 		{
 			if(null != xmlRecodValues)
 			{
-				ArrayList RecodValues = new ArrayList ();
+				ArrayList recodValues = new ArrayList ();
 				foreach(XmlNode node in xmlRecodValues.ChildNodes)
 				{
-					ArrayList line = new ArrayList();
+					ArrayList interval = new ArrayList();
 					string type = SDBXmlReader.GetString(node, "type");
 			
 					// TEXT keeps strings and NUMERIC keeps doubles. Any other type name, or a
@@ -232,33 +232,33 @@ namespace Sytaria.Functions
 					{
 						case "TEXT":
 							string stringValue = SDBXmlReader.GetString(node,"begin");
-							line.Add(stringValue);
+							interval.Add(stringValue);
 							stringValue = SDBXmlReader.GetString(node,"end");
-							line.Add(stringValue);
-							line.Add(type);
-							RecodValues.Add(line);
+							interval.Add(stringValue);
+							interval.Add(type);
+							recodValues.Add(interval);
 							break;
 						case "NUMERIC":
 							double doubleValue = SDBXmlReader.GetDouble(node, "begin");
-							line.Add(doubleValue);
+							interval.Add(doubleValue);
 							doubleValue = SDBXmlReader.GetDouble(node, "end");
-							line.Add(doubleValue);
-							line.Add(type);
-							RecodValues.Add(line);
+							interval.Add(doubleValue);
+							interval.Add(type);
+							recodValues.Add(interval);
 							break;
 						default:
-							int IntValue = SDBXmlReader.GetInt(node, "begin");
-							line.Add(IntValue);
-							IntValue = SDBXmlReader.GetInt(node, "end");
-							line.Add(IntValue);
-							line.Add(type);
-							RecodValues.Add(line);
+							int intValue = SDBXmlReader.GetInt(node, "begin");
+							interval.Add(intValue);
+							intValue = SDBXmlReader.GetInt(node, "end");
+							interval.Add(intValue);
+							interval.Add(type);
+							recodValues.Add(interval);
 							break;
 					}
 				}
 				// The list is replaced only after every interval has loaded, so an exception keeps
 				// the old list.
-				m_recodificationValues = RecodValues;
+				m_recodificationValues = recodValues;
 			}
 		}
 		#endregion
