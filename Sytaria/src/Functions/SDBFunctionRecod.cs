@@ -212,8 +212,7 @@ namespace Sytaria.Functions
 					if (EVariableType.MULTIPLE == v.type)
 					{
 						SDBValueRange val = new SDBValueRangeInt(recType[0], recType[1]);    //se guarda el value con el que se va a recodificar
-						ArrayList recibidos = new ArrayList();
-						recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+						ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 						// An empty answer set counts as missing, so only a range that holds
 						// int.MinValue can match it.
 						if (recibidos.Count == 0 && val.isIn(System.Int32.MinValue)) 
@@ -376,8 +375,7 @@ namespace Sytaria.Functions
 						}
 						else if (v.dimension == 1 || SDBFunction.VarNameWithoutTitleOccurOK(recodLine.VariableInfo).IndexOf("<") > -1)
 						{
-							ArrayList recibidos = new ArrayList();
-							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+							ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 							if (recibidos.Count > 0 && val.isIn(recibidos))
 							{
 								occ.currentValue[0] = true;
@@ -409,8 +407,7 @@ namespace Sytaria.Functions
 						SDBValueRangeInt val = new SDBValueRangeInt(recType[0], recType[1]);
 						if (v.dimension == 1 || SDBFunction.VarNameWithoutTitleOccurOK(recodLine.VariableInfo).IndexOf("<") > -1)
 						{
-							ArrayList recibidos = new ArrayList();
-							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+							ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 
 							occ.currentValue[0] = false;
 							occ.NA = true;
@@ -519,8 +516,7 @@ namespace Sytaria.Functions
 						else
 						{
 							SDBValueRange val = new SDBValueRangeInt(recType[0], recType[1]);
-							ArrayList recibidos = new ArrayList();
-							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+							ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 
 							for (int i = 0; i < recibidos.Count; i++)
 							{
@@ -804,8 +800,7 @@ namespace Sytaria.Functions
 						else
 						{
 							SDBValueRange val = new SDBValueRangeInt(recType[0], recType[1]);
-							ArrayList recibidos = new ArrayList();
-							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+							ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 
 							for (int i = 0; i < recibidos.Count; i++)
 							{
@@ -1049,8 +1044,7 @@ namespace Sytaria.Functions
 						SDBValueRangeInt val = new SDBValueRangeInt(recType[0], recType[1]);
 						if (v.dimension == 1 || SDBFunction.VarNameWithoutTitleOccurOK(recodLine.VariableInfo).IndexOf("<") > -1)
 						{
-							ArrayList recibidos = new ArrayList();
-							recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
+							ArrayList recibidos = (ArrayList)OccOrVar(recodLine.VariableInfo, v);
 							for (int i = 0; i < recibidos.Count; i++)
 							{
 								if (val.isIn(recibidos[i]))
