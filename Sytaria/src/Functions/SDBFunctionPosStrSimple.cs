@@ -68,7 +68,7 @@ namespace Sytaria.Functions {
         }
         else {
           // Converts the zero-based index to one-based; "CD" in "AB CD" gives 4.
-          m_variable.currentValue[0] = iPosF += 1;
+          m_variable.currentValue[0] = iPosF + 1;
           m_variable.NA = false;
         }
       }

@@ -71,7 +71,7 @@ namespace Sytaria.Functions {
         }
         else {
           // Zero-based index plus one gives a one-based position.
-          occ.currentValue[0] = iPosF += 1;
+          occ.currentValue[0] = iPosF + 1;
           occ.NA = false;
         }
       }
