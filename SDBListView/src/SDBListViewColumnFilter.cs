@@ -122,7 +122,6 @@ namespace SDBListView
         {
             ListBox lb = (ListBox)sender;
             lb.Hide();
-            int n = Convert.ToInt32(lb.Tag);
             if (lb.SelectedItem == null)
                 return;
             m_current = lb.SelectedItem.ToString();
