@@ -174,9 +174,9 @@ namespace SDBListView
         {
             try
             {
-                string tmp = (string)value;
-                tmp = tmp.Replace(",", ".");
-                data.SetValue(column, Convert.ToDouble(tmp, Sytaria.Utils.SDBConfiguration.ci));
+                string text = (string)value;
+                text = text.Replace(",", ".");
+                data.SetValue(column, Convert.ToDouble(text, Sytaria.Utils.SDBConfiguration.ci));
             }
             catch (Exception)
             {
