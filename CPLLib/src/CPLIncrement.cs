@@ -63,29 +63,27 @@
             /// </summary>
             public static CPLValue IncrementQuantity(CPLValue v, CPLValue r, Boolean post)
             {
-                CPLValue v1 = v;
-                CPLValue ret = r;
-                if (!v1.NA)
+                if (!v.NA)
                 {
-                    Double val = (double)v1.CurrentValue[0];
-                    ret.NA = false;
+                    Double val = (double)v.CurrentValue[0];
+                    r.NA = false;
                     if (post)
                     {
-                        ret.CurrentValue[0] = val;
+                        r.CurrentValue[0] = val;
                     }
                     else
                     {
-                        ret.CurrentValue[0] = val + 1;
+                        r.CurrentValue[0] = val + 1;
                     }
                     // The operand is written back in place, so later reads of the same value see
                     // the increased number.
-                    v1.CurrentValue[0] = val + 1;
+                    v.CurrentValue[0] = val + 1;
                 }
                 else
                 {
                     // A missing operand is left unchanged and the result becomes missing. NA is
                     // cleared again on the present path.
-                    ret.NA = true;
+                    r.NA = true;
                 }
                 return r;
             }
@@ -96,25 +94,23 @@
             /// </summary>
             public static CPLValue IncrementSimple(CPLValue v, CPLValue r, Boolean post)
             {
-                CPLValue v1 = v;
-                CPLValue ret = r;
-                if (!v1.NA)
+                if (!v.NA)
                 {
-                    int val = (int)v1.CurrentValue[0];
-                    ret.NA = false;
+                    int val = (int)v.CurrentValue[0];
+                    r.NA = false;
                     if (post)
                     {
-                        ret.CurrentValue[0] = val;
+                        r.CurrentValue[0] = val;
                     }
                     else
                     {
-                        ret.CurrentValue[0] = val + 1;
+                        r.CurrentValue[0] = val + 1;
                     }
-                    v1.CurrentValue[0] = val + 1;
+                    v.CurrentValue[0] = val + 1;
                 }
                 else
                 {
-                    ret.NA = true;
+                    r.NA = true;
                 }
                 return r;
             }
