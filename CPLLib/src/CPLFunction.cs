@@ -54,13 +54,13 @@ namespace CPLLib
 
         public override CPLExpression Parse(CPLTokenizer tokenizer)
         {
-            // The flag is set when an opening parenthesis is present, despite its name, and then a
+            // The flag is set when an opening parenthesis is present, and then a
             // closing one is required.
-            bool noParenthesis = false;
+            bool hasParenthesis = false;
             CPLToken token = tokenizer.Next();
             if (token != null && token.type == ECPLTokenType.LPAREN)
             {
-                noParenthesis = true;
+                hasParenthesis = true;
             }
             else
             {
@@ -81,7 +81,7 @@ namespace CPLLib
                     }
                 }
             }
-            if (noParenthesis)
+            if (hasParenthesis)
             {
                 token = tokenizer.Next();
                 if (token == null || token.type != ECPLTokenType.RPAREN)
