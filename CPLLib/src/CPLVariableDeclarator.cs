@@ -48,8 +48,8 @@ namespace CPLLib
 			}
 			// The variable is registered before its initialiser is parsed, so the initialiser can
 			// already resolve the name.
-			CPLVariable var = new CPLVariable(m_script, token.value, type);
-			m_script.AddVariable(var);
+			CPLVariable variable = new CPLVariable(m_script, token.value, type);
+			m_script.AddVariable(variable);
 			token = tokenizer.Next();
 			//dimension
 			if(token != null && token.type == ECPLTokenType.LSB)
@@ -62,7 +62,7 @@ namespace CPLLib
 					m_script.LogError(ECPLParserError.UNEXPECTED);
 					return false;
 				}
-				var.Dimension = Convert.ToUInt32(token.value);
+				variable.Dimension = Convert.ToUInt32(token.value);
 				token = tokenizer.Next();
 				if(token == null || token.type != ECPLTokenType.RSB)
 				{
@@ -76,13 +76,13 @@ namespace CPLLib
 			// declarator executes.
 			if(token!= null && token.type == ECPLTokenType.OPERATOR && token.value.Equals("="))
 			{
-				CPLValueExpression ex2 = new CPLValueExpression(m_script);
+				CPLValueExpression initializer = new CPLValueExpression(m_script);
 				//value
-				ex2 = (CPLValueExpression)ex2.Parse(tokenizer);
-				if(ex2 != null)
+				initializer = (CPLValueExpression)initializer.Parse(tokenizer);
+				if(initializer != null)
 				{
 					CPLAssignOperator assignOp = new CPLAssignOperator(
-						m_script, "=", (CPLExpression)var.Value, ex2);
+						m_script, "=", variable.Value, initializer);
 					if(assignOp.Build() != null)
 						m_expressions.Add(assignOp);
 					else
