@@ -34,11 +34,11 @@ namespace Sytaria.DataEntry
             // The grid starts with the three designer columns (name, type, description). Record i
             // (from 1) follows as column "recordI{i}", so record i sits at grid column i + 2, and
             // CellClick maps back with colIndex - 3.
-            int n = m_data.Count;
+            int recordCount = m_data.Count;
             // Création de la table
             System.Data.DataTable table = dataSet.Tables["Records"];
             // Création des colonnes de la table
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < recordCount; i++)
             {
                 table.Columns.Add(new System.Data.DataColumn()
                 {
@@ -73,28 +73,28 @@ namespace Sytaria.DataEntry
                 }
             }
             // Alimentation de la table
-            int p = 1;
+            int recordNumber = 1;
             foreach (SDBLevelsTreeNode data in m_data)
             {
-                int r = 0;
+                int row = 0;
                 foreach (SDBVariableData vd in data.variables)
                 {
                     if (vd.variable.dimension == 1)
                     {
-                        table.Rows[r++][String.Format("recordI{0}", p)] = vd;
+                        table.Rows[row++][String.Format("recordI{0}", recordNumber)] = vd;
                     }
                     else
                     {
                         int k = 1;
-                        foreach (SDBVariableData vd1 in vd.currentValue)
+                        foreach (SDBVariableData occurenceData in vd.currentValue)
                         {
                             // Occurrence keys are renumbered from 1 in list order.
-                            vd1.Key = k++;
-                            table.Rows[r++][String.Format("recordI{0}", p)] = vd1;
+                            occurenceData.Key = k++;
+                            table.Rows[row++][String.Format("recordI{0}", recordNumber)] = occurenceData;
                         }
                     }
                 }
-                p++;
+                recordNumber++;
             }
             // Bound only after all columns and rows exist.
             dataGridViewData.DataSource = table;
@@ -137,16 +137,16 @@ namespace Sytaria.DataEntry
             SDBVariable targetVariable = m_currentVariableData.variable;
             // The parser's return value is stored as the NA flag of the edited value.
             m_currentVariableData.NA = SDBValuesParser.InitFromString(targetVariable.type, textBoxRecordValue.Text, m_currentVariableData.currentValue);
-            SDBDataInputStep s = m_steps.FirstOrDefault(s0 => s0.InputVariable.variableName == targetVariable.variableName);
-            if (s != null)
+            SDBDataInputStep step = m_steps.FirstOrDefault(candidate => candidate.InputVariable.variableName == targetVariable.variableName);
+            if (step != null)
             {
                 // The study must be set to this record's level and loaded with its values before
                 // the followers are recomputed; otherwise they would be computed from another
                 // record.
                 m_study.NQ = m_currentData.level;
                 m_currentData.RestoreVariables();
-                s.ProcessFollowers();
-                foreach (SDBVariable follower in s.Followers)
+                step.ProcessFollowers();
+                foreach (SDBVariable follower in step.Followers)
                 {
                     SDBVariableData followerVD = m_currentData.variables.FirstOrDefault(vd => vd.variable.variableName == follower.variableName);
                     if (followerVD != null)
@@ -162,10 +162,10 @@ namespace Sytaria.DataEntry
                             foreach (SDBOccurence o in follower.occurences)
                             {
                                 // Occurrence keys start at 1 here, so key 1 reads element 0.
-                                SDBVariableData followerVD0 = (SDBVariableData)followerVD.currentValue[o.key - 1];
-                                followerVD0.NA = o.NA;
-                                followerVD0.currentValue.Clear();
-                                followerVD0.currentValue.AddRange(o.currentValue);
+                                SDBVariableData occurenceVD = (SDBVariableData)followerVD.currentValue[o.key - 1];
+                                occurenceVD.NA = o.NA;
+                                occurenceVD.currentValue.Clear();
+                                occurenceVD.currentValue.AddRange(o.currentValue);
                             }
                         }
                     }
