@@ -74,10 +74,10 @@ namespace Conversotab
 
             // Data entry is turned off for this tool, so the GUI features that depend on it are
             // disabled.
-            var _dictGUIFeatures = new Dictionary<string, bool> {
+            var allowedFeatures = new Dictionary<string, bool> {
                 {"DataEntry", false }
             };
-            SDBAllowedActions.Init(_dictGUIFeatures);
+            SDBAllowedActions.Init(allowedFeatures);
 
             SDBSkin.Init("Conversotab.SplashLogo");
 
