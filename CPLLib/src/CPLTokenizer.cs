@@ -79,44 +79,44 @@ namespace CPLLib
 		public string ReadQuotedString(char c)
 		{
 			string str = "";
-			bool dq = false;
+			bool escapeNext = false;
 			while((c = m_stream.Read()) != ((char)0))
 			{
 				switch(c)
 				{
 					case'\\':
-						if(dq)
+						if(escapeNext)
 						{
 							str += c.ToString();
-							dq = false;
+							escapeNext = false;
 						}
 						else
-							dq = true;
+							escapeNext = true;
 						break;
 					case'\r':
-						if(dq)
+						if(escapeNext)
 							if(m_stream.Peek() != '\n')
-								dq = false;
-							else dq = true;
+								escapeNext = false;
+							else escapeNext = true;
 						else
 							str += c.ToString();
 						break;
 					case'\n':
-						if(!dq)str += c.ToString();
-						dq = false;
+						if(!escapeNext)str += c.ToString();
+						escapeNext = false;
 						break;
 					case'"':
-						if(dq)
+						if(escapeNext)
 						{
 							str += c.ToString();
-							dq = false;	
+							escapeNext = false;	
 						}
 						else
 							return str;
 						break;
 					default:
 						str += c.ToString();
-						dq = false;
+						escapeNext = false;
 						break;
 				}
 			}
@@ -345,14 +345,14 @@ namespace CPLLib
 		{
 			char c;
 			string str = "/*";
-			bool dq = false;
+			bool escapeNext = false;
 			// A backslash keeps the next "*" from closing the comment. An unterminated comment
 			// consumes the rest of the text.
 			while((c = m_stream.Read()) != (char)0)
 			{
 				if(c == '*')
 				{
-					if(!dq)//not escaped
+					if(!escapeNext)//not escaped
 						if(m_stream.Peek() == '/')
 						{
 							m_stream.Consume();//drop the '/'
@@ -360,22 +360,22 @@ namespace CPLLib
 							break;
 						}
 					str += c.ToString();
-					dq = false;
+					escapeNext = false;
 				}
 				else if(c == '\\')
 				{
-					if(dq)
+					if(escapeNext)
 					{
 						str += c.ToString();
-						dq = false;
+						escapeNext = false;
 					}
 					else
-						dq = true;
+						escapeNext = true;
 				}
 				else
 				{
 					str += c.ToString();
-					dq = false;
+					escapeNext = false;
 				}
 			}
 			return str;
