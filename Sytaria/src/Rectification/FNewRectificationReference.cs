@@ -293,7 +293,7 @@ namespace Sytaria.Rectification
 			m_reference = new SDBRectificationReference();
 
 			SDBVariable v1 = (SDBVariable) comboBoxV1.SelectedItem;
-			m_reference.V1 = ((SDBVariable) comboBoxV1.SelectedItem).name;
+			m_reference.V1 = v1.name;
 			if(v1.dimension > 1)
 			{
 				m_reference.occurence1 = ((SDBOccurence) comboBoxV1Occurence.SelectedItem).occurence;
@@ -304,7 +304,7 @@ namespace Sytaria.Rectification
 			// as "no second variable"; V2 then stays unset.
 			if(v2 != m_none)
 			{
-				m_reference.V2 = ((SDBVariable) comboBoxV2.SelectedItem).name;
+				m_reference.V2 = v2.name;
 				if(v2.dimension > 1)
 				{
 					m_reference.occurence2 = ((SDBOccurence) comboBoxV2Occurence.SelectedItem).occurence;
