@@ -239,11 +239,7 @@ namespace Sytaria.Requests
 
         public override string ToString()
         {
-            string s;
-
-            s = ((m_block.V1 != null) ? m_block.V1.name : "") + "\t" + ((m_M1 != null) ? m_M1.model.name + "(" + m_M1.option + ")" : "") + "\t" + ((m_block.V2 != null) ? m_block.V2.name : "") + "\t" + ((m_M2 != null) ? (m_M2.model.name + "(" + m_M2.option + ")") : "") + "\t" + m_dech;
-
-            return s;
+            return ((m_block.V1 != null) ? m_block.V1.name : "") + "\t" + ((m_M1 != null) ? m_M1.model.name + "(" + m_M1.option + ")" : "") + "\t" + ((m_block.V2 != null) ? m_block.V2.name : "") + "\t" + ((m_M2 != null) ? (m_M2.model.name + "(" + m_M2.option + ")") : "") + "\t" + m_dech;
         }
 
         private string ToHTML()
