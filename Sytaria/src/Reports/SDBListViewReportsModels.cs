@@ -93,7 +93,7 @@ namespace Sytaria.Reports
             if (SelectedItems.Count == 0) return;
             SDBReportModelItemWrapper wrapper = (SDBReportModelItemWrapper)SelectedItems[0].Tag;
 
-            FNewUpdateReportModel dialog = new FNewUpdateReportModel((SDBReportModel)wrapper.data);
+            FNewUpdateReportModel dialog = new FNewUpdateReportModel(wrapper.InnerModel);
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 Update();
@@ -102,7 +102,7 @@ namespace Sytaria.Reports
 
         protected override SDBListView.SDBListViewItemWrapper CloneTag(int index, object from)
         {
-            SDBReportModel reportModel = ((SDBReportModel)((SDBReportModelItemWrapper)from).data).Clone();
+            SDBReportModel reportModel = ((SDBReportModelItemWrapper)from).InnerModel.Clone();
             // The clone is inserted into the study just after position index. Its selection lists
             // are its own, so editing it leaves the source model unchanged.
             m_study.AddReportModel(index+1, reportModel);
