@@ -38,7 +38,7 @@ namespace SDBListView
 			}
 			int start = this.SelectionStart;
 			int length = this.SelectionLength;
-			if(this.SelectionLength > 0)
+			if(length > 0)
 				this.Text = this.Text.Remove(start, length);
 			char key = e.KeyChar;
 			String find = "";
