@@ -127,7 +127,7 @@ namespace Sytaria.Study
                 SDBExportStudyImageRequestVariableItemWrapper w = item.Tag as SDBExportStudyImageRequestVariableItemWrapper;
                 if (w != null && w.data != null)
                 {
-                    SDBVariable variable = (object)w.data as SDBVariable;
+                    SDBVariable variable = w.data as SDBVariable;
                     if (variable != null)
                     {
                         variables.Add(variable);
@@ -159,7 +159,7 @@ namespace Sytaria.Study
             /// </summary>
             public SDBVariable Variable
             {
-                get { return (SDBVariable)(object)data; }
+                get { return (SDBVariable)data; }
                 set { m_data = value; }
             }
 
@@ -188,7 +188,7 @@ namespace Sytaria.Study
         {
             public override string GetDisplayText(int line, int column, SDBListViewItemWrapper data)
             {
-                SDBVariable v = (SDBVariable)(object)data.data;
+                SDBVariable v = (SDBVariable)data.data;
                 if (v != null && v.level > 0)
                 {
                     return v.level.ToString();
@@ -214,9 +214,9 @@ namespace Sytaria.Study
                 DialogResult result = base.Click(colX, colWidth, mx, my, line, column, data);
                 if (result == DialogResult.OK)
                 {
-                    FVariableChooser form = (FVariableChooser)(object)m_form;
+                    FVariableChooser form = (FVariableChooser)m_form;
                     SDBExportStudyImageRequestVariableItemWrapper wrapper = (SDBExportStudyImageRequestVariableItemWrapper)data;
-                    SDBListViewExportRequestVariables list = (SDBListViewExportRequestVariables)(object)wrapper.listView;
+                    SDBListViewExportRequestVariables list = (SDBListViewExportRequestVariables)wrapper.listView;
                     list.InsertVariables(line, form.selection);
                 }
                 return result;
@@ -224,7 +224,7 @@ namespace Sytaria.Study
 
             public override string GetDisplayText(int line, int column, SDBListViewItemWrapper data)
             {
-                SDBVariable v = (object)data.data as SDBVariable;
+                SDBVariable v = data.data as SDBVariable;
                 if (v != null)
                 {
                     return v.name;
@@ -240,7 +240,7 @@ namespace Sytaria.Study
         {
             public override string GetDisplayText(int line, int column, SDBListViewItemWrapper data)
             {
-                SDBVariable v = (object)data.data as SDBVariable;
+                SDBVariable v = data.data as SDBVariable;
                 if (v != null)
                 {
                     return v.typeAsString;
