@@ -24,8 +24,7 @@ namespace Sytaria.Study
         /// </summary>
         public SDBImportLink(SDBStudy study, int lastLinkNumber)
 		{
-			string str = "L" + (lastLinkNumber + 1).ToString();
-			m_name = str;
+			m_name = "L" + (lastLinkNumber + 1).ToString();
 			m_file = "";
 			m_externalKeys = new ArrayList();
 			m_study = study;
