@@ -276,8 +276,7 @@ namespace Sytaria.Study
         public void ProcessVariable(Sytaria.Misc.SDBStreamReader sr, ref int lineno, ref string line)
         {
             SDBVariable v = new SDBVariable(null);
-            int pos = 0;
-            pos = line.IndexOf('=');
+            int pos = line.IndexOf('=');
             if (pos < 0)
             {
                 ThrowParsingException("Parsing.Cosi.InvalidVariable", lineno, line);
