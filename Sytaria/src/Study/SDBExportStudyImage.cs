@@ -194,7 +194,7 @@ namespace Sytaria.Study
 					}
 				}
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				return false;
 			}
