@@ -269,12 +269,11 @@ namespace Sytaria.Study
         public override bool Merge(SDBValueRange with)
         {
             var range = (SDBValueRangeString)with;
-            range.min.CompareTo(m_max);
             if (range.min.CompareTo(m_max) <= 0 || dist(m_max, range.min) == 1)
             {
-                string str = m_max.CompareTo(range.max) < 0 ? range.max : m_max;
-                m_max = str;
-                range.max = str;
+                string widerMax = m_max.CompareTo(range.max) < 0 ? range.max : m_max;
+                m_max = widerMax;
+                range.max = widerMax;
                 return true;
             }
             return false;
