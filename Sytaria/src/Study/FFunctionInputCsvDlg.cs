@@ -445,7 +445,7 @@ namespace Sytaria.Study
 				if (!e.KeyChar.ToString().Equals(","))
 					e.Handled = true;
 			// if Escape is depressed, deletes all text in box
-			if (27 == e.KeyChar) textBoxRecordTypes.Text="";
+			if ((char)Keys.Escape == e.KeyChar) textBoxRecordTypes.Text="";
 		}
 
 		/// <summary>

@@ -783,7 +783,7 @@ namespace Sytaria.Study {
             if(!Char.IsDigit(e.KeyChar) && !Char.IsControl(e.KeyChar) && ! e.KeyChar.ToString().Equals(",")) {
                 e.Handled=true;
             }
-            if(e.KeyChar==27) {
+            if(e.KeyChar==(char)Keys.Escape) {
                 textBoxRecordTypes.Text="";
             }
         }
@@ -802,16 +802,16 @@ namespace Sytaria.Study {
                 // A leading comma passes the pattern: ",5" splits into "" and "5". Convert.ToInt32
                 // throws on the empty piece, and the catch below counts that as a number missing
                 // from the list.
-                string[] t=textBoxRecordTypes.Text.Split(',');
+                string[] recordNumbers=textBoxRecordTypes.Text.Split(',');
                 SDBRecordTypesList recordTypes=m_variable.study.RecordTypes;
                 bool allInList=true,inList=false;
-                foreach(string s in t) {
+                foreach(string s in recordNumbers) {
                     try {
-                        int j=Convert.ToInt32(s);
+                        int recordNumber=Convert.ToInt32(s);
                         // Each number must equal the recordNumber of one of the study's record
                         // types.
                         foreach(SDBRecordType type in recordTypes) {
-                            if(j==type.recordNumber) {
+                            if(recordNumber==type.recordNumber) {
                                 inList=true;
                             }
                         }
@@ -828,11 +828,11 @@ namespace Sytaria.Study {
                     return;
                 }
                 // One occurence max of a given number
-                for(int k1=0;k1<t.Length;k1++) {
-                    string s1=t[k1];
-                    for(int k2=0;k2<t.Length;k2++) {
+                for(int k1=0;k1<recordNumbers.Length;k1++) {
+                    string s1=recordNumbers[k1];
+                    for(int k2=0;k2<recordNumbers.Length;k2++) {
                         if(k2!=k1) {
-                            string s2=t[k2];
+                            string s2=recordNumbers[k2];
                             if(s1==s2) {
                                 SDBMessages.DisplayError(textBoxRecordTypes.Text, "FunctionInput.Errors.RecordTypesDouble",null);
                                 e.Cancel=true;
