@@ -35,9 +35,9 @@ namespace Sytaria.Functions
         public FFunctionLogicDlg(object v)
         {
             InitializeComponent();
-            SDBVariableDisplayWrapper h = (SDBVariableDisplayWrapper)v;
-            m_variable = (SDBVariable)h.data;
-            m_study = ((SDBVariable)h.data).study;
+            SDBVariableDisplayWrapper wrapper = (SDBVariableDisplayWrapper)v;
+            m_variable = (SDBVariable)wrapper.data;
+            m_study = m_variable.study;
         }
 
         /// <summary> 
@@ -315,8 +315,7 @@ namespace Sytaria.Functions
             foreach (ListViewItem item in listViewValues.Items)
             {
                 SDBListViewItemWrapper wrapper = (SDBListViewItemWrapper)item.Tag;
-                ArrayList values = new ArrayList();
-                values = (ArrayList)((SDBLogicLine)wrapper.data).GetValues();
+                ArrayList values = (ArrayList)((SDBLogicLine)wrapper.data).GetValues();
                 // Rows with both cells filled are complete and rows with both empty are skipped.
                 // Rows with one cell filled are kept but set the error flag.
                 if ("" != (string)values[0] && "" != (string)values[1])
@@ -342,16 +341,16 @@ namespace Sytaria.Functions
                 bool incomplete = false;
                 for (int i = 0; i < logicLines.Count; i++)
                 {
-                    SDBLogicLine logicLine1 = (SDBLogicLine)logicLines[i];
-                    if ("" != logicLine1.VarOrConst && "" != logicLine1.Operator)
+                    SDBLogicLine checkedLine = (SDBLogicLine)logicLines[i];
+                    if ("" != checkedLine.VarOrConst && "" != checkedLine.Operator)
                         continue;
-                    else if ("" == logicLine1.VarOrConst && "" == logicLine1.Operator)
+                    else if ("" == checkedLine.VarOrConst && "" == checkedLine.Operator)
                         continue;
 
                     // A last line with a name but no operator gets " " as its operator, which
                     // counts as filled. For example ("A","AND"),("B","") is saved as
                     // ("A","AND"),("B"," ") and marked valid without a warning.
-                    if (lastLine.Equals(logicLine1) && "" == lastLine.Operator)
+                    if (lastLine.Equals(checkedLine) && "" == lastLine.Operator)
                     {
                         logicLines[logicLines.Count - 1] = new SDBLogicLine(lastLine.VarOrConst, " ");
                         change = true;
@@ -362,8 +361,8 @@ namespace Sytaria.Functions
                 if (!change || incomplete)
                 {
                     string msg = FMain.message("Operator.Warning.IncompleteDefintion");
-                    string figure = FMain.message("Warning.SaveAsIs");
-                    if (MessageBox.Show(this, msg, figure, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
+                    string caption = FMain.message("Warning.SaveAsIs");
+                    if (MessageBox.Show(this, msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                     {
                         // Answering No discards the edits and restarts the transaction.
                         // DialogResult.None overrides the button's OK so the dialog stays open.
@@ -416,10 +415,10 @@ namespace Sytaria.Functions
         private void buttonCancel_Click(object sender, EventArgs e)
         {
             string msg = FMain.message("Warning.Quit.AskConfirmation");
-            string figure = FMain.message("Warning.CancelModifications");
+            string caption = FMain.message("Warning.CancelModifications");
 
             // Confirmation is asked only after a change. Answering No keeps the dialog open.
-            if (m_modified && MessageBox.Show(this, msg, figure, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
+            if (m_modified && MessageBox.Show(this, msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
             {
                 this.DialogResult = DialogResult.None;
                 return;
