@@ -390,9 +390,9 @@ namespace Sytaria.Functions
 
 		protected override void _Write(SDBDataOutputBuffer buffer, int index)
 		{
-			int _index = Field + index * m_occurStep;
+			int field = Field + index * m_occurStep;
 			string value = (((SDBOccurence)m_variable.occurences[index]).NA)?"0":"1";
-			buffer.Add(m_recordType, _index, value);
+			buffer.Add(m_recordType, field, value);
 		}
 	}
 
@@ -640,7 +640,7 @@ namespace Sytaria.Functions
 		protected override void _Write(SDBDataOutputBuffer buffer, int index)
 		{
 			string value;
-			int _index = Field + index * m_occurStep;
+			int field = Field + index * m_occurStep;
 			SDBOccurence occur = (SDBOccurence)m_variable.occurences[index];
 			if (ByValue)
 			{
@@ -649,13 +649,13 @@ namespace Sytaria.Functions
 					try
 					{
 						value = (occur.NA || vIndex >= occur.currentValue.Count)?"":Format(0, (int)occur.currentValue[vIndex]);
-						buffer.Add(m_recordType, _index, value);
+						buffer.Add(m_recordType, field, value);
 					}
 					catch (Exception ex)
 					{
 						Logger.Error(ex);
 					}
-					_index += m_valueStep;
+					field += m_valueStep;
 				}
 			}
 			else
@@ -675,18 +675,18 @@ namespace Sytaria.Functions
 						{
 							if (flags[i] == 1)
 							{
-								buffer.Add(m_recordType, _index, "1");
+								buffer.Add(m_recordType, field, "1");
 							}
 							else
 							{
-								buffer.Add(m_recordType, _index, "0");
+								buffer.Add(m_recordType, field, "0");
 							}
 						}
 						catch (Exception ex)
 						{
 							Logger.Error(ex);
 						}
-						_index += m_valueStep;
+						field += m_valueStep;
 					}
 				}
 				else
@@ -698,7 +698,7 @@ namespace Sytaria.Functions
 						{
 							sb.Append(flags[i]);
 						}
-						buffer.Add(m_recordType, _index, sb.ToString());
+						buffer.Add(m_recordType, field, sb.ToString());
 					}
 					catch (Exception ex)
 					{
@@ -798,12 +798,12 @@ namespace Sytaria.Functions
 
 		protected override void _Write(SDBDataOutputBuffer buffer, int index)
 		{
-			int _index = Field + index * m_occurStep;
+			int field = Field + index * m_occurStep;
 			SDBOccurence occur = (SDBOccurence)m_variable.occurences[index];
 			try
 			{
 				string value = (occur.NA)?"":Format(0, (double)occur.currentValue[0]);
-				buffer.Add(m_recordType, _index, value);
+				buffer.Add(m_recordType, field, value);
 			}
 			catch (Exception ex)
 			{
