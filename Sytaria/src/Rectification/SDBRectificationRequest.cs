@@ -734,8 +734,7 @@ namespace Sytaria.Rectification
 			// The temporary file's name is combined with the repository path; the full path
 			// returned by GetTempFileName makes Path.Combine keep that path as it is.
 			string fileName = Path.Combine(m_study.repository, Path.GetTempFileName());
-			bool t = BuildTemporaryFile(fileName);
-			if (!t || m_canceled)
+			if (!BuildTemporaryFile(fileName) || m_canceled)
 			{
 				m_running = false;
 				return;
