@@ -131,6 +131,22 @@ namespace Sytaria.Functions
 		}
 
 		/// <summary>
+		/// Registers a variable given by name as used, or reports it as not found; an empty name is
+		/// a constant and registers nothing.
+		/// </summary>
+		protected void AddOptionalParameter(string varName, Hashtable used, Hashtable notFound)
+		{
+			if(null == varName || 0 == varName.Length)
+				return;
+			string name = VarNameWithoutTitle(varName);
+			SDBVariable var = m_variable.study.GetVariable(name);
+			if(null == var)
+				AddNotFound(notFound, name);
+			else if(false == used.Contains(var.name))
+				used.Add(var.name, var);
+		}
+
+		/// <summary>
 		/// Pass 0 runs only input variables and later passes run only derived ones, so derived
 		/// steps see inputs already read. A level of 0 matches every level.
 		/// </summary>

@@ -59,18 +59,7 @@ namespace Sytaria.Functions
 			else
 				AddNotFound(notFound, varName);
 
-			if(""!=VarAdd && null!=VarAdd)
-			{
-				varName = VarNameWithoutTitle(VarAdd);
-				SDBVariable varAdd = m_variable.study.GetVariable(varName);
-				if (null != varAdd)
-				{
-					if (!used.Contains(varAdd.name))
-						used.Add(varAdd.name, varAdd);
-				}
-				else
-					AddNotFound(notFound, varName);
-			}
+			AddOptionalParameter(VarAdd, used, notFound);
 		}
 
 		/// <summary>

@@ -52,18 +52,6 @@ namespace Sytaria.Functions
 			}
 		}
 
-		private void AddOptionalParameter(string varName, Hashtable used, Hashtable notFound)
-		{
-			if(null == varName || 0 == varName.Length)
-				return;
-			string name = VarNameWithoutTitle(varName);
-			SDBVariable var = m_variable.study.GetVariable(name);
-			if(null == var)
-				AddNotFound(notFound, name);
-			else if(false == used.Contains(var.name))
-				used.Add(var.name, var);
-		}
-
 		public string line
 		{
 			get{return m_line;}
