@@ -203,8 +203,8 @@ namespace Sytaria.Rescut
 
 			string resultFileName = OutputFileName();
 			string outputFile     = Path.GetTempFileName();
-			// Writes to a temp file; the result file is replaced only if a data file completes
-			// without error.
+			// Writes to a temp file; the result file is replaced only if the last data file
+			// completes without error.
 			TextWriter writer = new StreamWriter(outputFile, false);
 
 			writer.Write(m_vID.name);
