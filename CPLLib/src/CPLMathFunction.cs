@@ -319,8 +319,8 @@ namespace CPLLib
                 if (!arg1.NA)
                 {
                     returnValue.NA = false;
-                    // This is a floor, so trunc of -2.5 gives -3, not -2.
-                    returnValue.CurrentValue[0] = System.Math.Floor((double)arg1.CurrentValue[0]);
+                    // Cuts toward zero, so trunc of -2.5 gives -2.
+                    returnValue.CurrentValue[0] = System.Math.Truncate((double)arg1.CurrentValue[0]);
                 }
                 else
                 {

@@ -149,6 +149,12 @@ namespace Sytaria.Tests.CPLLib
         }
 
         [Fact]
+        public void TruncCutsANegativeValueTowardZero()
+        {
+            Assert.Equal("-2", Debug("debug(trunc(-2.5))"));
+        }
+
+        [Fact]
         public void IncrementAndDecrementGiveTheirValueAfterAMissingOne()
         {
             Assert.Equal("@na @na|5 1.5",
