@@ -284,8 +284,7 @@ namespace SyneTia.Formatters
 			switch (field.GetType().Name)
 			{
 				case "SDBText" :
-					// The text is written raw with no XML escaping.
-					_writer.WriteLine((field as SDBText).Text);
+					_writer.WriteLine(System.Security.SecurityElement.Escape((field as SDBText).Text));
 					break;
 				case "SDBImage" :
 					ProcessImage((field as SDBImage).Source);

@@ -112,6 +112,23 @@ namespace Sytaria.Tests.Formatters
         }
 
         [Fact]
+        public void XmlKeepsAPageHeaderTextWithAnAmpersandAsText()
+        {
+            string path = SampleTable.TempFile(".xml");
+            SDBXmlFormatter f = new SDBXmlFormatter(path);
+            f.NewDocument();
+            f.NewPage("Survey", "Towns", "Town by size", "", "", "Adults", "Page 1", "", "");
+            f.NewPageHeader(20, new Sytaria.SDBGraphics.SDBColorData(255, 255, 255), SampleTable.Line(1));
+            f.NewField(new SyneTia.Core.SDBText("Sales & <costs>"));
+            f.EndPageHeader(0);
+            f.EndPage();
+            f.EndDocument();
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            Assert.Equal("Sales & <costs>", doc.SelectSingleNode("/Document/Page/PageHeader").InnerText.Trim());
+        }
+
+        [Fact]
         public void HtmlHoldsTheLabelsValuesAndCellStyles()
         {
             string path = SampleTable.TempFile(".html");
