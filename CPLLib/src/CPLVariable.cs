@@ -55,6 +55,7 @@ namespace CPLLib
 
 			m_value.CurrentValue.Clear();
 			m_value.CurrentValue.Add(value);
+			m_value.NA = false;
 		}
 
 		public void Set(string text)
