@@ -20,6 +20,11 @@ namespace IWshRuntimeLibrary
         [DispId(0)]
         string FullName { [DispId(0), MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
         /// <summary>
+        /// Holds the vtable slots of the nine accessors between FullName and TargetPath
+        /// (Arguments, Description, Hotkey, IconLocation, RelativePath), which are not declared here.
+        /// </summary>
+        void _VtblGap1_9();
+        /// <summary>
         /// Read-write path the shortcut points to, marshalled as a BSTR.
         /// </summary>
         [DispId(1005)]
