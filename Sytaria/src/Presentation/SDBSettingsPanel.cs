@@ -453,9 +453,9 @@ namespace Sytaria.Presentation
          this.comboBoxColumnsHJustify.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
          this.comboBoxColumnsHJustify.ItemHeight = 13;
          this.comboBoxColumnsHJustify.Items.AddRange(new object[] {
-                                                                     "Top",
-                                                                     "Middle",
-                                                                     "Bottom"});
+                                                                     "Left",
+                                                                     "Center",
+                                                                     "Right"});
          this.comboBoxColumnsHJustify.Location = new System.Drawing.Point(243, 111);
          this.comboBoxColumnsHJustify.Name = "comboBoxColumnsHJustify";
          this.comboBoxColumnsHJustify.Size = new System.Drawing.Size(79, 19);
@@ -476,9 +476,9 @@ namespace Sytaria.Presentation
          this.comboBoxColumnsVJustify.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
          this.comboBoxColumnsVJustify.ItemHeight = 13;
          this.comboBoxColumnsVJustify.Items.AddRange(new object[] {
-                                                                     "Left",
-                                                                     "Center",
-                                                                     "Right"});
+                                                                     "Top",
+                                                                     "Middle",
+                                                                     "Bottom"});
          this.comboBoxColumnsVJustify.Location = new System.Drawing.Point(128, 111);
          this.comboBoxColumnsVJustify.Name = "comboBoxColumnsVJustify";
          this.comboBoxColumnsVJustify.Size = new System.Drawing.Size(79, 19);
