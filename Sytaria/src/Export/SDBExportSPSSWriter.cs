@@ -125,8 +125,8 @@ namespace Sytaria.Export
 
 			// Insert the variable name without <>
 			string name = exportVariable.name.Replace("<","").Replace(">","");
-			// Labelled text variables are shortened to 8 characters; all other variables keep the
-			// full name plus suffix.
+			// Labelled text variables whose name plus suffix is longer than 8 characters are
+			// shortened to 8; all other variables keep the full name plus suffix.
 			if ( exportVariable.variable.type == Study.EVariableType.TEXT && exportVariable.variable.vLabels != null )
 			{
 				// Try to keep 8 chars to match V1NAME (V1601 =>V601, V10100 => V1100)
@@ -162,6 +162,10 @@ namespace Sytaria.Export
 						// instead.
 						name = "V" + index.ToString();
 					}
+				}
+				else
+				{
+					name += suffix;
 				}
 			}
 			else

@@ -1,6 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Sytaria.Export;
+using Sytaria.Functions;
 using Sytaria.Study;
 using Xunit;
 
@@ -46,6 +49,48 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("1=Male,2=Female", Labels(imported, "SEX"));
             Assert.Equal("1=North,2=South", Labels(imported, "REGION"));
             Assert.Equal("1,25,1,Paris;2,34,2,Lyon;NA,45,1,Nice;", SmallStudy.ReadAll(imported, names));
+        }
+
+        // A labelled text variable of two occurrences whose name and suffix fit in 8 characters.
+        [Fact]
+        public void ShortLabelledTextOccurrencesAreExportedUnderTheirOwnNames()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "CITY", EVariableType.TEXT, "F = (6-11)");
+            SDBVariable towns = SmallStudy.Input(study, "TOWNS", EVariableType.TEXT, null);
+            towns.dimension = 2;
+            towns.SetFunction(EFunctionType.CONCAT);
+            ((SDBFunctionConcat)towns.run).VarsConcat.Add("CITY");
+            ((SDBFunctionConcat)towns.run).VarsConcat.Add("CITY");
+            SmallStudy.Labels(study, "TOWNS", "Paris", "Capital");
+
+            Assert.Equal("TOWNS_1,TOWNS_2", ExportedNames(dir, study, "TOWNS"));
+        }
+
+        // Exports the variables, 6 characters wide, to SPSS and gives the names in the written file.
+        static string ExportedNames(string dir, SDBStudy study, params string[] names)
+        {
+            string sav = Path.Combine(dir, "out.sav");
+            SDBExportRequest request = new SDBExportRequest(study);
+            request.targetData = new SDBExportSPSSData { fileName = sav };
+            for (int i = 0; i < names.Length; i++)
+                request.AddVariable(i, names[i], -1).length = 6;
+            request.Execute();
+
+            int handle = 0, count = 0, type = 0;
+            SPSSIO.spssOpenRead(sav, ref handle);
+            SPSSIO.spssGetNumberofVariables(handle, ref count);
+            IntPtr name = Marshal.AllocHGlobal(SPSSIO.SPSS_MAX_VARNAME + 1);
+            string[] saved = new string[count];
+            for (int i = 0; i < count; i++)
+            {
+                SPSSIO.spssGetVarInfo(handle, i, name, ref type);
+                saved[i] = Marshal.PtrToStringAnsi(name);
+            }
+            Marshal.FreeHGlobal(name);
+            SPSSIO.spssCloseRead(handle);
+            return string.Join(",", saved);
         }
 
         static string Labels(SDBStudy study, string name)
