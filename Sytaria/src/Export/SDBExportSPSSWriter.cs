@@ -20,6 +20,7 @@ namespace Sytaria.Export
 		/// matches the header.
 		/// </summary>
 		ArrayList				m_writers=new ArrayList();/// Writers of the SPSS variables
+		Hashtable				m_shortNames=new Hashtable();/// Names made by MakeShortName in the current pass
 
 		/// <summary>
 		/// Constructor
@@ -144,14 +145,15 @@ namespace Sytaria.Export
 					{
 						string parent = name.Substring( 0, maxNameSize ) + suffix;
 						string format = "{0}{1:" + "".PadRight(maxIndexSize,'0') + "}";
-						// Takes the first numbered candidate not already a study variable name; if
-						// none is free, the name is left unchanged.
+						// Takes the first numbered candidate not already a study variable name nor
+						// made earlier in this pass; if none is free, the name is left unchanged.
 						for( int suffixIndex = 1; suffixIndex < 2 * m_request.variables.Count; suffixIndex++ )
 						{
 							string child = string.Format( format, parent, suffixIndex );
-							if ( !m_request.study.variablesHT.ContainsKey(child) )
+							if ( !m_request.study.variablesHT.ContainsKey(child) && !m_shortNames.ContainsKey(child) )
 							{
 								name = child;
+								m_shortNames[child] = child;
 								break;
 							}	
 						}
@@ -185,6 +187,7 @@ namespace Sytaria.Export
 			// Index counts SPSS variables across all occurrences and items; the second pass must
 			// count the same way so both passes produce identical names.
 			int index = 0;
+			m_shortNames.Clear();
 			foreach( SDBExportRequestVariable exportVariable in m_request.variables )
 			{
 				Study.EVariableType varType		= exportVariable.variable.type;
@@ -312,6 +315,7 @@ namespace Sytaria.Export
 
 			// Create writers
 			index = 0;
+			m_shortNames.Clear();
 			foreach( SDBExportRequestVariable exportVariable in m_request.variables )
 			{
 				Study.SDBVariable	v			= exportVariable.variable;

@@ -68,6 +68,20 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("TOWNS_1,TOWNS_2", ExportedNames(dir, study, "TOWNS"));
         }
 
+        // Two labelled text variables whose long names share their first characters.
+        [Fact]
+        public void LongLabelledTextNamesSharingTheirStartAreShortenedApart()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "COMMENTS1", EVariableType.TEXT, "F = (6-11)");
+            SmallStudy.Input(study, "COMMENTS2", EVariableType.TEXT, "F = (6-11)");
+            SmallStudy.Labels(study, "COMMENTS1", "Paris", "Capital");
+            SmallStudy.Labels(study, "COMMENTS2", "Paris", "Capital");
+
+            Assert.Equal("COMMEN01,COMMEN02", ExportedNames(dir, study, "COMMENTS1", "COMMENTS2"));
+        }
+
         // Exports the variables, 6 characters wide, to SPSS and gives the names in the written file.
         static string ExportedNames(string dir, SDBStudy study, params string[] names)
         {
