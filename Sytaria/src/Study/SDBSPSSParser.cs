@@ -514,7 +514,7 @@ namespace Sytaria.Study
             public override void Copy(ref string buffer)
             {
                 SPSSIO.spssGetValueNumeric(m_handle, m_varHandle, ref m_varValue);
-                if (isMissing())
+                if (isMissing() || m_varValue == SPSSIO.spssSysmisVal())
                 {
                     buffer += "".PadRight(m_length, ' ');
                     return;

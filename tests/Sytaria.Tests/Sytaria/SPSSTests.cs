@@ -51,6 +51,38 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("1,25,1,Paris;2,34,2,Lyon;NA,45,1,Nice;", SmallStudy.ReadAll(imported, names));
         }
 
+        // A .sav whose date column is empty (system-missing) in the second case, imported as
+        // File > Import > SPSS does.
+        [Fact]
+        public void AnEmptyDateCellImportsAsNoAnswer()
+        {
+            string dir = SmallStudy.NewFolder();
+            string sav = Path.Combine(dir, "dates.sav");
+            int handle = 0;
+            double born = 0;
+            SPSSIO.spssOpenWrite(sav, ref handle);
+            SPSSIO.spssSetVarName(handle, "BORN", 0);
+            SPSSIO.spssSetVarWriteFormat(handle, "BORN", 20, 0, 11); // DATE11
+            SPSSIO.spssCommitHeader(handle);
+            SPSSIO.spssGetVarHandle(handle, "BORN", ref born);
+            SPSSIO.spssSetValueNumeric(handle, born, (new DateTime(2003, 7, 20) - new DateTime(1582, 10, 14)).TotalSeconds);
+            SPSSIO.spssCommitCaseRecord(handle);
+            SPSSIO.spssCommitCaseRecord(handle);
+            SPSSIO.spssCloseWrite(handle);
+
+            SDBStudy imported = new SDBStudy();
+            imported.repository = dir;
+            imported.number = 2;
+            string data = SDBStudy.DataFileName(dir, 2);
+            imported.dataFileType = EDataFileType.ASCII;
+            imported.dataFiles.Add(data);
+            // A failed import shows its error in a message box.
+            ListActionTests.OnUi(() => ListActionTests.Answer(() => imported.ImportFromSPSS(sav, data), ListActionTests.CloseMessageBox));
+            imported.CheckVariables(true);
+
+            Assert.Equal("2003 07 20 00:00:00;NA;", SmallStudy.ReadAll(imported, "BORN"));
+        }
+
         // A labelled text variable of two occurrences whose name and suffix fit in 8 characters.
         [Fact]
         public void ShortLabelledTextOccurrencesAreExportedUnderTheirOwnNames()
