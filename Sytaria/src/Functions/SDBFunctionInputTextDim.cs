@@ -35,8 +35,7 @@ namespace Sytaria.Functions
             SDBOccurence occurence = (SDBOccurence)m_variable.occurences[index];
             try
             {
-                // A field starting past the end of the record leaves the occurrence's value and NA
-                // flag unchanged.
+                // A field starting past the end of the record marks the occurrence NA.
                 if (from < line.Length)
                 {
                     // A record that ends inside the field makes Substring throw. The catch then
@@ -54,6 +53,10 @@ namespace Sytaria.Functions
                     {
                         occurence.NA = false;
                     }
+                }
+                else
+                {
+                    occurence.NA = true;
                 }
             }
             catch (Exception)

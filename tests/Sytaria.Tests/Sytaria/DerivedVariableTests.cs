@@ -300,6 +300,26 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("NA;NA;NA;NA;NA;NA;", SmallStudy.ReadAll(study, "YEAR"));
         }
 
+        // A text variable of dimension 2 read from columns 6 and 7 of a levels study keyed on
+        // column 1: the respondent's second record ends before column 7, so its second
+        // occurrence is unanswered rather than the first record's letter.
+        [Fact]
+        public void TextOccurrencePastTheEndOfALaterShorterRecordIsNA()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            File.WriteAllText((string)study.dataFiles[0], "12511AB\n12511C\n23420DE\n");
+            study.hasLevels = true;
+            SDBFileStructureItem respondent = (SDBFileStructureItem)study.FileStructureItems[0];
+            respondent.recordTypes = "1";
+            respondent.from = respondent.to = 1;
+            SDBVariable codes = SmallStudy.Input(study, "CODES", EVariableType.TEXT, null);
+            codes.dimension = 2;
+            codes.run = SDBFunctionInput.Parse(codes, "F = (6)");
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("C,NA;D,E;", SmallStudy.ReadAll(study, "CODES<1>", "CODES<2>"));
+        }
+
         // DiffTime in quarters between two dates set as FFunctionDiffTime sets its constants:
         // 200 days are two whole quarters.
         [Fact]
