@@ -102,6 +102,30 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("6,3,3;3,2,1;3,1,2;", Counts(request));
         }
 
+        // The table editor's Chi2 test on SEX by REGION with SEX nested under each REGION column
+        // (the model given a T item): each nested table's line is titled by its REGION cell.
+        [Fact]
+        public void Chi2TestOfANestedColumnTitlesEachTableByItsParentCell()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            SDBModel model = study.GetModel(1);
+            model.Items.Insert(0, new SDBModelItem(model)); // a T item, as Insert in Study models gives
+            SDBRequest request = Cross(study, "SEX", "REGION", "");
+            SDBRequestItem nested = ((SDBRequestItem)request.columnRequestItems[0]).AddChild();
+            nested.variable = "SEX";
+            nested.template = 1;
+            Execute(request);
+            SDBTableSettings table = new SDBTableSettings();
+            table.request = request;
+            table.Init();
+            using (FChi2Test dlg = new FChi2Test(table.data))
+            {
+                ListView list = dlg.Controls.OfType<ListView>().Single();
+                Assert.Equal(new[] { "REGION - T / SEX", "REGION - North / SEX", "REGION - South / SEX" },
+                    list.Items.Cast<ListViewItem>().Select(item => item.SubItems[2].Text));
+            }
+        }
+
         [Fact]
         public void ARequestNamingAnUnknownVariableIsReportedAndNotRun()
         {

@@ -164,14 +164,14 @@ namespace Sytaria.Presentation.TableCells
         }
 
         /// <summary>
-        /// Needs a parent, and when there is a grandparent it also needs a great-grandparent, else
-        /// it throws. With three levels the result looks like "great-grandparent / parent".
+        /// Needs a parent. When there is a grandparent the result looks like "grandparent /
+        /// parent".
         /// </summary>
         public string GetTitle()
         {
             string title = parent.ToString();
             if (parent.parent != null)
-                title = parent.parent.parent.ToString() + " / " + title;
+                title = parent.parent.ToString() + " / " + title;
             return title;
         }
 
