@@ -324,8 +324,18 @@ namespace Sytaria.Functions
 			buttonNA.Text = "F8 = @" + SDBMessages.GetMessage("Study.NA");
 			buttonIndefinite.Text = "F7 = " + SDBMessages.GetMessage("Study.Indefinite");
 		
-			// Add empty recodification values
-			m_recodification.Trim();
+			// Add the recodification's values, as buttonValues_Click writes them ("a - b", " - b",
+			// "a - " or "a", joined by "; "), then empty recodification values
+			m_recodification = m_recodification.Trim();
+			foreach(string code in m_recodification.Split(new char[] {';'}, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] bounds = (" " + code + " ").Split(new string[] {" - "}, StringSplitOptions.None);
+				for(int b=0; b<bounds.Length; b++)
+					bounds[b] = (bounds[b].Trim().Length == 0) ? SDBMessages.GetMessage("Study.Indefinite") : bounds[b].Trim().Trim('"');
+				ListViewItem item = listViewValues.Items.Add("");
+				SDBRecodValues recodValues = new SDBRecodValues(bounds[0], (bounds.Length > 1) ? bounds[1] : "", m_type);
+				item.Tag = new SDBListViewItemWrapper(listViewValues, recodValues, m_recodValuesTemplate);
+			}
 			// Twenty blank rows. Every handler casts Tag to SDBListViewItemWrapper, so each row
 			// must carry one.
 			for(int i=0; i<20; i++)

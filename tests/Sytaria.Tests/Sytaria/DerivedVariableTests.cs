@@ -101,6 +101,21 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("45;54;65;39;87;78;", SmallStudy.ReadAll(study, "PLUS20"));
         }
 
+        // The values chooser of the recode dialog opened, as buttonValues_Click opens it, on a
+        // line's values written by that handler: one row per item, open ends as Indefinite.
+        [Fact]
+        public void RecodeValuesDialogShowsTheLinesValues()
+        {
+            using (FChooseRecodValues dlg = new FChooseRecodValues("1 - 3; 5; 8 - ", EVariableType.SIMPLE))
+            {
+                dlg.Show(); // Load fills the rows
+                string rows = "";
+                for (int i = 0; i < 4; i++)
+                    rows += string.Join(",", ((ArrayList)((SDBRecodValues)((SDBListView.SDBListViewItemWrapper)dlg.listViewRecodValues.Items[i].Tag).data).GetValues()).ToArray()) + ";";
+                Assert.Equal("1,3;5,;8," + Sytaria.Misc.SDBMessages.GetMessage("Study.Indefinite") + ";,;", rows);
+            }
+        }
+
         // FFunctionTmutS opened on a function that already names its text variable, accepted with
         // OK without choosing again.
         [Fact]
