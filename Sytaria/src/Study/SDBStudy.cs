@@ -2944,6 +2944,12 @@ namespace Sytaria.Study
                     {
                         value += (char)c;
                         escaped = false;
+                        // A delimiter taken as text after a separate escape character does not
+                        // close the field.
+                        if (cEscape != cDelimitor)
+                        {
+                            continue;
+                        }
                     }
 
                     // The closing delimiter is never added to the value. When escape and delimiter

@@ -247,6 +247,21 @@ namespace Sytaria.Tests.SytariaApp
             study.CloseUsedLinks();
         }
 
+        // CSV fields read by InputCsv text variables, as FFunctionInputCsvDlg sets them, with '"'
+        // as delimiter and the default backslash escape: an escaped '"' stays in the field.
+        [Fact]
+        public void InputCsvKeepsAnEscapedDelimiterInsideAQuotedField()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            File.WriteAllText((string)study.dataFiles[0], "\"a\\\"b\";x\n");
+            study.delimitor = "\"";
+            ((SDBFunctionInputCsv)Derived(study, "NAME", EVariableType.TEXT, EFunctionType.INPUTCSV).run).Field = 1;
+            ((SDBFunctionInputCsv)Derived(study, "CODE", EVariableType.TEXT, EFunctionType.INPUTCSV).run).Field = 2;
+
+            Assert.True(study.Check(), string.Join(" ", SmallStudy.Errors(study)));
+            Assert.Equal("a\"b,x;", SmallStudy.ReadAll(study, "NAME", "CODE"));
+        }
+
         [Fact]
         public void FunctionsThatCannotBuildAreReportedByCheck()
         {
