@@ -393,9 +393,8 @@ namespace Sytaria.Study
 			else if (radioButtonRenameImported.Checked)
 			{
 				m_name = textBoxKey.Text;
-				m_action = RENAME;
-				// The dialog stays open when the new key already exists. action is already RENAME
-				// at that point, but name holds the refused key.
+				// The dialog stays open when the new key already exists; action becomes RENAME
+				// only once the key is accepted.
 				if (m_study.labels.ContainsKey(m_name))
 				{
 					MessageBox.Show(labelErrorMsg.Text, m_name, MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -404,6 +403,7 @@ namespace Sytaria.Study
 				}
 				else
 				{
+					m_action = RENAME;
 					DialogResult = DialogResult.OK;
 				}
 			}

@@ -155,6 +155,25 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(new[] { "North", "South", "East" }, study.GetLabels("AREA").Cast<SDBLabel>().Select(l => l.label));
         }
 
+        // Rename to a key the study already has is refused; closing the dialog then with its
+        // close box leaves no choice made.
+        [Fact]
+        public void LabelSetRenameRefusedThenClosedIsNoRename()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            FImportOverrideDlg.EAction action = FImportOverrideDlg.EAction.RENAME;
+            OnUi(() =>
+            {
+                FLabelsImportOverrideDlg dlg = new FLabelsImportOverrideDlg(study, "SEX");
+                Answer(dlg.ShowDialog,
+                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonOK"), () => Find<RadioButton>(dlg, "radioButtonRenameImported").Checked = true),
+                    () => CloseMessageBox(),
+                    () => { dlg.Close(); return true; });
+                action = dlg.action;
+            });
+            Assert.Equal(FImportOverrideDlg.EAction.ADD, action);
+        }
+
         [Fact]
         public void PastedLabelKeepsItsNumberAndDeletingItRemovesItsOwnLabel()
         {
