@@ -392,10 +392,9 @@ namespace Sytaria.Study
 				// name is set only for RENAME and holds the last text tried, even if it was
 				// rejected.
 				m_name = textBoxVariableName.Text;
-				m_action = RENAME;
 
-				// On a name clash the dialog stays open and m_action is already RENAME, so closing
-				// it another way leaves RENAME with a name that was rejected.
+				// On a name clash the dialog stays open and m_action is not RENAME yet, so closing
+				// it another way leaves NORMAL.
 				if ( m_variable.study.VariableExists( m_name ) )
 				{
 					MessageBox.Show( 
@@ -407,6 +406,7 @@ namespace Sytaria.Study
 					textBoxVariableName.Focus();
 					return;
 				}
+				m_action = RENAME;
 			}
 
 			// Close without a DialogResult; callers must read action, which stays NORMAL if the

@@ -174,6 +174,24 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(FImportOverrideDlg.EAction.ADD, action);
         }
 
+        // The same for a variable whose name is taken.
+        [Fact]
+        public void VariableRenameRefusedThenClosedIsNoRename()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            FImportOverrideDlg.EAction action = FImportOverrideDlg.EAction.RENAME;
+            OnUi(() =>
+            {
+                FVariableImportOrLinkOverrideDlg dlg = new FVariableImportOrLinkOverrideDlg(study.GetVariable("SEX"), "Import");
+                Answer(dlg.ShowDialog,
+                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonOK"), () => Find<RadioButton>(dlg, "radioButtonRenameImported").Checked = true),
+                    () => CloseMessageBox(),
+                    () => { dlg.Close(); return true; });
+                action = dlg.action;
+            });
+            Assert.Equal(FImportOverrideDlg.EAction.ADD, action);
+        }
+
         [Fact]
         public void PastedLabelKeepsItsNumberAndDeletingItRemovesItsOwnLabel()
         {
