@@ -72,17 +72,16 @@ namespace Sytaria.Study
         public static bool NumericFromString(string value, ArrayList currentValues)
         {
             currentValues.Clear();
-            // NumberStyles.None also rejects a decimal point, so only whole digits parse. A
-            // failure stores 1, and the method never reports missing.
-            if (double.TryParse(value, NumberStyles.None, CultureInfo.InvariantCulture, out var result))
+            // A failure stores NaN, the numeric missing value, and reports missing.
+            if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var result))
             {
                 currentValues.Add(result);
             }
             else
             {
-                currentValues.Add(1d);
+                currentValues.Add(double.NaN);
             }
-            return currentValues.Count == 0;
+            return double.IsNaN((double)currentValues[0]);
         }
 
         public static bool InitFromString(EVariableType type, string value, ArrayList values)

@@ -37,6 +37,17 @@ namespace Sytaria.Tests.SytariaApp
             }
         }
 
+        // Data entry of a numeric variable, as the data entry wizard passes the typed text.
+        [Fact]
+        public void DataEntryOfANumericTakesADecimalPointAndReportsOtherTextMissing()
+        {
+            SDBVariable age = SmallStudy.Build(SmallStudy.NewFolder()).GetVariable("AGE");
+            Assert.Null(age.InitFromString("2.5"));
+            Assert.Equal(2.5, (double)age.currentValue[0]);
+            Assert.Equal("Failed", age.InitFromString("abc"));
+            Assert.True(age.NA);
+        }
+
         [Fact]
         public void AddTimeGivesTheDateWhateverTheCulturePrintsFirst()
         {
