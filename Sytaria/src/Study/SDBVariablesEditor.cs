@@ -396,6 +396,13 @@ namespace Sytaria.Study
 				}
 			}
 
+			// Every popup starts from all items shown, as the designer leaves them, since the
+			// branches below hide items that no later popup shows again.
+			for(int i=0;i<contextMenuVariables.MenuItems.Count;i++)
+			{
+				contextMenuVariables.MenuItems[i].Visible=true;
+			}
+
 			// A column of -1 means no cell was hit. Insert is offered only when the list is empty,
 			// so that a first variable can be added.
 			if(column == -1)

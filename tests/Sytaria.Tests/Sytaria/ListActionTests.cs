@@ -104,6 +104,35 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("Area", study.GetVariable("REGION").title);
         }
 
+        // The variables' menu, opened on empty space or on a read-only variable, still offers Link
+        // and References when opened next on an ordinary variable.
+        [Fact]
+        public void VariablesMenuOffersLinkAndReferencesAfterEmptySpaceOrReadOnly()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            study.GetVariable("SEX").IsReadOnly = true;
+            bool link = false, references = false;
+            OnUi(() => WithVariables(study, list =>
+            {
+                Action<int, string> popup = (column, name) =>
+                {
+                    list.SelectedIndices.Clear();
+                    if (name != null)
+                        list.Items[list.FindObject(study.GetVariable(name))].Selected = true;
+                    list.selectedColumn = column;
+                    Raise(list.ContextMenu, "OnPopup", EventArgs.Empty);
+                };
+                popup(-1, null);
+                popup(0, "REGION");
+                link = list.ContextMenu.MenuItems[11].Visible;
+                popup(0, "SEX");
+                popup(0, "REGION");
+                references = list.ContextMenu.MenuItems[17].Visible;
+            }));
+            Assert.True(link);
+            Assert.True(references);
+        }
+
         [Fact]
         public void NewFormatCanGetItsFirstLabelAfterAnotherFormatWasEdited()
         {
