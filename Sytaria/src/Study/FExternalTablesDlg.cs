@@ -853,7 +853,9 @@ namespace Sytaria.Study
 			buttonCancel.Enabled = false;
 
 			SDBImportLink link = (SDBImportLink)m_importLinks[comboBoxImportLink.SelectedIndex];
-			string stdCsvKey = link.ExternalKeys[0].GetType().Name;
+			// A link just made with New has no keys yet and is not in the study, so nothing is
+			// removed from the study for it.
+			string stdCsvKey = link.ExternalKeys.Count > 0 ? link.ExternalKeys[0].GetType().Name : "";
 
 			// retrieve import index number
 			int foundLink = -1;
@@ -861,7 +863,7 @@ namespace Sytaria.Study
 
 			foreach (SDBImportLink link2 in m_importLinks)
 			{
-				if (link2.ExternalKeys[0].GetType().Name == stdCsvKey)
+				if (link2.ExternalKeys.Count > 0 && link2.ExternalKeys[0].GetType().Name == stdCsvKey)
 					key++;
 				if (link.Equals(link2))
 					foundLink = key;

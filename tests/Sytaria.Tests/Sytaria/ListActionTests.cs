@@ -312,6 +312,36 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Same(link, study.ImportLinks[0]);
         }
 
+        // Suppress on a link just made with New, which has no keys yet, answered Yes: the new link
+        // goes, the study's own link stays.
+        [Fact]
+        public void ExternalTablesSuppressOfANewLinkRemovesOnlyIt()
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
+            string file = System.IO.Path.Combine(dir, "ext.asc");
+            System.IO.File.WriteAllText(file, "125X\n");
+            SDBImportLink link = new SDBImportLink(study, 0);
+            link.File = file;
+            link.ExternalKeys.Add(new SDBExternalStdKey(1, 3, "ID"));
+            study.ImportLinks.Add(link);
+            study.LastLinkNumber = 1;
+
+            int shown = 0;
+            OnUi(() =>
+            {
+                FExternalTablesDlg dlg = new FExternalTablesDlg(ref study);
+                Answer(dlg.ShowDialog,
+                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonSuppress"), () => Find<Button>(dlg, "buttonNew").PerformClick()),
+                    () => AnswerMessageBox("Yes"),
+                    () => Click(dlg, (Button)dlg.AcceptButton, () => shown = Find<ComboBox>(dlg, "comboBoxImportLink").Items.Count));
+            });
+            Assert.Equal(1, shown);
+            Assert.Single(study.ImportLinks);
+            Assert.Equal(file, ((SDBImportLink)study.ImportLinks[0]).File);
+        }
+
         // Runs the body on a UI thread of its own and gives back what it threw.
         internal static void OnUi(Action body)
         {
