@@ -329,14 +329,20 @@ namespace Sytaria.Tests.SytariaApp
             study.LastLinkNumber = 1;
 
             int shown = 0;
+            ThreadExceptionEventHandler thrown = (sender, e) => { };
             OnUi(() =>
             {
+                Application.ThreadException += thrown; // a click that throws leaves no modal report open
                 FExternalTablesDlg dlg = new FExternalTablesDlg(ref study);
                 Answer(dlg.ShowDialog,
                     () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonSuppress"), () => Find<Button>(dlg, "buttonNew").PerformClick()),
                     () => AnswerMessageBox("Yes"),
-                    () => Click(dlg, (Button)dlg.AcceptButton, () => shown = Find<ComboBox>(dlg, "comboBoxImportLink").Items.Count));
+                    () => Click(dlg, (Button)dlg.AcceptButton, () => shown = Find<ComboBox>(dlg, "comboBoxImportLink").Items.Count),
+                    // Only when OK refuses a link left without keys: close its message and leave as Cancel does.
+                    () => CloseMessageBox() && Click(dlg, Find<Button>(dlg, "buttonCancel"), () => Find<Button>(dlg, "buttonCancel").Enabled = true),
+                    () => CloseMessageBox());
             });
+            Application.ThreadException -= thrown;
             Assert.Equal(1, shown);
             Assert.Single(study.ImportLinks);
             Assert.Equal(file, ((SDBImportLink)study.ImportLinks[0]).File);
