@@ -184,41 +184,32 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(new[] { "North", "South", "East" }, study.GetLabels("AREA").Cast<SDBLabel>().Select(l => l.label));
         }
 
-        // Rename to a key the study already has is refused; closing the dialog then with its
-        // close box leaves no choice made.
+        // Rename to a key or a name the study already has is refused; closing the dialog then with
+        // its close box leaves no choice made.
         [Fact]
-        public void LabelSetRenameRefusedThenClosedIsNoRename()
+        public void RenameRefusedThenClosedIsNoRename()
         {
             SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
-            FImportOverrideDlg.EAction action = FImportOverrideDlg.EAction.RENAME;
+            FImportOverrideDlg.EAction labels = FImportOverrideDlg.EAction.RENAME, variable = labels;
             OnUi(() =>
             {
-                FLabelsImportOverrideDlg dlg = new FLabelsImportOverrideDlg(study, "SEX");
-                Answer(dlg.ShowDialog,
-                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonOK"), () => Find<RadioButton>(dlg, "radioButtonRenameImported").Checked = true),
-                    () => CloseMessageBox(),
-                    () => { dlg.Close(); return true; });
-                action = dlg.action;
+                FLabelsImportOverrideDlg labelsDlg = new FLabelsImportOverrideDlg(study, "SEX");
+                RefuseRenameThenClose(labelsDlg);
+                labels = labelsDlg.action;
+                FVariableImportOrLinkOverrideDlg variableDlg = new FVariableImportOrLinkOverrideDlg(study.GetVariable("SEX"), "Import");
+                RefuseRenameThenClose(variableDlg);
+                variable = variableDlg.action;
             });
-            Assert.Equal(FImportOverrideDlg.EAction.ADD, action);
+            Assert.Equal(FImportOverrideDlg.EAction.ADD, labels);
+            Assert.Equal(FImportOverrideDlg.EAction.ADD, variable);
         }
 
-        // The same for a variable whose name is taken.
-        [Fact]
-        public void VariableRenameRefusedThenClosedIsNoRename()
+        static void RefuseRenameThenClose(Form dlg)
         {
-            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
-            FImportOverrideDlg.EAction action = FImportOverrideDlg.EAction.RENAME;
-            OnUi(() =>
-            {
-                FVariableImportOrLinkOverrideDlg dlg = new FVariableImportOrLinkOverrideDlg(study.GetVariable("SEX"), "Import");
-                Answer(dlg.ShowDialog,
-                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonOK"), () => Find<RadioButton>(dlg, "radioButtonRenameImported").Checked = true),
-                    () => CloseMessageBox(),
-                    () => { dlg.Close(); return true; });
-                action = dlg.action;
-            });
-            Assert.Equal(FImportOverrideDlg.EAction.ADD, action);
+            Answer(dlg.ShowDialog,
+                () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonOK"), () => Find<RadioButton>(dlg, "radioButtonRenameImported").Checked = true),
+                () => CloseMessageBox(),
+                () => { dlg.Close(); return true; });
         }
 
         [Fact]
