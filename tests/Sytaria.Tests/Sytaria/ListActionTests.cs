@@ -276,16 +276,8 @@ namespace Sytaria.Tests.SytariaApp
         [Fact]
         public void ExternalTablesCancelAsksFirstAndLeavesTheStudysLinks()
         {
-            string dir = SmallStudy.NewFolder();
-            SDBStudy study = SmallStudy.Build(dir);
-            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
-            string file = System.IO.Path.Combine(dir, "ext.asc");
-            System.IO.File.WriteAllText(file, "125X\n");
-            SDBImportLink link = new SDBImportLink(study, 0);
-            link.File = file;
-            link.ExternalKeys.Add(new SDBExternalStdKey(1, 3, "ID"));
-            study.ImportLinks.Add(link);
-            study.LastLinkNumber = 1;
+            SDBImportLink link;
+            SDBStudy study = StudyWithALink(out link);
 
             bool stayedOpen = false;
             OnUi(() =>
@@ -308,16 +300,8 @@ namespace Sytaria.Tests.SytariaApp
         [Fact]
         public void ExternalTablesSuppressOfANewLinkRemovesOnlyIt()
         {
-            string dir = SmallStudy.NewFolder();
-            SDBStudy study = SmallStudy.Build(dir);
-            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
-            string file = System.IO.Path.Combine(dir, "ext.asc");
-            System.IO.File.WriteAllText(file, "125X\n");
-            SDBImportLink link = new SDBImportLink(study, 0);
-            link.File = file;
-            link.ExternalKeys.Add(new SDBExternalStdKey(1, 3, "ID"));
-            study.ImportLinks.Add(link);
-            study.LastLinkNumber = 1;
+            SDBImportLink link;
+            SDBStudy study = StudyWithALink(out link);
 
             int shown = 0;
             ThreadExceptionEventHandler thrown = (sender, e) => { };
@@ -336,7 +320,23 @@ namespace Sytaria.Tests.SytariaApp
             Application.ThreadException -= thrown;
             Assert.Equal(1, shown);
             Assert.Single(study.ImportLinks);
-            Assert.Equal(file, ((SDBImportLink)study.ImportLinks[0]).File);
+            Assert.Equal(link.File, ((SDBImportLink)study.ImportLinks[0]).File);
+        }
+
+        // The small study with an ID variable and one standard link keyed on it.
+        static SDBStudy StudyWithALink(out SDBImportLink link)
+        {
+            string dir = SmallStudy.NewFolder();
+            SDBStudy study = SmallStudy.Build(dir);
+            SmallStudy.Input(study, "ID", EVariableType.TEXT, "F = (1-3)");
+            string file = System.IO.Path.Combine(dir, "ext.asc");
+            System.IO.File.WriteAllText(file, "125X\n");
+            link = new SDBImportLink(study, 0);
+            link.File = file;
+            link.ExternalKeys.Add(new SDBExternalStdKey(1, 3, "ID"));
+            study.ImportLinks.Add(link);
+            study.LastLinkNumber = 1;
+            return study;
         }
 
         // Runs the body on a UI thread of its own and gives back what it threw.

@@ -34,12 +34,8 @@ namespace Sytaria.Tests.SytariaApp
             }
             request.Execute();
 
-            SDBStudy imported = new SDBStudy();
-            imported.repository = dir;
-            imported.number = 2;
-            string data = SDBStudy.DataFileName(dir, 2);
-            imported.dataFileType = EDataFileType.ASCII;
-            imported.dataFiles.Add(data);
+            string data;
+            SDBStudy imported = Imported(dir, out data);
             imported.ImportFromSPSS(sav, data);
             // As the program does before it reads a study's data.
             imported.CheckVariables(true);
@@ -70,12 +66,8 @@ namespace Sytaria.Tests.SytariaApp
             SPSSIO.spssCommitCaseRecord(handle);
             SPSSIO.spssCloseWrite(handle);
 
-            SDBStudy imported = new SDBStudy();
-            imported.repository = dir;
-            imported.number = 2;
-            string data = SDBStudy.DataFileName(dir, 2);
-            imported.dataFileType = EDataFileType.ASCII;
-            imported.dataFiles.Add(data);
+            string data;
+            SDBStudy imported = Imported(dir, out data);
             // A failed import shows its error in a message box.
             ListActionTests.OnUi(() => ListActionTests.Answer(() => imported.ImportFromSPSS(sav, data), ListActionTests.CloseMessageBox));
             imported.CheckVariables(true);
@@ -137,6 +129,18 @@ namespace Sytaria.Tests.SytariaApp
             Marshal.FreeHGlobal(name);
             SPSSIO.spssCloseRead(handle);
             return string.Join(",", saved);
+        }
+
+        // The empty study number 2 beside the exported one, with its data file, to import the .sav into.
+        static SDBStudy Imported(string dir, out string data)
+        {
+            SDBStudy imported = new SDBStudy();
+            imported.repository = dir;
+            imported.number = 2;
+            data = SDBStudy.DataFileName(dir, 2);
+            imported.dataFileType = EDataFileType.ASCII;
+            imported.dataFiles.Add(data);
+            return imported;
         }
 
         static string Labels(SDBStudy study, string name)
