@@ -41,7 +41,8 @@
                 {
                     m_returnValue = CPLValue.NewValue(m_script, Op1.ValueType);
                     m_returnValue.Dimension = Op1.Dimension;
-                    // Only integer and decimal operands get a delegate.
+                    // Only integer and decimal operands get a delegate; any other type is an
+                    // invalid operand.
                     switch (Op1.ValueType)
                     {
                         case ECPLValueType.SIMPLE:
@@ -49,6 +50,9 @@
                             break;
                         case ECPLValueType.QUANTITY:
                             m_delegate = IncrementQuantity;
+                            break;
+                        default:
+                            m_script.LogError(ECPLParserError.INVALIDOPERAND);
                             break;
                     }
                 }

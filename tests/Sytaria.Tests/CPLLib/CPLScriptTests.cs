@@ -81,6 +81,8 @@ namespace Sytaria.Tests.CPLLib
         [InlineData("{ var S a = 1 if (!(a < 7)) debug(a) }", ECPLParserError.UNEXPECTED)]
         [InlineData("{ var S a = 1 }}", ECPLParserError.UNEXPECTED)]
         [InlineData("{ var S a = 1\n", ECPLParserError.UNEXPECTED)]
+        [InlineData("{ var T t = \"a\" t++ }", ECPLParserError.INVALIDOPERAND)]
+        [InlineData("{ var T t = \"a\" t-- }", ECPLParserError.INVALIDOPERAND)]
         public void SyntaxErrorsRaiseTheParserError(string text, ECPLParserError error)
         {
             CPLParsingException e = Assert.Throws<CPLParsingException>(() => Parse(text));
