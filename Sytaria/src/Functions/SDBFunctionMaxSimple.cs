@@ -68,10 +68,11 @@ namespace Sytaria.Functions
 					}
 				}
 			}
-			else if (!m_variable.NA)
+			else if (!m_variable.NA || int.MinValue == (int) m_variable.currentValue[0])
 			{
 				// At a different level, the value accumulates: currentValue holds the running max
-				// since Reset and each call folds in one value.
+				// since Reset and each call folds in one value. An NA result so far still holds the
+				// sentinel, so a later value replaces it.
 				max = (int) m_variable.currentValue[0];
 				object sourceValue = OccOrVar(varName, source);
 				// A multi-occurrence result counts as no value.
@@ -92,7 +93,7 @@ namespace Sytaria.Functions
 			}
 			else
 			{
-				// Once NA is set, later calls keep the sentinel until Reset.
+				// An NA result that holds another value keeps the sentinel until Reset.
 				max = int.MinValue;
 			}
 

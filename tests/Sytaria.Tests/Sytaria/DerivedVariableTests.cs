@@ -142,7 +142,7 @@ namespace Sytaria.Tests.SytariaApp
         {
             string dir = SmallStudy.NewFolder();
             string data = Path.Combine(dir, "E_001.asc");
-            File.WriteAllText(data, "H01\nP01125\nP01234\nH02\nP02119\nP02241\nP02360\nH03\nP03170\n");
+            File.WriteAllText(data, "H01\nP01125\nP01234\nH02\nP02119\nP02241\nP02360\nH03\nP03170\nH04\nP041  \nP04245\n");
             SDBStudy study = new SDBStudy();
             study.repository = dir;
             study.number = 1;
@@ -186,7 +186,7 @@ namespace Sytaria.Tests.SytariaApp
             study.CheckVariables(true); // Check less its models and requests (this study has none)
             Assert.Empty(SmallStudy.Errors(study));
             // One Read per household then per person; household values are final from the first.
-            Assert.Equal("NA,25,34;25,25,34;34,25,34;NA,19,60;19,19,60;41,19,60;60,19,60;NA,70,70;70,70,70;",
+            Assert.Equal("NA,25,34;25,25,34;34,25,34;NA,19,60;19,19,60;41,19,60;60,19,60;NA,70,70;70,70,70;NA,NA,45;NA,NA,45;45,NA,45;",
                 SmallStudy.ReadAll(study, "AGE", "MINAGE", "MAXAGE"));
         }
 
