@@ -1311,8 +1311,7 @@ namespace Sytaria.Study
                             usedLabelSets.Add(variable.labels, variable.labels);
                         }
                         // A variable that fails to write stops the variable loop. The rest of the
-                        // document is still written, but Save returns false unless a later import
-                        // link resets retValue.
+                        // document is still written, but Save returns false.
                         retValue = variable.ToXML(writer);
                         if (!retValue)
                         {
@@ -1361,11 +1360,9 @@ namespace Sytaria.Study
                 {
                     for (int i = 0; i < m_importLinks.Count; i++)
                     {
-                        // retValue is overwritten here, so a successful link write can hide an
-                        // earlier variable failure.
-                        retValue = ((SDBImportLink)m_importLinks[i]).ToXML(writer);
-                        if (!retValue)
+                        if (!((SDBImportLink)m_importLinks[i]).ToXML(writer))
                         {
+                            retValue = false;
                             break;
                         }
                     }
