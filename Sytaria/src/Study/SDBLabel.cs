@@ -197,11 +197,14 @@ namespace Sytaria.Study
 		}
 
 		/// <summary>
-		/// Shallow copy: the clone shares m_fontData and the owning SDBLabels with the original.
+		/// Shallow copy that takes its own copy of the font: the clone shares the owning SDBLabels
+		/// with the original.
 		/// </summary>
 		public SDBLabel Clone()
 		{
-			return((SDBLabel) MemberwiseClone());
+			SDBLabel L		= (SDBLabel) MemberwiseClone();
+			L.m_fontData	= m_fontData.Clone();
+			return(L);
 		}
 
 		public void			AddValue(string value)
