@@ -1166,6 +1166,9 @@ namespace Sytaria.Study
 			}
 			groupBoxDataFile.Enabled = true;
 			sdbExternalStdKeysEditor.Enabled = true;
+			sdbExternalStdKeysEditor.Visible = true;
+			sdbExternalCsvKeysEditor.Enabled = true;
+			sdbExternalCsvKeysEditor.Visible = true;
 			Refresh();
 		}
 

@@ -323,6 +323,36 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal(link.File, ((SDBImportLink)study.ImportLinks[0]).File);
         }
 
+        // New, then Suppress of that new link (Yes), then the study's CSV link picked in the list:
+        // its keys editor can be used.
+        [Fact]
+        public void ExternalTablesCsvLinkPickedAfterANewLinkShowsItsKeysEditor()
+        {
+            SDBImportLink link;
+            SDBStudy study = StudyWithALink(out link);
+            SDBImportLink csv = new SDBImportLink(study, 1);
+            csv.File = link.File;
+            csv.ExternalKeys.Add(new SDBExternalCsvKey(1, "ID"));
+            study.ImportLinks.Add(csv);
+            study.LastLinkNumber = 2;
+
+            bool editable = false;
+            OnUi(() =>
+            {
+                FExternalTablesDlg dlg = new FExternalTablesDlg(ref study);
+                Control editor = Find<Control>(dlg, "sdbExternalCsvKeysEditor");
+                Answer(dlg.ShowDialog,
+                    () => dlg.Visible && Click(dlg, Find<Button>(dlg, "buttonSuppress"), () => Find<Button>(dlg, "buttonNew").PerformClick()),
+                    () => AnswerMessageBox("Yes"),
+                    () => Click(dlg, (Button)dlg.AcceptButton, () =>
+                    {
+                        Find<ComboBox>(dlg, "comboBoxImportLink").SelectedIndex = 1;
+                        editable = editor.Enabled && editor.Visible;
+                    }));
+            });
+            Assert.True(editable);
+        }
+
         // The small study with an ID variable and one standard link keyed on it.
         static SDBStudy StudyWithALink(out SDBImportLink link)
         {
