@@ -245,7 +245,7 @@ namespace Sytaria.Study
         {
             m_importMultipleByRank = importMultipleByRank;
             // With no encoding given, UTF-7 is used.
-            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(sxd, encoding != null ? encoding : new UTF7Encoding()))
+            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(sxd, encoding != null ? encoding : Encoding.Default))
             {
                 string line;
                 int lineno = 0;
@@ -271,7 +271,7 @@ namespace Sytaria.Study
                 }
                 sr.Close();
             }
-            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(sco, encoding != null ? encoding : new UTF7Encoding()))
+            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(sco, encoding != null ? encoding : Encoding.Default))
             {
                 string line;
                 int lineno = 0;

@@ -378,7 +378,7 @@ namespace Sytaria.Study
         }
         public void Parse(string script, System.Text.Encoding encoding)
         {
-            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(script, encoding != null ? encoding : new UTF7Encoding()))
+            using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(script, encoding != null ? encoding : Encoding.Default))
             {
                 string line;
                 int lineno = 0;

@@ -79,6 +79,47 @@ namespace Sytaria.Tests.SytariaApp
             Assert.Equal("No", label.label);
         }
 
+        // Cosi with no encoding forced (the new study dialog's box unticked): a plus sign in a label
+        // is read as written.
+        [Fact]
+        public void CosiWithNoEncodingForcedKeepsAPlusSign()
+        {
+            string file = Path.Combine(SmallStudy.NewFolder(), "study.sct");
+            File.WriteAllText(file, "[Variable]\nV = Q1 S \"Question\"\nF = (1)\nL = 1 - 2\n\t1 / Yes+No\n\t2 / No\n\n");
+            SDBStudy study = new SDBStudy();
+            study.ImportFromCosi(file, null);
+            Assert.Equal("Yes+No", ((SDBLabel)study.GetLabels("Q1").labels[0]).label);
+        }
+
+        // A variable that fails to write makes Save answer false, though the import link after it
+        // is written.
+        [Fact]
+        public void SaveOfAStudyWithAnImportLinkReportsAVariableThatFailsToWrite()
+        {
+            SDBStudy study = SmallStudy.Build(SmallStudy.NewFolder());
+            study.ImportLinks.Add(new SDBImportLink(study, 0));
+            Assert.True(study.Save());
+            study.AddVariable(new UnwritableVariable());
+            Assert.False(study.Save());
+        }
+
+        class UnwritableVariable : SDBVariable
+        {
+            public UnwritableVariable() : base(null) { }
+            public override bool ToXML(System.Xml.XmlWriter xmlWriter) { return false; }
+        }
+
+        // Duplicate in the formats dialog, then Bold on the copy: the original label keeps its font.
+        [Fact]
+        public void DuplicatedLabelTakesItsOwnFont()
+        {
+            SDBLabels labels = SmallStudy.Build(SmallStudy.NewFolder()).GetLabels("SEX");
+            SDBLabel male = (SDBLabel)labels.labels[0];
+            SDBLabel copy = labels.DuplicateLabel(0);
+            copy.bold = !male.bold;
+            Assert.NotEqual(copy.bold, male.bold);
+        }
+
         // The formats dialog's Cancel rolls the label set back, coefficient included.
         [Fact]
         public void LabelRollbackRestoresTheCoefficient()
