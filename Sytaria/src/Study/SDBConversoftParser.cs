@@ -244,7 +244,7 @@ namespace Sytaria.Study
         public void Parse(string sxd, string sco, bool importMultipleByRank, System.Text.Encoding encoding)
         {
             m_importMultipleByRank = importMultipleByRank;
-            // With no encoding given, UTF-7 is used.
+            // With no encoding given, the system's default encoding is used.
             using (Sytaria.Misc.SDBStreamReader sr = new Sytaria.Misc.SDBStreamReader(sxd, encoding != null ? encoding : Encoding.Default))
             {
                 string line;
